@@ -1,0 +1,39 @@
+namespace Assets.Logic.LogicBushido.Action
+{
+    using System.Collections.Generic;
+    using Assets.Logic.LogicBushido.Core;
+    using Assets.Logic.LogicBushido.Data;
+    using Assets.Logic.LogicBushido.Data.Units;
+    using Assets.Logic.LogicBushido.Map;
+
+    public class ActionSandSplash : ActionKickUnit
+    {
+        public ActionSandSplash(ActionType type, object data) : base(type, data)
+        {
+        }
+        /// <summary>
+        /// Animates the main hit with a fixed 2, then kicks every other live unit in the area.
+        /// </summary>
+        protected override void AnimateKick(Unit attackUnit, Unit defUnit, int damage)
+        {
+            base.AnimateKick(attackUnit, defUnit, 2);
+            // The area comes from the unit's dice with modifier 2, not from its attack dice, so
+            // range can differ.
+            List<CellData> attackArea = base.map.GetAttackArea(attackUnit.UniqId, attackUnit.GetUnitDice(2).Distance, attackUnit.GetUnitDice(2).InDirectAttack, attackUnit.GetUnitDice(2).IsAbsolutPassable);
+            foreach (CellData cellData in attackArea)
+            {
+                // The main target is skipped so it is not hit twice.
+                if (cellData.UnitUniqId != defUnit.UniqId)
+                {
+                    Unit test = map.GetUnitByUniqId(cellData.UnitUniqId);
+                    if (test != null && test.IsLive == true)
+                        KickUnit(attackUnit, test);
+                }
+            }
+        }
+        protected override Dice GetAttackUnitDice(Unit unit)
+        {
+            return unit.GetUnitDice(1);
+        }
+    }
+}

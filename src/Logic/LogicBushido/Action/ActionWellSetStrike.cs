@@ -1,0 +1,20 @@
+namespace Assets.Logic.LogicBushido.Action
+{
+    using Assets.Logic.LogicBushido.Data;
+    using Assets.Logic.LogicBushido.Data.Units;
+
+    /// <summary>
+    /// Melee kick with a fixed pool of five attack dice.
+    /// </summary>
+    public class ActionWellSetStrike : ActionKickUnit
+	{
+		public ActionWellSetStrike(ActionType type, object data) : base(type, data)
+		{
+		}
+		
+		protected override Dice GetAttackUnitDice(Unit unit)
+		{
+			return new Dice(5, unit);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using Assets.Logic.LogicBushido.Abilities;
+using Assets.Logic.LogicBushido.Core;
+
+namespace Assets.Logic.LogicBushido.Conditions
+{
+    public class ConditionIsUnitRange : Condition
+    {
+        public ConditionIsUnitRange(AbilityData data) : base(data)
+        {
+        }
+
+        /// <summary>
+        /// Reports the ability owner's ranged flag.
+        /// </summary>
+        public override bool IsComplete()
+        {
+            return GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId).IsRange;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Assets.Logic.LogicBushido.Abilities;
+using Assets.Logic.LogicBushido.Core;
+
+namespace Assets.Logic.LogicBushido.Conditions
+{
+    public class ConditionNotMoveThisTurn : Condition
+    {
+        public ConditionNotMoveThisTurn(AbilityData data) : base(data)
+        {
+        }
+
+        /// <summary>
+        /// Passes when the unit did not move this turn.
+        /// </summary>
+        public override bool IsComplete()
+        {
+            var unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
+            if (unit == null)
+                return false;
+            return !unit.IsUnitMove();
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Assets.Logic.LogicBushido.Core;
+using Assets.Logic.LogicBushido.Map;
+
+namespace Assets.Logic.LogicBushido.Conditions{
+    /// <summary>
+    /// Rest holds for a living unit that has not moved and has no enemy within three hexes.
+    /// </summary>
+    public class ConditionRest:Condition{
+        public ConditionRest(Abilities.AbilityData data) : base(data){
+        }
+
+        public override bool IsComplete(){
+            const int distanceFromHex = 3;
+            var unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
+            var hexes = GameState.Instance.DynamycMap.GetHexesInRadius(GameState.Instance.DynamycMap.GetUnitHex(unit.UniqId), distanceFromHex);
+
+            // Stops at the first enemy found, since one is enough to deny rest.
+            bool haveNearEnemies = false;
+            foreach (var hex in hexes){
+                Data.Units.Unit unitOnHex = GameState.Instance.DynamycMap.GetUnitOnHex(hex);
+                if (unitOnHex != null && unitOnHex.IsEnemy(unit)){
+                    haveNearEnemies = true;
+                    break;
+                }
+            }
+
+            // The null check comes after unit.UniqId has already been read above, so it never
+            // guards that read.
+            return unit != null && !unit.IsUnitMove() && haveNearEnemies == false;
+        }
+    }
+}

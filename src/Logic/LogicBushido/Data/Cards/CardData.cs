@@ -1,0 +1,9 @@
+namespace Assets.Logic.LogicBushido.Data.Cards
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class CardData
+    {
+    }
+}

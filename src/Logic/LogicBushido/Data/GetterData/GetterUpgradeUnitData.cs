@@ -1,0 +1,13 @@
+using Assets.Logic.LogicBushido.Data.Units;
+using Assets.Logic.LogicBushido.Providers;
+namespace Assets.Logic.LogicBushido.Data.GetterData
+{
+    /// <summary>
+    /// Server reply to a unit upgrade: the upgraded unit and the coins left.
+    /// </summary>
+    public class GetterUpgradeUnitData
+    {
+        public UnitDynamicData UpgradedUnit;
+        public int CurrentCoins;
+    }
+}

@@ -1,0 +1,14 @@
+using Assets.Logic.LogicBushido.Data.Rooms;
+using Assets.Scripts.GameInternetGUI;
+using UnityEngine;
+
+namespace Assets.Logic.LogicBushido.Data
+{
+    public interface Logginer
+    {
+        void LogIn();
+        void JoinToLobby();
+        void Close();
+        void OnSuccessAuth();
+    }
+}

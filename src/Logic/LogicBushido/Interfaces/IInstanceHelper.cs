@@ -1,0 +1,8 @@
+namespace Assets.Logic.LogicBushido.Interfaces
+{
+    public interface IInstanceHelper
+    {
+        IDataBase GetDataBase();
+        ReplaySaver GetReplaySaver();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.Logic.LogicBushido.Interfaces
+{
+    internal interface INeedSync
+    {
+        bool IsNeedSync();
+        void SetNeedSync(bool value);
+    }
+}

@@ -1,0 +1,13 @@
+using Assets.Logic.LogicBushido.Data;
+using Assets.Scripts.GameInternetGUI;
+using UnityEngine;
+
+namespace Assets.Logic.LogicBushido.Interfaces
+{
+    public interface IRandomManager
+    {
+        IBushidoRandom GetRandom(string name);
+        void SetType(RandomType type);
+        RandomType GetType();
+    }
+}

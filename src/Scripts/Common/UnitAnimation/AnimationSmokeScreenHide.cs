@@ -1,0 +1,35 @@
+using Assets.Logic.LogicBushido.Map;
+using Assets.Scripts.Controllers;
+
+namespace Assets.Scripts.Common.UnitAnimation
+{
+    /// <summary>
+    /// Moves a unit's view at once to the given hex, with no tweening. It finishes in the same
+    /// frame.
+    /// </summary>
+    public class AnimationSmokeScreenHide : IAnimation
+    {
+        string _unit;
+        UnitView _unitView;
+        Hex _targetHex;
+
+        public AnimationSmokeScreenHide(string unit, Hex hex)
+        {
+            _targetHex = hex;
+            _unit = unit;
+        }
+
+        #region IAnimation implementation
+        public void Play(AnimationViewController controller)
+        {
+            _unitView = controller.GetUnitAnimator(_unit);
+            _unitView.MoveImmediately(_targetHex);            
+        }
+
+        public bool IsComplete()
+        {
+            return true;
+        }
+        #endregion
+    }
+}
