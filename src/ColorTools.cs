@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Assets.Logic.JSONObject;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.JsonDotNet.Source.Serialization;
+using Newtonsoft.Json.Serialization;
 using Assets.Scripts.Tools;
 using Assets.SocketIO.Scripts.SocketIO;
 
@@ -9,7 +9,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-using JsonConvert = Assets.Logic.LogicBushido.JsonDotNet.Source.JsonConvert;
+using JsonConvert = Newtonsoft.Json.JsonConvert;
 
 /// <summary>
 /// Paint tool hub: receives static data, previews head, body and hand colours, and saves, updates

@@ -1,6 +1,6 @@
 using Assets.Logic.JSONObject;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,5 +1,5 @@
 using System.Text.RegularExpressions;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;

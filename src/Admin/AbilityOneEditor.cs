@@ -1,7 +1,7 @@
 namespace Assets.Admin {
     using Assets.Logic.LogicBushido.Abilities;
     using Assets.Logic.LogicBushido.Data;
-    using Assets.Logic.LogicBushido.JsonDotNet.Source;
+    using Newtonsoft.Json;
     using Assets.Logic.JSONObject;
     using UnityEngine;
     using UnityEngine.UI;

@@ -13,8 +13,8 @@ using UnityEngine.Networking;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.JSONObject;
 using Assets.SocketIO.Scripts.SocketIO;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
-using Assets.Logic.LogicBushido.JsonDotNet.Source.Serialization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace Assets.Admin
 {

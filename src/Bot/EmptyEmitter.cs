@@ -5,7 +5,7 @@ using Assets.Logic.LogicBushido.Data.GameReplay;
 using Assets.Logic.LogicBushido.Data.Rooms;
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Scripts.Apple.iOSTools;
+using static Assets.Scripts.Apple.iOSTools;
 using Assets.Scripts.Tools;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Assets.Logic.LogicBushido.Interfaces;
-using JsonObject = Assets.Logic.LogicBushido.JsonDotNet.Source.JsonObjectAttribute;
-using JsonProperty = Assets.Logic.LogicBushido.JsonDotNet.Source.JsonPropertyAttribute;
-using MemberSerialization = Assets.Logic.LogicBushido.JsonDotNet.Source.MemberSerialization;
+using JsonObject = Newtonsoft.Json.JsonObjectAttribute;
+using JsonProperty = Newtonsoft.Json.JsonPropertyAttribute;
+using MemberSerialization = Newtonsoft.Json.MemberSerialization;
 
 namespace Assets.Admin.UnitTests.Scripts
 {

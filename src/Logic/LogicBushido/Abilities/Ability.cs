@@ -5,6 +5,7 @@ using Assets.Logic.LogicBushido.Conditions;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Units;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.JsonDotNet.Source;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Logic.LogicBushido.Views;

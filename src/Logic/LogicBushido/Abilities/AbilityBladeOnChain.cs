@@ -1,6 +1,6 @@
 using System.Linq;
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.ActionKickUnit;
+using static Assets.Logic.LogicBushido.Action.ActionKickUnit;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Map;

@@ -1,11 +1,11 @@
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.ActionKickUnit;
+using static Assets.Logic.LogicBushido.Action.ActionKickUnit;
 using Assets.Logic.LogicBushido.Core;
 
 namespace Assets.Logic.LogicBushido.Abilities
 {
     /// <summary>
-    /// Use Battering Ram
+    /// Use Capture
     /// </summary>
     public class AbilityCapture : AbilityInstant
     {
@@ -14,7 +14,7 @@ namespace Assets.Logic.LogicBushido.Abilities
         }
 
         /// <summary>
-        /// Runs the battering ram action, with this unit as attacker and the chosen target as
+        /// Runs the capture action, with this unit as attacker and the chosen target as
         /// defender.
         /// </summary>
         protected override void InstantDo()
@@ -25,7 +25,7 @@ namespace Assets.Logic.LogicBushido.Abilities
                 defenderUnitUniqId = Data.TargetUnitUniqId,
             };
 
-            GameController.ExecuteAction(ActionType.BatteringRam, param);
+            GameController.ExecuteAction(ActionType.Capture, param);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Assets.Logic.LogicBushido.Abilities
             {
                 if (enemy.IsLive && enemy.IsRange)
                 {
-                    var newAbility = AbilityFactory.GetAbility(AbilityType.CautionDebuff, new AbilityData()
+                    var newAbility = AbilityFactory.GetAbility(AbilityType.CautionDeBuff, new AbilityData()
                     {
                         UnitUniqId = enemy.UniqId,
                         UserId = Data.UserId,

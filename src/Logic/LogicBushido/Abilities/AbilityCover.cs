@@ -1,4 +1,5 @@
 using Assets.Logic.LogicBushido.Core;
+using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Units;
 using System.Collections.Generic;
 

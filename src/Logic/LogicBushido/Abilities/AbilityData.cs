@@ -1,4 +1,4 @@
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.Map;
 
 namespace Assets.Logic.LogicBushido.Abilities

@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.JsonDotNet.Source;
 using Assets.Logic.LogicBushido.Core;
 namespace Assets.Logic.LogicBushido.Abilities

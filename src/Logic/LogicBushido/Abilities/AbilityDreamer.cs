@@ -1,7 +1,6 @@
 using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Views.StateMachines;
 namespace Assets.Logic.LogicBushido.Abilities
 {
 	/// <summary>

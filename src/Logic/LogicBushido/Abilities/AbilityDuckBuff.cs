@@ -1,6 +1,5 @@
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.Views.StateMachines;
 namespace Assets.Logic.LogicBushido.Abilities
 {
 	/// <summary>

@@ -1,9 +1,8 @@
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.ActionKickUnit;
+using static Assets.Logic.LogicBushido.Action.ActionKickUnit;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Views;
-using Assets.Logic.LogicBushido.Views.StateMachines;
 namespace Assets.Logic.LogicBushido.Abilities
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Views;
-using Assets.Logic.LogicBushido.Views.StateMachines;
 namespace Assets.Logic.LogicBushido.Abilities
 {
     /// <summary>

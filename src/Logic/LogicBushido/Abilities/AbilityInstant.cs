@@ -1,5 +1,5 @@
 using Assets.Logic.LogicBushido.Abilities;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 
 namespace Assets.Logic.LogicBushido.Abilities
 {

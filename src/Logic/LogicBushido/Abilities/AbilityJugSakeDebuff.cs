@@ -10,11 +10,11 @@ namespace Assets.Logic.LogicBushido.Abilities
         }
 
         /// <summary>
-        /// Runs the JugSake action with parameter 1 one time.
+        /// Ends the debuffed unit's turn once (StartNewRound with parameter 1).
         /// </summary>
         protected override void OnceDo()
         {
-            GameController.ExecuteAction(ActionType.JugSake, new IntParams {Param = 1});
+            GameController.ExecuteAction(ActionType.StartNewRound, new IntParams {Param = 1});
         }
     }
 }

@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.JsonDotNet.Source;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;

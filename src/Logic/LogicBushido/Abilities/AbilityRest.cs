@@ -28,7 +28,7 @@ namespace Assets.Logic.LogicBushido.Abilities
 				GameState.Instance.ViewUpdater.AddAnimation(AnimationType.FlyText, realGrow, GameState.Instance.DynamycMap.GetUnitHex(unit), ImageTypeE.Heal, 0.0f);
 				
 				// The rest uses up the order, so play passes on with one step.
-				GameController.ExecuteAction(ActionType.TryNextOrder, new IntParams(){Param = 1});
+				GameController.ExecuteAction(ActionType.StartNewRound, new IntParams(){Param = 1});
 			}
 
 		}

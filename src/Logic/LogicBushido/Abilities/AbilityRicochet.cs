@@ -1,7 +1,6 @@
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.ActionKickUnit;
+using static Assets.Logic.LogicBushido.Action.ActionKickUnit;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.Map.Coords;
 
 namespace Assets.Logic.LogicBushido.Abilities
 {

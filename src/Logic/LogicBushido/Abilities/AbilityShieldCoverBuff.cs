@@ -1,7 +1,7 @@
 using System;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 
 namespace Assets.Logic.LogicBushido.Abilities
 {

@@ -1,8 +1,8 @@
 using System;
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.ActionKickUnit;
+using static Assets.Logic.LogicBushido.Action.ActionKickUnit;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.Map;
 
 namespace Assets.Logic.LogicBushido.Abilities

@@ -1,8 +1,7 @@
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.ActionKickUnit;
+using static Assets.Logic.LogicBushido.Action.ActionKickUnit;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Effects;
 using Assets.Logic.LogicBushido.Views;
 
 namespace Assets.Logic.LogicBushido.Abilities

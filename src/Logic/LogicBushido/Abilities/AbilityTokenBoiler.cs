@@ -1,5 +1,5 @@
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.ActionKickUnit;
+using static Assets.Logic.LogicBushido.Action.ActionKickUnit;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.Views;

@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.Effects;
 using Assets.Logic.LogicBushido.Views;
 
 namespace Assets.Logic.LogicBushido.Abilities

@@ -1,4 +1,4 @@
-using Assets.Logic.LogicBushido.Action.ActionKickUnit;
+using static Assets.Logic.LogicBushido.Action.ActionKickUnit;
 using Assets.Logic.LogicBushido.Core;
 
 namespace Assets.Logic.LogicBushido.Abilities

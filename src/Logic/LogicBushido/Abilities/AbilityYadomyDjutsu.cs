@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.Effects;
 
 namespace Assets.Logic.LogicBushido.Abilities
 {

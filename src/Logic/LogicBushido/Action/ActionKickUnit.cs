@@ -3,7 +3,6 @@ using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Rooms;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Exeptions;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Logic.LogicBushido.Views;

@@ -1,7 +1,6 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Exeptions;
 using Assets.Logic.LogicBushido.Map;
 using Object = System.Object;
 

@@ -17,15 +17,13 @@ namespace Assets.Logic.LogicBushido.Action
         protected override void AnimateKick(Unit attackUnit, Unit defUnit, int damage)
         {
             base.AnimateKick(attackUnit, defUnit, 2);
-            // The area comes from the unit's dice with modifier 2, not from its attack dice, so
-            // range can differ.
-            List<CellData> attackArea = base.map.GetAttackArea(attackUnit.UniqId, attackUnit.GetUnitDice(2).Distance, attackUnit.GetUnitDice(2).InDirectAttack, attackUnit.GetUnitDice(2).IsAbsolutPassable);
-            foreach (CellData cellData in attackArea)
+            // The area is the attack sector: the enemies next to both the attacker and the target.
+            List<Unit> attackArea = base.map.GetEnemyUnitsInAttackSector(attackUnit, defUnit);
+            foreach (Unit test in attackArea)
             {
                 // The main target is skipped so it is not hit twice.
-                if (cellData.UnitUniqId != defUnit.UniqId)
+                if (test.UniqId != defUnit.UniqId)
                 {
-                    Unit test = map.GetUnitByUniqId(cellData.UnitUniqId);
                     if (test != null && test.IsLive == true)
                         KickUnit(attackUnit, test);
                 }

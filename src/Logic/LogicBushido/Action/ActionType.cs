@@ -89,5 +89,6 @@ namespace Assets.Logic.LogicBushido.Action
         Poison = 82,
         Kasirigama = 83,
         BladeOnChain = 84,
+        JustDamage6 = 85,
     }
 }

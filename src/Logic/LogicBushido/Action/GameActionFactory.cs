@@ -58,6 +58,9 @@ namespace Assets.Logic.LogicBushido.Action
                 case ActionType.BatteringRam:
                     return new ActionBatteringRam(type, data);
 
+                case ActionType.Capture:
+                    return new ActionCapture(type, data);
+
                 case ActionType.PommelHit:
                     return new ActionPommelHit(type, data);
 
@@ -80,6 +83,9 @@ namespace Assets.Logic.LogicBushido.Action
                 // Flat damage with no dice, used when a push is blocked.
                 case ActionType.JustDamage:
                     return new ActionJustDamage(type, data);
+
+                case ActionType.JustDamage6:
+                    return new ActionJustDamage6(type, data);
 
                 case ActionType.Ricochet:
                     return new ActionAbilityRicochet(type, data);

@@ -1,6 +1,5 @@
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Abilities.ActiveAbility;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -2,7 +2,6 @@ using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.MapTokens;
-using Assets.Logic.LogicBushido.Stretch;
 using UnityEngine;
 
 namespace Assets.Logic.LogicBushido.BuffView

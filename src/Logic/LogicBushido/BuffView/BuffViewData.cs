@@ -1,4 +1,3 @@
-using Assets.CommonScripts.Utils.Scripts.Logger;
 using Assets.Logic.LogicBushido.Abilities;
 using System;
 

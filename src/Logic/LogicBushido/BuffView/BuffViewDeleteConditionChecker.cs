@@ -1,25 +1,11 @@
-using Logger = Assets.CommonScripts.Utils.Scripts.Logger;
-using Common;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Data.Cards;
-using Assets.Logic.LogicBushido.Room;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Abilities;
-using Assets.Logic.LogicBushido.Data.Shops;
-using Assets.Logic.LogicBushido.Data.Competitions;
-using Assets.Logic.LogicBushido.Abilities.MechanicAbility;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Type;
-using Assets.Logic.LogicBushido.Data.Effect;
+using static Assets.Logic.LogicBushido.Data.Effect;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Logic.LogicBushido.Abilities.PassiveAbility;
 using Assets.Logic.LogicBushido.Data.Rooms;
-using Assets.Logic.LogicBushido.Abilities.ActiveAbility;
-using Assets.Logic.LogicBushido.Effect;
-using Assets.Logic.LogicBushido.Effect.UnitEffect;
-using Assets.Logic.LogicBushido.Effect.RoomEffect;
-using Assets.Logic.LogicBushido.Data.Customers;
-using Assets.Logic.LogicBushido.Data.User;
 
 
 namespace Assets.Logic.LogicBushido.BuffView

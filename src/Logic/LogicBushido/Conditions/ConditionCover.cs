@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.Data.Game;
+using static Assets.Logic.LogicBushido.Data.Game;
 using Assets.Logic.LogicBushido.Data.Units;
 
 namespace Assets.Logic.LogicBushido.Conditions

@@ -1,6 +1,7 @@
 using System.Linq;
 using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.Core;
+using Assets.Logic.LogicBushido.Data;
 
 namespace Assets.Logic.LogicBushido.Conditions{
     class ConditionUsedOrder:Condition {

@@ -1,7 +1,6 @@
 namespace Assets.Logic.LogicBushido.Data
 {
     using Assets.Logic.LogicBushido.Abilities;
-    using Assets.Logic.LogicBushido.Data.Gardens;
     using Assets.Logic.LogicBushido.Data.Units;
     using Assets.Logic.LogicBushido.Map;
     using Assets.Logic.LogicBushido.Tools;

@@ -1,5 +1,5 @@
 using System;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Interfaces;
 
@@ -59,7 +59,7 @@ namespace Assets.Logic.LogicBushido.Data
         /// </summary>
         public int GetOneDiceResult()
         {
-            if (GameState.Instance.Random.GetType() != RandomType.Default)
+            if (GameState.Instance.Random.GetType() != RandomType.BushidoRandom)
             {
                 int result = GameState.Instance.Random.GetRandom(this._userId).Next(1, 7);
                 return result;

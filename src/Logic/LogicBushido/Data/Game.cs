@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using Assets.Logic.LogicBushido.Data.GetterData;
 using Assets.Logic.LogicBushido.Data.Shop;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Exceptions;
 using Assets.Logic.LogicBushido.Interfaces;
-using Assets.Logic.LogicBushido.Providers;
 using ICSharpCode.SharpZipLib.Zip.Compression;
 using System;
 

@@ -25,7 +25,7 @@ namespace Assets.Logic.LogicBushido.Data
             {
                 // Recording is skipped for other random modes; abilities are also recorded under
                 // SetRandom, unlike actions and map tokens.
-                if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.Random &&
+                if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.BushidoRandom &&
                      GameState.Instance.Random.GetType() != RandomType.SetRandom)
                     return;
 
@@ -51,8 +51,8 @@ namespace Assets.Logic.LogicBushido.Data
         {
             try
             {
-                // Only plain Random mode records actions, unlike the ability overload.
-                if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.Random)
+                // Only BushidoRandom mode records actions, unlike the ability overload.
+                if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.BushidoRandom)
                     return;
 
                 if (_currentBattleHistory != null)
@@ -74,8 +74,8 @@ namespace Assets.Logic.LogicBushido.Data
         {
             try
             {
-                 // Same rule as for actions: map tokens are recorded only in Random mode.
-                 if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.Random)
+                 // Same rule as for actions: map tokens are recorded only in BushidoRandom mode.
+                 if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.BushidoRandom)
                     return;
 
                 if (_currentBattleHistory != null)
@@ -99,7 +99,7 @@ namespace Assets.Logic.LogicBushido.Data
             {
                 // Same mode gate as StartNewHistory(Ability), so opens and closes stay paired
                 // under SetRandom.
-                if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.Random &&
+                if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.BushidoRandom &&
                                                          GameState.Instance.Random.GetType() != RandomType.SetRandom)
                     return;
 
@@ -134,7 +134,7 @@ namespace Assets.Logic.LogicBushido.Data
 
         public void CloseAllHistory()
         {
-            if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.Random &&
+            if (GameState.Instance.Random != null && GameState.Instance.Random.GetType() != RandomType.BushidoRandom &&
                                                      GameState.Instance.Random.GetType() != RandomType.SetRandom)
                 return;
 

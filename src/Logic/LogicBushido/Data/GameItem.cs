@@ -2,8 +2,6 @@ using System;
 using Assets.Logic.LogicBushido.Data.Cards;
 using Assets.Logic.LogicBushido.Data.Shop;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Exceptions;
-using Assets.Logic.LogicBushido.Providers;
 
 namespace Assets.Logic.LogicBushido.Data
 {

@@ -1,16 +1,6 @@
-using Assets.Gamelogic.Data;
-using Assets.Gamelogic.Loaders;
-using Assets.Gamelogic.MainMenu;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Interfaces;
-using Assets.Logic.LogicBushido.Log;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Logic.LogicBushido.TexturedPanel;
-using Assets.Scripts.BuildSettings.Loaders;
-using Assets.Scripts.GameInternetGUI;
-using Assets.Scripts.GameInternetGUI.NewInternet;
-using Assets.Scripts.GUI.Arena.Popups;
-using Assets.Scripts.GUI.Arena.Rooms.Tables;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

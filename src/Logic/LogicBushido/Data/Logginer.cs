@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Data.Rooms;
-using Assets.Scripts.GameInternetGUI;
 using UnityEngine;
 
 namespace Assets.Logic.LogicBushido.Data

@@ -5,7 +5,7 @@ using System.Text;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Cards;
 using Assets.Logic.LogicBushido.Interfaces;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 
 namespace Assets.Logic.LogicBushido.Data
 {

@@ -50,10 +50,10 @@ namespace Assets.Logic.LogicBushido.Data
         {
         }
 
-        public Pair(T1 item1, T2 item2)
+        public Pair(T1 Item1, T2 Item2)
         {
-            Item1 = item1;
-            Item2 = item2;
+            this.Item1 = Item1;
+            this.Item2 = Item2;
         }
     }
 }

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Logic.LogicBushido.Units;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Interfaces;
-using Assets.Logic.LogicBushido.Game;
 using Assets.Logic.LogicBushido.Data.Cards;
 using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.DailyQuests;

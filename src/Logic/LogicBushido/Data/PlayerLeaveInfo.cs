@@ -70,7 +70,7 @@ namespace Assets.Logic.LogicBushido.Data
         {
 
             // With _turnToGiveUp at 1, the first missed turn sends StartNewRound and the next
-            // sends RoomPlayerGiveUp for EnemyId.
+            // sends Surrender for EnemyId.
             if (_isEnemyLeaveGame && _turnMissed < _turnToGiveUp)
             {
                 IntParams actionData = new IntParams();
@@ -82,7 +82,7 @@ namespace Assets.Logic.LogicBushido.Data
             {
                 StringParams actionData = new StringParams();
                 actionData.Param = GameState.Instance.EnemyId;
-                GameState.Instance.ActionSender.SendAction(ActionType.RoomPlayerGiveUp, actionData);
+                GameState.Instance.ActionSender.SendAction(ActionType.Surrender, actionData);
             }
         }
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.DailyQuests;

@@ -1,7 +1,7 @@
 namespace Assets.Logic.LogicBushido.Data
 {
     using Assets.Logic.LogicBushido.Interfaces;
-    using Assets.Logic.LogicBushido.JsonDotNet.Source;
+    using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;
 
@@ -82,7 +82,7 @@ namespace Assets.Logic.LogicBushido.Data
         {
             while (!CheckSeed(_seed))
             {
-                 if (_seed == uint.MaxValue)
+                 if (_seed == int.MaxValue)
                     _seed = 0;
                 else
                     _seed++;

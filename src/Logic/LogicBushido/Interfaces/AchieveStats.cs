@@ -1,4 +1,3 @@
-using Assets.Logic.LogicBushido.Bonuses;
 using Assets.Logic.LogicBushido.Core;
 
 namespace Assets.Logic.LogicBushido.Interfaces

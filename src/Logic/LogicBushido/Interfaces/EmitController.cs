@@ -5,7 +5,7 @@ using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.GameReplay;
 using Assets.Logic.LogicBushido.Data.Rooms;
 using Assets.Logic.LogicBushido.Data.Shop;
-using Assets.Scripts.Apple.iOSTools;
+using static Assets.Scripts.Apple.iOSTools;
 using Assets.Scripts.Tools;
 
 namespace Assets.Logic.LogicBushido.Interfaces

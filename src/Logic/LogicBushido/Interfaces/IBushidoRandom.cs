@@ -1,11 +1,10 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Cards;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Logic.LogicBushido.Data.GameReplay;
 using Assets.Logic.LogicBushido.Data.Shop;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Log;
 using UnityEngine;
 
 namespace Assets.Logic.LogicBushido.Interfaces

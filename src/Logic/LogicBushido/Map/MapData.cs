@@ -6,7 +6,7 @@ using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Interfaces;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.Tools;
 
 namespace Assets.Logic.LogicBushido.Map

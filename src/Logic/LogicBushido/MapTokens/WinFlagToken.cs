@@ -15,7 +15,7 @@ namespace Assets.Logic.LogicBushido.MapTokens
 			{
 				GameState.Instance.CurrentRoom.IWantSurrender();
 			}
-			GameController.ExecuteAction(ActionType.EndBattle, new StringParams{Param = id});
+			GameController.ExecuteAction(ActionType.Surrender, new StringParams{Param = id});
 		}
 	}
 }

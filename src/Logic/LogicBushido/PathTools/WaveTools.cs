@@ -1,6 +1,6 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Logic.LogicBushido.Data.Game;
+using static Assets.Logic.LogicBushido.Data.Game;
 using Assets.Logic.LogicBushido.Data.Units;
 using System.Linq;
 

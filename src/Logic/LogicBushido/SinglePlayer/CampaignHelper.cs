@@ -1,20 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Logic.LogicBushido.Action.Data;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.Jobs;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.GameField;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.Tools;
-using Assets.Logic.LogicBushido.Tools.Debugger;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Logic.LogicBushido.Core;
+using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.Action;
 using Assets.Scripts;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Logic.LogicBushido.Data.WarbandData;
+using static Assets.Logic.LogicBushido.Data.WarbandData;
 
 namespace Assets.Logic.LogicBushido.SinglePlayer
 {
@@ -111,9 +108,9 @@ namespace Assets.Logic.LogicBushido.SinglePlayer
             // not change the shared campaign data.
             CurrentMission = camp.Missions.ElementAtOrDefault(missionId).Clone();
             CampaignType = camp.CampaignType;
-            // Disposable campaigns return the raw mission. Difficulty, the carried squad and enemy
+            // Normal campaigns return the raw mission. Difficulty, the carried squad and enemy
             // tuning are skipped.
-            if (camp.CampaignType == CampaignType.Disposable)
+            if (camp.CampaignType == CampaignType.Normal)
                 return CurrentMission;
 
             _revivedUnits.Clear();
@@ -282,7 +279,7 @@ namespace Assets.Logic.LogicBushido.SinglePlayer
         public void SaveCampaignProgress()
         {
             var camp = Game.I.Campaigns.CampaignsList.ElementAtOrDefault(_campaignId);
-            if (camp.CampaignType == CampaignType.Disposable)
+            if (camp.CampaignType == CampaignType.Normal)
                 return;
             var saveStruct = new CampaignSaveStruct();
             // A fresh save starts from the DeadUnits carried in and adds this mission's losses.

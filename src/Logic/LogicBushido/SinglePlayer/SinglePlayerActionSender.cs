@@ -1,18 +1,11 @@
 using Assets.Logic.LogicBushido;
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.Data;
-using Assets.Logic.LogicBushido.Action.Data.Multiplayer;
-using Assets.Logic.LogicBushido.Action.Data.Singleplayer;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.GameField;
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.SinglePlayer;
-using Assets.Scripts.Core.Player.AI;
-using Assets.Scripts.Core.Tools;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Logic.LogicBushido.Ability;
 
 
 namespace Assets.Logic.LogicBushido.SinglePlayer

@@ -1,7 +1,7 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Rooms;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
-using Assets.Logic.LogicBushido.JsonDotNet.Source.Bson;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Bson;
 using Assets.Logic.LogicBushido.Map;
 using System;
 using System.Collections.Generic;
@@ -75,7 +75,7 @@ namespace Assets.Logic.LogicBushido.Tools
             return GetHashFromString(sValue);
         }
 
-        public static IList<T> Clone<T>(this IList<T> listToClone) where T : ICloneable
+        public static List<T> Clone<T>(this IList<T> listToClone) where T : ICloneable
         {
             return listToClone.Select(item => (T)item.Clone()).ToList();
         }

@@ -3,7 +3,6 @@ namespace Assets.Logic.LogicBushido.Data.Cards
     using Assets.Logic.LogicBushido.Abilities;
     using Assets.Logic.LogicBushido.Core;
     using Assets.Logic.LogicBushido.Data.Units;
-    using Assets.Logic.LogicBushido.Utils;
 
     /// <summary>
     /// Static card definition loaded from config; the name and description localisation codes are

@@ -1,7 +1,6 @@
 using System;
 using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.GameEvent;
 
 namespace Assets.Logic.LogicBushido.Data.GameReplay
 {

@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Providers;
 namespace Assets.Logic.LogicBushido.Data.GetterData
 {
     /// <summary>

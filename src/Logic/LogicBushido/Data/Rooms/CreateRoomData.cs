@@ -3,7 +3,7 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
     using System;
     using System.Collections.Generic;
     using Units;
-    using JsonDotNet.Source;
+    using Newtonsoft.Json;
 
     /// <summary>
     /// Input for building a two-player room; only the fields marked JsonProperty are read under

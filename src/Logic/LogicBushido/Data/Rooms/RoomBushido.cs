@@ -8,13 +8,11 @@ using Assets.Logic.LogicBushido.Data.Cards;
 using System.Linq;
 using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.MapTokens;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Logic.LogicBushido.Data.Units;
 using System;
-using Assets.Logic.LogicBushido.Results;
 using Assets.Logic.LogicBushido.PathTools;
-using Assets.Logic.LogicBushido.Actions;
 using Assets.Logic.LogicBushido.Interfaces;
 
 namespace Assets.Logic.LogicBushido.Data.Rooms
@@ -572,7 +570,7 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
                         {
                             continue;
                         }
-                        CellData naiData = _currentMap.GetCellByHex(q);
+                        CellData naiData = _currentMap.GetCellByHex(naiHex);
                         // A hex is added only once, and the start hex is never included, so
                         // revisits in later rings add nothing.
                         if (availableHexes.All(x => x != naiHex) && naiData.IsFullPassability && naiHex != hex)
@@ -850,7 +848,7 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
                 GameEventHolder.Instance.OnHandDeckChange(list);
                 if (GameState.Instance.ViewUpdater.IsCharInfoShow() && GameState.Instance.State != GameState.States.Pause)
                 {
-                    GameState.Instance.State = IsMyTurn() ? GameState.States.InputRequest : GameState.States.AnotherUserInput;
+                    GameState.Instance.State = IsMyTurn() ? GameState.States.MyRound : GameState.States.EnemyRound;
                 }
             }
         }
@@ -1206,7 +1204,7 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
 
             GameState.Instance.ViewUpdater.UnPauseUI();
 
-            GameState.Instance.State = IsMyTurn() ? GameState.States.InputRequest : GameState.States.AnotherUserInput;
+            GameState.Instance.State = IsMyTurn() ? GameState.States.MyRound : GameState.States.EnemyRound;
         }
 
         public void PauseGameNoLines()
@@ -1236,7 +1234,7 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
 
             GameState.Instance.ViewUpdater.UnPauseUINoLines();
 
-            GameState.Instance.State = IsMyTurn() ? GameState.States.InputRequest : GameState.States.AnotherUserInput;
+            GameState.Instance.State = IsMyTurn() ? GameState.States.MyRound : GameState.States.EnemyRound;
         }
 
         /// <summary>
@@ -1536,7 +1534,7 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
             GameState.Instance.ViewUpdater.UpdateTimeLine();
             GameState.Instance.ViewUpdater.UpdateSelectedUnitAvaliableMove();
 
-            GameState.Instance.State = IsMyTurn() ? GameState.States.InputRequest : GameState.States.AnotherUserInput;
+            GameState.Instance.State = IsMyTurn() ? GameState.States.MyRound : GameState.States.EnemyRound;
 
             GameEventHolder.Instance.NewRoundStart();
         }
@@ -1748,7 +1746,7 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
                 UsedCards[abilityData.UserId].Add(card);
                 if (cardStatic.AbilityType == AbilityType.OneDiceReroll && abilityData.UserId.Equals(GameState.Instance.MyId) && GameState.Instance.Achievement != null)
                 {
-                    GameState.Instance.Achievement.ChangeAchieveStats(AchieveStats._handOfDestinyCount);
+                    GameState.Instance.Achievement.ChangeAchieveStats(AchieveStats._handOfDestinyCount, 1);
                 }
 
                 AddMoral(-cardStatic.CostToPlay, abilityData.UserId);

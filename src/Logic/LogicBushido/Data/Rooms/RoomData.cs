@@ -9,7 +9,7 @@ using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.SinglePlayer;
 using Assets.Logic.LogicBushido.SinglePlayer.SinglePlayerConditions;
 using Assets.Logic.LogicBushido.Tools;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.MapTokens;

@@ -8,9 +8,8 @@ using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.BuffView;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Cards;
-using Assets.Logic.LogicBushido.Data.Effects;
 using Assets.Logic.LogicBushido.Interfaces;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.Target;
 using Assets.Logic.LogicBushido.Views;
@@ -794,8 +793,9 @@ namespace Assets.Logic.LogicBushido.Data.Units
             var deleteViewDatas = new List<string>();
             foreach (BuffViewData data in _buffViewDatas)
             {
-                // Time-out buff views are removed on any dispel, besides those the checker flags.
-                if (GameState.Instance.BuffViewDeleteConditionChecker.IsNeedToDelete(data) || data.BuffType == BuffViewData.BuffViewType.TimeOut)
+                // Buff views that time out (one-round and one-turn) are removed on any dispel, besides
+                // those the checker flags.
+                if (GameState.Instance.BuffViewDeleteConditionChecker.IsNeedToDelete(data) || data.BuffType == BuffType.OneRoundBuffView || data.BuffType == BuffType.OneTurnBuffView)
                 {
                     deleteViewDatas.Add(data.Id);
                     GameState.Instance.ViewUpdater.AddAnimation(AnimationType.RemoveBuffView, UniqId, data, null, null);
@@ -837,7 +837,7 @@ namespace Assets.Logic.LogicBushido.Data.Units
             var deleteViewDatas = new List<string>();
             foreach (BuffViewData data in _buffViewDatas)
             {
-                if (GameState.Instance.BuffViewDeleteConditionChecker.IsNeedToDelete(data) || data.BuffType == BuffViewData.BuffViewType.TimeOut)
+                if (GameState.Instance.BuffViewDeleteConditionChecker.IsNeedToDelete(data) || data.BuffType == BuffType.OneRoundBuffView || data.BuffType == BuffType.OneTurnBuffView)
                 {
                     deleteViewDatas.Add(data.Id);
                     GameState.Instance.ViewUpdater.AddAnimation(AnimationType.RemoveBuffView, UniqId, data, null, null);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Abilities;
-using Assets.Logic.LogicBushido.JsonDotNet.Source;
+using Newtonsoft.Json;
 
 namespace Assets.Logic.LogicBushido.Data.Units
 {

@@ -1,6 +1,7 @@
 using System;
 using Assets.Logic.LogicBushido.Abilities;
-using Assets.Logic.LogicBushido.JsonDotNet.Source.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Assets.Logic.LogicBushido.JsonDotNet.Source
 {

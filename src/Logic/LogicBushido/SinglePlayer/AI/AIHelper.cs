@@ -6,14 +6,13 @@ using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Action.ActionKickUnit;
-using Assets.Logic.LogicBushido.Action.ActionUseCard;
+using static Assets.Logic.LogicBushido.Action.ActionKickUnit;
+using static Assets.Logic.LogicBushido.Action.ActionUseCard;
 using Assets.Logic.LogicBushido.AbilityTargeters;
 using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.Data.Cards;
-using Assets.Logic.LogicBushido.Data.Game;
+using static Assets.Logic.LogicBushido.Data.Game;
 using Assets.Logic.LogicBushido.CanPlayConditions;
-using Assets.Logic.LogicBushido.Data.Skills;
 
 namespace Assets.Logic.LogicBushido.SinglePlayer.AI
 {
@@ -147,7 +146,7 @@ namespace Assets.Logic.LogicBushido.SinglePlayer.AI
 			list.Add(new Pair<ActionType, object>(ActionType.StartNewRound, actionTurnParams));
 			// SkipTurn is offered only when the unit may skip, has not moved, and still has
 			// Agility.
-			if (GameState.Instance.CurrentRoom.GetSelectedUnit.IsSkipTurn && !GameState.Instance.CurrentRoom.GetSelectedUnit.IsUnitMove() 
+			if (!GameState.Instance.CurrentRoom.GetSelectedUnit.IsSkipTurn && !GameState.Instance.CurrentRoom.GetSelectedUnit.IsUnitMove() 
                 && GameState.Instance.DynamycMap.GetUnitByUniqId(GameState.Instance.CurrentRoom.SelectedUnit).GetGameStat("Agility") > 0)
             {
                 list.Add(new Pair<ActionType, object>(ActionType.SkipTurn, null));
@@ -247,7 +246,7 @@ namespace Assets.Logic.LogicBushido.SinglePlayer.AI
 				}
 
 				if (Game.I.Config.Cards[action].CardTargetType ==
-				    CardTargetType.Self)
+				    CardTargetType.NoTargetSelect)
 				{
 					continue;
 				}

@@ -1,0 +1,22 @@
+// Stand-in for the "Book - Page Curl" asset's AutoFlip component (global namespace): a flip goes straight to its page.
+using UnityEngine;
+
+public partial class AutoFlip : MonoBehaviour
+{
+    private int _currentPage;
+
+    public int GetCurrentPage()
+    {
+        return _currentPage;
+    }
+
+    public void FlipRightPageToPage(int page)
+    {
+        _currentPage = page;
+    }
+
+    public void FlipLeftPageToPage(int page)
+    {
+        _currentPage = page;
+    }
+}

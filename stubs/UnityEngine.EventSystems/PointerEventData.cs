@@ -1,0 +1,23 @@
+// Stand-in for Unity's UnityEngine.EventSystems.PointerEventData.
+namespace UnityEngine.EventSystems
+{
+    public partial class PointerEventData
+    {
+        public enum InputButton
+        {
+            Left = 0,
+            Right = 1,
+            Middle = 2
+        }
+
+        public PointerEventData(EventSystem eventSystem)
+        {
+        }
+
+        public InputButton button { get; set; }
+
+        public Vector2 position { get; set; }
+
+        public Vector2 delta { get; set; }
+    }
+}

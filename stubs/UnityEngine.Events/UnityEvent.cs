@@ -1,0 +1,69 @@
+// Stand-in for Unity's UnityEngine.Events.UnityEventBase, UnityEvent and UnityEvent<T0>: runtime listeners stored and invoked in order.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    [Serializable]
+    public abstract partial class UnityEventBase
+    {
+        internal readonly List<Delegate> m_Listeners = new List<Delegate>();
+
+        internal void Add(Delegate listener)
+        {
+            if (listener == null) throw new ArgumentNullException("call");
+            m_Listeners.Add(listener);
+        }
+
+        internal void Remove(Delegate listener)
+        {
+            int i = m_Listeners.FindLastIndex(d => d.Equals(listener));
+            if (i >= 0) m_Listeners.RemoveAt(i);
+        }
+
+        public void RemoveAllListeners()
+        {
+            m_Listeners.Clear();
+        }
+    }
+
+    [Serializable]
+    public partial class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call)
+        {
+            Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            Remove(call);
+        }
+
+        /// <summary>Calls the listeners present when Invoke starts, in the order they were added.</summary>
+        public void Invoke()
+        {
+            foreach (UnityAction call in m_Listeners.ToArray()) call();
+        }
+    }
+
+    [Serializable]
+    public abstract partial class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call)
+        {
+            Add(call);
+        }
+
+        public void RemoveListener(UnityAction<T0> call)
+        {
+            Remove(call);
+        }
+
+        /// <summary>Calls the listeners present when Invoke starts, in the order they were added.</summary>
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in m_Listeners.ToArray()) call(arg0);
+        }
+    }
+}
