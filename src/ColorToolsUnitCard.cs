@@ -1,4 +1,3 @@
-using Assets.Logic.AssetsManagment.Sources;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
 using System.Linq;
-using Assets.Logic.AssetsManagment.ReferenceTypes;
-using Assets.Logic.AssetsManagment.Sources;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Scripts.Tools;
 using UnityEngine;

@@ -22,7 +22,7 @@ public class ConditionButton : Button
             if (!UiCondition.CheckCondition(condition.Type, null))
             {
                 if (condition.ActionCondtionNotComplete != null)
-                    condition.ActionCondtionNotComplete();
+                    condition.ActionCondtionNotComplete.Invoke();
 
                 return;
             }

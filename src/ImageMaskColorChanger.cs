@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Assets.Scripts;
 
 /// <summary>
 /// Runs in the editor too, so shader colours update outside play mode.

@@ -1,3 +1,4 @@
+using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using DG.Tweening;
 using UnityEngine;

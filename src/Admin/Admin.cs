@@ -1,6 +1,3 @@
-using Assets.Logic.AssetsManagment;
-using Assets.Logic.BushidoServer.Socket;
-using Assets.Logic.BushidoServer.Socket.Reception.Events;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Tools;
 using UnityEngine;
@@ -8,7 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
-using DG.Tweening.Plugins.Core.PathCore;
 using UnityEngine.Networking;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.JSONObject;

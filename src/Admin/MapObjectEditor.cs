@@ -6,7 +6,6 @@ namespace Assets.Admin {
 	using Logic.LogicBushido.Map;
 	using Scripts;
 	using Scripts.Controllers;
-	using Scripts.Sockets;
 	using Logic.LogicBushido.Tools;
 	using UnityEngine;
 	using UnityEngine.EventSystems;

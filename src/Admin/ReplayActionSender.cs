@@ -1,13 +1,8 @@
 namespace Assets.Admin {
-	using Scripts.Sockets;
-	using Logic.JsonData;
 	using Logic.LogicBushido.Action;
-	using Logic.LogicBushido.Constants;
-	using Logic.LogicBushido.Data.Players;
 	using Logic.LogicBushido.Data.Rooms;
 	using Logic.LogicBushido.Data.Units;
 	using Logic.LogicBushido.Interfaces;
-	using Logic.LogicBushido.Serialize;
 
 	/// <summary>
 	/// Action sender that ignores every call, so game logic can run a replay without sending

@@ -1,7 +1,6 @@
 using System.Globalization;
 using System.Linq;
 using Assets.Logic.LogicBushido.Data.Rooms;
-using Assets.Logic.LogicBushido.JsonData;
 using UnityEngine;
 using UnityEngine.UI;
 

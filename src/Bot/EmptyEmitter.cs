@@ -117,6 +117,10 @@ namespace Assets.Bot
 		{
 		}
 
+		public void SaveSelectedCampaign(int selectedCampaign)
+		{
+		}
+
 		/// <summary>
 		/// Purchases and item actions change no balance or inventory.
 		/// </summary>

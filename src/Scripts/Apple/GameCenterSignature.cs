@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Core;
-using Assets.Scripts.Controller;
 
 namespace Assets.Scripts.Apple
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Assets.Logic.LogicBushido;
-using Assets.Logic.LogicBushido.Cards;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Rooms;
@@ -14,7 +13,6 @@ using Assets.Logic.LogicBushido.BuffView;
 using Assets.Scripts.Common;
 using Assets.Scripts.Common.UnitAnimation;
 using Assets.Scripts.Controllers.UI;
-using Assets.Scripts.Controllers.UI.BushidoDialogs;
 using DG.Tweening;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -338,7 +336,7 @@ namespace Assets.Scripts.Controllers
       var buffViewHelper = animator.gameObject.GetComponent<UnitBuffViewHelper>();
       buffViewHelper.AddNewEffect(data);
 
-      if (data.StanceType != StanceType.Common)
+      if (data.StanceType != StanceViewType.none)
         animator.AddStance(data.StanceType);
     }
 
@@ -351,7 +349,7 @@ namespace Assets.Scripts.Controllers
       var buffViewHelper = animator.gameObject.GetComponent<UnitBuffViewHelper>();
       buffViewHelper.DeleteEffect(data);
 
-      if (data.StanceType != StanceType.Common)
+      if (data.StanceType != StanceViewType.none)
         animator.DeleteStance(data.StanceType);
     }
 

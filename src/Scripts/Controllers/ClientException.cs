@@ -1,5 +1,6 @@
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Scripts.Data;
+using SQLite;
 
 namespace Assets.Scripts.Controllers
 {

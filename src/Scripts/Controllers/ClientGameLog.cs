@@ -2,6 +2,7 @@ using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Scripts.Data;
+using SQLite;
 
 namespace Assets.Scripts.Controllers
 {

@@ -2,16 +2,12 @@ using System;
 using System.Linq;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.Abilitys;
 using Assets.Logic.LogicBushido.Data.Cards;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Logic.LogicBushido.Network;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
-using Assets.Scripts.Game;
-using Assets.Scripts.UI.Scripts.UI.MainMenu.ManageDeck;
 using DG.Tweening;
 using UnityEngine;
 

@@ -48,7 +48,7 @@ namespace Assets.Scripts.Controllers
         public GameObject ObjectPrefab;
         HistoryToShow _historyElement;
         public Image UnitImage;
-        public Scripts.Tools.ImageMaskColorChanger UnitMask;
+        public ImageMaskColorChanger UnitMask;
         public RectTransform CardRoot;
         public GameObject CardPrefab;
 

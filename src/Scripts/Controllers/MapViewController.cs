@@ -246,11 +246,11 @@ namespace Assets.Scripts.Controllers
 				// the first.
 				if (GameState.Instance.CurrentRoom.GetMap().CurrentMap.Name.StartsWith("m04"))
 				{
-					gameAudioSourceController.Init("ambient_2").Play();
+					gameAudioSourceController.Init("ambient_2", AudioType.EffectLoop).Play();
 				}
 				else
 				{
-					gameAudioSourceController.Init("ambient_1").Play();
+					gameAudioSourceController.Init("ambient_1", AudioType.EffectLoop).Play();
 				}
 				GameAudioSourceController gameAudioSourceController2 = base.gameObject.AddComponent<GameAudioSourceController>();
 				gameAudioSourceController2.Init("fight_music1", AudioType.BackGroundLoopNoChangeVolume);
@@ -280,7 +280,7 @@ namespace Assets.Scripts.Controllers
 				InitBorderImages(Game.I.Maps.Maps[map.MapDataId]);
 				InitMapImages(Game.I.Maps.Maps[map.MapDataId]);
 				GameAudioSourceController gameAudioSourceController = base.gameObject.AddComponent<GameAudioSourceController>();
-				gameAudioSourceController.Init("ambient_1").Play();
+				gameAudioSourceController.Init("ambient_1", AudioType.EffectLoop).Play();
 				GameAudioSourceController gameAudioSourceController2 = base.gameObject.AddComponent<GameAudioSourceController>();
 				gameAudioSourceController2.Init("fight_music1", AudioType.BackGroundLoopNoChangeVolume);
 				gameAudioSourceController2.AddSound("fight_music2");
@@ -391,11 +391,11 @@ namespace Assets.Scripts.Controllers
 					{
 						if (Objects[i].IsInShadowZone(hex))
 						{
-							Objects[i].SetCursorBehind(value: true);
+							Objects[i].SetCursorBehind(isCursorBehind: true);
 						}
 						else
 						{
-							Objects[i].SetCursorBehind(value: false);
+							Objects[i].SetCursorBehind(isCursorBehind: false);
 						}
 					}
 				}
@@ -419,11 +419,11 @@ namespace Assets.Scripts.Controllers
 					{
 						if (IsMyUnitBehindObject(Objects[i]))
 						{
-							Objects[i].SetUnitBehind(value: true);
+							Objects[i].SetUnitBehind(isUnitBehind: true);
 						}
 						else
 						{
-							Objects[i].SetUnitBehind(value: false);
+							Objects[i].SetUnitBehind(isUnitBehind: false);
 						}
 					}
 				}
@@ -1425,7 +1425,7 @@ namespace Assets.Scripts.Controllers
 		{
 			CellData start = DynamycMap.GetCell(from);
 			CellData goal = DynamycMap.GetCell(to);
-			return new AStarSearch(start, goal, isWalkover: false, isInvalidIsStop: false).ReconstructPath(maxLength);
+			return new AStarSearch(start, goal, ignoreAll: false, tryToLast: false).ReconstructPath(maxLength);
 		}
 
 		internal PathTrack CreatePathByHexes(List<Hex> hexes)
@@ -1466,7 +1466,7 @@ namespace Assets.Scripts.Controllers
 				// With no path, a second search lets invalid cells end the path.
 				if (list.Count == 0)
 				{
-					aStarSearch = new AStarSearch(cell, cell2, isWalkover, isInvalidIsStop: true);
+					aStarSearch = new AStarSearch(cell, cell2, isWalkover, tryToLast: true);
 					list = aStarSearch.ReconstructPath(maxLength);
 				}
 				PathTrack pathTrack = new PathTrack();

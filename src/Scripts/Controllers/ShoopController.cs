@@ -534,7 +534,7 @@ namespace Assets.Scripts.Controllers
             goPool.Clear();
             ShoopCardPrefab.PreorderedCards.Clear();
             List<KeyValuePair<string, string>> list =
-                GameState.Instance.Me.Army.PlayerCards.OrderBy(s => Game.I.Config.Cards[s.Value].CostToPlay)
+                Game.I.Me.Army.PlayerCards.OrderBy(s => Game.I.Config.Cards[s.Value].CostToPlay)
                     .ThenBy(x => x.Value).ToList();
             int counter = 0;
 
@@ -671,7 +671,7 @@ namespace Assets.Scripts.Controllers
             // views that are rebuilt here.
             ShoopUnitPrefab.PreorderedUnits.Clear();
             List<UnitDynamicData> list =
-                GameState.Instance.Me.Army.PlayerUnits.Values.OrderBy(x => Game.I.Config.Units[x.UnitCode].Tier)
+                Game.I.Me.Army.PlayerUnits.Values.OrderBy(x => Game.I.Config.Units[x.UnitCode].Tier)
                     .ThenBy(x => Game.I.Config.Units[x.UnitCode].Name).ToList();
             int c = 0;
             GameObject holder;

@@ -3,7 +3,6 @@ namespace Assets.Scripts.Controllers
     using System;
     using UnityEngine;
     using UI;
-    using ActionHandlers;
     using UnityEngine.UI;
     using DG.Tweening;
     using System.Collections.Generic;

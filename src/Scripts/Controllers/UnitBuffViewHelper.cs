@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Tools;
 using System;
-using Assets.Scripts.Tools.Extensions;
 namespace Assets.Scripts.Controllers
 {
     public class UnitBuffViewHelper : MonoBehaviour

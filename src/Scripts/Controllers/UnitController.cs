@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.Actions;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.Tools;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.AnimationData.AnimationEvents;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Logic.LogicBushido.Views;
 using Assets.Scripts.Common;
@@ -794,7 +793,7 @@ namespace Assets.Scripts.Controllers
                 {
                     // The hex is copied before the field is cleared, so _currentHex never shares
                     // the cleared object.
-                    _currentHex = new Hex(_currentHexToMove);
+                    _currentHex = new Hex(_currentHexToMove.X, _currentHexToMove.Y);
                     _currentHexToMove = null;
                     UpdateZPosition();
                 });
@@ -1185,7 +1184,7 @@ namespace Assets.Scripts.Controllers
             Play("hold");
         }
 
-        internal void DoShowDialog(String text, Single duration)
+        internal void DoShowDialog(String text, float duration)
         {
             // Any earlier dialog coroutine is stopped, so only the most recent text is shown.
             StopAllCoroutines();
@@ -1236,7 +1235,7 @@ namespace Assets.Scripts.Controllers
             }
         }
 
-        private IEnumerator DoShowDialog(Single duration, String text)
+        private IEnumerator DoShowDialog(float duration, String text)
         {
             yield return new WaitForSeconds(duration);
             Dialog.SetActive(true);
@@ -1250,7 +1249,7 @@ namespace Assets.Scripts.Controllers
             StopAllCoroutines();
         }
 
-        private IEnumerator DoHideDialog(Single duration)
+        private IEnumerator DoHideDialog(float duration)
         {
             yield return new WaitForSeconds(duration);
             HideDialog();

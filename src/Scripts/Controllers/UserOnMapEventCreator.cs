@@ -1,25 +1,14 @@
 using System.Linq;
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.Actions;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.Object;
-using Assets.Scripts.Common.TutorialModels;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Core;
-using Assets.Scripts.DailyQuests;
-using Assets.Scripts.DragAndDrop;
-using Assets.Scripts.Map;
-using Assets.Scripts.Map.Target;
 using Assets.Scripts.Tools;
 using DG.Tweening;
-using Assets.Logic.LogicBushido.Data.Template_data;
-using Assets.Logic.LogicBushido.Data.Weapon_data;
-using Assets.Scripts.Additional;
 using Assets.Scripts.Apple;
-using Assets.Scripts.Apple.CrossPlatform;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -879,7 +879,7 @@ namespace Assets.Scripts.Core
             {
                 switch (prodBoosterData.BoosterType)
                 {
-                    case BoosterType.Booster:
+                    case BoosterType.Unit:
                         ShoopController.Instance.ShowBuyBoosterAnimation(boosterData.BoosterId, prodBoosterData.Count);
                         break;
                     case BoosterType.Order:

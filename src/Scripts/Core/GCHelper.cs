@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.ConsoleCommands;
 using UnityEngine;
 
 namespace Assets.Scripts.Core

@@ -7,7 +7,6 @@ using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.GameReplay;
 using Assets.Logic.LogicBushido.Data.Rooms;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Data.Units.Enum;
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.MapTokens;
@@ -17,9 +16,7 @@ using Assets.Scripts.Common.UnitAnimation;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Campaign;
-using Assets.Scripts.Controllers.UI.CharInfo;
 using Assets.Scripts.Controllers.UI.Loader;
-using Assets.Scripts.CutScenes;
 using Assets.Scripts.Data;
 using DG.Tweening;
 using UnityEngine;
@@ -229,7 +226,7 @@ namespace Assets.Scripts.Core
 
 		public void UpdateTimeLine()
 		{
-			TimeLineController.Instance.UpdateTimeLine();
+			Controllers.TimeLineController.Instance.UpdateTimeLine();
 		}
 		
 		public void FinishBattle()

@@ -9,7 +9,6 @@ using Assets.Logic.LogicBushido.Data.Rooms;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.MapTokens;
-using Assets.Scripts.MapObjects;
 using UnityEngine;
 
 namespace Assets.Scripts.Core

@@ -4,8 +4,6 @@ using Assets.Logic.LogicBushido.Data.Rooms;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Logic.LogicBushido.Views;
-using Assets.Logic.LogicBushido.Views.MapViews;
-using Assets.Logic.MapCreator;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Campaign;

@@ -338,8 +338,8 @@ namespace Assets.Scripts.Core
             Debug.LogError("Reconnected from game");
             if (GameState.Instance.CurrentRoom != null)
             {
-                // After a rejoin from the Game scene this client sends Init with its own id.
-                GameState.Instance.ActionSender.SendAction(ActionType.Init, new StringParams() { Param = GameState.Instance.MyId });
+                // After a rejoin from the Game scene this client sends IWasReconnected with its own id.
+                GameState.Instance.ActionSender.SendAction(ActionType.IWasReconnected, new StringParams() { Param = GameState.Instance.MyId });
             }
         }
     }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using SQLite4Unity3d;
+using SQLite;
 using UnityEngine;
 
 namespace Assets.Scripts.Data {

@@ -1,15 +1,13 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Logic.LogicBushido.Data.Rooms;
-using Assets.Logic.LogicBushido.Data.Strategy;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.MapTokens;
 using Assets.Logic.LogicBushido.SinglePlayer;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Logic.LogicBushido.Views;
-using Pathfinding;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Tools;
@@ -17,7 +15,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Data.SinglePlayer;
 
 namespace Assets.Scripts.Data
 {
@@ -547,7 +544,7 @@ namespace Assets.Scripts.Data
             // From normal difficulty upward the unit gets a very large experience value, which in
             // effect maxes it out. Hard also raises its quality to Rare and Insane to Legend.
             // Below normal the payload's unit is left unchanged.
-            if ((int) dificulty >= (int) Dificulty.normal)
+            if ((int) dificulty >= (int) Dificulty.Normal)
             {
                 d.UnitDynamic.Experience = 9999999;
                 if (dificulty == Dificulty.Hard)

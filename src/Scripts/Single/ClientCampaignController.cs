@@ -5,7 +5,7 @@ using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.BotComponents;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.SinglePlayer;
 using Assets.Logic.LogicBushido.SinglePlayer.AI;
@@ -121,13 +121,13 @@ namespace Assets.Scripts.Single
         }
         private void StartNewRound()
         {
-            GameState.Instance.ActionSender.SendAction(ActionType.NextRound, new IntParams { Param = 0 });
+            GameState.Instance.ActionSender.SendAction(ActionType.StartNewRound, new IntParams { Param = 0 });
         }
 
         private IEnumerator StartNewRoundCorotine()
         {
             yield return new WaitForSeconds(2);
-            GameState.Instance.ActionSender.SendAction(ActionType.NextRound, new IntParams { Param = 0 });
+            GameState.Instance.ActionSender.SendAction(ActionType.StartNewRound, new IntParams { Param = 0 });
         } 
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace Assets.Scripts.Single
                 {
                     GameState.Instance.ActionSender.SendAction(pair.Item1, pair.Item2);
                     // The next round is only requested when the action left the same unit
-                    // selected. Otherwise the action itself ended the turn, and a second NextRound
+                    // selected. Otherwise the action itself ended the turn, and a second StartNewRound
                     // would skip a turn.
                     if (curUnit.Equals(GameState.Instance.CurrentRoom.SelectedUnit))
                     {
@@ -179,7 +179,7 @@ namespace Assets.Scripts.Single
                 {
                     // When the AI finds no action, the round is ended anyway so the game never
                     // stalls on the opponent.
-                    GameState.Instance.ActionSender.SendAction(ActionType.NextRound, new IntParams { Param = 0 });
+                    GameState.Instance.ActionSender.SendAction(ActionType.StartNewRound, new IntParams { Param = 0 });
                 }
             }
             else

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Settings;
-using Assets.Scripts.Controllers.Elements;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Tools;
 using Steamworks;

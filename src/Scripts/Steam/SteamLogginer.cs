@@ -3,7 +3,6 @@ using UnityEngine;
 using Assets.Logic.JSONObject;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Network.ValviliaEvents.Outgoing.Account;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Lobby;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Helpers;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using GooglePlayGames;

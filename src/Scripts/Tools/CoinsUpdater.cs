@@ -1,6 +1,5 @@
 using Assets.Logic.LogicBushido.Data;
 using UnityEngine;
-using Assets.Logic.LogicBushido.Helpers.Extentions;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Tools

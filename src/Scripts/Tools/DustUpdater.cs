@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Helpers.Extentions;
 using UnityEngine;
 using UnityEngine.UI;
 

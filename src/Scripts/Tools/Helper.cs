@@ -414,7 +414,7 @@ namespace Assets.Scripts.Tools
             return Game.I.Config.Localization.Text[key][Game.I.Settings.Localization];
         }
 
-        public static Color Parse(string hexstring)
+        public static Color Parse(this string hexstring)
         {
             // Accepts "#RRGGBB", "0xRRGGBB" or "RRGGBB"; alpha is always 255, and non-hex digits
             // throw from byte.Parse.
@@ -533,6 +533,16 @@ namespace Assets.Scripts.Tools
             root.DOKill(false);
             root.DOLocalMoveX(root.localPosition.x - direction * (rect.rect.width + offset),
                 animationSpeed);
+        }
+
+        public static void AddLocalPosX(this Transform root, float x)
+        {
+            root.localPosition = new Vector3(root.localPosition.x + x, root.localPosition.y, root.localPosition.z);
+        }
+
+        public static void AddLocalPosY(this Transform root, float y)
+        {
+            root.localPosition = new Vector3(root.localPosition.x, root.localPosition.y + y, root.localPosition.z);
         }
 
         public static Vector3 GetVector3(Vec2 vec2)

@@ -112,7 +112,7 @@ namespace Assets.Scripts.Tools
                 // Reached once the step counter passes the last step; the window is loaded before
                 // its controller is shown.
                 WindowManager.Instance.Load(WindowManager.WindowName.ReplayRatingWindow);
-                ReplayRaitingWindowController.Instance.Show(ReplayWindowController.CurrentMetaReplay);
+                ReplayRaitingWindowController.Instance.Show(ReplayWindowController.CurrentMetaReplay, null);
             }
         }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.SceneLogic.UI;
 using Assets.Logic.LogicBushido.Map;
 
 namespace Assets.Scripts.Tools

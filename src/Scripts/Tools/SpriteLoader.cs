@@ -1,5 +1,4 @@
 using Assets.Scripts.Core;
-using Assets.Scripts.SceneLogic;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using System;
-using Assets.Scripts.SceneLogic.UI;
 using UnityEngine;
-using Modifiers = Assets.Scripts.Initialisation.Config.Modifiers;
 
 namespace Assets.Scripts.Tools
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers.UI.Lobby;
-using Assets.Scripts.ServerConstractor.DataClasses.Units;
 using Assets.Scripts.Tools;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Abilities;
-using Assets.Logic.LogicBushido.Configs;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Scripts.Controllers.UI;

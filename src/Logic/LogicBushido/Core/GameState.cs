@@ -39,7 +39,8 @@ namespace Assets.Logic.LogicBushido.Core{
             SearchApponent,
             BlockClick,
             UnitTest,
-            Replay
+            Replay,
+            None
         }
 
         public static int GAME_VERSION = 7;

@@ -367,6 +367,10 @@ namespace Assets.Logic.LogicBushido.Data
                 public float Duration;
 
                 public string Text;
+
+                public float AddX;
+
+                public float AddY;
             }
         }
 

@@ -28,6 +28,7 @@ namespace Assets.Logic.LogicBushido.Interfaces
         void SwitchWarband(int warbandId);
         void SaveCampaignProgress(RoomBushido.SingleGameData roomData);
         void ResetCampaignProgress(int campaignId);
+        void SaveSelectedCampaign(int selectedCampaign);
         void BuyBooster(string boosterId, TypePurchase typePurchase);
         void BuyBoosterForReal(string boosterName, string receipt);
         void ActivateBooster(string boosterId);

@@ -1,7 +1,6 @@
 using Assets.Logic.LogicBushido.Map;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Controllers.BaseControllers;
 
 namespace Assets.Scripts.Common.UnitAnimation
 {

@@ -1,7 +1,6 @@
 using Assets.Logic.LogicBushido.BuffView;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Controllers.BaseControllers;
 
 namespace Assets.Scripts.Common.UnitAnimation
 {

@@ -2,7 +2,6 @@ using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.MapTokens;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Controllers.BaseControllers;
 
 namespace Assets.Scripts.Common.UnitAnimation
 {

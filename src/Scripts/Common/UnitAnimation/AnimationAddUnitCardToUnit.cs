@@ -1,6 +1,5 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Controllers.BaseControllers;
 
 namespace Assets.Scripts.Common.UnitAnimation
 {

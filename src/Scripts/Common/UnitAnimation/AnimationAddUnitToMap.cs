@@ -2,7 +2,6 @@ using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Controllers.BaseControllers;
 
 namespace Assets.Scripts.Common.UnitAnimation
 {

@@ -1,6 +1,5 @@
 using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Controllers.BaseControllers;
 using Assets.Scripts.Controllers.UI;
 
 namespace Assets.Scripts.Common.UnitAnimation

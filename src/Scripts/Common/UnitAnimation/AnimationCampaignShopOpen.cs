@@ -1,5 +1,4 @@
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Controllers.BaseControllers;
 using Assets.Scripts.Controllers.UI;
 
 namespace Assets.Scripts.Common.UnitAnimation

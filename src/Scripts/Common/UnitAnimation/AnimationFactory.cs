@@ -27,7 +27,7 @@ namespace Assets.Scripts.Common.UnitAnimation
         /// Returns null for any type without a case below, so callers must handle a missing
         /// animation. Unused parameters may be null and are ignored by that case.
         /// </summary>
-        public virtual IAnimation GetAnimation(AnimationType type, object param1, object param2, object param3, object param4)
+        public virtual IAnimation GetAnimation(AnimationType type, object param1, object param2 = null, object param3 = null, object param4 = null)
         {
             // Arguments arrive either packed, and are unpacked with DeSerialize to the type each
             // constructor needs, or already as plain objects and are cast directly; mixing the two

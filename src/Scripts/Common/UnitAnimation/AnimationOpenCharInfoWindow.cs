@@ -1,7 +1,6 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
-using Assets.Scripts.Controllers.UI.Decorators;
 using UnityEngine;
 
 namespace Assets.Scripts.Common.UnitAnimation

@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.TutorialLogic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using UnityEngine;

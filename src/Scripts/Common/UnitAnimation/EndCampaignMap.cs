@@ -4,11 +4,9 @@ using Assets.Logic.LogicBushido.Views;
 using Assets.Scripts.Controllers;
 using UnityEngine;
 using DG.Tweening;
-using Assets.Logic.LogicBushido.Data.Abilities;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Controllers.UI;
 using Assets.Logic.LogicBushido.Action;
-using Assets.Scripts.Network;
 
 namespace Assets.Scripts.Common.UnitAnimation
 {

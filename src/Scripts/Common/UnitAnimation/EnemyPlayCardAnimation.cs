@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Data.Cards;
-using Assets.Logic.LogicBushido.Data.Players;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Scripts.Common.UI.Statistic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 

@@ -1,4 +1,4 @@
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 

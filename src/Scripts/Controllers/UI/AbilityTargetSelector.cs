@@ -4,9 +4,7 @@ using System.Linq;
 using Assets.Logic.LogicBushido.AbilityTargeters;
 using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.Action;
-using Assets.Logic.LogicBushido.Action.ActionUseCard;
-using Assets.Logic.LogicBushido.Actions;
-using Assets.Logic.LogicBushido.Controllers;
+using static Assets.Logic.LogicBushido.Action.ActionUseCard;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Cards;
@@ -66,9 +64,9 @@ namespace Assets.Scripts.Controllers.UI
                 _firstClickOnHex = null;
 
                 PrepareParams(card, cardGO);
-                // Self-target cards skip selection. With selectTarget they are sent at once;
+                // No-target cards skip selection. With selectTarget they are sent at once;
                 // without it only the affected units are highlighted.
-                if (Game.I.Config.Cards[card.StaticId].CardTargetType != CardTargetType.Self)
+                if (Game.I.Config.Cards[card.StaticId].CardTargetType != CardTargetType.NoTargetSelect)
                 {
                     if (!selectTarget)
                     {

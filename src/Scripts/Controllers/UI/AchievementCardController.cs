@@ -3,7 +3,6 @@ using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Tools;
 using UnityEngine.UI;
-using Assets.Logic.LogicBushido.Constants;
 
 namespace Assets.Scripts.Controllers.UI
 {

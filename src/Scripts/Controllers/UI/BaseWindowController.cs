@@ -3,7 +3,6 @@ using Assets.Logic.LogicBushido.Core;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using UnityEngine;
 using UnityEngine.UI;
 

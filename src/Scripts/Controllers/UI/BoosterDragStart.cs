@@ -62,7 +62,7 @@ namespace Assets.Scripts.Controllers.UI
                             Destroy(_go);            
                         });
                     }
-                    else if (BoosterType == BoosterType.Booster)
+                    else if (BoosterType == BoosterType.Unit)
                     {
                         ShoopController.Instance.SetBoosterDragging(true);
                         _go.transform.DOLocalMove(new Vector3(MiddleMarker.transform.localPosition.x - 100, MiddleMarker.transform.localPosition.y + 110, MiddleMarker.transform.localPosition.z), 0.4f).OnComplete(() =>
@@ -173,7 +173,7 @@ namespace Assets.Scripts.Controllers.UI
                 {
                     Helper.SetGlobalRaycastBlock(true);
                     _go.transform.DOLocalMove(new Vector3(MiddleMarker.transform.localPosition.x - 100, MiddleMarker.transform.localPosition.y + 110, MiddleMarker.transform.localPosition.z), 0.3f).OnComplete(()=>{
-                        if (BoosterType == BoosterType.Booster)
+                        if (BoosterType == BoosterType.Unit)
                         {
                             ShoopController.Instance.OpenBooster();
                         }

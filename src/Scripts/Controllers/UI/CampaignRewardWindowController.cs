@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.CampaignMisisionReward;
+using static Assets.Logic.LogicBushido.Data.CampaignMisisionReward;
 using Assets.Logic.LogicBushido.Data.GetterData;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Logic.LogicBushido.Views;

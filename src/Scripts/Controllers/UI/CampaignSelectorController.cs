@@ -1,5 +1,5 @@
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI.Campaign;
 using Assets.Scripts.Controllers.UI.Lobby;
@@ -28,7 +28,7 @@ namespace Assets.Scripts.Controllers.UI
 
         public void FillTexts()
         {
-            Campaign camp = CampaignController.I.SelectedCampaign;
+            CampaignData.Campaign camp = CampaignController.I.SelectedCampaign;
             // Localization keys are built as the campaign name plus "_name" or "_description".
             Title.text = Helper.GetLocalizationString(camp.CampaignName + "_name");
             Description.text = Helper.GetLocalizationString(camp.CampaignName + "_description");

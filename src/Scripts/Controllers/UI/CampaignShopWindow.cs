@@ -121,7 +121,7 @@ namespace Assets.Scripts.Controllers.UI
                         _room.CampaignHelper.CurrentMission.PlayerData.Units.First().Value.UnitDynamic.AddUnitCard(item.CardCode);
                         break;
                     case ItemType.ReviveUnit:
-                        CampainUnitData res = new CampainUnitData();
+                        CampaignData.CampainUnitData res = new CampaignData.CampainUnitData();
                         res.UnitDynamic = item.Unit;
                         res.UnitHex = new global::Assets.Logic.LogicBushido.Map.Hex(0, 0);
                         _room.CampaignHelper.ReviveUnit(res);

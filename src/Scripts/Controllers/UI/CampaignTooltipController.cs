@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Tools;
@@ -82,7 +82,7 @@ namespace Assets.Scripts.Controllers.UI
             if (!Game.I.Campaigns.CampaignsList.Any(x => x.CampaignId == CampaignId))
                 return;
 
-            Campaign camp = Game.I.Campaigns.CampaignsList.First(x => x.CampaignId == CampaignId);
+            CampaignData.Campaign camp = Game.I.Campaigns.CampaignsList.First(x => x.CampaignId == CampaignId);
             Name.text = Helper.GetLocalizationString(camp.CampaignName + "_name");
             Description.text = Helper.GetLocalizationString(camp.CampaignName + "_description");
 

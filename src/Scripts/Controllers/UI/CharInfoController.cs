@@ -6,7 +6,6 @@ using Assets.Logic.LogicBushido.BuffView;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Map;
-using Assets.Scripts.Controllers.Data;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;
@@ -329,7 +328,7 @@ namespace Assets.Scripts.Controllers.UI {
                 if (AbilityFactory.IsAbilityViewIgnore(card)) {
                     continue;
                 }
-                FillAbilityDescription(AbilityFactory.GetAbility(card));
+                FillAbilityDescription(AbilityFactory.GetAbility(card, null));
                 if (!_abilitiesInited) {
                     _abilitiesInited = true;
                 }
@@ -341,7 +340,7 @@ namespace Assets.Scripts.Controllers.UI {
                 if (AbilityFactory.IsAbilityViewIgnore(card)) {
                     continue;
                 }
-                FillAbilityDescription(AbilityFactory.GetAbility(card), true);
+                FillAbilityDescription(AbilityFactory.GetAbility(card, null), true);
                 if (!_abilitiesInited) {
                     _abilitiesInited = true;
                 }
@@ -356,7 +355,7 @@ namespace Assets.Scripts.Controllers.UI {
             // The buffs come from the map's own copy of the unit, looked up by UniqId, and not
             // from _currentUnit.
             foreach (var buff in GameState.Instance.DynamycMap.GetUnitByUniqId(_currentUnit.UniqId).BuffViewDatas) {
-                FillBuffDebuffDescription(AbilityFactory.GetAbility(buff.AbilityType));
+                FillBuffDebuffDescription(AbilityFactory.GetAbility(buff.AbilityType, null));
                 if (!_effectsInited) {
                     _effectsInited = true;
                 }

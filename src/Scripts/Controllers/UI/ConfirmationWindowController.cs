@@ -1,6 +1,5 @@
 using System;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Scripts.Controllers.Data;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,6 +1,5 @@
 using System;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Scripts.Controllers.Data;
 using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Assets.Logic.LogicBushido.Data.Cards;
-using Assets.Logic.LogicBushido.Data.Others;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Scripts.Views;
 

@@ -34,7 +34,7 @@ namespace Assets.Scripts.Controllers.UI
         {
             Instance = this;
             // Audio source is added at runtime, so each Awake adds another component.
-            _openBoosterAudio = gameObject.AddComponent<GameAudioSourceController>().Init("busters");
+            _openBoosterAudio = gameObject.AddComponent<GameAudioSourceController>().Init("busters", AudioType.EffectOnce);
         }
 
         #endregion

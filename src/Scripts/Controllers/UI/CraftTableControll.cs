@@ -31,7 +31,7 @@ namespace Assets.Scripts.Controllers.UI
         private void Awake()
         {
             Instance = this;
-            _openBoosterAudio = gameObject.AddComponent<GameAudioSourceController>().Init("busters");
+            _openBoosterAudio = gameObject.AddComponent<GameAudioSourceController>().Init("busters", AudioType.EffectOnce);
         }
 
         #endregion

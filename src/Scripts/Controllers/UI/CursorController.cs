@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Scripts.InfoCards;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;
@@ -65,7 +65,7 @@ namespace Assets.Scripts.Controllers.UI
             {
                 yield return new WaitForSeconds(text.Duration);
                 Text.transform.localPosition = _startTextPosition;
-                Text.text = Helper.GetLocalizationString(text.Value);
+                Text.text = Helper.GetLocalizationString(text.Text);
                 // Lifts the caption by its own height plus 50, then applies the per-text AddX and
                 // AddY offsets.
                 Text.transform.AddLocalPosY(Text.rectTransform.sizeDelta.y + 50);

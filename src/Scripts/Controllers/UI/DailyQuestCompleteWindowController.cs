@@ -1,5 +1,5 @@
 using System;
-using Assets.Logic.LogicBushido.Etc;
+using Assets.Logic.LogicBushido.Core;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using UnityEngine;
@@ -69,7 +69,7 @@ namespace Assets.Scripts.Controllers.UI
                 // Resets the scale because SetParent without false keeps the world scale.
                 go.transform.localScale = new Vector3(1,1);
                 Show();
-                _levelups.Play(null);
+                _levelups.Play();
             }
             catch (Exception ex)
             {

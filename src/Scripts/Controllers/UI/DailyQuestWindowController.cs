@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.Data.Game;
+using Game = Assets.Logic.LogicBushido.Data.Game;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using Assets.Scripts.Views;

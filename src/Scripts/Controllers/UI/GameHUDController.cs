@@ -104,14 +104,14 @@ namespace Assets.Scripts.Controllers.UI
                 // surrender without reply is sent.
                 if (GameState.Instance.CurrentRoom.IsMyTurn() || GameState.Instance.LeaveInfo.EnemyLeave)
                 {
-                    GameState.Instance.ActionSender.SendAction(ActionType.ICantAnswerOnSurrender, new StringParams
+                    GameState.Instance.ActionSender.SendAction(ActionType.Surrender, new StringParams
                     {
                         Param = GameState.Instance.MyId
                     });
                 }
                 else
                 {
-                    GameState.Instance.ActionSender.SendAction(ActionType.ICanAnswerOnSurrender, new StringParams
+                    GameState.Instance.ActionSender.SendAction(ActionType.IWantSurrender, new StringParams
                     {
                         Param = GameState.Instance.MyId
                     });
@@ -121,7 +121,7 @@ namespace Assets.Scripts.Controllers.UI
                      Assets.Logic.LogicBushido.Data.CampaignType.PVEEvent)
             {
                 GameState.Instance.CurrentRoom.IWantSurrender();
-                GameState.Instance.ActionSender.SendAction(ActionType.ICantAnswerOnSurrender, new StringParams
+                GameState.Instance.ActionSender.SendAction(ActionType.Surrender, new StringParams
                 {
                     Param = GameState.Instance.MyId
                 });

@@ -1,6 +1,5 @@
 using System;
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.Core.Localization;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,9 +1,7 @@
 using JetBrains.Annotations;
 using UnityEngine;
 using System.Security.Policy;
-using Assets.Scripts.Controllers.Game;
 using Assets.Scripts.Controllers.UI.Lobby;
-using Assets.Scripts.Multyplayer;
 using Assets.Scripts.Steam;
 using Assets.Scripts.Tools;
 using DG.Tweening;

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Controllers.Game;
 using Assets.Logic.LogicBushido.Core;
 using DG.Tweening;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using Assets.Logic.LogicBushido.Core;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,7 +37,7 @@ namespace Assets.Scripts.Controllers.UI
             }
         }
 
-        public void Show(Campaign campaign) {
+        public void Show(Assets.Logic.LogicBushido.Data.CampaignData.Campaign campaign) {
             try
             {
                 // The sprite name puts the id in at least two digits, so id 3 gives

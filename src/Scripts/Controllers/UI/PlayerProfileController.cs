@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Units;
 using Assets.Scripts.Controllers.UI.Lobby;
 using DG.Tweening;
 using UnityEngine;

@@ -32,8 +32,8 @@ namespace Assets.Scripts.Controllers.UI
 
             QuestImage.sprite = BushidoAssetManager.Instance.GetSprite(Game.I.QuestData.QuestsTypes.First(x => x.Type == questStaticData.Type).ImageName);
 
-            // Starter help appears for linear-match quests except this one quest id.
-            if (questStaticData.Type == DailyQuestType.PlayLinearMatches && questStaticData.QuestId != "5926e742a1d5711d647ea1e2")
+            // Starter help appears for starter quests except this one quest id.
+            if (questStaticData.Type == QuestType.Start && questStaticData.QuestId != "5926e742a1d5711d647ea1e2")
             {
                 StartQuestHelpButton.SetActive(true);
                 StarterQuestHelpController.Init(quest);

@@ -1,8 +1,6 @@
 using System;
 using Assets.Logic.LogicBushido.DailyQuests;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Net.Response;
-using Assets.Scripts.Controllers.GameBlock;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.Assertions;

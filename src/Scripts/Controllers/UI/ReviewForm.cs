@@ -91,7 +91,7 @@ namespace Assets.Scripts.Controllers.UI
 
             GameState.Instance.Emiter.SendReview(this.SubjectField.text, this.MessageField.text);
             Hide();
-            WindowController.I.Show(label: "Спасибо за ваш отзыв!", message: "Вы успешно отправили отзыв. Спасибо за ваше участие!");
+            WindowController.I.Show(titleText: "Спасибо за ваш отзыв!", messageText: "Вы успешно отправили отзыв. Спасибо за ваше участие!");
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Assets.Scripts.Controllers.UI
 
             // Art and help text share the queue position as a two-digit key, so position 3 gives
             // "starterquest_03" and "sq_03_help".
-            var sprite = BushidoAssetManager.Instance.GetSprite("starterquest_{0:00}".Fmt(quest_static.QueuePosition));
+            var sprite = BushidoAssetManager.Instance.GetSprite(string.Format("starterquest_{0:00}", quest_static.QueuePosition));
 
             // Without art the image and small dialog are hidden, and the help text goes in the
             // large dialog instead.
@@ -35,12 +35,12 @@ namespace Assets.Scripts.Controllers.UI
                 Dialog.gameObject.SetActive(false);
                 Image.gameObject.SetActive(false);
                 DialogBig.gameObject.SetActive(true);
-                DialogBig.text = Helper.GetLocalizationString("sq_{0:00}_help".Fmt(quest_static.QueuePosition));
+                DialogBig.text = Helper.GetLocalizationString(string.Format("sq_{0:00}_help", quest_static.QueuePosition));
             }
             else
             {
                 Image.sprite = sprite;
-                Dialog.text = Helper.GetLocalizationString("sq_{0:00}_help".Fmt(quest_static.QueuePosition));
+                Dialog.text = Helper.GetLocalizationString(string.Format("sq_{0:00}_help", quest_static.QueuePosition));
             }
         }
     }

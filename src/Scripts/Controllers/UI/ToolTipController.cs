@@ -9,10 +9,7 @@ using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Tools;
 using Assets.Scripts.Controllers.UI.Campaign;
 using System.Linq;
-using Assets.Scripts.Controllers.Tutorial;
-using Assets.Scripts.Tools.Controls;
 using System.Collections;
-using Assets.Scripts.Controllers.UI.Arena;
 
 namespace Assets.Scripts.Controllers.UI
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Logic.LogicBushido.Core;
 using System;
-using Assets.Scripts.Tools.Controls;
 using UnityEngine.EventSystems;
 // ReSharper disable CheckNamespace
 // ReSharper disable InvertIf

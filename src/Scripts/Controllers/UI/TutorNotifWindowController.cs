@@ -3,7 +3,6 @@ using System.Linq;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Controllers.UI.Campaign;
-using Assets.Scripts.Controllers.UI.Other;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Data.WarbandData;
+using static Assets.Logic.LogicBushido.Data.WarbandData;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Controllers.UI.UIInterfaces;
 using Assets.Scripts.Tools;

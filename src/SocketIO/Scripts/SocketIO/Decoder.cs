@@ -30,7 +30,7 @@ namespace Assets.SocketIO.Scripts.SocketIO
                 int engineRaw = Int32.Parse(str.Substring(index, 1));
                 packet.enginePacketType = (EnginePacketType)engineRaw;
 
-                if (engineRaw == (int)PacketTypes.MESSAGE)
+                if (engineRaw == (int)EnginePacketType.MESSAGE)
                 {
                     int socketRaw = Int32.Parse(str.Substring(++index, 1));
                     packet.socketPacketType = (SocketPacketType)socketRaw;

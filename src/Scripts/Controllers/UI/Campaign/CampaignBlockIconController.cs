@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Enums;
 using Assets.Scripts.Controllers.UI.UIInterfaces;
 using System.Linq;
 using UnityEngine;

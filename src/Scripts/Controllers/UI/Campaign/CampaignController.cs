@@ -5,7 +5,7 @@ using System.Linq;
 using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Logic.LogicBushido.SinglePlayer;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Controllers.UI.Loader;
@@ -21,6 +21,8 @@ using UnityEngine.UI;
 
 namespace Assets.Scripts.Controllers.UI.Campaign
 {
+	using Campaign = Assets.Logic.LogicBushido.Data.CampaignData.Campaign;
+
 	public class CampaignController : MonoBehaviour
 		{
 		public int OpenedCampaignId; // Хранит кампанию которая открыта последней
@@ -651,7 +653,7 @@ namespace Assets.Scripts.Controllers.UI.Campaign
         {
             // Если это мап не кактус квест
             var campaign = Game.I.Campaigns.CampaignsList[SelectedCampaignId];
-            if (campaign.CampaignType == CampaignType.PVE)
+            if (campaign.CampaignType == CampaignType.PVEEvent)
             {
                 return true;
             }

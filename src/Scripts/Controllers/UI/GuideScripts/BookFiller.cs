@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Logic.LogicBushido.JsonDotNet.Source.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -58,8 +57,8 @@ namespace Assets.Scripts.Controllers.UI.GuideScripts
                 // way each guide page adds exactly two pages, which keeps the i*2 numbering.
                 if (_spreadPages.Any(x => x == i))
                 {
-                    _book.AddPage(Instantiate(SpreadLobbyLeft[_spreadPages.IndexOf(i)], PageParent.transform, false));
-                    _book.AddPage(Instantiate(SpreadLobbyRight[_spreadPages.IndexOf(i)], PageParent.transform, false));
+                    _book.AddPage(Instantiate(SpreadLobbyLeft[System.Array.IndexOf(_spreadPages, i)], PageParent.transform, false));
+                    _book.AddPage(Instantiate(SpreadLobbyRight[System.Array.IndexOf(_spreadPages, i)], PageParent.transform, false));
                 }
                 else
                 {

@@ -1,6 +1,6 @@
 using System.Linq;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Scripts.Controllers.UI.Campaign;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;

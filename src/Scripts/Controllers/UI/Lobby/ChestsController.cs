@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.Messages.Command;
 using Assets.Logic.LogicBushido.Data.Shop;
 using Assets.Logic.LogicBushido.Data.Units;
 using Assets.Scripts.Controllers.UI.Shop;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Metrica;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Metrica;
 using Assets.Scripts.Tools;
 using System.Collections;
 using UnityEngine;

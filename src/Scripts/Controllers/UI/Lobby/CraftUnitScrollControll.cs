@@ -1,7 +1,6 @@
 using System.Linq;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Tools;
-using Assets.Scripts.Tools.Audio;
 
 namespace Assets.Scripts.Controllers.UI.Lobby
 {

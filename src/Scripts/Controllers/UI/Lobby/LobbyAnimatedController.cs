@@ -1,7 +1,6 @@
 using System;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Controllers.UI.Campaign;
-using Assets.Scripts.Controllers.UI.Tutorial;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using DG.Tweening;
@@ -61,7 +60,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 
 		public void PlayApplyAudio()
 		{
-			_applyAudio.Play(null);
+			_applyAudio.Play();
 		    // Tells the next Hide to skip the close sound, so applying plays one sound instead of
 		    // two.
 		    _applayWithClose = true;
@@ -94,7 +93,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 			{
 				return;
 			}
-			_openWindowAudio.Play(null);
+			_openWindowAudio.Play();
 			MainMenuController.I.ToggleControlls();
 			PlayerProfileController.I.Hide();
 			LobbyController.I.ShowControlElements(ShowButtonControlls, ShowWarbandSelector);
@@ -147,7 +146,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 			}
 			if (!_applayWithClose)
 			{
-				_closeWindowAudio.Play(null);
+				_closeWindowAudio.Play();
 			}
 			// Reset on every non-silent hide, so an apply only silences the hide that follows it.
 			_applayWithClose = false;

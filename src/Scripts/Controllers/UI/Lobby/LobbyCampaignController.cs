@@ -1,6 +1,6 @@
 using Assets.Logic.LogicBushido;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.CampaignData;
+using static Assets.Logic.LogicBushido.Data.CampaignData;
 using Assets.Scripts.Controllers.UI.Campaign;
 using Assets.Scripts.Tools;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.Drops;
 using Assets.Scripts.Tools;
 using DG.Tweening;
 using UnityEngine;

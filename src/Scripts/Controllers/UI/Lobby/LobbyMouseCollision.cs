@@ -1,4 +1,3 @@
-using Assets.Scripts.Controllers.UI.MainMenu;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

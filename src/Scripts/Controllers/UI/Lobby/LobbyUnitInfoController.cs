@@ -3,7 +3,7 @@ using System.Linq;
 using Assets.Logic.LogicBushido.Abilities;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.Units;
-using Assets.Logic.LogicBushido.Data.WarbandData;
+using static Assets.Logic.LogicBushido.Data.WarbandData;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;

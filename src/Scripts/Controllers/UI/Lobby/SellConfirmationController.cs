@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.GameItem;
-using Assets.Logic.LogicBushido.Data.WarbandData;
+using static Assets.Logic.LogicBushido.Data.GameItem;
+using static Assets.Logic.LogicBushido.Data.WarbandData;
 using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;
@@ -103,7 +103,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 				this.ConfirmButton2.onClick.AddListener(
 					delegate
 					{
-						_gameAudioSourceController.Play(null);
+						_gameAudioSourceController.Play();
 						// When more than two cards share this card's config value, the sale goes
 						// through the extra-card path instead of breaking the item.
 						if (type == GameItem.Type.CARD && Game.I.Me.Army.PlayerCards.Count(x => x.Value.Equals(Game.I.Me.Army.PlayerCards[uniqId])) > 2)
@@ -137,7 +137,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 		    ConfirmButton2.onClick.AddListener(
 				delegate
 				{
-					_gameAudioSourceController.Play(null);
+					_gameAudioSourceController.Play();
 					actionOnSell.Invoke();
 					base.Hide();
 				});

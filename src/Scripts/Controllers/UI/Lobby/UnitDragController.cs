@@ -1,6 +1,6 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.WarbandData;
+using static Assets.Logic.LogicBushido.Data.WarbandData;
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Scripts.Tools;
 using DG.Tweening;

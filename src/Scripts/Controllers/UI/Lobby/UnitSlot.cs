@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Data.WarbandData;
+using static Assets.Logic.LogicBushido.Data.WarbandData;
 using Assets.Scripts.Tools;
 using DG.Tweening;
 using UnityEngine;

@@ -5,11 +5,8 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Controllers.UI.Loader;
 
 using Logic = Assets.Logic.LogicBushido;
-using Data = Assets.Logic.LogicBushido.Data;
 using Core = Assets.Logic.LogicBushido.Core;
 
-using Auth;
-using Assets.Scripts.Social;
 
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,12 +16,12 @@ using UnityEngine.UI;
 using Assets.Scripts.Tools;
 using System;
 using Assets.Scripts.Apple;
-using Assets.Scripts.Atribution;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.JsonDotNet.Source.Utilities;
 
 namespace Assets.Scripts.Controllers.UI.Setting
 {
+    using Data = Assets.Logic.LogicBushido.Data;
+
     class SettingController : MonoBehaviour
     {
         public enum Mode
@@ -362,13 +359,13 @@ namespace Assets.Scripts.Controllers.UI.Setting
         {
             GameAudioSourceController.CheckSound();
             // Plays the mark sound as feedback after the audio check.
-            _markAudio.Play(null);
+            _markAudio.Play();
         }
 
         public void CheckMusic()
         {
             GameAudioSourceController.CheckMusic();
-            _markAudio.Play(null);
+            _markAudio.Play();
         }
 
         public void CheckEmotion()
@@ -433,8 +430,8 @@ namespace Assets.Scripts.Controllers.UI.Setting
         {
             // Steps from the current entry and wraps at both ends. With 4 entries, index 3 plus 1
             // gives 4, and 4 % 4 is 0. Index 0 minus 1 gives -1, which is reset to 3. If the
-            // current size is not listed, IndexOf returns -1, so Next lands on 0.
-            resolutionIndex = availableResolutions.IndexOf(x => x.width == Game.I.Settings.ResolutionWidth && x.height == Game.I.Settings.ResolutionHight) + count;
+            // current size is not listed, FindIndex returns -1, so Next lands on 0.
+            resolutionIndex = availableResolutions.FindIndex(x => x.width == Game.I.Settings.ResolutionWidth && x.height == Game.I.Settings.ResolutionHight) + count;
             if (resolutionIndex < 0)
             {
                 resolutionIndex = availableResolutions.Count - 1;                

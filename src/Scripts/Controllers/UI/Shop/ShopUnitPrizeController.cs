@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Logic.LogicBushido.Data;
-using Assets.Logic.LogicBushido.Shop;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Tools;
 using UnityEngine;
