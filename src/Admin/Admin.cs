@@ -59,6 +59,7 @@ namespace Assets.Admin
 
             MapEditorSocket.On("StaticData", OnGetStaticData);
             MapEditorSocket.On("ConnectionOpen", ConnectionOppened);
+            MapEditorSocket.On("MapSaved", MapSaved);
         }
 
         public void ConnectionOppened(SocketIOEvent e)

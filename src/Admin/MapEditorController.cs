@@ -420,8 +420,8 @@ namespace Assets.Admin
             var pos = eventData.position;
             var hexPos = Admin.I.WorldToHex(pos);
             Debug.Log(hexPos.X + ":" + hexPos.Y);
-            // A right click removes the first placed object whose name matches the cell's ObjectId
-            // and resets the cell to passable. Execution then continues, and the selected tool is
+            // A right click removes the placed object anchored on this cell and resets the cell to
+            // passable. Execution then continues, and the selected tool is
             // still applied.
             if (eventData.button == PointerEventData.InputButton.Right)
             {
@@ -439,7 +439,7 @@ namespace Assets.Admin
                     {
                         var item = _objects[i];
                         var o = item.GetComponent<MapObjectController>();
-                        if (o.Object.Name != cell.ObjectId)
+                        if (o.Object.Name != cell.ObjectId || o.Position.X != hexPos.X || o.Position.Y != hexPos.Y)
                         {
                             continue;
                         }

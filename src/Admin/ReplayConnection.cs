@@ -143,7 +143,7 @@ namespace Assets.Admin
             // Logs is walked by position, so _actionCounter is an index into its insertion order
             // and not a key.
             Execute(_currentRoom._id, _currentRoom.Logs.Values.ElementAt(_actionCounter));
-            DebugInfo(_currentRoom.Logs.Keys.ElementAt(_actionCounter + 1));
+            DebugInfo(_currentRoom.Logs.Keys.ElementAtOrDefault(_actionCounter + 1));
             _actionCounter++;
             if (_actionCounter == _currentRoom.Logs.Keys.Count)
             {
@@ -318,6 +318,8 @@ namespace Assets.Admin
 
         private void DebugInfo(string key)
         {
+            // Past the last action, and for the InitRoom and last entries, there is no snapshot to show.
+            if (key == null || !_replayDatasLeft.ContainsKey(key)) return;
             var roomLeft = _replayDatasLeft[key].CurrentRoom;
             var roomRight = _replayDatasRight[key].CurrentRoom;
             // Morale is compared for the same user in both rooms: the first user id of the left

@@ -155,6 +155,11 @@ namespace Assets.Admin
       newUnit.GetChildByName("AbilityButton").GetComponent<Button>().onClick.AddListener(() => UnitAbilityEditor.I.Show(unit));
       newUnit.GetChildByName("SaveButton").GetComponent<Button>().onClick.AddListener(saveClick);
       newUnit.GetChildByName("LocalizationButton").GetComponent<Button>().onClick.AddListener(showLocalizationChanger);
+      foreach (var skill in oneUnitEditor.skills)
+      {
+        skill.GetChildByName("PlusButton").GetComponent<Button>().onClick.AddListener(plusClick);
+        skill.GetChildByName("MinusButton").GetComponent<Button>().onClick.AddListener(minusClick);
+      }
       
       oneUnitEditor.UnitData = unit;
       oneUnitEditor.setName( unit.UnitCode);

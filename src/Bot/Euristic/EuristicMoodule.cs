@@ -25,17 +25,20 @@ namespace Assets.Bot.Euristic
 			var serRoom = GameState.Instance.CurrentRoom.Clone();
 			var tmpViewUpdater = GameState.Instance.ViewUpdater;
 			var tmpActionSender = GameState.Instance.ActionSender;
+			var tmpAchievement = GameState.Instance.Achievement;
 
-			// Sender and view updater are swapped for validator ones only for the trials and
-			// restored afterwards.
+			// Sender, view updater and achievements are swapped for inert ones only for the trials
+			// and restored afterwards, so no trial counts for the player.
 			GameState.Instance.ActionSender = new Logic.LogicBushido.Validator.ValidatorActionSender();
 			GameState.Instance.ViewUpdater = new Logic.LogicBushido.Validator.ValidatorViewUpdater();
+			GameState.Instance.Achievement = new EmptyAchievement();
 			var result = GetResultAction(posibleacrionList, serRoom);
 
 			GameState.Instance.CurrentRoom = currentRoom;
 			GameState.Instance.Random.SetType(Logic.LogicBushido.Interfaces.RandomType.BushidoRandom);
 			GameState.Instance.ActionSender = tmpActionSender;
 			GameState.Instance.ViewUpdater = tmpViewUpdater;
+			GameState.Instance.Achievement = tmpAchievement;
 			return result;
 		}
 

@@ -113,8 +113,6 @@ namespace Assets.Scripts.Core
 
             ServiceState.Instance.Socket.On("pong", OnPong);
 
-            ServiceState.Instance.Socket.On("ReplayCount", OnGetReplayCount);
-            ServiceState.Instance.Socket.On("ReplayCount", OnGetReplayCount);
             ServiceState.Instance.Socket.On("GCVerificationSuccessfully", OnGCVerificationSuccessfully);
 
             ServiceState.Instance.Socket.On("GCVerificationFailed", OnGCVerificationFailed);
@@ -781,7 +779,7 @@ namespace Assets.Scripts.Core
                         WindowManager.Instance.Load(WindowManager.WindowName.DailyQuestComplete);
                         DailyQuestCompleteWindowController.Instance.Show(completeQuest);
                     });
-                    return;
+                    break;
                 }
                 Scene scene = SceneManager.GetActiveScene();
                 // In the Game scene the window goes into the secondary animation queue, so it does

@@ -1,5 +1,6 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Validator;
+using Assets.Scripts.Controllers;
 using Assets.Scripts.Core;
 using UnityEngine;
 
@@ -20,6 +21,7 @@ namespace Assets.Scripts.ValidatorConnections
             GameState.Instance.ActionFactory = new ValidatorActionFactory();
             GameState.Instance.ActionSender = new ValidatorActionSender();
             GameState.Instance.ViewUpdater = new ValidatorViewUpdater();
+            GameState.Instance.Logger = new EmptyLogger();
             ValidatorEventHandler.Subscribe();
             EventHandler.Subscribe();
         }

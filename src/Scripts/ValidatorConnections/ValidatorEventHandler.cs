@@ -1,6 +1,8 @@
+using Assets.Bot;
 using Assets.Logic.JSONObject;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Tools;
+using Assets.Logic.LogicBushido.Validator;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using Assets.SocketIO.Scripts.SocketIO;
@@ -34,6 +36,12 @@ namespace Assets.Scripts.ValidatorConnections
             {
                 var data = e.data.GetField("Data");
                 var gameLog = Utils.FromJson<GameLogHolder>(data.ToString());
+                // Each log is replayed from no room, as its user, on the validator's view (EventHandler's
+                // ConnectionOpen installs the client's view).
+                var gameInfo = new BotNeuronGameInfo();
+                gameInfo.SetId(gameLog.UserId);
+                GameState.Instance.SetGameInfoController(gameInfo);
+                GameState.Instance.ViewUpdater = new ValidatorViewUpdater();
                 // Actions are replayed in logged order; the hash depends on this sequence.
                 foreach (var actionSaveStruct in gameLog.ActionList)
                 {
@@ -41,7 +49,7 @@ namespace Assets.Scripts.ValidatorConnections
                 }
                 // The hash is taken only after every action has run, so it covers the final state
                 // of the room.
-                var hash = Helper.GetMD5LogHash(gameLog.RoomId);
+                var hash = Utils.GetMD5Hash(GameState.Instance.CurrentRoom);
                 
                 var hashHolder = new JSONObject();
                 hashHolder.AddField("HashResult", hash);

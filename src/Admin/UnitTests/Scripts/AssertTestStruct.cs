@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Assets.Admin.UnitTests.Scripts
 {
   /// <summary>
-  /// Collects assert failures; each is logged as an error and kept as one line.
+  /// Collects assert failures; each is logged as an error, kept as one line and fails the test.
   /// </summary>
   public class AssertTestStruct
   {
@@ -16,6 +16,7 @@ namespace Assets.Admin.UnitTests.Scripts
 
     public void AddString(string addedString)
     {
+      IsTestComplete = false;
       Debug.LogError(addedString);
       _errors.AppendLine(addedString);
     }

@@ -301,7 +301,7 @@ namespace Assets.Admin.UnitTests.Scripts
             // if the list is empty or that test has no ReinitAfterHash action.
             var reinit =
                 Utils.DeSerialize<ReinitParams>(tests.First().Actions.First(x => x.ActionType == ActionType.ReinitAfterHash).Data);
-            InitRoom(reinit.Room);
+            InitRoom(reinit.Room, false);
             
             foreach (var test in tests)
             {
@@ -317,6 +317,7 @@ namespace Assets.Admin.UnitTests.Scripts
 
             StartScreen.SetActive(false);
             MapScroll.SetActive(true);
+            CheckAllTest.onClick.AddListener(() => TestAllTests(tests));
             foreach (UnitTest test in tests)
             {
                 GameObject button = Instantiate(ButtonPrefab.gameObject);

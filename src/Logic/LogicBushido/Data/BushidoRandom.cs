@@ -15,9 +15,10 @@ namespace Assets.Logic.LogicBushido.Data
         private ulong _state;
 
         /// <summary>
-        /// A generator with an unpredictable seed, for draws that no other side repeats.
+        /// A generator with the default seed, so every side draws the same sequence: each player's
+        /// OrderDeck deals its first hand with one, and both peers' room hashes include the hands.
         /// </summary>
-        public BushidoRandom() : this(Guid.NewGuid().GetHashCode())
+        public BushidoRandom() : this(0)
         {
         }
 

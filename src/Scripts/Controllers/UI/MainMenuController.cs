@@ -449,13 +449,13 @@ namespace Assets.Scripts.Controllers.UI
 
         /// <summary>
         /// battleType is the int of BattleType so it can be bound from a button in the Inspector.
-        /// Skirmish checks the arena warband; every other type checks the lobby's selected warband.
+        /// Arena checks the arena warband; every other type checks the lobby's selected warband.
         /// </summary>
         public void OnPlayClick(int battleType)
         {
             _gameAudioSourceController.Play();
 
-            if (battleType == (int)BattleType.Skirmish)
+            if (battleType == (int)BattleType.Arena)
             {
                 if (Game.I.Me.ArenaWarband.UniqId.Count == 0)
                 {
@@ -465,7 +465,7 @@ namespace Assets.Scripts.Controllers.UI
             }
             else
             {
-                // Assumes LobbyController.I exists for every type other than Skirmish.
+                // Assumes LobbyController.I exists for every type other than Arena.
                 if (LobbyController.I.SelectedWarband.UniqId.Count == 0)
                 {
                     WindowController.I.Show(Helper.GetLocalizationString("loc_no_units_title"), Helper.GetLocalizationString("loc_no_units_text"));

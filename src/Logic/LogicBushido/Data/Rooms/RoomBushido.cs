@@ -701,7 +701,9 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
         public List<string> GetAllyListForUnit(string unitId)
         {
             List<string> unitList = new List<string>();
-            foreach (var unit in UnitsQueue)
+            // A unit that skipped stands in the queue twice (later this round and next round); it
+            // is one ally.
+            foreach (var unit in UnitsQueue.Distinct())
             {
                 if (!GetMap().GetUnitByUniqId(unit).IsEnemy(GetMap().GetUnitByUniqId(unitId)))
                 {
@@ -1687,7 +1689,7 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
                 // Too little moral cancels the card before any state changes.
                 if (GetUserMoral(abilityData.UserId) < cardStatic.CostToPlay)
                 {
-                    GameEventHolder.Instance?.OnCancelCardUseEvent.Invoke(card);
+                    GameEventHolder.Instance?.OnCancelCardUse(card);
                     return;
                 }
 

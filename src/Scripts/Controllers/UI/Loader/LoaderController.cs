@@ -82,12 +82,11 @@ namespace Assets.Scripts.Controllers.UI.Loader
             CancelSearchButton.gameObject.SetActive(false);
             TitleText.text = Helper.GetLocalizationString("loc_loading");
 
-            Scene activeScene = SceneManager.GetActiveScene();
             // After 30 s the search is stopped unless the active scene by then is "Game"; the
             // scene name is read inside the callback, so it reflects the scene at that moment.
             Waiter.Instance.Wait(30f, delegate()
             {
-                if (!activeScene.name.Equals("Game"))
+                if (!SceneManager.GetActiveScene().name.Equals("Game"))
                 {
                     GameState.Instance.Emiter.StopSearchGame();
                 }

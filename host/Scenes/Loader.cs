@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.Loader;
+using Assets.Scripts.Core;
+using Assets.Scripts.Purchase;
+using Assets.Scripts.Tools;
+using Assets.SocketIO.Scripts.SocketIO;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host.Scenes
+{
+    /// <summary>
+    /// The game client's first scene: GameLoader (with the Purchaser), LoaderController,
+    /// SocketConnection with the MetaSocket, SocketCloud and SiteSocket sockets (urls from
+    /// GAME_SERVER_PORT), SocketActionSender and the singletons the start reaches (BackgroundController,
+    /// WindowManager; CameraUI and PrintScreen, which the loader's blur reaches when it shows for a
+    /// search), all kept across the switch to the Menu scene through
+    /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
+    /// stops its Update. WindowController is left out: only the no-connection message reaches it, and
+    /// its Awake needs audio clips, which there are none of here.
+    /// </summary>
+    public class Loader : HostScene
+    {
+        public override string Name => "Loader";
+
+        public override void Build()
+        {
+            var loaderGo = Root("GameLoader");
+            var loaderControllerGo = Root("Loader");
+            var connectionGo = Root("SocketConnection");
+            var metaSocket = Socket(connectionGo, "MetaSocket", "meta");
+            var cloudSocket = Socket(connectionGo, "SocketCloud", "cloud");
+            var siteSocket = Socket(connectionGo, "SiteSocket", "site");
+            Add<SocketConnection>(connectionGo, c =>
+            {
+                c.MetaSocket = metaSocket;
+                c.SocketCloud = cloudSocket;
+                c.SiteSocket = siteSocket;
+            });
+            Add<SocketActionSender>(Root("SocketActionSender"));
+            Add<LoaderController>(loaderControllerGo, c => c.LoaderRoot = loaderControllerGo);
+            Add<BackgroundController>(Root("Background"));
+            Add<WindowManager>(Root("WindowManager"));
+            // The loader's blur (BlurController) over the CameraUI camera, snapshot by PrintScreen.
+            Root("CameraUI").AddComponent<Camera>();
+            var printScreen = Root("PrintScreen");
+            Add<PrintScreen>(printScreen, c => c.Image = Child(Child(printScreen, "Blur"), "Image").AddComponent<Image>());
+
+            var purchaser = Add<Purchaser>(loaderGo);
+            Add<GameLoader>(loaderGo, c =>
+            {
+                c.Purchaser = purchaser;
+                c.DontDestroyedGameObjects = new List<GameObject>(Roots);
+            });
+            Activate();
+        }
+
+        private static SocketIOComponent Socket(GameObject parent, string name, string role)
+        {
+            return Add<SocketIOComponent>(Child(parent, name), s => s.url = Settings.SocketUrl(role));
+        }
+    }
+}

@@ -1,0 +1,83 @@
+// The game server's stand-in: campaign progress on the stored profile (job C2). Campaigns and their
+// missions come from data/ (Campaigns.CampaignsList); the player's progress is profile.Campaigns.
+//
+// meta: SaveCampaignProgress {CampaignId, MissionId, Dificulty} -> CampaignProgressSaved
+//         {CampaignId, PassedMissions, Rewards, QuestData}: the mission is passed, and the daily
+//         quests that count campaign progress count it (QuestUpdateInfo, null when none does);
+//       ResetCampaignProgress (campaign id): no mission passed, no mission state kept;
+//       SaveCampaignState {CampaignId, MissionId, State}, RemoveCampaignState {CampaignId}: the
+//         states kept per mission (PlayerCampaignData.States);
+//       SaveSelectedCampaign {Item1: user id, Item2: campaign id} -> SelectedCampaignId.
+// Only campaigns the player owns are touched; other requests are refused (logged, not answered).
+'use strict';
+const { refuse, accountOf, progressQuests } = require('./profile');
+
+const QUEST_CAMPAIGN_PROGRESS = 16;
+
+module.exports = function campaign(server) {
+  const { store } = server;
+  const campaignsList = () => ((server.data.static.Campaigns || {}).CampaignsList || []);
+
+  function owned(ctx, event, profile, campaignId) {
+    const progress = (profile.Campaigns || []).find(c => c.CampaignId === campaignId);
+    if (!progress) refuse(ctx, event, `campaign ${campaignId} not owned`);
+    return progress;
+  }
+
+  server.on('meta', 'SaveCampaignProgress', (ctx, room) => {
+    const account = accountOf(ctx, 'SaveCampaignProgress');
+    if (!account || !room) return;
+    const profile = account.profile;
+    const progress = owned(ctx, 'SaveCampaignProgress', profile, room.CampaignId);
+    if (!progress) return;
+    const campaign = campaignsList().find(c => c.CampaignId === room.CampaignId);
+    if (!campaign || !Number.isInteger(room.MissionId) || !campaign.Missions[room.MissionId]) {
+      return refuse(ctx, 'SaveCampaignProgress', `no mission ${room.MissionId} in campaign ${room.CampaignId}`);
+    }
+    if (!progress.PassedMission.includes(room.MissionId)) progress.PassedMission.push(room.MissionId);
+    const questData = progressQuests(server.data.static, profile, [{ Type: QUEST_CAMPAIGN_PROGRESS, ConditionCount: 1 }]);
+    store.save();
+    ctx.send('CampaignProgressSaved', {
+      CampaignId: room.CampaignId,
+      PassedMissions: progress.PassedMission,
+      Rewards: null,
+      QuestData: questData,
+    });
+  });
+
+  server.on('meta', 'ResetCampaignProgress', (ctx, campaignId) => {
+    const account = accountOf(ctx, 'ResetCampaignProgress');
+    if (!account) return;
+    const progress = owned(ctx, 'ResetCampaignProgress', account.profile, campaignId);
+    if (!progress) return;
+    progress.PassedMission = [];
+    progress.States = {};
+    store.save();
+  });
+
+  server.on('meta', 'SaveCampaignState', (ctx, request) => {
+    const account = accountOf(ctx, 'SaveCampaignState');
+    if (!account || !request || !Number.isInteger(request.MissionId) || !request.State) return;
+    const progress = owned(ctx, 'SaveCampaignState', account.profile, request.CampaignId);
+    if (!progress) return;
+    progress.States = progress.States || {};
+    progress.States[request.MissionId] = request.State;
+    store.save();
+  });
+
+  server.on('meta', 'RemoveCampaignState', (ctx, request) => {
+    const account = accountOf(ctx, 'RemoveCampaignState');
+    if (!account || !request) return;
+    const progress = owned(ctx, 'RemoveCampaignState', account.profile, request.CampaignId);
+    if (!progress) return;
+    progress.States = {};
+    store.save();
+  });
+
+  server.on('meta', 'SaveSelectedCampaign', (ctx, request) => {
+    const account = accountOf(ctx, 'SaveSelectedCampaign');
+    if (!account || !request || !owned(ctx, 'SaveSelectedCampaign', account.profile, request.Item2)) return;
+    account.profile.SelectedCampaignId = request.Item2;
+    store.save();
+  });
+};

@@ -1,0 +1,66 @@
+using System.IO;
+using System.Linq;
+using Assets.Logic.LogicBushido.Core;
+using Assets.Logic.LogicBushido.Data;
+using Assets.Logic.LogicBushido.Data.GetterData;
+using Assets.Logic.LogicBushido.Tools;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Core;
+using Assets.Scripts.Data;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class ClientTests
+    {
+        [Fact]
+        public void C1_TheClientStartsCreatesItsAccountLoadsItsDataAndJoinsTheLobby()
+        {
+            using var server = ServerStandIn.Start();
+            using var client = HostClient.Start("Loader");
+            Assert.True(client.RunUntil(() => GameState.Instance.AllDataReady), server.Log);
+
+            var account = server.Accounts().Properties().Single().Value;
+            var me = Game.I.Me;
+            Assert.Equal((string)account["userId"], me.UserId);
+            Assert.Equal(SystemInfo.deviceUniqueIdentifier, (string)account["deviceId"]);
+            Assert.Equal(me.UserId, Service.Instance.DataBase.GetField<Assets.Scripts.Tools.LogInSavedData>("LogInSavedData", false).userId);
+
+            var data = Utils.FromJson<GetterStaticData>(Headless.ReadData("StaticData.json"));
+            var profile = Utils.FromJson<GetterPlayerData>(Headless.ReadData("PlayerData.json")).Data;
+            Assert.Equal(data.ConfigData.Boosters.Select(b => b.id), Game.I.Config.Boosters.Select(b => b.id));
+            Assert.Equal(data.MapsData.Maps.Count, Game.I.Maps.Maps.Count);
+            Assert.Equal(data.Campaigns.CampaignsList.Count, Game.I.Campaigns.CampaignsList.Count);
+            Assert.Equal(profile.Coins, me.Coins);
+            Assert.Equal(profile.Army.PlayerUnits.Values.Select(u => u.UnitCode), me.Army.PlayerUnits.Values.Select(u => u.UnitCode));
+            Assert.Empty(me.Army.PlayerUnits.Keys.Intersect(profile.Army.PlayerUnits.Keys));
+
+            Assert.True(File.Exists(Path.Combine(client.PersistentDataPath, "SavedData", "StaticData.data")));
+            Assert.Equal(data.ConfigData.Boosters.Count, SavedData.Instance.StaticData.ConfigData.Boosters.Count);
+            Assert.True(SocketCloud.ConnectedToLobby);
+        }
+
+        [Fact]
+        public void C3_RealMoneyPurchasesAreAnsweredUnpaidAndGrantNothing()
+        {
+            using var server = ServerStandIn.Start();
+            using var client = HostClient.Start("Loader");
+            Assert.True(client.RunUntil(() => GameState.Instance.AllDataReady), server.Log);
+            var product = GameLoader.I.Purchaser.GetProduct(Game.I.Config.Boosters[0].PurchaseId);
+            Assert.NotNull(product);
+            int coins = Game.I.Me.Coins;
+
+            var shopObject = new GameObject("Shop");
+            shopObject.SetActive(false);
+            shopObject.AddComponent<ShoopController>().BuyBoosterForReal(0);
+            client.RunUntil(() => false, 1);
+
+            Assert.False(product.hasReceipt);
+            Assert.Equal(coins, Game.I.Me.Coins);
+            Assert.Empty(Game.I.Me.Inventory.Boosters);
+            Assert.Empty(server.Accounts().Properties().Single().Value["profile"]["Inventory"]["Boosters"]);
+            Assert.DoesNotContain("BuyBoosterForReal", server.Log);
+        }
+    }
+}

@@ -1,0 +1,472 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Assets.Logic.LogicBushido.Core;
+using Assets.Logic.LogicBushido.Data;
+using Assets.Logic.LogicBushido.Data.GameReplay;
+using Assets.Logic.LogicBushido.Data.GetterData;
+using Assets.Logic.LogicBushido.Data.Shop;
+using Assets.Logic.LogicBushido.Data.Units;
+using Assets.Logic.LogicBushido.Interfaces;
+using Assets.Logic.LogicBushido.Tools;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.Lobby;
+using Assets.Scripts.Core;
+using Assets.Scripts.Data;
+using Assets.Scripts.Tools;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using static Assets.Logic.LogicBushido.Data.Rooms.RoomBushido;
+using static Assets.Logic.LogicBushido.Data.WarbandData;
+
+namespace Tests
+{
+    /// <summary>
+    /// Job C2: each lobby request goes from the Emiter method its screen calls, through the server
+    /// stand-in, back through EventHandler's handler of the reply; Game.I and the stored account
+    /// end the same.
+    /// </summary>
+    public class LobbyTests
+    {
+        /// <summary>A client logged in through the Loader scene, its lobby screens up, and the server stand-in.</summary>
+        private sealed class Lobby : IDisposable
+        {
+            public readonly ServerStandIn Server = ServerStandIn.Start();
+            public readonly HostClient Client = HostClient.Start("Loader");
+            private readonly Dictionary<string, int> _replies = new Dictionary<string, int>();
+            private readonly ConsoleTap _tap = new ConsoleTap();
+
+            public Lobby()
+            {
+                try
+                {
+                    Assert.True(Client.RunUntil(() => GameState.Instance.AllDataReady && MenuController.I != null && MenuController.I.LobbyRoot.activeSelf), Server.Log);
+                }
+                catch
+                {
+                    Dispose();
+                    throw;
+                }
+            }
+
+            public EmitController Emiter => GameState.Instance.Emiter;
+            public PlayerData Me => Game.I.Me;
+
+            /// <summary>The stored profile (GetterPlayerData.Data) of the logged-in account.</summary>
+            public JToken Profile => Server.Accounts()[Me.UserId]["profile"];
+
+            public JObject Store => JObject.Parse(File.ReadAllText(Server.StoreFile));
+
+            /// <summary>Sends, then runs frames until the client has handled the reply; returns the exceptions logged meanwhile.</summary>
+            public List<string> Reply(string ev, Action send)
+            {
+                if (!_replies.ContainsKey(ev))
+                {
+                    _replies[ev] = 0;
+                    // Registered after EventHandler's own, so it runs once that handler has run.
+                    ServiceState.Instance.Socket.On(ev, _ => _replies[ev]++);
+                }
+                int before = _replies[ev];
+                _tap.Clear();
+                send();
+                Assert.True(Client.RunUntil(() => _replies[ev] > before, 10), "no " + ev + "\n" + Server.Log);
+                return _tap.Exceptions;
+            }
+
+            /// <summary>Sends, then runs frames until the server has logged this line (a refusal, say).</summary>
+            public void ServerLogs(string line, Action send)
+            {
+                send();
+                Assert.True(Client.RunUntil(() => Server.Log.Contains(line), 10), "no '" + line + "'\n" + Server.Log);
+            }
+
+            /// <summary>Sends a request that has no reply, then runs frames until the store shows it.</summary>
+            public void Stored(Func<JObject, bool> done, Action send)
+            {
+                send();
+                Assert.True(Client.RunUntil(() => done(Store), 10), Server.Log);
+            }
+
+            public void Dispose()
+            {
+                _tap.Dispose();
+                Client.Dispose();
+                Server.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Keeps the exceptions that EventHandler's handlers throw or log (their stacks pass through
+        /// EventHandler) while passing the output on.
+        /// </summary>
+        private sealed class ConsoleTap : TextWriter
+        {
+            private readonly TextWriter _out = Console.Out;
+            private readonly StringBuilder _line = new StringBuilder();
+            private readonly List<StringBuilder> _blocks = new List<StringBuilder>();
+
+            public ConsoleTap()
+            {
+                Console.SetOut(this);
+            }
+
+            public override Encoding Encoding => _out.Encoding;
+
+            public List<string> Exceptions
+            {
+                get
+                {
+                    lock (_blocks)
+                        return _blocks.Select(b => b.ToString()).Where(b => b.Contains("Assets.Scripts.Core.EventHandler.")).ToList();
+                }
+            }
+
+            public void Clear()
+            {
+                lock (_blocks) _blocks.Clear();
+            }
+
+            public override void Write(char value)
+            {
+                _out.Write(value);
+                lock (_blocks)
+                {
+                    if (value != '\n')
+                    {
+                        _line.Append(value);
+                        return;
+                    }
+                    var text = _line.ToString();
+                    _line.Clear();
+                    // An exception's text starts a block; its stack lines ("   at ...") follow it.
+                    if (text.Contains("Exception")) _blocks.Add(new StringBuilder(text));
+                    else if (text.TrimStart().StartsWith("at ") && _blocks.Count > 0) _blocks[_blocks.Count - 1].AppendLine().Append(text);
+                }
+            }
+
+            protected override void Dispose(bool disposing)
+            {
+                Console.SetOut(_out);
+                base.Dispose(disposing);
+            }
+        }
+
+        private static List<string> Ids(JToken list) => list.Select(x => (string)x).ToList();
+
+        [Fact]
+        public void Warband_UnitsCardsAndPaintsAreSavedAndTheWarbandSwitched()
+        {
+            using var lobby = new Lobby();
+            var units = new List<WarbandUnit> { new WarbandUnit { Position = 1, UniqId = lobby.Me.Army.PlayerUnits.Keys.First() }, new WarbandUnit { Position = 4, UniqId = lobby.Me.Army.PlayerUnits.Keys.Last() } };
+            Assert.Empty(lobby.Reply("OnSaveWarbandUnits", () => lobby.Emiter.SaveWarbandUnits(WarbandType.Skirmish, units)));
+            Assert.Equal(units, lobby.Me.Warbands.Items[0].UniqId);
+            Assert.Equal(units.Select(u => u.UniqId), lobby.Profile["Warbands"]["Items"][0]["UniqId"].Select(u => (string)u["UniqId"]));
+
+            var cards = lobby.Me.Army.PlayerCards.Keys.Take(2).ToList();
+            Assert.Empty(lobby.Reply("OnSaveWarbandCards", () => lobby.Emiter.SaveWarbandCards(WarbandType.Skirmish, cards)));
+            Assert.Equal(cards, lobby.Me.Warbands.Items[0].Cards);
+            Assert.Equal(cards, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
+
+            // The player owns one paint: the save leaves the head unpainted to be seen.
+            var paints = new PaintSetData { ArmorHead = null };
+            Assert.Empty(lobby.Reply("OnSaveWarbandPaint", () => lobby.Emiter.SaveWarbandPaints(WarbandType.Skirmish, paints)));
+            Assert.Null(lobby.Me.Warbands.Items[0].BasePaints.ArmorHead);
+            Assert.Equal(JTokenType.Null, lobby.Profile["Warbands"]["Items"][0]["BasePaints"]["ArmorHead"].Type);
+            var unowned = Game.I.Config.Paints.Keys.First(p => !lobby.Me.Inventory.Paints.Contains(p));
+            lobby.ServerLogs("SaveWarbandPaints refused", () => lobby.Emiter.SaveWarbandPaints(WarbandType.Skirmish, new PaintSetData { ArmorHead = unowned }));
+            Assert.Null(lobby.Me.Warbands.Items[0].BasePaints.ArmorHead);
+
+            Assert.Empty(lobby.Reply("OnSwitchWarband", () => lobby.Emiter.SwitchWarband(1)));
+            Assert.Equal(1, lobby.Me.SelectedWarbandId);
+            Assert.Equal(1, (int)lobby.Profile["SelectedWarbandId"]);
+
+            // A unit the player does not own is refused.
+            lobby.ServerLogs("SaveWarbandUnits refused", () => lobby.Emiter.SaveWarbandUnits(WarbandType.Skirmish, new List<WarbandUnit> { new WarbandUnit { Position = 1, UniqId = "nobody's" } }));
+            Assert.Empty(lobby.Profile["Warbands"]["Items"][1]["UniqId"]);
+        }
+
+        [Fact]
+        public void Shop_BoostersAreBoughtWithCoinsAndOpened()
+        {
+            using var lobby = new Lobby();
+            var orders = Game.I.Config.Boosters.First(b => b.BoosterType == BoosterType.Order && b.Count > 1);
+            int coins = lobby.Me.Coins;
+            // PlayerBuyBooster's handler ends in the shop's flying-pack animation, whose booster tiles are not in the host.
+            lobby.Reply("PlayerBuyBooster", () => lobby.Emiter.BuyBooster(orders.id, TypePurchase.BY_COINS));
+            Assert.Equal(coins - orders.Cost.Coins, lobby.Me.Coins);
+            Assert.Equal(orders.Count, lobby.Me.Inventory.Boosters.Count(b => b.BoosterType == BoosterType.Order));
+            Assert.Equal(lobby.Me.Coins, (int)lobby.Profile["Coins"]);
+            Assert.Equal(lobby.Me.Inventory.Boosters.Select(b => b.id), lobby.Profile["Inventory"]["Boosters"].Select(b => (string)b["id"]));
+
+            var pack = lobby.Me.Inventory.Boosters[0];
+            int cards = lobby.Me.Army.PlayerCards.Count;
+            Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => lobby.Emiter.ActivateBooster(pack.id)));
+            Assert.DoesNotContain(pack, lobby.Me.Inventory.Boosters);
+            Assert.Equal(orders.Count - 1, lobby.Me.Inventory.Boosters.Count);
+            Assert.True(lobby.Me.Army.PlayerCards.Count > cards);
+            Assert.All(lobby.Me.Army.PlayerCards.Values, code => Assert.True(Game.I.Config.Cards.ContainsKey(code)));
+            var stored = (JObject)lobby.Profile["Army"]["PlayerCards"];
+            Assert.Equal(lobby.Me.Army.PlayerCards.OrderBy(c => c.Key), stored.Properties().Select(p => new KeyValuePair<string, string>(p.Name, (string)p.Value)).OrderBy(c => c.Key));
+            Assert.Equal(orders.Count - 1, lobby.Profile["Inventory"]["Boosters"].Count());
+
+            var unitBooster = Game.I.Config.Boosters.First(b => b.BoosterType == BoosterType.Unit);
+            lobby.Reply("PlayerBuyBooster", () => lobby.Emiter.BuyBooster(unitBooster.id, TypePurchase.BY_COINS));
+            var unitPack = lobby.Me.Inventory.Boosters.First(b => b.BoosterType == BoosterType.Unit);
+            int units = lobby.Me.Army.PlayerUnits.Count;
+            Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => lobby.Emiter.ActivateBooster(unitPack.id)));
+            Assert.True(lobby.Me.Army.PlayerUnits.Count > units);
+            Assert.Equal(lobby.Me.Army.PlayerUnits.Keys.OrderBy(k => k), ((JObject)lobby.Profile["Army"]["PlayerUnits"]).Properties().Select(p => p.Name).OrderBy(k => k));
+            Assert.All(lobby.Me.Army.PlayerUnits.Values, u => Assert.Equal(0, u.Experience));
+        }
+
+        [Fact]
+        public void Inventory_ItemsAreSoldAndBrokenAndExtraCardsSold()
+        {
+            using var lobby = new Lobby();
+            var me = lobby.Me;
+            var unit = me.Army.PlayerUnits.Values.First();
+            int coins = me.Coins + Game.I.Config.UnitSellPrice[unit.Quality][unit.Level];
+            lobby.Reply("GameItemSold", () => lobby.Emiter.SellItem(unit.UniqId, GameItem.Type.UNIT));
+            Assert.Equal(coins, me.Coins);
+            Assert.False(me.Army.PlayerUnits.ContainsKey(unit.UniqId));
+            Assert.DoesNotContain(me.Warbands.Items[0].UniqId, u => u.UniqId == unit.UniqId);
+            Assert.Null(lobby.Profile["Army"]["PlayerUnits"][unit.UniqId]);
+            Assert.DoesNotContain(lobby.Profile["PVEWarband"]["UniqId"], u => (string)u["UniqId"] == unit.UniqId);
+            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+
+            var card = me.Army.PlayerCards.Last();
+            int dust = me.Dust + Game.I.Config.CardBreakPrice[Game.I.Config.Cards[card.Value].Quality];
+            Assert.Empty(lobby.Reply("GameItemBroke", () => lobby.Emiter.BreakItem(card.Key, GameItem.Type.CARD)));
+            Assert.Equal(dust, me.Dust);
+            Assert.False(me.Army.PlayerCards.ContainsKey(card.Key));
+            Assert.DoesNotContain(card.Key, me.Warbands.Items[0].Cards);
+            Assert.Equal(dust, (int)lobby.Profile["Dust"]);
+            Assert.DoesNotContain(card.Key, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
+
+            var sold = me.Army.PlayerUnits.Keys.ToList();
+            coins = me.Coins + sold.Sum(id => Game.I.Config.UnitSellPrice[me.Army.PlayerUnits[id].Quality][me.Army.PlayerUnits[id].Level]);
+            Assert.Empty(lobby.Reply("CollectionSold", () => lobby.Emiter.SellCollection(sold, GameItem.Type.UNIT)));
+            Assert.Equal(coins, me.Coins);
+            Assert.Empty(me.Army.PlayerUnits);
+            Assert.Empty((JObject)lobby.Profile["Army"]["PlayerUnits"]);
+            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+
+            var extra = me.Army.PlayerCards.Keys.Take(2).ToList();
+            dust = me.Dust + extra.Sum(id => Game.I.Config.CardBreakPrice[Game.I.Config.Cards[me.Army.PlayerCards[id]].Quality]);
+            Assert.Empty(lobby.Reply("SellExtraCards", () => lobby.Emiter.SellExtraCards(extra)));
+            Assert.Equal(dust, me.Dust);
+            Assert.Empty(extra.Intersect(me.Army.PlayerCards.Keys));
+            Assert.Empty(extra.Intersect(me.Warbands.Items[0].Cards.Concat(me.PVEWarband.Cards)));
+            Assert.Equal(dust, (int)lobby.Profile["Dust"]);
+            Assert.Equal(me.Warbands.Items[0].Cards, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
+
+            // What the player does not own is not sold.
+            lobby.ServerLogs("SellGameItem refused", () => lobby.Emiter.SellItem(card.Key, GameItem.Type.CARD));
+            Assert.Equal(me.Coins, (int)lobby.Profile["Coins"]);
+        }
+
+        [Fact]
+        public void Craft_UnitsAndCardsAreCraftedForDust()
+        {
+            using var lobby = new Lobby();
+            var me = lobby.Me;
+            var code = me.Army.PlayerUnits.Values.First().UnitCode;
+            int dust = me.Dust - Game.I.Config.UnitCraftPrice[Game.I.Config.Units[code].Tier][Quality.Common];
+            int units = me.Army.PlayerUnits.Count;
+            Assert.Empty(lobby.Reply("PlayerCraftUnit", () => lobby.Emiter.CraftUnit(code, (int)Quality.Common)));
+            Assert.Equal(dust, me.Dust);
+            var crafted = me.Army.PlayerUnits.Values.Last();
+            Assert.Equal(units + 1, me.Army.PlayerUnits.Count);
+            Assert.Equal((code, Quality.Common), (crafted.UnitCode, crafted.Quality));
+            Assert.Equal(code, (string)lobby.Profile["Army"]["PlayerUnits"][crafted.UniqId]["UnitCode"]);
+            Assert.Equal(dust, (int)lobby.Profile["Dust"]);
+
+            var cardCode = Game.I.Config.Cards.First(c => !c.Value.IsUnitCard).Key;
+            dust -= Game.I.Config.CardCraftPrice[Game.I.Config.Cards[cardCode].Quality];
+            Assert.Empty(lobby.Reply("PlayerCraftCard", () => lobby.Emiter.CraftCard(cardCode)));
+            Assert.Equal(dust, me.Dust);
+            var card = me.Army.PlayerCards.Last();
+            Assert.Equal(cardCode, card.Value);
+            Assert.Equal(cardCode, (string)lobby.Profile["Army"]["PlayerCards"][card.Key]);
+            Assert.Equal(dust, (int)lobby.Profile["Dust"]);
+
+            // Dust that does not pay for it crafts nothing.
+            lobby.ServerLogs("CraftUnit refused", () => lobby.Emiter.CraftUnit(code, (int)Quality.Legend));
+            Assert.Equal(units + 1, lobby.Profile["Army"]["PlayerUnits"].Count());
+        }
+
+        [Fact]
+        public void Chest_OpeningGrantsItsContents()
+        {
+            using var lobby = new Lobby();
+            var me = lobby.Me;
+            var chestId = me.Inventory.Chests.Keys.First();
+            var before = lobby.Profile;
+            // The chest screen's handler sends the request; the reply's handler ends in the opening
+            // animation (no audio clip in the host), and the animation's event credits the rewards locally.
+            lobby.Reply("ChestOpened", () => ChestsController.Instance.OpenChest());
+            Assert.False(me.Inventory.Chests.ContainsKey(chestId));
+            var after = lobby.Profile;
+            Assert.Null(after["Inventory"]["Chests"][chestId]);
+            Assert.True((int)after["Coins"] > (int)before["Coins"]);
+            Assert.True((int)after["Dust"] > (int)before["Dust"]);
+            Assert.True(after["Army"]["PlayerCards"].Count() > before["Army"]["PlayerCards"].Count());
+            Assert.True((int)after["Experience"] > 0);
+            Assert.Equal((int)after["Experience"], me.Experience);
+            Assert.Equal((int)after["Level"], me.Level);
+        }
+
+        [Fact]
+        public void Quest_ADailyQuestIsReplacedOnceEveryTwelveHours()
+        {
+            using var lobby = new Lobby();
+            var me = lobby.Me;
+            var replaced = me.Quests.First(q => Game.I.QuestData.QuestsTypes.First(t => t.Type == Game.I.QuestData.QuestsList.First(s => s.QuestId == q.Current.QuestId).Type).CanReplace).Current.QuestId;
+            Assert.Empty(lobby.Reply("OnReplaceQuest", () => lobby.Emiter.ReplaceQuest(replaced)));
+            var ids = me.Quests.Select(q => q.Current.QuestId).ToList();
+            Assert.DoesNotContain(replaced, ids);
+            Assert.Equal(ids.Count, ids.Distinct().Count());
+            var slot = Assert.Single(me.Quests, q => q.LastQuestId == replaced);
+            Assert.Equal(Game.I.QuestData.QuestsList.First(q => q.QuestId == replaced).Type, Game.I.QuestData.QuestsList.First(q => q.QuestId == slot.Current.QuestId).Type);
+            Assert.True((DateTime.UtcNow - me.LastDailyQuestReplaceDate.ToUniversalTime()).Duration() < TimeSpan.FromMinutes(1));
+            Assert.Equal(ids, lobby.Profile["Quests"].Select(q => (string)q["Current"]["QuestId"]));
+
+            lobby.ServerLogs("ReplaceQuest refused", () => lobby.Emiter.ReplaceQuest(ids[0]));
+            Assert.Equal(ids, lobby.Profile["Quests"].Select(q => (string)q["Current"]["QuestId"]));
+        }
+
+        [Fact]
+        public void Profile_NameAndKamonAreSet()
+        {
+            using var lobby = new Lobby();
+            Assert.Empty(lobby.Reply("OnSetName", () => lobby.Emiter.SetName("Kenshin")));
+            Assert.Equal("Kenshin", lobby.Me.UserName);
+            Assert.Equal("Kenshin", (string)lobby.Profile["UserName"]);
+            lobby.ServerLogs("SetName refused", () => lobby.Emiter.SetName("K"));
+            Assert.Equal("Kenshin", (string)lobby.Profile["UserName"]);
+
+            // The profile window sets the kamon's colours to paints the player owns, then sends it.
+            var paint = lobby.Me.Inventory.Paints.Last();
+            lobby.Me.Kamon.BackgroundColor = paint;
+            lobby.Stored(s => (string)s["accounts"][lobby.Me.UserId]["profile"]["Kamon"]["BackgroundColor"] == paint, () => lobby.Emiter.SetKamon());
+            Assert.Equal(lobby.Me.Kamon.KamonId, (string)lobby.Profile["Kamon"]["KamonId"]);
+        }
+
+        [Fact]
+        public void Settings_AreSaved()
+        {
+            using var lobby = new Lobby();
+            Game.I.Settings.MusicVolume = 20;
+            Game.I.Settings.DisableEmotions = true;
+            lobby.Stored(s => (int)s["accounts"][lobby.Me.UserId]["profile"]["GameSettings"]["MusicVolume"] == 20, () => lobby.Emiter.SaveGameSettings(Game.I.Settings));
+            Assert.True((bool)lobby.Profile["GameSettings"]["DisableEmotions"]);
+        }
+
+        [Fact]
+        public void CampaignProgress_IsSavedWithItsQuestAndReset()
+        {
+            using var lobby = new Lobby();
+            var me = lobby.Me;
+            int campaignId = me.Campaigns[0].CampaignId;
+            var quest = Game.I.QuestData.QuestsList.First(q => q.ConditionType == Assets.Logic.LogicBushido.DailyQuests.QuestConditionType.CampaignProgress && q.CounterToComplete == 1);
+            Assert.Contains(me.Quests, q => q.Current != null && q.Current.QuestId == quest.QuestId);
+            int coins = me.Coins;
+            Assert.Empty(lobby.Reply("CampaignProgressSaved", () => lobby.Emiter.SaveCampaignProgress(new SingleGameData(campaignId, 0, Dificulty.Normal))));
+            Assert.Equal(new List<int> { 0 }, me.Campaigns[0].PassedMission);
+            Assert.Equal(new List<int> { 0 }, lobby.Profile["Campaigns"][0]["PassedMission"].Select(x => (int)x));
+            // The campaign quest was completed: its coins paid, its slot emptied.
+            Assert.Equal(coins + quest.RewardData, me.Coins);
+            Assert.Equal(me.Coins, (int)lobby.Profile["Coins"]);
+            Assert.DoesNotContain(me.Quests, q => q.Current != null && q.Current.QuestId == quest.QuestId);
+
+            lobby.Stored(s => !s["accounts"][me.UserId]["profile"]["Campaigns"][0]["PassedMission"].Any(), () => lobby.Emiter.ResetCampaignProgress(campaignId));
+        }
+
+        [Fact]
+        public void Arena_AnEntryIsBoughtOnce()
+        {
+            using var lobby = new Lobby();
+            int coins = lobby.Me.Coins - Game.I.Arena.EntranceFee.Coins;
+            // EnterOnArena's handler goes on to the arena's buy window, which is not in the host.
+            lobby.Reply("EnterOnArena", () => lobby.Emiter.BuyArena());
+            Assert.Equal(coins, lobby.Me.Coins);
+            Assert.Equal((0, 0), (lobby.Me.Arena.BattleCount, lobby.Me.Arena.WinCount));
+            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+            Assert.Equal(0, (int)lobby.Profile["Arena"]["BattleCount"]);
+
+            lobby.ServerLogs("BuyArena refused", () => lobby.Emiter.BuyArena());
+            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+        }
+
+        [Fact]
+        public void Replays_AreSentListedVotedOnAndFetched()
+        {
+            using var lobby = new Lobby();
+            var socket = ServiceState.Instance.Socket;
+            // The replay window is not in the host: what its handlers receive is read here as they read it.
+            List<ReplayGetterData> listed = null;
+            ReplayData fetched = null;
+            int count = -1;
+            socket.On("GetReplays", e => listed = Helper.GetData<List<ReplayGetterData>>(e.data));
+            socket.On("GetReplay", e => fetched = Utils.DeSerialize<ReplayData>(Helper.DecompressString(Helper.GetData<byte[]>(e.data))));
+            socket.On("ReplayCount", e => count = Helper.GetData<int>(e.data));
+
+            var meta = new ReplayMetaData { ReplayId = "local-1", LeftName = "Left", RightName = "Right", BattleType = BattleType.Skirmish, Level = 2, ReplayDate = DateTime.UtcNow };
+            var replay = new ReplayData { ReplayId = "local-1", HoldersList = new List<ReplayStepHolder>() };
+            lobby.Stored(s => s["replays"] != null && s["replays"].Count() == 1, () => lobby.Emiter.SendReplay(meta, replay));
+            var stored = lobby.Store["replays"][0];
+            Assert.Equal(lobby.Me.UserId, (string)stored["userId"]);
+
+            lobby.Reply("ReplayCount", () => lobby.Emiter.GetReplayCount(ReplayMetaData.SortType.New));
+            Assert.Equal(1, count);
+            lobby.Reply("GetReplays", () => lobby.Emiter.GetReplayList(ReplayMetaData.SortType.New, 0));
+            var entry = Assert.Single(listed);
+            Assert.Equal((string)stored["id"], entry.DatabaseReplayId);
+            Assert.Equal(("Left", "Right", 2, false), (entry.MetaData.LeftName, entry.MetaData.RightName, entry.MetaData.Level, entry.MetaData.Voted));
+
+            lobby.Stored(s => s["replays"][0]["votes"][lobby.Me.UserId] != null, () => lobby.Emiter.VoteOn(entry.DatabaseReplayId, VoteData.ResourceType.Replay, VoteData.Values.Artful));
+            lobby.Reply("GetReplays", () => lobby.Emiter.GetReplayList(ReplayMetaData.SortType.Popular, 0));
+            Assert.Equal((float)VoteData.Values.Artful, Assert.Single(listed).Rating);
+            Assert.True(listed[0].MetaData.Voted);
+            lobby.Reply("GetReplays", () => lobby.Emiter.GetReplayList(ReplayMetaData.SortType.New, 1));
+            Assert.Empty(listed);
+
+            lobby.Reply("GetReplay", () => lobby.Emiter.GetReplay(entry.DatabaseReplayId));
+            Assert.Equal("local-1", fetched.ReplayId);
+        }
+
+        [Fact]
+        public void Review_IsSent()
+        {
+            using var lobby = new Lobby();
+            lobby.Stored(s => s["reviews"] != null, () => lobby.Emiter.SendReview("Subject", "Message"));
+            var review = Assert.Single(lobby.Store["reviews"]);
+            Assert.Equal((lobby.Me.UserId, "Subject", "Message"), ((string)review["userId"], (string)review["subject"], (string)review["message"]));
+            Assert.Equal(SystemInfoData.Instance.ProcessorCount, (int)review["system"]["ProcessorCount"]);
+        }
+
+        [Fact]
+        public void Achievements_StatsAreSavedAndARewardPaidOnce()
+        {
+            using var lobby = new Lobby();
+            lobby.Me.AchievementsStats.KillByMelee = 7;
+            lobby.Me.AchievementsStats._1vs3 = true;
+            Assert.Empty(lobby.Reply("AchievementProgressSaved", () => lobby.Emiter.ChangeAchievementStat(lobby.Me.AchievementsStats)));
+            Assert.Equal(7, (int)lobby.Profile["AchievementsStats"]["KillByMelee"]);
+            Assert.True((bool)lobby.Profile["AchievementsStats"]["_1vs3"]);
+
+            var achievement = Game.I.Config.Achievements.First();
+            int coins = lobby.Me.Coins + achievement.Value.CoinsCount;
+            // AchievementReward's handler goes on to the reward window, which is not in the host.
+            lobby.Reply("AchievementReward", () => lobby.Emiter.UnlockAchievement(new List<int> { achievement.Key }));
+            Assert.Equal(coins, lobby.Me.Coins);
+            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+            Assert.Equal(new[] { achievement.Key }, lobby.Profile["AchievementReward"].Select(x => (int)x));
+            lobby.ServerLogs("UnlockAchievement refused", () => lobby.Emiter.UnlockAchievement(new List<int> { achievement.Key }));
+            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+        }
+    }
+}
