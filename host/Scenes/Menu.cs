@@ -17,6 +17,9 @@ namespace Host.Scenes
 
         public override void Build()
         {
+            var camera = Root("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
             var menu = Root("Menu");
             var menuController = Add<MenuController>(menu, c =>
             {

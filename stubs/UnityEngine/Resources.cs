@@ -43,9 +43,18 @@ namespace UnityEngine
         }
 
         /// <summary>No sheet of art exists here, so nothing is found.</summary>
+        /// <summary>A blank placeholder for each file in the folder at the path (none where the folder is missing).</summary>
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            return new T[0];
+            var dir = Path.Combine(Root, path);
+            if (!Directory.Exists(dir)) return new T[0];
+            var assets = new List<T>();
+            foreach (var file in Directory.GetFiles(dir))
+            {
+                var asset = Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(file)));
+                if (asset != null) assets.Add(asset);
+            }
+            return assets.ToArray();
         }
 
         public static void UnloadAsset(Object assetToUnload) { }
