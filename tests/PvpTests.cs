@@ -184,27 +184,6 @@ namespace Tests
             return false;
         }
 
-        public void Dispose()
-        {
-            try
-            {
-                if (!_process.HasExited)
-                {
-                    _process.Kill(true);
-                    _process.WaitForExit(10000);
-                }
-            }
-            catch (InvalidOperationException)
-            {
-            }
-            _process.Dispose();
-            try
-            {
-                Directory.Delete(_dir, true);
-            }
-            catch (IOException)
-            {
-            }
-        }
+        public void Dispose() => ServerStandIn.Stop(_process, _dir);
     }
 }

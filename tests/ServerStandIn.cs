@@ -77,23 +77,26 @@ namespace Tests
             return File.Exists(StoreFile) ? (JObject)JObject.Parse(File.ReadAllText(StoreFile))["accounts"] : new JObject();
         }
 
-        public void Dispose()
+        public void Dispose() => Stop(_process, _dir);
+
+        /// <summary>Kills a process this test started, with its children, and deletes its folder.</summary>
+        internal static void Stop(Process process, string dir)
         {
             try
             {
-                if (!_process.HasExited)
+                if (!process.HasExited)
                 {
-                    _process.Kill(true);
-                    _process.WaitForExit(10000);
+                    process.Kill(true);
+                    process.WaitForExit(10000);
                 }
             }
             catch (InvalidOperationException)
             {
             }
-            _process.Dispose();
+            process.Dispose();
             try
             {
-                Directory.Delete(_dir, true);
+                Directory.Delete(dir, true);
             }
             catch (IOException)
             {

@@ -34,6 +34,8 @@ server.use(require('./lib/campaign'));
 server.use(require('./lib/replays'));
 server.use(require('./lib/battle'));
 server.use(require('./lib/editors'));
+server.use(require('./lib/accounts'));
+server.use(require('./lib/misc'));
 
 server.listen().then(
   port => server.log(`listening on 127.0.0.1:${port}`),

@@ -99,7 +99,7 @@ namespace Assets.Scripts.Controllers
                 return;
             var dt = new JSONObject();
             Helper.SendAction(ServiceState.Instance.SocketCloud, "JoinToLobby",
-                new JSONObject(Utils.ToJson("qwerty")), true);
+                new JSONObject(Utils.ToJson(GameState.Instance.Token)), true);
 
         }
 

@@ -420,7 +420,7 @@ namespace Assets.Scripts.Core
             LogInSavedData loginSavedData = Service.Instance.DataBase.GetField<LogInSavedData>("LogInSavedData", false);
             // The stored login is rewritten only when the user id changed. The device uuid is
             // kept, so the next unique-id login still matches.
-            if (loginSavedData.userId != Game.I.Me.UserId)
+            if (loginSavedData != null && loginSavedData.userId != Game.I.Me.UserId)
             {
                 Service.Instance.DataBase.SaveField<LogInSavedData>("LogInSavedData", new LogInSavedData { uuid = loginSavedData.uuid, userId = Game.I.Me.UserId }, false);
             }

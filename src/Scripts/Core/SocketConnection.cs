@@ -57,6 +57,12 @@ namespace Assets.Scripts.Core
                 SocketCloud.Connect();
                 SocketCloud.On("disconnect", OnDisconnect);
             }
+
+            if (SiteSocket != null)
+            {
+                SiteSocketConnection.Subscribe();
+                SiteSocket.Connect();
+            }
         }
         public void DoReconnect()
         {

@@ -289,6 +289,13 @@ module.exports = function battle(server) {
     else if (room.left.size === 2) closeRoom(room);
   }
 
+  // The other player of a user's running battle and whether they are still in it (misc.js: CheckOnline).
+  server.battleOpponent = userId => {
+    const room = rooms[roomOfUser[userId]];
+    const id = room && !room.settled ? other(room, userId) : undefined;
+    return id === undefined ? null : { userId: id, inRoom: !room.left.has(id) && server.sockets('cloud', id).length > 0 };
+  };
+
   server.on('cloud', 'LeaveRoom', ctx => leave(ctx, 'left the room'));
   server.onDisconnect('cloud', ctx => {
     if (server.sockets('cloud', ctx.session.userId).length === 0) leave(ctx, 'disconnected');

@@ -1,6 +1,7 @@
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using System;
 using DG.Tweening;
@@ -160,7 +161,7 @@ namespace Assets.Scripts.Controllers.UI
 				return;
 			}
 				
-			GameState.Instance.Emiter.CreateAccount(RegisterEmailField.text, RegisterPasswordField.text);
+			SiteSocketConnection.CreateAccount(RegisterEmailField.text, RegisterPasswordField.text);
 		}
 
 		public void OnForgotPassClick()

@@ -67,6 +67,7 @@ namespace Assets.Scripts.Controllers.UI
             // Remembers the tutorial as the opened campaign for later sessions.
             PlayerPrefs.SetInt("OpenedCampaignId", Game.I.Config.TutorialCampaignId);
             Game.I.Me.SelectedCampaignId = Game.I.Config.TutorialCampaignId;
+            CampaignController.I.ShowCampaignScroll(Game.I.Config.TutorialCampaignId, false);
             CampaignController.I.InitCampaignMap();
             MainMenuController.I.SwitchScreen(MainMenuController.MenuScreenE.Main, true);
             // Map is rebuilt and the main screen shown before the unit moves to mission 0.
