@@ -7,15 +7,7 @@ namespace DG.Tweening
     {
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            float from = 0f;
-            return TweenManager.Add(new Tweener(), target, duration,
-                () => from = target.color.a,
-                p =>
-                {
-                    var c = target.color;
-                    c.a = TweenLerp.Float(from, endValue, p);
-                    target.color = c;
-                });
+            return TweenManager.FadeAlpha(target, endValue, duration, () => target.color, c => target.color = c);
         }
     }
 }

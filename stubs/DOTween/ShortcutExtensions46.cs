@@ -16,28 +16,12 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this Image target, float endValue, float duration)
         {
-            float from = 0f;
-            return TweenManager.Add(new Tweener(), target, duration,
-                () => from = target.color.a,
-                p =>
-                {
-                    var c = target.color;
-                    c.a = TweenLerp.Float(from, endValue, p);
-                    target.color = c;
-                });
+            return TweenManager.FadeAlpha(target, endValue, duration, () => target.color, c => target.color = c);
         }
 
         public static Tweener DOFade(this Text target, float endValue, float duration)
         {
-            float from = 0f;
-            return TweenManager.Add(new Tweener(), target, duration,
-                () => from = target.color.a,
-                p =>
-                {
-                    var c = target.color;
-                    c.a = TweenLerp.Float(from, endValue, p);
-                    target.color = c;
-                });
+            return TweenManager.FadeAlpha(target, endValue, duration, () => target.color, c => target.color = c);
         }
 
         public static Tweener DOColor(this Image target, Color endValue, float duration)

@@ -34,6 +34,20 @@ namespace DG.Tweening
             _updater = go.AddComponent<DOTweenComponent>();
         }
 
+        /// <summary>Tweens the alpha of a colour read and written through get and set.</summary>
+        internal static Tweener FadeAlpha(object target, float endValue, float duration, Func<Color> get, Action<Color> set)
+        {
+            float from = 0f;
+            return Add(new Tweener(), target, duration,
+                () => from = get().a,
+                p =>
+                {
+                    var c = get();
+                    c.a = TweenLerp.Float(from, endValue, p);
+                    set(c);
+                });
+        }
+
         internal static void UpdaterDestroyed(DOTweenComponent updater)
         {
             if (!ReferenceEquals(_updater, updater))
