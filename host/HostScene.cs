@@ -57,6 +57,22 @@ namespace Host
         }
     }
 
+    /// <summary>
+    /// An animation clip's event, as a scene's animator plays it: once the animator's bool parameter
+    /// is set, the clip plays through (on a later frame) and its event runs.
+    /// </summary>
+    public class ClipEvent : MonoBehaviour
+    {
+        public Animator Animator;
+        public string Parameter;
+        public Action Event;
+
+        private void Update()
+        {
+            if (Animator.GetBool(Parameter)) Event();
+        }
+    }
+
     /// <summary>The scenes the host knows, by name; SceneManager.SceneBuilder calls Build.</summary>
     public static class SceneRegistry
     {

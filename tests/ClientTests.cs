@@ -5,6 +5,7 @@ using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.GetterData;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
 using UnityEngine;
@@ -39,6 +40,11 @@ namespace Tests
             Assert.True(File.Exists(Path.Combine(client.PersistentDataPath, "SavedData", "StaticData.data")));
             Assert.Equal(data.ConfigData.Boosters.Count, SavedData.Instance.StaticData.ConfigData.Boosters.Count);
             Assert.True(SocketCloud.ConnectedToLobby);
+
+            // The menu opens and idles with nothing thrown between the start and there.
+            Assert.True(client.RunUntil(() => MainMenuController.I != null && MenuController.I.LobbyRoot.activeSelf), server.Log);
+            client.RunUntil(() => false, 3);
+            Assert.Empty(client.Log.Exceptions);
         }
 
         [Fact]

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using Assets.Scripts.Core;
 using UnityEngine;
@@ -9,6 +12,61 @@ using UnityEngine.SceneManagement;
 
 namespace Tests
 {
+    /// <summary>
+    /// Keeps the exceptions written to the console (an exception's line and its stack lines) while
+    /// passing the output on.
+    /// </summary>
+    public sealed class ConsoleTap : TextWriter
+    {
+        private readonly TextWriter _out = Console.Out;
+        private readonly StringBuilder _line = new StringBuilder();
+        private readonly List<StringBuilder> _blocks = new List<StringBuilder>();
+
+        public ConsoleTap()
+        {
+            Console.SetOut(this);
+        }
+
+        public override Encoding Encoding => _out.Encoding;
+
+        public List<string> Exceptions
+        {
+            get
+            {
+                lock (_blocks)
+                    return _blocks.Select(b => b.ToString()).ToList();
+            }
+        }
+
+        public void Clear()
+        {
+            lock (_blocks) _blocks.Clear();
+        }
+
+        public override void Write(char value)
+        {
+            _out.Write(value);
+            lock (_blocks)
+            {
+                if (value != '\n')
+                {
+                    _line.Append(value);
+                    return;
+                }
+                var text = _line.ToString();
+                _line.Clear();
+                if (text.Contains("Exception")) _blocks.Add(new StringBuilder(text));
+                else if (text.TrimStart().StartsWith("at ") && _blocks.Count > 0) _blocks[_blocks.Count - 1].AppendLine().Append(text);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            Console.SetOut(_out);
+            base.Dispose(disposing);
+        }
+    }
+
     /// <summary>
     /// A program of the code in this process, started as the host starts it: fresh singletons, a
     /// fresh UNITY_PERSISTENT_DATA_PATH, the scene loaded through SceneManager with the host's
@@ -19,6 +77,9 @@ namespace Tests
     public sealed class HostClient : IDisposable
     {
         public string PersistentDataPath { get; }
+
+        /// <summary>The exceptions logged since the start (or the last Clear).</summary>
+        public ConsoleTap Log { get; } = new ConsoleTap();
 
         private readonly bool _ownFolder;
 
@@ -55,6 +116,7 @@ namespace Tests
         public void Dispose()
         {
             FrameRunner.Reset();
+            Log.Dispose();
             if (_ownFolder)
             {
                 try

@@ -37,7 +37,6 @@ namespace Tests
             public readonly ServerStandIn Server = ServerStandIn.Start();
             public readonly HostClient Client = HostClient.Start("Loader");
             private readonly Dictionary<string, int> _replies = new Dictionary<string, int>();
-            private readonly ConsoleTap _tap = new ConsoleTap();
 
             public Lobby()
             {
@@ -70,10 +69,11 @@ namespace Tests
                     ServiceState.Instance.Socket.On(ev, _ => _replies[ev]++);
                 }
                 int before = _replies[ev];
-                _tap.Clear();
+                Client.Log.Clear();
                 send();
                 Assert.True(Client.RunUntil(() => _replies[ev] > before, 10), "no " + ev + "\n" + Server.Log);
-                return _tap.Exceptions;
+                // The exceptions that EventHandler's handlers throw or log (their stacks pass through it).
+                return Client.Log.Exceptions.Where(b => b.Contains("Assets.Scripts.Core.EventHandler.")).ToList();
             }
 
             /// <summary>Sends, then runs frames until the server has logged this line (a refusal, say).</summary>
@@ -92,65 +92,8 @@ namespace Tests
 
             public void Dispose()
             {
-                _tap.Dispose();
                 Client.Dispose();
                 Server.Dispose();
-            }
-        }
-
-        /// <summary>
-        /// Keeps the exceptions that EventHandler's handlers throw or log (their stacks pass through
-        /// EventHandler) while passing the output on.
-        /// </summary>
-        private sealed class ConsoleTap : TextWriter
-        {
-            private readonly TextWriter _out = Console.Out;
-            private readonly StringBuilder _line = new StringBuilder();
-            private readonly List<StringBuilder> _blocks = new List<StringBuilder>();
-
-            public ConsoleTap()
-            {
-                Console.SetOut(this);
-            }
-
-            public override Encoding Encoding => _out.Encoding;
-
-            public List<string> Exceptions
-            {
-                get
-                {
-                    lock (_blocks)
-                        return _blocks.Select(b => b.ToString()).Where(b => b.Contains("Assets.Scripts.Core.EventHandler.")).ToList();
-                }
-            }
-
-            public void Clear()
-            {
-                lock (_blocks) _blocks.Clear();
-            }
-
-            public override void Write(char value)
-            {
-                _out.Write(value);
-                lock (_blocks)
-                {
-                    if (value != '\n')
-                    {
-                        _line.Append(value);
-                        return;
-                    }
-                    var text = _line.ToString();
-                    _line.Clear();
-                    // An exception's text starts a block; its stack lines ("   at ...") follow it.
-                    if (text.Contains("Exception")) _blocks.Add(new StringBuilder(text));
-                    else if (text.TrimStart().StartsWith("at ") && _blocks.Count > 0) _blocks[_blocks.Count - 1].AppendLine().Append(text);
-                }
-            }
-
-            protected override void Dispose(bool disposing)
-            {
-                Console.SetOut(_out);
-                base.Dispose(disposing);
             }
         }
 
@@ -201,9 +144,10 @@ namespace Tests
             Assert.Equal(lobby.Me.Coins, (int)lobby.Profile["Coins"]);
             Assert.Equal(lobby.Me.Inventory.Boosters.Select(b => b.id), lobby.Profile["Inventory"]["Boosters"].Select(b => (string)b["id"]));
 
+            // The shop opens the first pack of the pile (its handler starts the pack's animation, then sends).
             var pack = lobby.Me.Inventory.Boosters[0];
             int cards = lobby.Me.Army.PlayerCards.Count;
-            Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => lobby.Emiter.ActivateBooster(pack.id)));
+            Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => ShoopController.Instance.OpenOrderPack()));
             Assert.DoesNotContain(pack, lobby.Me.Inventory.Boosters);
             Assert.Equal(orders.Count - 1, lobby.Me.Inventory.Boosters.Count);
             Assert.True(lobby.Me.Army.PlayerCards.Count > cards);
@@ -216,7 +160,8 @@ namespace Tests
             lobby.Reply("PlayerBuyBooster", () => lobby.Emiter.BuyBooster(unitBooster.id, TypePurchase.BY_COINS));
             var unitPack = lobby.Me.Inventory.Boosters.First(b => b.BoosterType == BoosterType.Unit);
             int units = lobby.Me.Army.PlayerUnits.Count;
-            Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => lobby.Emiter.ActivateBooster(unitPack.id)));
+            Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => ShoopController.Instance.OpenBooster()));
+            Assert.DoesNotContain(unitPack, lobby.Me.Inventory.Boosters);
             Assert.True(lobby.Me.Army.PlayerUnits.Count > units);
             Assert.Equal(lobby.Me.Army.PlayerUnits.Keys.OrderBy(k => k), ((JObject)lobby.Profile["Army"]["PlayerUnits"]).Properties().Select(p => p.Name).OrderBy(k => k));
             Assert.All(lobby.Me.Army.PlayerUnits.Values, u => Assert.Equal(0, u.Experience));
@@ -237,12 +182,17 @@ namespace Tests
             Assert.DoesNotContain(lobby.Profile["PVEWarband"]["UniqId"], u => (string)u["UniqId"] == unit.UniqId);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
 
-            var card = me.Army.PlayerCards.Last();
+            // The warband is picked (its cards fill the lobby's row), the cards list opened, and a card of the warband broken.
+            lobby.Reply("OnSwitchWarband", () => lobby.Emiter.SwitchWarband(0));
+            LobbyController.I.ShowCardsList();
+            var card = me.Army.PlayerCards.First(c => me.Warbands.Items[0].Cards.Contains(c.Key));
+            Assert.Contains(card.Key, LobbyController.I.SelectedCards);
             int dust = me.Dust + Game.I.Config.CardBreakPrice[Game.I.Config.Cards[card.Value].Quality];
             Assert.Empty(lobby.Reply("GameItemBroke", () => lobby.Emiter.BreakItem(card.Key, GameItem.Type.CARD)));
             Assert.Equal(dust, me.Dust);
             Assert.False(me.Army.PlayerCards.ContainsKey(card.Key));
             Assert.DoesNotContain(card.Key, me.Warbands.Items[0].Cards);
+            Assert.DoesNotContain(card.Key, LobbyController.I.SelectedCards);
             Assert.Equal(dust, (int)lobby.Profile["Dust"]);
             Assert.DoesNotContain(card.Key, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
 
@@ -308,6 +258,7 @@ namespace Tests
             // The chest screen's handler sends the request; the reply's handler ends in the opening
             // animation (no audio clip in the host), and the animation's event credits the rewards locally.
             lobby.Reply("ChestOpened", () => ChestsController.Instance.OpenChest());
+            Assert.True(lobby.Client.RunUntil(() => ChestsController.Instance.ChestIsOpen, 5));
             Assert.False(me.Inventory.Chests.ContainsKey(chestId));
             var after = lobby.Profile;
             Assert.Null(after["Inventory"]["Chests"][chestId]);
@@ -316,6 +267,8 @@ namespace Tests
             Assert.True(after["Army"]["PlayerCards"].Count() > before["Army"]["PlayerCards"].Count());
             Assert.True((int)after["Experience"] > 0);
             Assert.Equal((int)after["Experience"], me.Experience);
+            Assert.Equal(((int)after["Coins"], (int)after["Dust"]), (me.Coins, me.Dust));
+            Assert.Equal(((JObject)after["Army"]["PlayerCards"]).Properties().Select(p => p.Name).OrderBy(k => k), me.Army.PlayerCards.Keys.OrderBy(k => k));
             Assert.Equal((int)after["Level"], me.Level);
         }
 
@@ -458,14 +411,15 @@ namespace Tests
             Assert.Equal(7, (int)lobby.Profile["AchievementsStats"]["KillByMelee"]);
             Assert.True((bool)lobby.Profile["AchievementsStats"]["_1vs3"]);
 
-            var achievement = Game.I.Config.Achievements.First();
-            int coins = lobby.Me.Coins + achievement.Value.CoinsCount;
+            // Two unlocked at once: both rewards are paid.
+            var achievements = Game.I.Config.Achievements.Take(2).ToList();
+            int coins = lobby.Me.Coins + achievements.Sum(a => a.Value.CoinsCount);
             // AchievementReward's handler goes on to the reward window, which is not in the host.
-            lobby.Reply("AchievementReward", () => lobby.Emiter.UnlockAchievement(new List<int> { achievement.Key }));
+            lobby.Reply("AchievementReward", () => lobby.Emiter.UnlockAchievement(achievements.Select(a => a.Key).ToList()));
             Assert.Equal(coins, lobby.Me.Coins);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
-            Assert.Equal(new[] { achievement.Key }, lobby.Profile["AchievementReward"].Select(x => (int)x));
-            lobby.ServerLogs("UnlockAchievement refused", () => lobby.Emiter.UnlockAchievement(new List<int> { achievement.Key }));
+            Assert.Equal(achievements.Select(a => a.Key), lobby.Profile["AchievementReward"].Select(x => (int)x));
+            lobby.ServerLogs("UnlockAchievement refused", () => lobby.Emiter.UnlockAchievement(new List<int> { achievements[0].Key }));
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
         }
     }

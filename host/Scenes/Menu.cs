@@ -1,15 +1,22 @@
+using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Lobby;
+using Assets.Scripts.Core;
+using Assets.Scripts.Tools;
+using Assets.Scripts.Views;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host.Scenes
 {
     /// <summary>
     /// The Menu scene, as far as logging in reaches it: MenuController, whose UI roots start
     /// inactive until ShowAllControlls (put controllers that need the data under them), and
-    /// LobbyController, whose cards list InitMainControlls opens; MainMenuController (its play
-    /// button) under UIRoot; the lobby screens the lobby's requests reach under LobbyRoot.
+    /// LobbyController, whose cards list InitMainControlls opens, with its list buttons and the
+    /// collection's cards list; MainMenuController (its play button, screen switch buttons and shop
+    /// highlights), the profile panel and the display scaler under UIRoot; the lobby screens the
+    /// lobby's requests reach under LobbyRoot. Templates (prefabs) sit on an inactive object.
     /// </summary>
     public class Menu : HostScene
     {
@@ -28,24 +35,129 @@ namespace Host.Scenes
                 c.DecorAndCOntrollsRoot = Hidden(menu, "Decor&ControlCanvas");
                 c.LobbyRoot = Hidden(menu, "Lobby");
             });
-            Add<LobbyController>(Root("LobbyController"));
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var lobbyController = Root("LobbyController");
+            Add<LobbyController>(lobbyController, c =>
+            {
+                c.ButtonsRoot = Child(lobbyController, "Buttons").transform;
+                foreach (var name in new[] { "AcceptButton", "CancelButton" }) Child(c.ButtonsRoot.gameObject, name).AddComponent<Button>();
+                c.CardsPageList = CardsPage(menuController.LobbyRoot, prefabs);
+            });
             var mainMenu = Child(menuController.UIRoot, "MainMenu");
-            Add<MainMenuController>(mainMenu, c => c.Camera = Child(mainMenu, "Camera").AddComponent<Camera>().transform);
+            Add<MainMenuController>(mainMenu, c =>
+            {
+                c.Camera = Child(mainMenu, "Camera").AddComponent<Camera>().transform;
+                c.NormalCollectButton = With<CanvasGroup>(Child(mainMenu, "NormalCollectButton")).AddComponent<Image>();
+                c.CollectButton = With<CanvasGroup>(Child(mainMenu, "CollectButton")).AddComponent<Image>();
+                c.ShopButtonController = Add<ScreenSwitchButtonController>(Child(mainMenu, "ShopButton"));
+                c.MainButtonController = Add<ScreenSwitchButtonController>(Child(mainMenu, "MainButton"));
+                c.CollectionButtonController = Add<ScreenSwitchButtonController>(Child(mainMenu, "CollectionButton"));
+            });
             // The lobby's screens that the server's replies reach (job C2), under LobbyRoot: the
-            // warband selector, the shop with its pack-opening animators, the chests.
+            // warband selector, the shop with its pack piles and pack-opening animators, the chests.
             var lobby = menuController.LobbyRoot;
             Add(Child(lobby, "WarbandSelector"), "Assets.Scripts.Controllers.UI.Lobby.WarbandController");
-            Add<ShoopController>(Child(lobby, "Shop"));
-            Add<Animator>(Child(lobby, "BoosterAnimation"));
-            Add<Animator>(Child(lobby, "OrdersAnimation"));
-            Add<ChestsController>(Child(lobby, "Chests"));
+            var shop = Child(lobby, "Shop");
+            Add<ShoopController>(shop, c =>
+            {
+                c.InventoryBox = With<Image>(Child(shop, "InventoryBox"));
+                c.OrderPack = With<Image>(Child(shop, "OrderPack"));
+                c.PackCount = Child(Child(shop, "PackLabel"), "PackCount").AddComponent<Text>();
+                c.OrderCount = Child(Child(shop, "OrderLabel"), "OrderCount").AddComponent<Text>();
+            });
+            Add<Animator>(With<CanvasGroup>(Child(lobby, "BoosterAnimation")));
+            Add<Animator>(With<CanvasGroup>(Child(lobby, "OrdersAnimation")));
+            // The profile panel (level, kamon, the next level's rewards) and the cards' tooltip.
+            var profile = Child(menuController.UIRoot, "PlayerProfile");
+            Add<PlayerProfileController>(profile, c => c.LevelProgressControll = Add<LevelProgressController>(Child(profile, "LevelProgress"), l =>
+            {
+                l.AccountPogress = Add<UICircleProgress>(Child(profile, "Progress"));
+                l.KamonPrefab = Child(prefabs, "Kamon");
+                Add<KamonController>(l.KamonPrefab);
+            }));
+            Add<CardToolTipController>(Child(lobby, "CardToolTip"));
+            Add<ResourcesManager>(Child(lobby, "ResourcesManager"));
+            Add<SmallDisplayObjectsScaler>(Child(menuController.UIRoot, "SmallDisplayScaler"));
+            // The chests: the opening clip's event lays out and credits the rewards (ChangeOpenState);
+            // templates for the rewards the server gives (coins, dust, experience, a card) and their marks.
+            var chests = Child(lobby, "Chests");
+            var chestAnimator = chests.AddComponent<Animator>();
+            var chestsController = Add<ChestsController>(chests, c =>
+            {
+                c.ChestAnimator = chestAnimator;
+                c.CoinsItemPrefab = CountedItem(prefabs, "CoinsItem");
+                c.DustPrefab = CountedItem(prefabs, "DustItem");
+                c.ExperienceItemPrefab = CountedItem(prefabs, "ExperienceItem");
+                c.CardPrefab = Child(prefabs, "CardPrize");
+                Add(c.CardPrefab, "Assets.Scripts.Controllers.UI.Shop.ShopCardPrizeController", "CardView", CardView(c.CardPrefab));
+                c.Marks = new List<RectTransform>();
+                for (int i = 0; i < 4; i++) c.Marks.Add((RectTransform)Child(chests, "Mark" + i).transform);
+            });
+            Add<ClipEvent>(chests, e =>
+            {
+                e.Animator = chestAnimator;
+                e.Parameter = "isOpen";
+                e.Event = chestsController.ChangeOpenState;
+            });
             Activate();
         }
 
-        /// <summary>Adds a project component that is internal to its assembly, by its full name.</summary>
-        private static void Add(GameObject go, string typeName)
+        /// <summary>
+        /// The collection's cards list (LobbyController.CardsPageList, hidden until ShowCardsList):
+        /// LobbyCardsPageController with its page dragger, two page grids, the warband's card row
+        /// (UISuperGrid), a card tile template (LobbyCardController over a card view) and a page tab
+        /// template (a Button with a PageText label).
+        /// </summary>
+        private static GameObject CardsPage(GameObject parent, GameObject prefabs)
         {
-            Placeholders.Fill(go.AddComponent(typeof(MenuController).Assembly.GetType(typeName, true)));
+            var go = Hidden(parent, "CardsPageList");
+            var tile = Child(prefabs, "CardTile");
+            Add<LobbyCardController>(tile, c => c.CardViewPrefab = CardView(prefabs).gameObject);
+            var tab = Child(prefabs, "PageTab");
+            var button = tab.AddComponent<Button>();
+            button.targetGraphic = tab.AddComponent<Image>();
+            Child(tab, "PageText").AddComponent<Text>();
+            Add<LobbyCardsPageController>(go, c =>
+            {
+                c.Grids = new[] { Add<UnitGridView>(Child(go, "Page")), Add<UnitGridView>(Child(go, "NextPage")) };
+                c.CardsGrid = Add<UISuperGrid>(Child(go, "CardsGrid")).transform;
+                c.Dragger = Add<UnitPageDragger>(Child(go, "Dragger"));
+                c.UnitInfoPrefab = tile;
+                c.PageTabPrefab = tab;
+            });
+            return go;
+        }
+
+        /// <summary>A card view under the parent: CardViewController with the child names the code looks up.</summary>
+        private static CardViewController CardView(GameObject parent)
+        {
+            var go = Child(parent, "CardView");
+            foreach (var name in new[] { "Shadow", "CanUse", "CantUse" }) Child(go, name);
+            return Add<CardViewController>(go);
+        }
+
+        /// <summary>A reward template with its number: a "Count" child with a Text and a CanvasGroup.</summary>
+        private static GameObject CountedItem(GameObject prefabs, string name)
+        {
+            var go = Child(prefabs, name);
+            With<CanvasGroup>(Child(go, "Count")).AddComponent<Text>();
+            return go;
+        }
+
+        /// <summary>Adds a project component that is internal to its assembly, by its full name (setting one reference first, if named).</summary>
+        private static void Add(GameObject go, string typeName, string field = null, object value = null)
+        {
+            var component = go.AddComponent(typeof(MenuController).Assembly.GetType(typeName, true));
+            if (field != null) component.GetType().GetField(field).SetValue(component, value);
+            Placeholders.Fill(component);
+        }
+
+        /// <summary>The object, with a component of type T added (one a script looks up on it).</summary>
+        private static GameObject With<T>(GameObject go) where T : Component
+        {
+            go.AddComponent<T>();
+            return go;
         }
 
         private static GameObject Hidden(GameObject parent, string name)

@@ -71,7 +71,16 @@ namespace DG.Tweening
                     Remove(t);
                     continue;
                 }
-                Step(t, deltaTime);
+                try
+                {
+                    Step(t, deltaTime);
+                }
+                catch (Exception ex)
+                {
+                    // As DOTween's safe mode: a tween whose target is missing (null) is killed, with a warning.
+                    Remove(t);
+                    Debug.LogWarning("DOTween: a tween's target is missing, the tween is killed (" + ex.Message + ")");
+                }
             }
         }
 

@@ -138,7 +138,7 @@ namespace Assets.Scripts.Core
             {
                 return;
             }
-            Game.I.Me.SetCoins(Game.I.Me.Coins + achievementRewards[0].Coins);
+            Game.I.Me.SetCoins(Game.I.Me.Coins + achievementRewards.Sum(x => x.Coins));
 
             WindowManager.Instance.Load(WindowManager.WindowName.AchievementReward);
             foreach (AchievementReward achievementReward in achievementRewards)
@@ -1329,6 +1329,7 @@ namespace Assets.Scripts.Core
                     if (Game.I.Me.Army.PlayerCards.ContainsKey(deletedCard))
                     {
                         Game.I.Me.Army.PlayerCards.Remove(deletedCard);
+                        LobbyController.I.DeleteCardFromWarband(deletedCard);
                     }
                 }
 
