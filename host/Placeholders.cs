@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace Host
@@ -20,6 +21,7 @@ namespace Host
 
         public static void Fill(Component component)
         {
+            GiveText(component);
             for (var type = component.GetType(); type != null && type.Assembly != StandIns; type = type.BaseType)
             {
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -48,7 +50,9 @@ namespace Host
             {
                 if (type.IsAbstract) return null;
                 bool project = type.Assembly != StandIns;
-                return Child(owner, name, !project).AddComponent(type);
+                var made = Child(owner, name, !project).AddComponent(type);
+                GiveText(made);
+                return made;
             }
             if (typeof(Object).IsAssignableFrom(type))
             {
@@ -71,6 +75,13 @@ namespace Host
                 && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
                 return Activator.CreateInstance(type);
             return null;
+        }
+
+        /// <summary>An InputField shows its text on a "Text" child, as a scene's does.</summary>
+        private static void GiveText(Component component)
+        {
+            var input = component as InputField;
+            if (input != null && input.textComponent == null) input.textComponent = Child(component, "Text", true).AddComponent<Text>();
         }
 
         private static GameObject Child(Component owner, string name, bool active)

@@ -69,7 +69,7 @@ namespace Tests
             gs.IsView = false;
         }
 
-        /// <summary>CreateRoomData for two players with the profile's skirmish warband (unit ids made unique per player).</summary>
+        /// <summary>CreateRoomData for two players with the profile's skirmish warband (unit ids made unique per player) and its paints.</summary>
         public static string CreateRoomJson(string p1 = "p1", string p2 = "p2")
         {
             var me = JObject.Parse(ReadData("PlayerData.json"))["Data"];
@@ -84,7 +84,7 @@ namespace Tests
                 }
                 var deck = new JObject();
                 foreach (var c in ((JObject)me["Army"]["PlayerCards"]).Properties()) deck[id + "_" + c.Name] = c.Value;
-                return new JObject { ["PlayerId"] = id, ["Name"] = id, ["Level"] = 1, ["Units"] = units, ["Deck"] = deck, ["Colors"] = new JObject() };
+                return new JObject { ["PlayerId"] = id, ["Name"] = id, ["Level"] = 1, ["Units"] = units, ["Deck"] = deck, ["Colors"] = me["Warbands"]["Items"][0]["BasePaints"].DeepClone() };
             }
             return new JObject { ["_id"] = "room1", ["Players"] = new JArray(Player(p1), Player(p2)), ["MapId"] = 0, ["Casual"] = true }.ToString();
         }

@@ -9,6 +9,7 @@ using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Rooms;
 using Assets.Logic.LogicBushido.Tools;
+using Assets.Scripts.Controllers;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -68,6 +69,7 @@ namespace Tests
             {
                 using var server = ServerStandIn.Start(data);
                 using var client = HostClient.Start("ReplayDebug");
+                using var output = new LogCapture();
                 ReplayConnection replay = null;
                 Assert.True(client.RunUntil(() => (replay = Object.FindObjectOfType<ReplayConnection>()) != null && replay.ScrollGridLeft.transform.childCount > 0), server.Log);
                 var battle = replay.ScrollGridLeft.transform.GetChild(0).gameObject;
@@ -85,9 +87,17 @@ namespace Tests
                     Assert.Equal(new[] { desync.Name }, red);
                 }
 
-                // Stepping from the start runs every action; the live room ends as the battle did.
-                for (int i = 0; i < steps.Count; i++) replay.PlayNextButton.onClick.Invoke();
+                // The battle view is set up 2 s after the click (InitOnMap); stepping from the start runs
+                // every action and plays its animations; the live room ends as the battle did.
+                var initOnMap = Time.time + 2;
+                client.RunUntil(() => Time.time > initOnMap);
+                for (int i = 0; i < steps.Count; i++)
+                {
+                    replay.PlayNextButton.onClick.Invoke();
+                    Assert.True(client.RunUntil(() => AnimationViewController.I.IsAllAnimationComplete(), 10), "the animations of step " + i + " do not end");
+                }
                 Assert.Equal((string)log["LogHash"], Utils.GetMD5Hash(GameState.Instance.CurrentRoom));
+                Assert.DoesNotContain("Exception", output.ToString());
             }
             finally
             {
@@ -115,6 +125,10 @@ namespace Tests
             card.SetUnit();
             harness.CreateRandom();
             var dice = harness.RandomHUD.GetComponent<CreateRandomHudController>();
+            // A die of 0 is refused: the field turns red.
+            dice.Randoms.text = "2,0,6";
+            dice.SetRandoms();
+            Assert.Equal(Color.red, dice.Randoms.textComponent.color);
             dice.Randoms.text = "3,5,1";
             dice.SetRandoms();
 
@@ -139,11 +153,15 @@ namespace Tests
             }
             Assert.True(client.RunUntil(() => File.Exists(server.StoreFile) && StoreOf(server)["unitTests"] is JArray t && t.Count == 2), server.Log);
 
-            // Loaded back from the stand-in and run all: each test with its result.
+            // Loaded back from the stand-in twice and run all: each test once, with its result.
             int shown = harness.Content.transform.childCount;
-            harness.GetAllTestTo();
-            Assert.True(client.RunUntil(() => harness.Content.transform.childCount == shown + 2), server.Log);
+            foreach (var loaded in new[] { 2, 4 })
+            {
+                harness.GetAllTestTo();
+                Assert.True(client.RunUntil(() => harness.Content.transform.childCount == shown + loaded), server.Log);
+            }
             harness.CheckAllTest.onClick.Invoke();
+            Assert.Equal(2, harness.AllTestResultHud.Content.transform.childCount);
             var results = Children(harness.AllTestResultHud.Content).ToDictionary(
                 r => r.transform.Find("Field").GetComponent<Text>().text, r => r.transform.Find("Value").GetComponent<Text>().text);
             Assert.Equal("True", results["as played"]);

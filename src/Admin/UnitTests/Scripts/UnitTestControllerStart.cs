@@ -317,6 +317,7 @@ namespace Assets.Admin.UnitTests.Scripts
 
             StartScreen.SetActive(false);
             MapScroll.SetActive(true);
+            CheckAllTest.onClick.RemoveAllListeners();
             CheckAllTest.onClick.AddListener(() => TestAllTests(tests));
             foreach (UnitTest test in tests)
             {
