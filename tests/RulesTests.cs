@@ -294,11 +294,10 @@ namespace Tests
                 b.Unit(id).SetGameStat("Toughness", 1);
             }
             b.PlayCard("tokenboiler", null, b.Map.GetUnitHex("s2"));
-            // (With no unit left, the new turn that the caster's death asks for logs an error; the battle
-            // still ends as a draw.)
             Assert.True(b.Room.BattleFinished);
             Assert.True(b.Room.IsDraw());
             Assert.Equal(1, b.Emitter.FinishBattleCalls);
+            Assert.Empty(b.Logger.Exceptions);
         }
 
         [Fact]

@@ -17,7 +17,9 @@ namespace Assets.Logic.LogicBushido.Action
         public override void Do()
         {
             par = Utils.DeSerialize<IntParams>(_data);
-            _currentRoom.StartNewRound(par.Param);
+            // With no live unit left (a draw) there is no turn to give.
+            if (!_currentRoom.IsDraw())
+                _currentRoom.StartNewRound(par.Param);
         }
     }
 }
