@@ -1,10 +1,14 @@
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
+using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Apple;
+using Assets.Scripts.Common;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Core;
@@ -136,55 +140,81 @@ namespace Tests
         }
 
         /// <summary>
-        /// Job C5: a battle against another client (a host process that presses play after this one,
-        /// so this client is the room's first player and its unit acts first). On its turn the battle
-        /// screen's skip button (EndTurnTimer, as InitNewRoundTimer set it up) sends SkipTurn through the
-        /// client's own SocketActionSender: the rules pass the turn on here at once, the stand-in
-        /// relays the action and the other client confirms it with the same room hash.
+        /// Job C5: the battle screen against another client (a host process that presses play after this
+        /// one, so this client is the room's first player). Both play the profile's archer and swordsman
+        /// with the confusion cards, so this client's archer acts first. On its turn the player clicks it,
+        /// double-clicks a hex next to it (the move), drags a confusion card from the hand and clicks the
+        /// enemy archer twice (its target), then double-clicks that archer (the shot): the clicks reach
+        /// the map's click handlers as the input does. Each action is relayed and the other client
+        /// confirms it with the same room hash.
         /// </summary>
         [Fact]
-        public void C5_TheBattleScreensSkipButtonPassesTheTurnThroughTheRulesAndTheOtherClientFollows()
+        public void C5_TheBattleMapTakesTheClicksOfAMoveACardAndAShotAndTheOtherClientFollows()
         {
-            using var server = ServerStandIn.Start();
-            using var a = HostClient.Start("Loader");
-            Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);
-            a.RunUntil(() => false, 0.2);
-            string me = Game.I.Me.UserId;
-            MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
-            Assert.True(a.RunUntil(() => server.Log.Contains("<- FindGame"), 10), server.Log);
-            using var b = HostProcess.Start("Loader", "--play", "0");
+            var data = BattleLogs.DataFolder();
+            var profile = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(data, "PlayerData.json")));
+            var warband = profile["Data"]["Warbands"]["Items"][0];
+            warband["UniqId"] = Newtonsoft.Json.Linq.JArray.Parse("[{'Position':4,'UniqId':'unit3'},{'Position':1,'UniqId':'unit1'}]");
+            warband["Cards"] = new Newtonsoft.Json.Linq.JArray("card1", "card5", "card6", "card7", "card8");
+            File.WriteAllText(Path.Combine(data, "PlayerData.json"), profile.ToString());
+            try
+            {
+                using var server = ServerStandIn.Start(data);
+                using var a = HostClient.Start("Loader");
+                Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);
+                a.RunUntil(() => false, 0.2);
+                string me = Game.I.Me.UserId;
+                MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
+                Assert.True(a.RunUntil(() => server.Log.Contains("<- FindGame"), 10), server.Log);
+                using var b = HostProcess.Start("Loader", "--play", "0");
+                Assert.True(a.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), server.Log + b.Output);
+                var room = GameState.Instance.CurrentRoom;
+                string other = room.GetAnotherUserId(me);
+                CardController.I.ReRoll();
+                Assert.True(a.RunUntil(() => room.AllReady && room.TurnNo == 1 && room.IsMyTurn() && Played(), 60), server.Log + b.Output);
+                var map = GameState.Instance.DynamycMap;
+                var archer = room.GetSelectedUnit;
+                Assert.Equal("archer5", archer.UnitCode);
+                var enemy = map.GetEnemyLiveUnits().Single(u => u.UnitCode == "archer5");
 
-            // Both join; this client keeps its dealt hand in the card exchange.
-            Assert.True(a.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), server.Log + b.Output);
-            var room = GameState.Instance.CurrentRoom;
-            string other = room.GetAnotherUserId(me);
-            Assert.Contains($"room {room.GetRoomUniqId()}: created for {me} and {other}", server.Log);
-            CardController.I.ReRoll();
-            // The first turn, this client's, has reached the battle screen: InitNewRoundTimer shows the
-            // end-turn button as the player's and sets up the skip button.
-            Assert.True(a.RunUntil(() => room.AllReady && room.TurnNo == 1 && room.IsMyTurn()
-                && EndTurnTimer.I.BackEndButton.sprite == EndTurnTimer.I.EndTurnNormal, 60), server.Log + b.Output);
-            Assert.True(EndTurnTimer.I.SkipTurnButton.interactable);
-            Assert.IsType<SocketActionSender>(GameState.Instance.ActionSender);
+                var to = room.GetAvailableMoveHexes().First(h => MapData.GetDistanceBetweenHex(h, map.GetUnitHex(archer.UniqId)) == 1);
+                Click(map.GetUnitHex(archer.UniqId));
+                Click(to);
+                Click(to);
+                PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitMove} \S+ confirmed by {other}: .*\(same\)");
+                Assert.Equal(to, map.GetUnitHex(archer.UniqId));
 
-            var mine = room.GetSelectedUnit;
-            Assert.Equal(me, mine.OwnerId);
-            string hashBefore = room.GetMD5Hash();
-            EndTurnTimer.I.SkipTurnButton.onClick.Invoke();
-            // The rules ran here at once: the unit waits to the end of the round; the turn passes
-            // on as the client plays the new turn's animations.
-            Assert.True(mine.IsSkipTurn);
-            Assert.NotEqual(hashBefore, room.GetMD5Hash());
-            Assert.True(a.RunUntil(() => room.SelectedUnit != mine.UniqId && !room.IsMyTurn(), 20), server.Log + b.Output);
-            Assert.Equal(other, room.GetSelectedUnit.OwnerId);
+                Assert.True(a.RunUntil(Played), server.Log);
+                int confusions = room.GetMyHand().Count(c => c.StaticId == "confusion");
+                var card = Enumerable.Range(0, CardController.I.transform.childCount).Select(i => CardController.I.transform.GetChild(i).GetComponent<OneCardController>())
+                    .First(c => c != null && c.enabled && c.CardView.GetCardCode() == "confusion");
+                card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { delta = new Vector2(0, 10) });
+                Click(map.GetUnitHex(enemy.UniqId));
+                Click(map.GetUnitHex(enemy.UniqId));
+                PvpTests.Logged(a, server, $@"action {(int)ActionType.UseCard} \S+ confirmed by {other}: .*\(same\)");
+                Assert.Equal(confusions - 1, room.GetMyHand().Count(c => c.StaticId == "confusion"));
 
-            var skip = new Regex($@"action {(int)ActionType.SkipTurn} (\S+) confirmed by {other}: sender hash (\S+), receiver hash (\S+) ");
-            Assert.True(a.RunUntil(() => skip.IsMatch(server.Log), 20), server.Log + b.Output);
-            var confirmed = skip.Match(server.Log);
-            Assert.Contains($"action {(int)ActionType.SkipTurn} {confirmed.Groups[1].Value} from {me}", server.Log);
-            // Both hashes are taken before the action runs: the two rooms were the same.
-            Assert.Equal(hashBefore, confirmed.Groups[2].Value);
-            Assert.Equal(hashBefore, confirmed.Groups[3].Value);
+                Assert.True(a.RunUntil(Played), server.Log);
+                Click(map.GetUnitHex(enemy.UniqId));
+                Click(map.GetUnitHex(enemy.UniqId));
+                PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitShoot} \S+ confirmed by {other}: .*\(same\)");
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
+        }
+
+        /// <summary>The view has played every queued animation and no longer blocks control.</summary>
+        private static bool Played() => ViewController.ViewState != ViewState.BlockControl && AnimationViewController.I != null && AnimationViewController.I.IsAllAnimationComplete();
+
+        /// <summary>A left click on the hex, as each of the battle map's click handlers gets it from the input.</summary>
+        private static void Click(Hex hex)
+        {
+            var screen = MapViewHelper.I.UiCam.WorldToScreenPoint(MapViewHelper.HexToWorld(hex));
+            var onLeftClick = typeof(GameMapEventHolder).GetMethod("OnLeftClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (var handler in new GameMapEventHolder[] { MapViewController.I, GameObject.Find("UserOnMap").GetComponent<UserOnMapEventCreator>(), AbilityTargetSelector.I })
+                onLeftClick.Invoke(handler, new object[] { screen });
         }
 
         /// <summary>
@@ -214,7 +244,7 @@ namespace Tests
             Assert.False(room.AllMyUnitsDead());
             Assert.False(room.PlayerKillAllUnitsAI());
             Assert.NotNull(GameObject.Find("SkyNet"));
-            // The battle scene loads (its unit figures, and so the rest of its start, are not in the host's scene).
+            // The battle scene loads (the rest of its start is not followed here).
             Assert.True(client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game"), server.Log);
         }
 

@@ -109,7 +109,7 @@ namespace Tests
         }
 
         /// <summary>Runs the client until the server stand-in has logged a line matching pattern; its match.</summary>
-        private static Match Logged(HostClient client, ServerStandIn server, string pattern)
+        internal static Match Logged(HostClient client, ServerStandIn server, string pattern)
         {
             Assert.True(client.RunUntil(() => Regex.IsMatch(server.Log, pattern), 20), server.Log);
             return Regex.Match(server.Log, pattern);

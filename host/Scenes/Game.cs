@@ -1,3 +1,4 @@
+using System.Linq;
 using Assets.Scripts.Common;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
@@ -15,7 +16,9 @@ namespace Host.Scenes
     /// VersusController; the CardController of the card exchange (its card prefab a template with
     /// the CardViewController and the child names the code looks up, its timer counting on a
     /// Text); the turn's EndTurnTimer, RoundTimer and TimeLineController; the GameHUDController
-    /// (surrender); then InitRoom. Unit figures stay out: the unit prefab is a blank placeholder.
+    /// (surrender); the map's click handlers UserOnMapEventCreator and AbilityTargetSelector; then
+    /// InitRoom. The unit prefab is a template with the parts UnitView looks up (its idle frames are
+    /// blank files in data/Resources/Texture/Units).
     /// </summary>
     public class Game : HostScene
     {
@@ -27,7 +30,7 @@ namespace Host.Scenes
             prefabs.SetActive(false);
 
             Add<MapViewHelper>(Root("MapViewHelper"));
-            Add<AnimationViewController>(Root("AnimationView"));
+            Add<AnimationViewController>(Root("AnimationView"), c => c.UnitPrefab = UnitTemplate(prefabs));
             Add<MapViewController>(Root("MapView"));
             Add<PauseUIHelper>(Root("PauseUI"));
             Add<EmotionsController>(Root("Emotions"));
@@ -53,8 +56,42 @@ namespace Host.Scenes
             Add<RoundTimer>(Root("RoundTimer"));
             Add<Assets.Scripts.Controllers.TimeLineController>(Root("TimeLine"));
             Add<GameHUDController>(Root("GameHUD"));
+            Add<UserOnMapEventCreator>(Root("UserOnMap"));
+            Add<AbilityTargetSelector>(Root("AbilityTargetSelector"));
             Add<InitRoom>(Root("InitRoom"));
             Activate();
+        }
+
+        private static GameObject UnitTemplate(GameObject prefabs)
+        {
+            var go = Child(prefabs, "Unit");
+            go.AddComponent<Animator>();
+            go.AddComponent<IdleAfterEachState>();
+            Add<SpriteMaskedRenderer>(Child(go, "Meshes"));
+            Add<UnitBuffViewHelper>(go);
+            Add<UnitView>(go, c =>
+            {
+                c.HealthBar = Bar(go, "HealthBar", BarEnum.Toughness);
+                c.ArmorBar = Bar(go, "ArmorBar", BarEnum.Armor);
+            });
+            return go;
+        }
+
+        /// <summary>The unit figure's animator controller: each state plays through at once and goes back to Idle.</summary>
+        private sealed class IdleAfterEachState : MonoBehaviour
+        {
+            private void LateUpdate() => GetComponent<Animator>().Play("Idle");
+        }
+
+        /// <summary>A unit's bar with a variant per stat value (up to 9).</summary>
+        private static HealthBarController Bar(GameObject unit, string name, BarEnum stat)
+        {
+            var go = Child(unit, name);
+            return Add<HealthBarController>(go, c =>
+            {
+                c.Stat = stat;
+                c.Agregators = Enumerable.Range(1, 9).Select(i => Add<RefresherAgregator>(Child(go, "Bar" + i))).ToList();
+            });
         }
 
         private static GameObject CardTemplate(GameObject prefabs)

@@ -7,6 +7,7 @@ namespace Assets.Scripts.Controllers
     {
         Waiting,
         BlockControl,
-        OnControl
+        // Control given back is the waiting state in which the map takes clicks.
+        OnControl = Waiting
     }
 }
