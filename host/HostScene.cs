@@ -12,7 +12,7 @@ namespace Host
     /// rest with placeholders; Activate wakes the roots in order (Awake, OnEnable), after which the
     /// frame runner starts them.
     /// </summary>
-    public abstract class HostScene
+    public abstract partial class HostScene
     {
         public abstract string Name { get; }
 

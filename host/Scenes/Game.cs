@@ -1,4 +1,3 @@
-using System.Linq;
 using Assets.Scripts.Common;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
@@ -60,38 +59,6 @@ namespace Host.Scenes
             Add<AbilityTargetSelector>(Root("AbilityTargetSelector"));
             Add<InitRoom>(Root("InitRoom"));
             Activate();
-        }
-
-        private static GameObject UnitTemplate(GameObject prefabs)
-        {
-            var go = Child(prefabs, "Unit");
-            go.AddComponent<Animator>();
-            go.AddComponent<IdleAfterEachState>();
-            Add<SpriteMaskedRenderer>(Child(go, "Meshes"));
-            Add<UnitBuffViewHelper>(go);
-            Add<UnitView>(go, c =>
-            {
-                c.HealthBar = Bar(go, "HealthBar", BarEnum.Toughness);
-                c.ArmorBar = Bar(go, "ArmorBar", BarEnum.Armor);
-            });
-            return go;
-        }
-
-        /// <summary>The unit figure's animator controller: each state plays through at once and goes back to Idle.</summary>
-        private sealed class IdleAfterEachState : MonoBehaviour
-        {
-            private void LateUpdate() => GetComponent<Animator>().Play("Idle");
-        }
-
-        /// <summary>A unit's bar with a variant per stat value (up to 9).</summary>
-        private static HealthBarController Bar(GameObject unit, string name, BarEnum stat)
-        {
-            var go = Child(unit, name);
-            return Add<HealthBarController>(go, c =>
-            {
-                c.Stat = stat;
-                c.Agregators = Enumerable.Range(1, 9).Select(i => Add<RefresherAgregator>(Child(go, "Bar" + i))).ToList();
-            });
         }
 
         private static GameObject CardTemplate(GameObject prefabs)

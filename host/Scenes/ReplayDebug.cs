@@ -94,36 +94,6 @@ namespace Host.Scenes
             Activate();
         }
 
-        /// <summary>
-        /// A unit figure: UnitView on its Animator, the "Meshes" child it draws on, its buff icons, and
-        /// a health and an armor bar with a variant per stat value.
-        /// </summary>
-        private static GameObject UnitTemplate(GameObject prefabs)
-        {
-            var go = Child(prefabs, "Unit");
-            go.AddComponent<Animator>();
-            go.AddComponent<BackToIdle>();
-            var meshes = Child(go, "Meshes");
-            meshes.AddComponent<SpriteRenderer>();
-            Add<SpriteMaskedRenderer>(meshes);
-            Add<UnitBuffViewHelper>(go);
-            Add<UnitView>(go, v =>
-            {
-                v.HealthBar = Bar(go, "HealthBar", BarEnum.Toughness);
-                v.ArmorBar = Bar(go, "ArmorBar", BarEnum.Armor);
-            });
-            return go;
-        }
-
-        /// <summary>The figure's animator controller, as far as the code asks it: a clip (finished at once here) goes back to Idle.</summary>
-        private class BackToIdle : MonoBehaviour
-        {
-            private void LateUpdate()
-            {
-                GetComponent<Animator>().Play("Idle");
-            }
-        }
-
         /// <summary>A dice: its tumble frame and the shadow it fades.</summary>
         private static GameObject DiceTemplate(GameObject prefabs)
         {
@@ -148,17 +118,6 @@ namespace Host.Scenes
         private static SpriteRenderer[] Renderers(GameObject parent, string name, int count)
         {
             return Enumerable.Range(1, count).Select(i => Child(parent, name + i).AddComponent<SpriteRenderer>()).ToArray();
-        }
-
-        /// <summary>A bar with a variant (RefresherAgregator) for each stat value from 1 to 10.</summary>
-        private static HealthBarController Bar(GameObject unit, string name, BarEnum stat)
-        {
-            var bar = Child(unit, name);
-            return Add<HealthBarController>(bar, b =>
-            {
-                b.Stat = stat;
-                b.Agregators = Enumerable.Range(1, 10).Select(i => Add<RefresherAgregator>(Child(bar, i.ToString()))).ToList();
-            });
         }
     }
 }

@@ -1,0 +1,50 @@
+using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Tools;
+using UnityEngine;
+
+namespace Host
+{
+    public abstract partial class HostScene
+    {
+        /// <summary>
+        /// A unit figure template (AnimationViewController.UnitPrefab), for the battle view of the Game
+        /// and ReplayDebug scenes: UnitView on its Animator, the "Meshes" child it draws on, its buff
+        /// icons, and a health and an armor bar with a variant per stat value. Its idle frames are blank
+        /// files in data/Resources/Texture/Units.
+        /// </summary>
+        protected static GameObject UnitTemplate(GameObject prefabs)
+        {
+            var go = Child(prefabs, "Unit");
+            go.AddComponent<Animator>();
+            go.AddComponent<IdleAfterEachState>();
+            var meshes = Child(go, "Meshes");
+            meshes.AddComponent<SpriteRenderer>();
+            Add<SpriteMaskedRenderer>(meshes);
+            Add<UnitBuffViewHelper>(go);
+            Add<UnitView>(go, c =>
+            {
+                c.HealthBar = Bar(go, "HealthBar", BarEnum.Toughness);
+                c.ArmorBar = Bar(go, "ArmorBar", BarEnum.Armor);
+            });
+            return go;
+        }
+
+        /// <summary>The unit figure's animator controller: each state plays through at once and goes back to Idle.</summary>
+        private sealed class IdleAfterEachState : MonoBehaviour
+        {
+            private void LateUpdate() => GetComponent<Animator>().Play("Idle");
+        }
+
+        /// <summary>A unit's bar with a variant (RefresherAgregator) for each stat value from 1 to 10.</summary>
+        private static HealthBarController Bar(GameObject unit, string name, BarEnum stat)
+        {
+            var go = Child(unit, name);
+            return Add<HealthBarController>(go, c =>
+            {
+                c.Stat = stat;
+                c.Agregators = Enumerable.Range(1, 10).Select(i => Add<RefresherAgregator>(Child(go, i.ToString()))).ToList();
+            });
+        }
+    }
+}
