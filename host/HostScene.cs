@@ -37,6 +37,14 @@ namespace Host
             return go;
         }
 
+        /// <summary>A new child object, inactive.</summary>
+        protected static GameObject Hidden(GameObject parent, string name)
+        {
+            var go = Child(parent, name);
+            go.SetActive(false);
+            return go;
+        }
+
         /// <summary>Adds the component, runs setup (the scene's own references), then fills the fields still empty.</summary>
         protected static T Add<T>(GameObject go, Action<T> setup = null) where T : Component
         {

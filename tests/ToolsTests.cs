@@ -69,7 +69,6 @@ namespace Tests
             {
                 using var server = ServerStandIn.Start(data);
                 using var client = HostClient.Start("ReplayDebug");
-                using var output = new LogCapture();
                 ReplayConnection replay = null;
                 Assert.True(client.RunUntil(() => (replay = Object.FindObjectOfType<ReplayConnection>()) != null && replay.ScrollGridLeft.transform.childCount > 0), server.Log);
                 var battle = replay.ScrollGridLeft.transform.GetChild(0).gameObject;
@@ -97,7 +96,7 @@ namespace Tests
                     Assert.True(client.RunUntil(() => AnimationViewController.I.IsAllAnimationComplete(), 10), "the animations of step " + i + " do not end");
                 }
                 Assert.Equal((string)log["LogHash"], Utils.GetMD5Hash(GameState.Instance.CurrentRoom));
-                Assert.DoesNotContain("Exception", output.ToString());
+                Assert.Empty(client.Log.Exceptions);
             }
             finally
             {

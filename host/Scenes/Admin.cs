@@ -37,15 +37,15 @@ namespace Host.Scenes
             topMenuGo.SetActive(false);
 
             var editorsGo = Root("Editors");
-            var mapTab = Inactive(editorsGo, "MapEditorTab");
-            var objectsTab = Inactive(editorsGo, "MapObjectsEditorTab");
-            var unitTab = Inactive(editorsGo, "UnitEditorTab");
-            var mapWorkLayer = Inactive(editorsGo, "MapWorkLayer");
+            var mapTab = Hidden(editorsGo, "MapEditorTab");
+            var objectsTab = Hidden(editorsGo, "MapObjectsEditorTab");
+            var unitTab = Hidden(editorsGo, "UnitEditorTab");
+            var mapWorkLayer = Hidden(editorsGo, "MapWorkLayer");
             mapWorkLayer.AddComponent<MapLayerHelper>();
-            var objectsWorkLayer = Inactive(editorsGo, "ObjectsWorkLayer");
-            var abilityWindow = Inactive(editorsGo, "UnitAbilityEditor");
-            var abilityTextWindow = Inactive(editorsGo, "AbilityEditor");
-            var localizationWindow = Inactive(editorsGo, "UnitLocalization");
+            var objectsWorkLayer = Hidden(editorsGo, "ObjectsWorkLayer");
+            var abilityWindow = Hidden(editorsGo, "UnitAbilityEditor");
+            var abilityTextWindow = Hidden(editorsGo, "AbilityEditor");
+            var localizationWindow = Hidden(editorsGo, "UnitLocalization");
 
             Add<AdminTopMenuController>(topMenuGo, c =>
             {
@@ -112,29 +112,6 @@ namespace Host.Scenes
                 c.AbilityEditor = abilityTextEditor;
             });
             Activate();
-        }
-
-        private static GameObject Inactive(GameObject parent, string name)
-        {
-            var go = Child(parent, name);
-            go.SetActive(false);
-            return go;
-        }
-
-        /// <summary>A component of a type the project keeps internal, by its full name.</summary>
-        private static Component AddByName(GameObject go, string typeName)
-        {
-            var component = go.AddComponent(typeof(Assets.Admin.Admin).Assembly.GetType(typeName, true));
-            Placeholders.Fill(component);
-            return component;
-        }
-
-        private static SpriteRenderer[] Renderers(GameObject parent, string name, int count)
-        {
-            var renderers = new SpriteRenderer[count];
-            for (int i = 0; i < count; i++)
-                renderers[i] = Child(parent, name + (i + 1)).AddComponent<SpriteRenderer>();
-            return renderers;
         }
 
         private static T Ui<T>(GameObject parent, string name) where T : Component

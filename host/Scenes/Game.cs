@@ -46,7 +46,7 @@ namespace Host.Scenes
             timer.AddComponent<Text>();
             Add<CardController>(cards, c =>
             {
-                c.CardPrefab = CardTemplate(prefabs);
+                c.CardPrefab = CardView(prefabs, "Card").gameObject;
                 c.HudSeparator = Add<HudSeparatorController>(Child(cards, "HudSeparator"));
                 c.Timer = Add<UITimer>(timer);
             });
@@ -59,15 +59,6 @@ namespace Host.Scenes
             Add<AbilityTargetSelector>(Root("AbilityTargetSelector"));
             Add<InitRoom>(Root("InitRoom"));
             Activate();
-        }
-
-        private static GameObject CardTemplate(GameObject prefabs)
-        {
-            var go = Child(prefabs, "Card");
-            go.AddComponent<RectTransform>();
-            foreach (var name in new[] { "Shadow", "CanUse", "CantUse" }) Child(go, name);
-            Add<CardViewController>(go);
-            return go;
         }
     }
 }

@@ -57,7 +57,7 @@ namespace Host.Scenes
             // The lobby's screens that the server's replies reach (job C2), under LobbyRoot: the
             // warband selector, the shop with its pack piles and pack-opening animators, the chests.
             var lobby = menuController.LobbyRoot;
-            Add(Child(lobby, "WarbandSelector"), "Assets.Scripts.Controllers.UI.Lobby.WarbandController");
+            AddByName(Child(lobby, "WarbandSelector"), "Assets.Scripts.Controllers.UI.Lobby.WarbandController");
             var shop = Child(lobby, "Shop");
             Add<ShoopController>(shop, c =>
             {
@@ -90,7 +90,8 @@ namespace Host.Scenes
                 c.DustPrefab = CountedItem(prefabs, "DustItem");
                 c.ExperienceItemPrefab = CountedItem(prefabs, "ExperienceItem");
                 c.CardPrefab = Child(prefabs, "CardPrize");
-                Add(c.CardPrefab, "Assets.Scripts.Controllers.UI.Shop.ShopCardPrizeController", "CardView", CardView(c.CardPrefab));
+                var view = CardView(c.CardPrefab, "CardView");
+                AddByName(c.CardPrefab, "Assets.Scripts.Controllers.UI.Shop.ShopCardPrizeController", p => p.GetType().GetField("CardView").SetValue(p, view));
                 c.Marks = new List<RectTransform>();
                 for (int i = 0; i < 4; i++) c.Marks.Add((RectTransform)Child(chests, "Mark" + i).transform);
             });
@@ -113,7 +114,7 @@ namespace Host.Scenes
         {
             var go = Hidden(parent, "CardsPageList");
             var tile = Child(prefabs, "CardTile");
-            Add<LobbyCardController>(tile, c => c.CardViewPrefab = CardView(prefabs).gameObject);
+            Add<LobbyCardController>(tile, c => c.CardViewPrefab = CardView(prefabs, "CardView").gameObject);
             var tab = Child(prefabs, "PageTab");
             var button = tab.AddComponent<Button>();
             button.targetGraphic = tab.AddComponent<Image>();
@@ -129,14 +130,6 @@ namespace Host.Scenes
             return go;
         }
 
-        /// <summary>A card view under the parent: CardViewController with the child names the code looks up.</summary>
-        private static CardViewController CardView(GameObject parent)
-        {
-            var go = Child(parent, "CardView");
-            foreach (var name in new[] { "Shadow", "CanUse", "CantUse" }) Child(go, name);
-            return Add<CardViewController>(go);
-        }
-
         /// <summary>A reward template with its number: a "Count" child with a Text and a CanvasGroup.</summary>
         private static GameObject CountedItem(GameObject prefabs, string name)
         {
@@ -145,25 +138,10 @@ namespace Host.Scenes
             return go;
         }
 
-        /// <summary>Adds a project component that is internal to its assembly, by its full name (setting one reference first, if named).</summary>
-        private static void Add(GameObject go, string typeName, string field = null, object value = null)
-        {
-            var component = go.AddComponent(typeof(MenuController).Assembly.GetType(typeName, true));
-            if (field != null) component.GetType().GetField(field).SetValue(component, value);
-            Placeholders.Fill(component);
-        }
-
         /// <summary>The object, with a component of type T added (one a script looks up on it).</summary>
         private static GameObject With<T>(GameObject go) where T : Component
         {
             go.AddComponent<T>();
-            return go;
-        }
-
-        private static GameObject Hidden(GameObject parent, string name)
-        {
-            var go = Child(parent, name);
-            go.SetActive(false);
             return go;
         }
     }

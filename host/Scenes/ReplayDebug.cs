@@ -114,10 +114,5 @@ namespace Host.Scenes
             Add<SiblingHelper>(go);
             return Add<DiceDropperController>(go, c => c.MyDicePrefab = c.EnemyDicePrefab = dice);
         }
-
-        private static SpriteRenderer[] Renderers(GameObject parent, string name, int count)
-        {
-            return Enumerable.Range(1, count).Select(i => Child(parent, name + i).AddComponent<SpriteRenderer>()).ToArray();
-        }
     }
 }

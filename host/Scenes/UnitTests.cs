@@ -73,13 +73,6 @@ namespace Host.Scenes
             Activate();
         }
 
-        private static GameObject Hidden(GameObject parent, string name)
-        {
-            var go = Child(parent, name);
-            go.SetActive(false);
-            return go;
-        }
-
         /// <summary>A template to copy (not itself in the scene's play), with a Text on each named child.</summary>
         private GameObject Template(string name, params string[] texts)
         {

@@ -1,12 +1,41 @@
+using System;
 using System.Linq;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Tools;
 using UnityEngine;
 
 namespace Host
 {
+    /// <summary>Builders of the parts that several scenes hold.</summary>
     public abstract partial class HostScene
     {
+        /// <summary>Adds a project component that is internal to its assembly, by its full name; setup sets the scene's own references, then the rest is filled.</summary>
+        protected static Component AddByName(GameObject go, string typeName, Action<Component> setup = null)
+        {
+            var component = go.AddComponent(typeof(UnitView).Assembly.GetType(typeName, true));
+            setup?.Invoke(component);
+            Placeholders.Fill(component);
+            return component;
+        }
+
+        /// <summary>count sprite renderers on children named name1, name2, ...</summary>
+        protected static SpriteRenderer[] Renderers(GameObject parent, string name, int count)
+        {
+            var renderers = new SpriteRenderer[count];
+            for (int i = 0; i < count; i++)
+                renderers[i] = Child(parent, name + (i + 1)).AddComponent<SpriteRenderer>();
+            return renderers;
+        }
+
+        /// <summary>A card view: CardViewController with the child names the code looks up.</summary>
+        protected static CardViewController CardView(GameObject parent, string name)
+        {
+            var go = Child(parent, name);
+            foreach (var child in new[] { "Shadow", "CanUse", "CantUse" }) Child(go, child);
+            return Add<CardViewController>(go);
+        }
+
         /// <summary>
         /// A unit figure template (AnimationViewController.UnitPrefab), for the battle view of the Game
         /// and ReplayDebug scenes: UnitView on its Animator, the "Meshes" child it draws on, its buff
