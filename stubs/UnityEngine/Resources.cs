@@ -42,7 +42,6 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        /// <summary>No sheet of art exists here, so nothing is found.</summary>
         /// <summary>A blank placeholder for each file in the folder at the path (none where the folder is missing).</summary>
         public static T[] LoadAll<T>(string path) where T : Object
         {
