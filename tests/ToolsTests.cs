@@ -90,18 +90,34 @@ namespace Tests
                 // every action and plays its animations; the live room ends as the battle did.
                 var initOnMap = Time.time + 2;
                 client.RunUntil(() => Time.time > initOnMap);
-                for (int i = 0; i < steps.Count; i++)
+                PlayToTheEnd(client, replay, 0, steps.Count, log);
+
+                // A step clicked in either list restores the room before it (the view follows 1 s
+                // later), and Next plays on from there to the battle's end.
+                foreach (var grid in new[] { replay.ScrollGridLeft, replay.ScrollGridRight })
                 {
-                    replay.PlayNextButton.onClick.Invoke();
-                    Assert.True(client.RunUntil(() => AnimationViewController.I.IsAllAnimationComplete(), 10), "the animations of step " + i + " do not end");
+                    var step = stepIds.Count / 2;
+                    grid.transform.GetChild(step).GetComponent<Button>().onClick.Invoke();
+                    var initOnAction = Time.time + 1.5f;
+                    client.RunUntil(() => Time.time > initOnAction);
+                    PlayToTheEnd(client, replay, step + 1, steps.Count, log);
                 }
-                Assert.Equal((string)log["LogHash"], Utils.GetMD5Hash(GameState.Instance.CurrentRoom));
                 Assert.Empty(client.Log.Exceptions);
             }
             finally
             {
                 Directory.Delete(data, true);
             }
+        }
+
+        static void PlayToTheEnd(HostClient client, ReplayConnection replay, int from, int count, JObject log)
+        {
+            for (int i = from; i < count; i++)
+            {
+                replay.PlayNextButton.onClick.Invoke();
+                Assert.True(client.RunUntil(() => AnimationViewController.I.IsAllAnimationComplete(), 10), "the animations of step " + i + " do not end");
+            }
+            Assert.Equal((string)log["LogHash"], Utils.GetMD5Hash(GameState.Instance.CurrentRoom));
         }
 
         [Fact]

@@ -212,7 +212,7 @@ namespace Assets.Admin
         private void InitOnMap()
         {
             AnimationViewController.I.gameObject.SetActive(true);
-            AnimationViewController.I.ClearUnits(true);
+            AnimationViewController.I.ClearUnits(false);
             AnimationViewController.I.InitUnits();
             AnimationViewController.I.SetupUnits(true);
         }
