@@ -19,6 +19,13 @@ namespace Host
             return component;
         }
 
+        /// <summary>The object, with a component of type T added (one a script looks up on it).</summary>
+        protected static GameObject With<T>(GameObject go) where T : Component
+        {
+            go.AddComponent<T>();
+            return go;
+        }
+
         /// <summary>count sprite renderers on children named name1, name2, ...</summary>
         protected static SpriteRenderer[] Renderers(GameObject parent, string name, int count)
         {

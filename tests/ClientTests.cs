@@ -48,6 +48,19 @@ namespace Tests
         }
 
         [Fact]
+        public void C1_WithNoServerTheClientRetriesThenShowsTheNoConnectionMessage()
+        {
+            System.Environment.SetEnvironmentVariable("GAME_SERVER_PORT", ServerStandIn.FreePort().ToString());
+            using var client = HostClient.Start("Loader");
+            // A second of game time a frame: the retries, 6 s apart, pass in a few hundred frames.
+            Time.timeScale = 60;
+            Assert.True(client.RunUntil(() => WindowController.I != null && WindowController.I.Window.activeInHierarchy, 10));
+            Assert.Equal("No connection to game servers", WindowController.I.Title);
+            client.RunUntil(() => false, 1);
+            Assert.Empty(client.Log.Exceptions);
+        }
+
+        [Fact]
         public void C3_RealMoneyPurchasesAreAnsweredUnpaidAndGrantNothing()
         {
             using var server = ServerStandIn.Start();

@@ -18,8 +18,8 @@ namespace Host.Scenes
     /// WindowManager; CameraUI and PrintScreen, which the loader's blur reaches when it shows for a
     /// search), all kept across the switch to the Menu scene through
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
-    /// stops its Update. WindowController is left out: only the no-connection message reaches it, and
-    /// its Awake needs audio clips, which there are none of here.
+    /// stops its Update. WindowController holds the message window (the no-connection message) and the
+    /// windows' click blocker.
     /// </summary>
     public class Loader : HostScene
     {
@@ -41,12 +41,24 @@ namespace Host.Scenes
             });
             Add<SocketActionSender>(Root("SocketActionSender"));
             Add<LoaderController>(loaderControllerGo, c => c.LoaderRoot = loaderControllerGo);
+            Add<LoaderCanvasInstance>(loaderControllerGo);
             Add<BackgroundController>(Root("Background"));
             Add<WindowManager>(Root("WindowManager"));
+            var windows = Root("WindowCanvas");
+            Add<WindowController>(windows, c =>
+            {
+                c.Window = Child(Hidden(windows, "MessageBack"), "Window");
+                foreach (var text in new[] { "TitleText", "MessageText" }) Child(c.Window, text).AddComponent<Text>();
+                Child(c.Window, "CloseButton").AddComponent<Button>();
+                c.WindowClickBlocker = With<Image>(Child(windows, "ClickBlocker")).AddComponent<Button>();
+            });
             // The loader's blur (BlurController) over the CameraUI camera, snapshot by PrintScreen.
             Root("CameraUI").AddComponent<Camera>();
             var printScreen = Root("PrintScreen");
             Add<PrintScreen>(printScreen, c => c.Image = Child(Child(printScreen, "Blur"), "Image").AddComponent<Image>());
+            // What the blur's snapshot hides while it takes it: the cursor, the loader and the tooltip.
+            Add<CursorCanvasInstance>(Root("CursorCanvas"));
+            Add<ToolTipController>(Root("ToolTip"));
 
             var purchaser = Add<Purchaser>(loaderGo);
             Add<GameLoader>(loaderGo, c =>

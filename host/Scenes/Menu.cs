@@ -137,12 +137,5 @@ namespace Host.Scenes
             With<CanvasGroup>(Child(go, "Count")).AddComponent<Text>();
             return go;
         }
-
-        /// <summary>The object, with a component of type T added (one a script looks up on it).</summary>
-        private static GameObject With<T>(GameObject go) where T : Component
-        {
-            go.AddComponent<T>();
-            return go;
-        }
     }
 }
