@@ -135,14 +135,18 @@ namespace Tests
         public void Shop_BoostersAreBoughtWithCoinsAndOpened()
         {
             using var lobby = new Lobby();
-            var orders = Game.I.Config.Boosters.First(b => b.BoosterType == BoosterType.Order && b.Count > 1);
+            int index = Game.I.Config.Boosters.FindIndex(b => b.BoosterType == BoosterType.Order && b.Count > 1);
+            var orders = Game.I.Config.Boosters[index];
             int coins = lobby.Me.Coins;
-            // PlayerBuyBooster's handler ends in the shop's flying-pack animation, whose booster tiles are not in the host.
-            lobby.Reply("PlayerBuyBooster", () => lobby.Emiter.BuyBooster(orders.id, TypePurchase.BY_COINS));
+            // The shop's tile buys it; the reply's handler flies the packs from the tile to the pile.
+            lobby.Reply("PlayerBuyBooster", () => ShoopController.Instance.BuyBooster(index));
             Assert.Equal(coins - orders.Cost.Coins, lobby.Me.Coins);
             Assert.Equal(orders.Count, lobby.Me.Inventory.Boosters.Count(b => b.BoosterType == BoosterType.Order));
             Assert.Equal(lobby.Me.Coins, (int)lobby.Profile["Coins"]);
             Assert.Equal(lobby.Me.Inventory.Boosters.Select(b => b.id), lobby.Profile["Inventory"]["Boosters"].Select(b => (string)b["id"]));
+            // The packs land on the pile, with nothing thrown on the way.
+            Assert.True(lobby.Client.RunUntil(() => ShoopController.Instance.BoosterCount == orders.Count, 5));
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
             // The shop opens the first pack of the pile (its handler starts the pack's animation, then sends).
             var pack = lobby.Me.Inventory.Boosters[0];
@@ -156,8 +160,7 @@ namespace Tests
             Assert.Equal(lobby.Me.Army.PlayerCards.OrderBy(c => c.Key), stored.Properties().Select(p => new KeyValuePair<string, string>(p.Name, (string)p.Value)).OrderBy(c => c.Key));
             Assert.Equal(orders.Count - 1, lobby.Profile["Inventory"]["Boosters"].Count());
 
-            var unitBooster = Game.I.Config.Boosters.First(b => b.BoosterType == BoosterType.Unit);
-            lobby.Reply("PlayerBuyBooster", () => lobby.Emiter.BuyBooster(unitBooster.id, TypePurchase.BY_COINS));
+            Assert.Empty(lobby.Reply("PlayerBuyBooster", () => ShoopController.Instance.BuyBooster(Game.I.Config.Boosters.FindIndex(b => b.id == "booster_unit_1"))));
             var unitPack = lobby.Me.Inventory.Boosters.First(b => b.BoosterType == BoosterType.Unit);
             int units = lobby.Me.Army.PlayerUnits.Count;
             Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => ShoopController.Instance.OpenBooster()));

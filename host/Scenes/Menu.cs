@@ -55,7 +55,7 @@ namespace Host.Scenes
                 c.CollectionButtonController = Add<ScreenSwitchButtonController>(Child(mainMenu, "CollectionButton"));
             });
             // The lobby's screens that the server's replies reach (job C2), under LobbyRoot: the
-            // warband selector, the shop with its pack piles and pack-opening animators, the chests.
+            // warband selector, the shop with its booster tiles, pack piles and pack-opening animators, the chests.
             var lobby = menuController.LobbyRoot;
             AddByName(Child(lobby, "WarbandSelector"), "Assets.Scripts.Controllers.UI.Lobby.WarbandController");
             var shop = Child(lobby, "Shop");
@@ -65,6 +65,10 @@ namespace Host.Scenes
                 c.OrderPack = With<Image>(Child(shop, "OrderPack"));
                 c.PackCount = Child(Child(shop, "PackLabel"), "PackCount").AddComponent<Text>();
                 c.OrderCount = Child(Child(shop, "OrderLabel"), "OrderCount").AddComponent<Text>();
+                // A tile per pack on sale, BoosterNumber its index in the static data (unit packs 0-2, order packs 3-5).
+                c.Booster = Child(shop, "Booster");
+                c.Orders = Child(shop, "Orders");
+                for (int i = 0; i < 6; i++) Add<BoosterInfoController>(Child(i < 3 ? c.Booster : c.Orders, "BoosterTile" + i), t => t.BoosterNumber = i);
             });
             Add<Animator>(With<CanvasGroup>(Child(lobby, "BoosterAnimation")));
             Add<Animator>(With<CanvasGroup>(Child(lobby, "OrdersAnimation")));
