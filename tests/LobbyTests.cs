@@ -207,12 +207,20 @@ namespace Tests
             Assert.Empty((JObject)lobby.Profile["Army"]["PlayerUnits"]);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
 
-            var extra = me.Army.PlayerCards.Keys.Take(2).ToList();
-            dust = me.Dust + extra.Sum(id => Game.I.Config.CardBreakPrice[Game.I.Config.Cards[me.Army.PlayerCards[id]].Quality]);
-            Assert.Empty(lobby.Reply("SellExtraCards", () => lobby.Emiter.SellExtraCards(extra)));
+            // A fifth copy crafted is one more than a warband may hold: the lobby's button offers it for sale, the confirmation sells it.
+            var code = me.Army.PlayerCards.Values.First(v => me.Army.PlayerCards.Values.Count(x => x == v) == Game.I.Config.MaxUniqWarbandCards);
+            lobby.Reply("PlayerCraftCard", () => lobby.Emiter.CraftCard(code));
+            var extra = me.Army.PlayerCards.First(c => c.Value == code).Key;
+            dust = me.Dust + Game.I.Config.CardBreakPrice[Game.I.Config.Cards[code].Quality];
+            lobby.Reply("SellExtraCards", () =>
+            {
+                LobbyController.I.SellAllExtraCards();
+                SellConfirmationController.Instance.ConfirmButton2.onClick.Invoke();
+            });
+            Assert.Empty(lobby.Client.Log.Exceptions);
             Assert.Equal(dust, me.Dust);
-            Assert.Empty(extra.Intersect(me.Army.PlayerCards.Keys));
-            Assert.Empty(extra.Intersect(me.Warbands.Items[0].Cards.Concat(me.PVEWarband.Cards)));
+            Assert.DoesNotContain(extra, me.Army.PlayerCards.Keys);
+            Assert.DoesNotContain(extra, me.Warbands.Items[0].Cards.Concat(me.PVEWarband.Cards));
             Assert.Equal(dust, (int)lobby.Profile["Dust"]);
             Assert.Equal(me.Warbands.Items[0].Cards, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Loader;
+using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
 using Assets.Scripts.Purchase;
 using Assets.Scripts.Tools;
@@ -19,7 +20,9 @@ namespace Host.Scenes
     /// search), all kept across the switch to the Menu scene through
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
     /// stops its Update. WindowController holds the message window (the no-connection message) and the
-    /// windows' click blocker.
+    /// windows' click blocker; WindowManager loads the AchievementReward and SellConfirmation windows
+    /// from Resources, where each prefab is the blank one Resources.Load gives with its window
+    /// controller added.
     /// </summary>
     public class Loader : HostScene
     {
@@ -43,7 +46,11 @@ namespace Host.Scenes
             Add<LoaderController>(loaderControllerGo, c => c.LoaderRoot = loaderControllerGo);
             Add<LoaderCanvasInstance>(loaderControllerGo);
             Add<BackgroundController>(Root("Background"));
-            Add<WindowManager>(Root("WindowManager"));
+            Add<WindowManager>(Root("WindowManager"), c => c.WindowPrefabPaths = new[]
+            {
+                Window<AchievementRewardWindowController>(WindowManager.WindowName.AchievementReward),
+                Window<SellConfirmationController>(WindowManager.WindowName.SellConfirmation),
+            });
             var windows = Root("WindowCanvas");
             Add<WindowController>(windows, c =>
             {
@@ -67,6 +74,14 @@ namespace Host.Scenes
                 c.DontDestroyedGameObjects = new List<GameObject>(Roots);
             });
             Activate();
+        }
+
+        /// <summary>The window's prefab, as Resources.Load gives it (blank), with its controller; its entry in WindowPrefabPaths.</summary>
+        private static WindowManager.WindowPath Window<T>(WindowManager.WindowName name) where T : BaseWindowController
+        {
+            var path = "Windows/" + name;
+            Add<T>(Resources.Load<GameObject>(path), c => c.WindowName = name);
+            return new WindowManager.WindowPath { WindowName = name, Path = path };
         }
 
         private static SocketIOComponent Socket(GameObject parent, string name, string role)
