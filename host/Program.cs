@@ -16,7 +16,8 @@ namespace Host
     /// through SceneManager (SceneBuilder builds it), runs frames at real time (~60 a second) and
     /// prints the log, until Ctrl-C or the given number of frames or seconds. `--play T` plays the
     /// user's part into a battle: presses the menu's play button for battle type T
-    /// (MainMenuController.OnPlayClick) once the menu is up, then keeps the hand in the card exchange.
+    /// (MainMenuController.OnPlayClick) once the menu is up, then keeps the hand in the card exchange
+    /// and, after the battle, closes the quest-complete window.
     /// </summary>
     public static class Program
     {
@@ -63,6 +64,9 @@ namespace Host
                 menuUp = GameState.Instance.AllDataReady && MainMenuController.I != null;
                 // Then, in the battle's card exchange (its timer running), keeps the dealt hand.
                 if (played && CardController.I != null && CardController.I.Timer.TimeLeft > 0) CardController.I.ReRoll();
+                // After it, closes the quest-complete window (a won battle completes a quest) so the end of the battle goes on.
+                var quest = DailyQuestCompleteWindowController.Instance;
+                if (played && quest != null && quest.gameObject.activeSelf) quest.CloseButton.onClick.Invoke();
                 var wait = TimeSpan.FromSeconds(FrameRunner.DefaultDeltaTime) - (clock.Elapsed - now);
                 if (wait > TimeSpan.Zero) stop.Wait(wait);
             }

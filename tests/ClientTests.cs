@@ -6,6 +6,7 @@ using Assets.Logic.LogicBushido.Data.GetterData;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
 using UnityEngine;
@@ -41,9 +42,11 @@ namespace Tests
             Assert.Equal(data.ConfigData.Boosters.Count, SavedData.Instance.StaticData.ConfigData.Boosters.Count);
             Assert.True(SocketCloud.ConnectedToLobby);
 
-            // The menu opens and idles with nothing thrown between the start and there.
+            // The menu opens, the loader hides, and it idles with nothing thrown between the start and there.
             Assert.True(client.RunUntil(() => MainMenuController.I != null && MenuController.I.LobbyRoot.activeSelf), server.Log);
             client.RunUntil(() => false, 3);
+            Assert.False(LoaderController.I.IsShow);
+            Assert.False(LoaderController.I.LoaderRoot.activeSelf);
             Assert.Empty(client.Log.Exceptions);
         }
 

@@ -13,6 +13,7 @@ using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
@@ -31,7 +32,7 @@ namespace Tests
     /// </summary>
     public class LobbyTests
     {
-        /// <summary>A client logged in through the Loader scene, its lobby screens up, and the server stand-in.</summary>
+        /// <summary>A client logged in through the Loader scene, its lobby screens up and its loader hidden, and the server stand-in.</summary>
         private sealed class Lobby : IDisposable
         {
             public readonly ServerStandIn Server = ServerStandIn.Start();
@@ -42,7 +43,7 @@ namespace Tests
             {
                 try
                 {
-                    Assert.True(Client.RunUntil(() => GameState.Instance.AllDataReady && MenuController.I != null && MenuController.I.LobbyRoot.activeSelf), Server.Log);
+                    Assert.True(Client.RunUntil(() => GameState.Instance.AllDataReady && !LoaderController.I.IsShow), Server.Log);
                 }
                 catch
                 {
@@ -425,8 +426,8 @@ namespace Tests
             // Two unlocked at once: both rewards are paid.
             var achievements = Game.I.Config.Achievements.Take(2).ToList();
             int coins = lobby.Me.Coins + achievements.Sum(a => a.Value.CoinsCount);
-            // AchievementReward's handler goes on to the reward window, which is not in the host.
             lobby.Reply("AchievementReward", () => lobby.Emiter.UnlockAchievement(achievements.Select(a => a.Key).ToList()));
+            Assert.Empty(lobby.Client.Log.Exceptions);
             Assert.Equal(coins, lobby.Me.Coins);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
             Assert.Equal(achievements.Select(a => a.Key), lobby.Profile["AchievementReward"].Select(x => (int)x));

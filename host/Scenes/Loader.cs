@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
@@ -20,9 +21,9 @@ namespace Host.Scenes
     /// search), all kept across the switch to the Menu scene through
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
     /// stops its Update. WindowController holds the message window (the no-connection message) and the
-    /// windows' click blocker; WindowManager loads the AchievementReward and SellConfirmation windows
-    /// from Resources, where each prefab is the blank one Resources.Load gives with its window
-    /// controller added.
+    /// windows' click blocker; WindowManager loads the Beta, AchievementReward, SellConfirmation and
+    /// DailyQuestComplete windows from Resources, where each prefab is the blank one Resources.Load
+    /// gives with its window controller added (the last with its quest card prefab).
     /// </summary>
     public class Loader : HostScene
     {
@@ -48,8 +49,11 @@ namespace Host.Scenes
             Add<BackgroundController>(Root("Background"));
             Add<WindowManager>(Root("WindowManager"), c => c.WindowPrefabPaths = new[]
             {
+                Window<BetaWindowController>(WindowManager.WindowName.Beta),
                 Window<AchievementRewardWindowController>(WindowManager.WindowName.AchievementReward),
                 Window<SellConfirmationController>(WindowManager.WindowName.SellConfirmation),
+                Window<DailyQuestCompleteWindowController>(WindowManager.WindowName.DailyQuestComplete,
+                    w => w.QuestPrefab = Add<QuestCardController>(Resources.Load<GameObject>("Windows/QuestCard")).gameObject),
             });
             var windows = Root("WindowCanvas");
             Add<WindowController>(windows, c =>
@@ -77,10 +81,14 @@ namespace Host.Scenes
         }
 
         /// <summary>The window's prefab, as Resources.Load gives it (blank), with its controller; its entry in WindowPrefabPaths.</summary>
-        private static WindowManager.WindowPath Window<T>(WindowManager.WindowName name) where T : BaseWindowController
+        private static WindowManager.WindowPath Window<T>(WindowManager.WindowName name, Action<T> setup = null) where T : BaseWindowController
         {
             var path = "Windows/" + name;
-            Add<T>(Resources.Load<GameObject>(path), c => c.WindowName = name);
+            Add<T>(Resources.Load<GameObject>(path), c =>
+            {
+                c.WindowName = name;
+                setup?.Invoke(c);
+            });
             return new WindowManager.WindowPath { WindowName = name, Path = path };
         }
 

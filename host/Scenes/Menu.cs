@@ -38,11 +38,15 @@ namespace Host.Scenes
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
             var lobbyController = Root("LobbyController");
+            // The card tile template of both cards lists: LobbyCardController over a card view.
+            var tile = Child(prefabs, "CardTile");
+            Add<LobbyCardController>(tile, c => c.CardViewPrefab = CardView(prefabs, "CardView").gameObject);
             Add<LobbyController>(lobbyController, c =>
             {
                 c.ButtonsRoot = Child(lobbyController, "Buttons").transform;
                 foreach (var name in new[] { "AcceptButton", "CancelButton" }) Child(c.ButtonsRoot.gameObject, name).AddComponent<Button>();
-                c.CardsPageList = CardsPage(menuController.LobbyRoot, prefabs);
+                c.CardsPageList = CardsPage(menuController.LobbyRoot, prefabs, tile);
+                c.CardsList = CardsList(menuController.LobbyRoot, tile);
             });
             var mainMenu = Child(menuController.UIRoot, "MainMenu");
             Add<MainMenuController>(mainMenu, c =>
@@ -111,14 +115,11 @@ namespace Host.Scenes
         /// <summary>
         /// The collection's cards list (LobbyController.CardsPageList, hidden until ShowCardsList):
         /// LobbyCardsPageController with its page dragger, two page grids, the warband's card row
-        /// (UISuperGrid), a card tile template (LobbyCardController over a card view) and a page tab
-        /// template (a Button with a PageText label).
+        /// (UISuperGrid), the card tile template and a page tab template (a Button with a PageText label).
         /// </summary>
-        private static GameObject CardsPage(GameObject parent, GameObject prefabs)
+        private static GameObject CardsPage(GameObject parent, GameObject prefabs, GameObject tile)
         {
             var go = Hidden(parent, "CardsPageList");
-            var tile = Child(prefabs, "CardTile");
-            Add<LobbyCardController>(tile, c => c.CardViewPrefab = CardView(prefabs, "CardView").gameObject);
             var tab = Child(prefabs, "PageTab");
             var button = tab.AddComponent<Button>();
             button.targetGraphic = tab.AddComponent<Image>();
@@ -130,6 +131,23 @@ namespace Host.Scenes
                 c.Dragger = Add<UnitPageDragger>(Child(go, "Dragger"));
                 c.UnitInfoPrefab = tile;
                 c.PageTabPrefab = tab;
+            });
+            return go;
+        }
+
+        /// <summary>
+        /// The cards list that the menu opens and closes once at the start (LobbyController.CardsList,
+        /// hidden until then): LobbyCardsController with its page scroller, the warband's card row
+        /// (UISuperGrid) and the card tile template.
+        /// </summary>
+        private static GameObject CardsList(GameObject parent, GameObject tile)
+        {
+            var go = Hidden(parent, "CardsList");
+            Add<LobbyCardsController>(go, c =>
+            {
+                c.GridRoot = Add<PageScroller>(Child(go, "Grid")).transform;
+                c.CardsGrid = Add<UISuperGrid>(Child(go, "CardsGrid")).transform;
+                c.CardPrefab = tile;
             });
             return go;
         }
