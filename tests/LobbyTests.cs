@@ -13,6 +13,7 @@ using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
@@ -31,7 +32,7 @@ namespace Tests
     /// </summary>
     public class LobbyTests
     {
-        /// <summary>A client logged in through the Loader scene, its lobby screens up, and the server stand-in.</summary>
+        /// <summary>A client logged in through the Loader scene, its lobby screens up and its loader hidden, and the server stand-in.</summary>
         private sealed class Lobby : IDisposable
         {
             public readonly ServerStandIn Server = ServerStandIn.Start();
@@ -42,7 +43,7 @@ namespace Tests
             {
                 try
                 {
-                    Assert.True(Client.RunUntil(() => GameState.Instance.AllDataReady && MenuController.I != null && MenuController.I.LobbyRoot.activeSelf), Server.Log);
+                    Assert.True(Client.RunUntil(() => GameState.Instance.AllDataReady && !LoaderController.I.IsShow), Server.Log);
                 }
                 catch
                 {
@@ -135,14 +136,18 @@ namespace Tests
         public void Shop_BoostersAreBoughtWithCoinsAndOpened()
         {
             using var lobby = new Lobby();
-            var orders = Game.I.Config.Boosters.First(b => b.BoosterType == BoosterType.Order && b.Count > 1);
+            int index = Game.I.Config.Boosters.FindIndex(b => b.BoosterType == BoosterType.Order && b.Count > 1);
+            var orders = Game.I.Config.Boosters[index];
             int coins = lobby.Me.Coins;
-            // PlayerBuyBooster's handler ends in the shop's flying-pack animation, whose booster tiles are not in the host.
-            lobby.Reply("PlayerBuyBooster", () => lobby.Emiter.BuyBooster(orders.id, TypePurchase.BY_COINS));
+            // The shop's tile buys it; the reply's handler flies the packs from the tile to the pile.
+            lobby.Reply("PlayerBuyBooster", () => ShoopController.Instance.BuyBooster(index));
             Assert.Equal(coins - orders.Cost.Coins, lobby.Me.Coins);
             Assert.Equal(orders.Count, lobby.Me.Inventory.Boosters.Count(b => b.BoosterType == BoosterType.Order));
             Assert.Equal(lobby.Me.Coins, (int)lobby.Profile["Coins"]);
             Assert.Equal(lobby.Me.Inventory.Boosters.Select(b => b.id), lobby.Profile["Inventory"]["Boosters"].Select(b => (string)b["id"]));
+            // The packs land on the pile, with nothing thrown on the way.
+            Assert.True(lobby.Client.RunUntil(() => ShoopController.Instance.BoosterCount == orders.Count, 5));
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
             // The shop opens the first pack of the pile (its handler starts the pack's animation, then sends).
             var pack = lobby.Me.Inventory.Boosters[0];
@@ -156,8 +161,7 @@ namespace Tests
             Assert.Equal(lobby.Me.Army.PlayerCards.OrderBy(c => c.Key), stored.Properties().Select(p => new KeyValuePair<string, string>(p.Name, (string)p.Value)).OrderBy(c => c.Key));
             Assert.Equal(orders.Count - 1, lobby.Profile["Inventory"]["Boosters"].Count());
 
-            var unitBooster = Game.I.Config.Boosters.First(b => b.BoosterType == BoosterType.Unit);
-            lobby.Reply("PlayerBuyBooster", () => lobby.Emiter.BuyBooster(unitBooster.id, TypePurchase.BY_COINS));
+            Assert.Empty(lobby.Reply("PlayerBuyBooster", () => ShoopController.Instance.BuyBooster(Game.I.Config.Boosters.FindIndex(b => b.id == "booster_unit_1"))));
             var unitPack = lobby.Me.Inventory.Boosters.First(b => b.BoosterType == BoosterType.Unit);
             int units = lobby.Me.Army.PlayerUnits.Count;
             Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => ShoopController.Instance.OpenBooster()));
@@ -204,12 +208,20 @@ namespace Tests
             Assert.Empty((JObject)lobby.Profile["Army"]["PlayerUnits"]);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
 
-            var extra = me.Army.PlayerCards.Keys.Take(2).ToList();
-            dust = me.Dust + extra.Sum(id => Game.I.Config.CardBreakPrice[Game.I.Config.Cards[me.Army.PlayerCards[id]].Quality]);
-            Assert.Empty(lobby.Reply("SellExtraCards", () => lobby.Emiter.SellExtraCards(extra)));
+            // A fifth copy crafted is one more than a warband may hold: the lobby's button offers it for sale, the confirmation sells it.
+            var code = me.Army.PlayerCards.Values.First(v => me.Army.PlayerCards.Values.Count(x => x == v) == Game.I.Config.MaxUniqWarbandCards);
+            lobby.Reply("PlayerCraftCard", () => lobby.Emiter.CraftCard(code));
+            var extra = me.Army.PlayerCards.First(c => c.Value == code).Key;
+            dust = me.Dust + Game.I.Config.CardBreakPrice[Game.I.Config.Cards[code].Quality];
+            lobby.Reply("SellExtraCards", () =>
+            {
+                LobbyController.I.SellAllExtraCards();
+                SellConfirmationController.Instance.ConfirmButton2.onClick.Invoke();
+            });
+            Assert.Empty(lobby.Client.Log.Exceptions);
             Assert.Equal(dust, me.Dust);
-            Assert.Empty(extra.Intersect(me.Army.PlayerCards.Keys));
-            Assert.Empty(extra.Intersect(me.Warbands.Items[0].Cards.Concat(me.PVEWarband.Cards)));
+            Assert.DoesNotContain(extra, me.Army.PlayerCards.Keys);
+            Assert.DoesNotContain(extra, me.Warbands.Items[0].Cards.Concat(me.PVEWarband.Cards));
             Assert.Equal(dust, (int)lobby.Profile["Dust"]);
             Assert.Equal(me.Warbands.Items[0].Cards, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
 
@@ -414,8 +426,8 @@ namespace Tests
             // Two unlocked at once: both rewards are paid.
             var achievements = Game.I.Config.Achievements.Take(2).ToList();
             int coins = lobby.Me.Coins + achievements.Sum(a => a.Value.CoinsCount);
-            // AchievementReward's handler goes on to the reward window, which is not in the host.
             lobby.Reply("AchievementReward", () => lobby.Emiter.UnlockAchievement(achievements.Select(a => a.Key).ToList()));
+            Assert.Empty(lobby.Client.Log.Exceptions);
             Assert.Equal(coins, lobby.Me.Coins);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
             Assert.Equal(achievements.Select(a => a.Key), lobby.Profile["AchievementReward"].Select(x => (int)x));

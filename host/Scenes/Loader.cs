@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Loader;
+using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
 using Assets.Scripts.Purchase;
 using Assets.Scripts.Tools;
@@ -18,8 +20,10 @@ namespace Host.Scenes
     /// WindowManager; CameraUI and PrintScreen, which the loader's blur reaches when it shows for a
     /// search), all kept across the switch to the Menu scene through
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
-    /// stops its Update. WindowController is left out: only the no-connection message reaches it, and
-    /// its Awake needs audio clips, which there are none of here.
+    /// stops its Update. WindowController holds the message window (the no-connection message) and the
+    /// windows' click blocker; WindowManager loads the Beta, AchievementReward, SellConfirmation and
+    /// DailyQuestComplete windows from Resources, where each prefab is the blank one Resources.Load
+    /// gives with its window controller added (the last with its quest card prefab).
     /// </summary>
     public class Loader : HostScene
     {
@@ -41,12 +45,31 @@ namespace Host.Scenes
             });
             Add<SocketActionSender>(Root("SocketActionSender"));
             Add<LoaderController>(loaderControllerGo, c => c.LoaderRoot = loaderControllerGo);
+            Add<LoaderCanvasInstance>(loaderControllerGo);
             Add<BackgroundController>(Root("Background"));
-            Add<WindowManager>(Root("WindowManager"));
+            Add<WindowManager>(Root("WindowManager"), c => c.WindowPrefabPaths = new[]
+            {
+                Window<BetaWindowController>(WindowManager.WindowName.Beta),
+                Window<AchievementRewardWindowController>(WindowManager.WindowName.AchievementReward),
+                Window<SellConfirmationController>(WindowManager.WindowName.SellConfirmation),
+                Window<DailyQuestCompleteWindowController>(WindowManager.WindowName.DailyQuestComplete,
+                    w => w.QuestPrefab = Add<QuestCardController>(Resources.Load<GameObject>("Windows/QuestCard")).gameObject),
+            });
+            var windows = Root("WindowCanvas");
+            Add<WindowController>(windows, c =>
+            {
+                c.Window = Child(Hidden(windows, "MessageBack"), "Window");
+                foreach (var text in new[] { "TitleText", "MessageText" }) Child(c.Window, text).AddComponent<Text>();
+                Child(c.Window, "CloseButton").AddComponent<Button>();
+                c.WindowClickBlocker = With<Image>(Child(windows, "ClickBlocker")).AddComponent<Button>();
+            });
             // The loader's blur (BlurController) over the CameraUI camera, snapshot by PrintScreen.
             Root("CameraUI").AddComponent<Camera>();
             var printScreen = Root("PrintScreen");
             Add<PrintScreen>(printScreen, c => c.Image = Child(Child(printScreen, "Blur"), "Image").AddComponent<Image>());
+            // What the blur's snapshot hides while it takes it: the cursor, the loader and the tooltip.
+            Add<CursorCanvasInstance>(Root("CursorCanvas"));
+            Add<ToolTipController>(Root("ToolTip"));
 
             var purchaser = Add<Purchaser>(loaderGo);
             Add<GameLoader>(loaderGo, c =>
@@ -55,6 +78,18 @@ namespace Host.Scenes
                 c.DontDestroyedGameObjects = new List<GameObject>(Roots);
             });
             Activate();
+        }
+
+        /// <summary>The window's prefab, as Resources.Load gives it (blank), with its controller; its entry in WindowPrefabPaths.</summary>
+        private static WindowManager.WindowPath Window<T>(WindowManager.WindowName name, Action<T> setup = null) where T : BaseWindowController
+        {
+            var path = "Windows/" + name;
+            Add<T>(Resources.Load<GameObject>(path), c =>
+            {
+                c.WindowName = name;
+                setup?.Invoke(c);
+            });
+            return new WindowManager.WindowPath { WindowName = name, Path = path };
         }
 
         private static SocketIOComponent Socket(GameObject parent, string name, string role)

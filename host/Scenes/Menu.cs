@@ -38,11 +38,15 @@ namespace Host.Scenes
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
             var lobbyController = Root("LobbyController");
+            // The card tile template of both cards lists: LobbyCardController over a card view.
+            var tile = Child(prefabs, "CardTile");
+            Add<LobbyCardController>(tile, c => c.CardViewPrefab = CardView(prefabs, "CardView").gameObject);
             Add<LobbyController>(lobbyController, c =>
             {
                 c.ButtonsRoot = Child(lobbyController, "Buttons").transform;
                 foreach (var name in new[] { "AcceptButton", "CancelButton" }) Child(c.ButtonsRoot.gameObject, name).AddComponent<Button>();
-                c.CardsPageList = CardsPage(menuController.LobbyRoot, prefabs);
+                c.CardsPageList = CardsPage(menuController.LobbyRoot, prefabs, tile);
+                c.CardsList = CardsList(menuController.LobbyRoot, tile);
             });
             var mainMenu = Child(menuController.UIRoot, "MainMenu");
             Add<MainMenuController>(mainMenu, c =>
@@ -55,7 +59,7 @@ namespace Host.Scenes
                 c.CollectionButtonController = Add<ScreenSwitchButtonController>(Child(mainMenu, "CollectionButton"));
             });
             // The lobby's screens that the server's replies reach (job C2), under LobbyRoot: the
-            // warband selector, the shop with its pack piles and pack-opening animators, the chests.
+            // warband selector, the shop with its booster tiles, pack piles and pack-opening animators, the chests.
             var lobby = menuController.LobbyRoot;
             AddByName(Child(lobby, "WarbandSelector"), "Assets.Scripts.Controllers.UI.Lobby.WarbandController");
             var shop = Child(lobby, "Shop");
@@ -65,6 +69,10 @@ namespace Host.Scenes
                 c.OrderPack = With<Image>(Child(shop, "OrderPack"));
                 c.PackCount = Child(Child(shop, "PackLabel"), "PackCount").AddComponent<Text>();
                 c.OrderCount = Child(Child(shop, "OrderLabel"), "OrderCount").AddComponent<Text>();
+                // A tile per pack on sale, BoosterNumber its index in the static data (unit packs 0-2, order packs 3-5).
+                c.Booster = Child(shop, "Booster");
+                c.Orders = Child(shop, "Orders");
+                for (int i = 0; i < 6; i++) Add<BoosterInfoController>(Child(i < 3 ? c.Booster : c.Orders, "BoosterTile" + i), t => t.BoosterNumber = i);
             });
             Add<Animator>(With<CanvasGroup>(Child(lobby, "BoosterAnimation")));
             Add<Animator>(With<CanvasGroup>(Child(lobby, "OrdersAnimation")));
@@ -107,14 +115,11 @@ namespace Host.Scenes
         /// <summary>
         /// The collection's cards list (LobbyController.CardsPageList, hidden until ShowCardsList):
         /// LobbyCardsPageController with its page dragger, two page grids, the warband's card row
-        /// (UISuperGrid), a card tile template (LobbyCardController over a card view) and a page tab
-        /// template (a Button with a PageText label).
+        /// (UISuperGrid), the card tile template and a page tab template (a Button with a PageText label).
         /// </summary>
-        private static GameObject CardsPage(GameObject parent, GameObject prefabs)
+        private static GameObject CardsPage(GameObject parent, GameObject prefabs, GameObject tile)
         {
             var go = Hidden(parent, "CardsPageList");
-            var tile = Child(prefabs, "CardTile");
-            Add<LobbyCardController>(tile, c => c.CardViewPrefab = CardView(prefabs, "CardView").gameObject);
             var tab = Child(prefabs, "PageTab");
             var button = tab.AddComponent<Button>();
             button.targetGraphic = tab.AddComponent<Image>();
@@ -130,18 +135,28 @@ namespace Host.Scenes
             return go;
         }
 
+        /// <summary>
+        /// The cards list that the menu opens and closes once at the start (LobbyController.CardsList,
+        /// hidden until then): LobbyCardsController with its page scroller, the warband's card row
+        /// (UISuperGrid) and the card tile template.
+        /// </summary>
+        private static GameObject CardsList(GameObject parent, GameObject tile)
+        {
+            var go = Hidden(parent, "CardsList");
+            Add<LobbyCardsController>(go, c =>
+            {
+                c.GridRoot = Add<PageScroller>(Child(go, "Grid")).transform;
+                c.CardsGrid = Add<UISuperGrid>(Child(go, "CardsGrid")).transform;
+                c.CardPrefab = tile;
+            });
+            return go;
+        }
+
         /// <summary>A reward template with its number: a "Count" child with a Text and a CanvasGroup.</summary>
         private static GameObject CountedItem(GameObject prefabs, string name)
         {
             var go = Child(prefabs, name);
             With<CanvasGroup>(Child(go, "Count")).AddComponent<Text>();
-            return go;
-        }
-
-        /// <summary>The object, with a component of type T added (one a script looks up on it).</summary>
-        private static GameObject With<T>(GameObject go) where T : Component
-        {
-            go.AddComponent<T>();
             return go;
         }
     }
