@@ -2,8 +2,10 @@ using System;
 using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Common;
 using Assets.Scripts.Tools;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -39,7 +41,8 @@ namespace Host
         /// <summary>
         /// A unit figure template (AnimationViewController.UnitPrefab), for the battle view of the Game
         /// and ReplayDebug scenes: UnitView on its Animator, the "Meshes" child it draws on, its buff
-        /// icons, and a health and an armor bar with a variant per stat value. Its idle frames are blank
+        /// icons, its emotion bubble (text and back), and a health and an armor bar with a variant per
+        /// stat value. Its idle frames are blank
         /// files in data/Resources/Texture/Units.
         /// </summary>
         protected static GameObject UnitTemplate(GameObject prefabs)
@@ -51,12 +54,119 @@ namespace Host
             meshes.AddComponent<SpriteRenderer>();
             Add<SpriteMaskedRenderer>(meshes);
             Add<UnitBuffViewHelper>(go);
+            var emotion = Child(go, "EmotionRoot");
+            Child(emotion, "EmotionText").AddComponent<Text>();
+            Child(emotion, "Back").AddComponent<Image>();
             Add<UnitView>(go, c =>
             {
                 c.HealthBar = Bar(go, "HealthBar", BarEnum.Toughness);
                 c.ArmorBar = Bar(go, "ArmorBar", BarEnum.Armor);
+                c.EmotionRoot = emotion;
             });
             return go;
+        }
+
+        /// <summary>
+        /// The battle map's view, for the Game and ReplayDebug scenes: MapViewHelper on map, with its
+        /// game camera (named "Camera", as the blur finds it) and its six background and 24 border
+        /// renderers; MapViewController on view, with its templates under prefabs (map object, map
+        /// token, path step with its renderer), the path arrows, the shot labels (a "Label" child with
+        /// its Text) and the hex info marker.
+        /// </summary>
+        protected static MapViewController MapView(GameObject map, GameObject view, GameObject prefabs)
+        {
+            var camera = Child(map, "Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            Add<MapViewHelper>(map, c =>
+            {
+                c.GameCamera = Add<CameraController>(camera);
+                c.MapBackImages = Renderers(map, "BackImage", 6);
+                c.MapBorderImages = Renderers(map, "Border", 24);
+            });
+            return Add<MapViewController>(view, c =>
+            {
+                c.MapObjectPrefab = Child(prefabs, "MapObject");
+                Add<MapObjectController>(c.MapObjectPrefab);
+                c.MapTokenPrefab = Child(prefabs, "MapToken");
+                Add<MapTokenController>(c.MapTokenPrefab);
+                c.PathHexPrefab = Child(prefabs, "PathHex");
+                c.PathHexPrefab.AddComponent<SpriteRenderer>();
+                c.Arrows = Enumerable.Range(0, 9).Select(i => Sprite.Create(null, default, default)).ToArray();
+                c.ArrowsEnd = c.Arrows.Take(3).ToArray();
+                c.ShootInfo = Label(view, "ShootInfo");
+                c.EnemyShootInfo = Label(view, "EnemyShootInfo");
+                c.ShootObjectInfo = HexInfo(view, "ShootObjectInfo");
+            });
+        }
+
+        /// <summary>A hidden label: a "Label" child with its Text.</summary>
+        private static GameObject Label(GameObject parent, string name)
+        {
+            var go = Hidden(parent, name);
+            Child(go, "Label").AddComponent<Text>();
+            return go;
+        }
+
+        /// <summary>A hidden hex marker with its HexInfoController (and the Image it shows).</summary>
+        protected static GameObject HexInfo(GameObject parent, string name)
+        {
+            var go = Hidden(parent, name);
+            Add<HexInfoController>(go);
+            return go;
+        }
+
+        /// <summary>
+        /// The battle's AnimationViewController, for the Game and ReplayDebug scenes: its unit figure,
+        /// dice droppers (each with its SiblingHelper) and flying number, templates under prefabs.
+        /// </summary>
+        protected static AnimationViewController AnimationView(GameObject go, GameObject prefabs)
+        {
+            var dice = DiceTemplate(prefabs);
+            return Add<AnimationViewController>(go, c =>
+            {
+                c.UnitPrefab = UnitTemplate(prefabs);
+                c.MyDropper = Dropper(go, "MyDropper", dice);
+                c.EnemyDropper = Dropper(go, "EnemyDropper", dice);
+                c.AnotherMyDropper = Dropper(go, "AnotherMyDropper", dice);
+                c.AnotherEnemyDropper = Dropper(go, "AnotherEnemyDropper", dice);
+                c.FlyTextPrefab = Child(prefabs, "FlyText");
+                Add<FlyTextController>(c.FlyTextPrefab);
+            });
+        }
+
+        /// <summary>A dice: its tumble frame and the shadow it fades.</summary>
+        private static GameObject DiceTemplate(GameObject prefabs)
+        {
+            var go = Child(prefabs, "Dice");
+            var shadow = Child(go, "Shadow");
+            shadow.AddComponent<SpriteRenderer>();
+            Add<DiceController>(go, c =>
+            {
+                c.Images = new[] { Sprite.Create(null, default, default) };
+                c.Shadow = shadow.transform;
+            });
+            return go;
+        }
+
+        private static DiceDropperController Dropper(GameObject parent, string name, GameObject dice)
+        {
+            var go = Child(parent, name);
+            Add<SiblingHelper>(go);
+            return Add<DiceDropperController>(go, c => c.MyDicePrefab = c.EnemyDicePrefab = dice);
+        }
+
+        /// <summary>The turn queue (TimeLineController), for the Game and ReplayDebug scenes: its separator and its queue entry template.</summary>
+        protected static Assets.Scripts.Controllers.TimeLineController TimeLine(GameObject go, GameObject prefabs)
+        {
+            return Add<Assets.Scripts.Controllers.TimeLineController>(go, c =>
+            {
+                c.SeparatorRoot = Child(go, "Separator").AddComponent<Image>().transform;
+                c.UnitPrefab = Child(prefabs, "TimeLineUnit");
+                c.UnitPrefab.AddComponent<RectTransform>();
+                c.UnitPrefab.AddComponent<CanvasGroup>();
+                Add<TimeLineUnitInfo>(c.UnitPrefab);
+            });
         }
 
         /// <summary>The unit figure's animator controller: each state plays through at once and goes back to Idle.</summary>

@@ -1,4 +1,3 @@
-using Assets.Scripts.Common;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Core;
@@ -9,15 +8,15 @@ using UnityEngine.UI;
 namespace Host.Scenes
 {
     /// <summary>
-    /// The battle scene, as far as a PvP room's start reaches it (ActionInitRoom loads it): the
-    /// MapViewHelper, AnimationViewController and MapViewController that InitRoom uses (woken
-    /// first: InitRoom reads their I, which they set in Start); the setup animation's PauseUIHelper and
-    /// VersusController; the CardController of the card exchange (its card prefab a template with
-    /// the CardViewController and the child names the code looks up, its timer counting on a
-    /// Text); the turn's EndTurnTimer, RoundTimer and TimeLineController; the GameHUDController
-    /// (surrender); the map's click handlers UserOnMapEventCreator and AbilityTargetSelector; then
-    /// InitRoom. The unit prefab is a template with the parts UnitView looks up (its idle frames are
-    /// blank files in data/Resources/Texture/Units).
+    /// The battle scene, as far as a PvP room's start reaches it (ActionInitRoom loads it): the map
+    /// view (MapViewHelper, MapViewController) and AnimationViewController that InitRoom uses (woken
+    /// first: InitRoom reads their I, which they set in Start), built as in the ReplayDebug scene; the
+    /// setup animation's PauseUIHelper and VersusController; the emotion bar (EmotionsController with
+    /// its emotion button and target marker templates); the CardController of the card exchange (its
+    /// card prefab a template with the CardViewController and the child names the code looks up, its
+    /// timer counting on a Text); the turn's EndTurnTimer, RoundTimer and TimeLineController; the
+    /// GameHUDController (surrender); the map's click handlers UserOnMapEventCreator and
+    /// AbilityTargetSelector and the HexCursorController (an emotion's target click); then InitRoom.
     /// </summary>
     public class Game : HostScene
     {
@@ -28,11 +27,16 @@ namespace Host.Scenes
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
 
-            Add<MapViewHelper>(Root("MapViewHelper"));
-            Add<AnimationViewController>(Root("AnimationView"), c => c.UnitPrefab = UnitTemplate(prefabs));
-            Add<MapViewController>(Root("MapView"));
+            var map = Root("MapViewHelper");
+            AnimationView(Root("AnimationView"), prefabs);
+            MapView(map, Root("MapView"), prefabs);
             Add<PauseUIHelper>(Root("PauseUI"));
-            Add<EmotionsController>(Root("Emotions"));
+            Add<EmotionsController>(Root("Emotions"), c =>
+            {
+                c.EmotionPrefab = Child(prefabs, "Emotion");
+                Add<OneEmotionController>(c.EmotionPrefab);
+                c.TargetHexPrefab = HexInfo(prefabs, "TargetHex");
+            });
             var versus = Root("Versus");
             versus.AddComponent<CanvasGroup>();
             Add<VersusController>(versus, c =>
@@ -53,10 +57,11 @@ namespace Host.Scenes
 
             Add<EndTurnTimer>(Root("EndTurn"));
             Add<RoundTimer>(Root("RoundTimer"));
-            Add<Assets.Scripts.Controllers.TimeLineController>(Root("TimeLine"));
+            TimeLine(Root("TimeLine"), prefabs);
             Add<GameHUDController>(Root("GameHUD"));
             Add<UserOnMapEventCreator>(Root("UserOnMap"));
             Add<AbilityTargetSelector>(Root("AbilityTargetSelector"));
+            Add<HexCursorController>(Root("HexCursor"));
             Add<InitRoom>(Root("InitRoom"));
             Activate();
         }

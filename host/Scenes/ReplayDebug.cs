@@ -1,9 +1,5 @@
-using System.Linq;
 using Assets.Admin;
-using Assets.Scripts.Common;
-using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
-using Assets.Scripts.Tools;
 using Assets.SocketIO.Scripts.SocketIO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,10 +11,9 @@ namespace Host.Scenes
     /// and the battle button it lists battles and steps with (a template: Button, Image, a "Text" child
     /// and ReplayButtonBattle); StaticDataReciever with its own socket; and the battle view, as far as
     /// InitOnMap and ReplayViewUpdater drive it: the GameCanvas that a click on a battle shows, with the
-    /// MapViewHelper (map renderers, game camera) and MapViewController (map object and token
-    /// templates, path arrows), which wake with it; AnimationViewController with its unit figure,
-    /// dice droppers and flying number; EndTurnTimer; TimeLineController with its queue entry. The
-    /// templates lie under an inactive "Prefabs" object. Rendering stays inert; the art is blank.
+    /// map view (MapViewHelper and MapViewController), which wakes with it; AnimationViewController;
+    /// EndTurnTimer; TimeLineController (the builders shared with the Game scene). The templates lie
+    /// under an inactive "Prefabs" object. Rendering stays inert; the art is blank.
     /// </summary>
     public class ReplayDebug : HostScene
     {
@@ -40,25 +35,7 @@ namespace Host.Scenes
             Add<ReplayButtonBattle>(battleButton, b => b.ButtonText = text);
             var gameCanvas = Child(go, "GameCanvas");
             gameCanvas.SetActive(false);
-            var map = Child(gameCanvas, "Map");
-            var camera = Child(gameCanvas, "GameCamera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            Add<MapViewHelper>(map, c =>
-            {
-                c.GameCamera = Add<CameraController>(camera);
-                c.MapBackImages = Renderers(map, "BackImage", 6);
-                c.MapBorderImages = Renderers(map, "Border", 24);
-            });
-            Add<MapViewController>(Child(gameCanvas, "MapView"), c =>
-            {
-                c.MapObjectPrefab = Child(prefabs, "MapObject");
-                Add<MapObjectController>(c.MapObjectPrefab);
-                c.MapTokenPrefab = Child(prefabs, "MapToken");
-                Add<MapTokenController>(c.MapTokenPrefab);
-                c.Arrows = Enumerable.Range(0, 9).Select(i => Sprite.Create(null, default, default)).ToArray();
-                c.ArrowsEnd = c.Arrows.Take(3).ToArray();
-            });
+            MapView(Child(gameCanvas, "Map"), Child(gameCanvas, "MapView"), prefabs);
             Add<ReplayConnection>(go, c =>
             {
                 c.BattleButton = battleButton;
@@ -69,50 +46,10 @@ namespace Host.Scenes
             Add<SocketIOComponent>(receiver, s => s.url = Settings.SocketUrl("replays"));
             Add<StaticDataReciever>(receiver);
 
-            var animationView = Root("AnimationViewController");
-            var dice = DiceTemplate(prefabs);
-            Add<AnimationViewController>(animationView, c =>
-            {
-                c.UnitPrefab = UnitTemplate(prefabs);
-                c.MyDropper = Dropper(animationView, "MyDropper", dice);
-                c.EnemyDropper = Dropper(animationView, "EnemyDropper", dice);
-                c.AnotherMyDropper = Dropper(animationView, "AnotherMyDropper", dice);
-                c.AnotherEnemyDropper = Dropper(animationView, "AnotherEnemyDropper", dice);
-                c.FlyTextPrefab = Child(prefabs, "FlyText");
-                Add<FlyTextController>(c.FlyTextPrefab);
-            });
+            AnimationView(Root("AnimationViewController"), prefabs);
             Add<EndTurnTimer>(Root("EndTurnTimer"));
-            var timeLine = Root("TimeLine");
-            Add<Assets.Scripts.Controllers.TimeLineController>(timeLine, c =>
-            {
-                c.SeparatorRoot = Child(timeLine, "Separator").AddComponent<Image>().transform;
-                c.UnitPrefab = Child(prefabs, "TimeLineUnit");
-                c.UnitPrefab.AddComponent<RectTransform>();
-                c.UnitPrefab.AddComponent<CanvasGroup>();
-                Add<TimeLineUnitInfo>(c.UnitPrefab);
-            });
+            TimeLine(Root("TimeLine"), prefabs);
             Activate();
-        }
-
-        /// <summary>A dice: its tumble frame and the shadow it fades.</summary>
-        private static GameObject DiceTemplate(GameObject prefabs)
-        {
-            var go = Child(prefabs, "Dice");
-            var shadow = Child(go, "Shadow");
-            shadow.AddComponent<SpriteRenderer>();
-            Add<DiceController>(go, c =>
-            {
-                c.Images = new[] { Sprite.Create(null, default, default) };
-                c.Shadow = shadow.transform;
-            });
-            return go;
-        }
-
-        private static DiceDropperController Dropper(GameObject parent, string name, GameObject dice)
-        {
-            var go = Child(parent, name);
-            Add<SiblingHelper>(go);
-            return Add<DiceDropperController>(go, c => c.MyDicePrefab = c.EnemyDicePrefab = dice);
         }
     }
 }
