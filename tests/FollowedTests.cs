@@ -32,28 +32,6 @@ namespace Tests
             public int Count => _count;
         }
 
-        /// <summary>The message window (WindowController) as its prefab gives it: a window with its title, message and close button.</summary>
-        private static WindowController MessageWindow()
-        {
-            var go = new GameObject("WindowController");
-            go.SetActive(false);
-            var wc = go.AddComponent<WindowController>();
-            var parent = new GameObject("WindowParent");
-            parent.transform.SetParent(go.transform);
-            wc.Window = new GameObject("Window");
-            wc.Window.transform.SetParent(parent.transform);
-            new GameObject("CloseButton").AddComponent<Button>().transform.SetParent(wc.Window.transform);
-            new GameObject("TitleText").AddComponent<Text>().transform.SetParent(wc.Window.transform);
-            new GameObject("MessageText").AddComponent<Text>().transform.SetParent(wc.Window.transform);
-            wc.WindowClickBlocker = new GameObject("Blocker").AddComponent<Button>();
-            wc.WindowClickBlocker.transform.SetParent(go.transform);
-            wc.WindowClickBlocker.gameObject.AddComponent<Image>();
-            Host.Placeholders.Fill(wc);
-            Object.DontDestroyOnLoad(go);
-            go.SetActive(true);
-            return wc;
-        }
-
         /// <summary>
         /// Job C7: the e-mail account through OldLogginer (the logginer a build picks; LoaderController
         /// starts the Android one): the authorization window opens once the static data is in, the
@@ -78,7 +56,6 @@ namespace Tests
             var auth = authGo.AddComponent<AuthorizationController>();
             Host.Placeholders.Fill(auth);
             authGo.SetActive(true);
-            MessageWindow();
 
             Assert.True(client.RunUntil(() => auth.LoginPanel.activeSelf && SocketConnection.Instance.SiteSocketConnected), server.Log);
             var created = new Replies(SocketConnection.Instance.SiteSocket, "AccountCreated");

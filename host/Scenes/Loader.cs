@@ -15,11 +15,12 @@ namespace Host.Scenes
     /// The game client's first scene: GameLoader (with the Purchaser), LoaderController,
     /// SocketConnection with the MetaSocket, SocketCloud and SiteSocket sockets (urls from
     /// GAME_SERVER_PORT), SocketActionSender and the singletons the start reaches (BackgroundController,
-    /// WindowManager; CameraUI and PrintScreen, which the loader's blur reaches when it shows for a
-    /// search), all kept across the switch to the Menu scene through
+    /// WindowManager, the message window WindowController; CameraUI and PrintScreen, which the blur
+    /// reaches when the loader shows for a search or the battle's card exchange opens, with the
+    /// overlays PrintScreen hides for its snapshot: CursorCanvasInstance, LoaderCanvasInstance,
+    /// ToolTipController), all kept across the switch to the Menu scene through
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
-    /// stops its Update. WindowController is left out: only the no-connection message reaches it, and
-    /// its Awake needs audio clips, which there are none of here.
+    /// stops its Update.
     /// </summary>
     public class Loader : HostScene
     {
@@ -43,6 +44,10 @@ namespace Host.Scenes
             Add<LoaderController>(loaderControllerGo, c => c.LoaderRoot = loaderControllerGo);
             Add<BackgroundController>(Root("Background"));
             Add<WindowManager>(Root("WindowManager"));
+            MessageWindow(Root("WindowController"));
+            Add<CursorCanvasInstance>(Root("CursorCanvas"));
+            Add<LoaderCanvasInstance>(Root("LoaderCanvas"));
+            Add<ToolTipController>(Root("ToolTip"));
             // The loader's blur (BlurController) over the CameraUI camera, snapshot by PrintScreen.
             Root("CameraUI").AddComponent<Camera>();
             var printScreen = Root("PrintScreen");
@@ -55,6 +60,22 @@ namespace Host.Scenes
                 c.DontDestroyedGameObjects = new List<GameObject>(Roots);
             });
             Activate();
+        }
+
+        /// <summary>The message window: its window (title, message, close button) under a hidden parent, and the click blocker.</summary>
+        private static void MessageWindow(GameObject go)
+        {
+            var window = Child(Hidden(go, "WindowParent"), "Window");
+            Child(window, "CloseButton").AddComponent<Button>();
+            Child(window, "TitleText").AddComponent<Text>();
+            Child(window, "MessageText").AddComponent<Text>();
+            var blocker = Child(go, "Blocker");
+            blocker.AddComponent<Image>();
+            Add<WindowController>(go, c =>
+            {
+                c.Window = window;
+                c.WindowClickBlocker = blocker.AddComponent<Button>();
+            });
         }
 
         private static SocketIOComponent Socket(GameObject parent, string name, string role)
