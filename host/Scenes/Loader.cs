@@ -17,8 +17,8 @@ namespace Host.Scenes
     /// GAME_SERVER_PORT), SocketActionSender and the singletons the start reaches (BackgroundController,
     /// WindowManager, the message window WindowController; CameraUI and PrintScreen, which the blur
     /// reaches when the loader shows for a search or the battle's card exchange opens, with the
-    /// overlays PrintScreen hides for its snapshot: CursorCanvasInstance, LoaderCanvasInstance,
-    /// ToolTipController), all kept across the switch to the Menu scene through
+    /// overlays PrintScreen hides for its snapshot: CursorCanvasInstance, the loader's
+    /// LoaderCanvasInstance, ToolTipController), all kept across the switch to the Menu scene through
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
     /// stops its Update.
     /// </summary>
@@ -42,11 +42,11 @@ namespace Host.Scenes
             });
             Add<SocketActionSender>(Root("SocketActionSender"));
             Add<LoaderController>(loaderControllerGo, c => c.LoaderRoot = loaderControllerGo);
+            Add<LoaderCanvasInstance>(loaderControllerGo);
             Add<BackgroundController>(Root("Background"));
             Add<WindowManager>(Root("WindowManager"));
             MessageWindow(Root("WindowController"));
             Add<CursorCanvasInstance>(Root("CursorCanvas"));
-            Add<LoaderCanvasInstance>(Root("LoaderCanvas"));
             Add<ToolTipController>(Root("ToolTip"));
             // The loader's blur (BlurController) over the CameraUI camera, snapshot by PrintScreen.
             Root("CameraUI").AddComponent<Camera>();
