@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -5,6 +6,7 @@ using System.Text.RegularExpressions;
 using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
+using Assets.Logic.LogicBushido.Data.Rooms;
 using Assets.Logic.LogicBushido.Map;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Apple;
@@ -12,9 +14,11 @@ using Assets.Scripts.Common;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Core;
+using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Assets.Logic.LogicBushido.Data.WarbandData;
 
 namespace Tests
 {
@@ -118,21 +122,25 @@ namespace Tests
 
         /// <summary>
         /// Job C5: the battle screen against another client (a host process that presses play after this
-        /// one, so this client is the room's first player). Both play the profile's archer and swordsman
-        /// with the confusion cards, so this client's archer acts first. On its turn the player clicks it,
-        /// double-clicks a hex next to it (the move), drags a confusion card from the hand and clicks the
-        /// enemy archer twice (its target), then double-clicks that archer (the shot): the clicks reach
-        /// the map's click handlers as the input does. Each action is relayed and the other client
-        /// confirms it with the same room hash.
+        /// one, so this client is the room's first player). The other plays the profile's archer and
+        /// swordsman; this one saves a warband of the spearman (3 more agility in the profile, so it
+        /// reaches the other line) and the archer, so both its units act first. The spearman
+        /// double-clicks a hex next to the enemy swordsman (the move), then that swordsman (the strike);
+        /// the archer presses an emotion of the bar and sends it to itself (as HexCursorController's
+        /// click does), drags a confusion card from the hand and clicks the enemy archer twice (its
+        /// target), then double-clicks that archer (the shot). The clicks reach the map's click handlers
+        /// as the input does. Each action is relayed and the other client confirms it with the same room
+        /// hash (the emotion is shown there before the next action), and neither client logs an exception.
         /// </summary>
         [Fact]
-        public void C5_TheBattleMapTakesTheClicksOfAMoveACardAndAShotAndTheOtherClientFollows()
+        public void C5_TheBattleMapTakesAMoveAStrikeAnEmotionACardAndAShotAndTheOtherClientFollows()
         {
             var data = BattleLogs.DataFolder();
             var profile = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(data, "PlayerData.json")));
             var warband = profile["Data"]["Warbands"]["Items"][0];
             warband["UniqId"] = Newtonsoft.Json.Linq.JArray.Parse("[{'Position':4,'UniqId':'unit3'},{'Position':1,'UniqId':'unit1'}]");
             warband["Cards"] = new Newtonsoft.Json.Linq.JArray("card1", "card5", "card6", "card7", "card8");
+            profile["Data"]["Army"]["PlayerUnits"]["unit2"]["UnitExtraStats"]["Agility"] = 3;
             File.WriteAllText(Path.Combine(data, "PlayerData.json"), profile.ToString());
             try
             {
@@ -141,46 +149,75 @@ namespace Tests
                 Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);
                 a.RunUntil(() => false, 0.2);
                 string me = Game.I.Me.UserId;
+                var army = Game.I.Me.Army.PlayerUnits.Values;
+                GameState.Instance.Emiter.SaveWarbandUnits(WarbandType.Skirmish, new List<WarbandUnit>
+                {
+                    new WarbandUnit { Position = 3, UniqId = army.Single(u => u.UnitCode == "spearman2").UniqId },
+                    new WarbandUnit { Position = 4, UniqId = army.Single(u => u.UnitCode == "archer5").UniqId },
+                });
+                Assert.True(a.RunUntil(() => server.Log.Contains("-> OnSaveWarbandUnits")), server.Log);
                 MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
                 Assert.True(a.RunUntil(() => server.Log.Contains("<- FindGame"), 10), server.Log);
                 using var b = HostProcess.Start("Loader", "--play", "0");
                 Assert.True(a.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), server.Log + b.Output);
-                var room = GameState.Instance.CurrentRoom;
-                string other = room.GetAnotherUserId(me);
+                string other = Room.GetAnotherUserId(me);
                 CardController.I.ReRoll();
-                Assert.True(a.RunUntil(() => room.AllReady && room.TurnNo == 1 && room.IsMyTurn() && Played(), 60), server.Log + b.Output);
-                var map = GameState.Instance.DynamycMap;
-                var archer = room.GetSelectedUnit;
-                Assert.Equal("archer5", archer.UnitCode);
-                var enemy = map.GetEnemyLiveUnits().Single(u => u.UnitCode == "archer5");
+                Assert.True(a.RunUntil(() => Room.AllReady && Room.TurnNo == 1 && Room.IsMyTurn() && Played(), 60), server.Log + b.Output);
+                var spearman = Room.GetSelectedUnit;
+                Assert.Equal("spearman2", spearman.UnitCode);
+                var swordsman = Map.GetEnemyLiveUnits().Single(u => u.UnitCode == "swordsman1");
+                var enemy = Map.GetEnemyLiveUnits().Single(u => u.UnitCode == "archer5");
 
-                var to = room.GetAvailableMoveHexes().First(h => MapData.GetDistanceBetweenHex(h, map.GetUnitHex(archer.UniqId)) == 1);
-                Click(map.GetUnitHex(archer.UniqId));
+                var to = Room.GetAvailableMoveHexes().Where(h => !Map.IsUnitOnHex(h) && MapData.GetDistanceBetweenHex(h, Map.GetUnitHex(swordsman.UniqId)) == 1)
+                    .OrderBy(h => MapData.GetDistanceBetweenHex(h, Map.GetUnitHex(spearman.UniqId))).First();
+                Click(Map.GetUnitHex(spearman.UniqId));
                 Click(to);
                 Click(to);
                 PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitMove} \S+ confirmed by {other}: .*\(same\)");
-                Assert.Equal(to, map.GetUnitHex(archer.UniqId));
-
+                Assert.Equal(to, Map.GetUnitHex(spearman.UniqId));
                 Assert.True(a.RunUntil(Played), server.Log);
-                int confusions = room.GetMyHand().Count(c => c.StaticId == "confusion");
+                Click(Map.GetUnitHex(swordsman.UniqId));
+                Click(Map.GetUnitHex(swordsman.UniqId));
+                PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitKick} \S+ confirmed by {other}: .*\(same\)");
+
+                Assert.True(a.RunUntil(() => Room.IsMyTurn() && Room.GetSelectedUnit.UnitCode == "archer5" && Played()), server.Log + b.Output);
+                var archer = Room.GetSelectedUnit;
+                var emotion = EmotionsController.Instance.VerticalLayoutRoot.GetChild(0).GetComponent<OneEmotionController>();
+                emotion.OnEmotionClick();
+                Assert.True(EmotionsController.Instance.CanTarget);
+                EmotionsController.Instance.SendEmote(archer.UniqId);
+                Assert.Equal(emotion.Emotion.Dialogs[0].GetLocalizationString(), AnimationViewController.I.GetUnitAnimator(archer.UniqId).EmotionRoot.GetChildByName("EmotionText").GetComponent<Text>().text);
+                Assert.True(a.RunUntil(() => server.Log.Contains("-> Emote")), server.Log);
+
+                int confusions = Room.GetMyHand().Count(c => c.StaticId == "confusion");
                 var card = Enumerable.Range(0, CardController.I.transform.childCount).Select(i => CardController.I.transform.GetChild(i).GetComponent<OneCardController>())
                     .First(c => c != null && c.enabled && c.CardView.GetCardCode() == "confusion");
                 card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { delta = new Vector2(0, 10) });
-                Click(map.GetUnitHex(enemy.UniqId));
-                Click(map.GetUnitHex(enemy.UniqId));
+                Click(Map.GetUnitHex(enemy.UniqId));
+                Click(Map.GetUnitHex(enemy.UniqId));
                 PvpTests.Logged(a, server, $@"action {(int)ActionType.UseCard} \S+ confirmed by {other}: .*\(same\)");
-                Assert.Equal(confusions - 1, room.GetMyHand().Count(c => c.StaticId == "confusion"));
+                Assert.Equal(confusions - 1, Room.GetMyHand().Count(c => c.StaticId == "confusion"));
 
                 Assert.True(a.RunUntil(Played), server.Log);
-                Click(map.GetUnitHex(enemy.UniqId));
-                Click(map.GetUnitHex(enemy.UniqId));
+                Click(Map.GetUnitHex(enemy.UniqId));
+                Click(Map.GetUnitHex(enemy.UniqId));
                 PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitShoot} \S+ confirmed by {other}: .*\(same\)");
+                // The shot's animations, here and (a little later) on the other client.
+                Assert.True(a.RunUntil(Played), server.Log);
+                a.RunUntil(() => false, 1);
+                Assert.Empty(a.Log.Exceptions);
+                Assert.DoesNotContain("Exception", b.Output);
             }
             finally
             {
                 Directory.Delete(data, true);
             }
         }
+
+        /// <summary>The room and its map as they are now (a click on an enemy puts a copy of the room in place).</summary>
+        private static RoomBushido Room => GameState.Instance.CurrentRoom;
+
+        private static MapData Map => GameState.Instance.DynamycMap;
 
         /// <summary>The view has played every queued animation and no longer blocks control.</summary>
         private static bool Played() => ViewController.ViewState != ViewState.BlockControl && AnimationViewController.I != null && AnimationViewController.I.IsAllAnimationComplete();

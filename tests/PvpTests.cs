@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
+using Assets.Logic.LogicBushido.Data.Rooms;
 using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Controllers.UI;
@@ -43,11 +44,10 @@ namespace Tests
             // Both join the room the stand-in made; each creates the room from AllPlayersReady, sends and
             // runs InitRoom, and loads the Game scene, where the card exchange waits.
             Assert.True(a.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), server.Log + b.Output);
-            var room = GameState.Instance.CurrentRoom;
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
-            string other = room.GetAnotherUserId(me);
-            Assert.Contains($"room {room.GetRoomUniqId()}: created for {other} and {me} (type 0", server.Log);
-            var units = room.GetUnitsList();
+            string other = Room.GetAnotherUserId(me);
+            Assert.Contains($"room {Room.GetRoomUniqId()}: created for {other} and {me} (type 0", server.Log);
+            var units = Room.GetUnitsList();
             Assert.Equal(units[me].Count + units[other].Count, units.Values.SelectMany(u => u).Distinct().Count());
             Assert.NotEmpty(units[other]);
 
@@ -56,30 +56,32 @@ namespace Tests
             // seeded deck; the other keeps its hand. Both ready: AllPlayersInRoom.
             int seed = int.Parse(Regex.Match(server.Log, @"RandomSeed (\d+)").Groups[1].Value);
             Assert.Equal(seed, SeedOf(GameState.Instance.Random));
-            var hand = room.GetMyHand().Select(c => c.UniqId).ToList();
+            var hand = Room.GetMyHand().Select(c => c.UniqId).ToList();
             Enumerable.Range(0, CardController.I.transform.childCount)
                 .Select(i => CardController.I.transform.GetChild(i).GetComponent<ReRollOneCardController>())
                 .First(c => c != null && c.enabled).OnPointerClick(null);
             CardController.I.ReRoll();
-            Assert.Single(room.GetMyHand().Select(c => c.UniqId).Except(hand));
-            Assert.True(a.RunUntil(() => room.AllReady, 60), server.Log + b.Output);
+            Assert.Single(Room.GetMyHand().Select(c => c.UniqId).Except(hand));
+            Assert.True(a.RunUntil(() => Room.AllReady, 60), server.Log + b.Output);
             Logged(a, server, $@"action 41 \S+ confirmed by {other}");
 
             // The first turn is the other's (same warbands: the first player's unit goes first); its
             // StartNewRound comes here as ExecuteAction, finds the same room hash (hands included), runs
             // and is confirmed.
-            Assert.True(a.RunUntil(() => room.TurnNo == 1, 30), server.Log + b.Output);
-            Assert.False(room.IsMyTurn());
+            Assert.True(a.RunUntil(() => Room.TurnNo == 1, 30), server.Log + b.Output);
+            Assert.False(Room.IsMyTurn());
             var turn = Logged(a, server, $@"action 6 (\S+) confirmed by {me}: sender hash (\S+), receiver hash (\S+) ");
             Assert.Equal(turn.Groups[2].Value, turn.Groups[3].Value);
             Assert.Contains($"action 6 {turn.Groups[1].Value} from {other}", server.Log);
             Assert.True(Executed().Contains(turn.Groups[1].Value));
-            string hashAfterTurn = room.GetMD5Hash();
+            string hashAfterTurn = Room.GetMD5Hash();
 
             // Surrender (the battle screen's button, on the other's turn): IWantSurrender goes there, the
             // other client answers with Surrender, which runs here; both report FinishBattle with the same
             // room hash; the stand-in answers BattleFinished, and each client plays the result's
-            // animations, leaves the room and loads the Menu.
+            // animations, leaves the room (drops it: the checks after the end read the room kept here)
+            // and loads the Menu.
+            var room = Room;
             GameObject.Find("GameHUD").GetComponent<GameHUDController>().OnSurrendButtonClick();
             Assert.True(a.RunUntil(() => room.ResponseFinishBattle, 30), server.Log + b.Output);
             Assert.True(b.WaitFor("Battle finished!", 20), b.Output);
@@ -107,6 +109,9 @@ namespace Tests
             Logged(a, server, $"{other} left the room");
             Logged(a, server, $"{me} left the room");
         }
+
+        /// <summary>The client's room as it is now (a click on an enemy puts a copy in its place).</summary>
+        private static RoomBushido Room => GameState.Instance.CurrentRoom;
 
         /// <summary>Runs the client until the server stand-in has logged a line matching pattern; its match.</summary>
         internal static Match Logged(HostClient client, ServerStandIn server, string pattern)
