@@ -17,8 +17,10 @@ namespace Host.Scenes
     /// The game client's first scene: GameLoader (with the Purchaser), LoaderController,
     /// SocketConnection with the MetaSocket, SocketCloud and SiteSocket sockets (urls from
     /// GAME_SERVER_PORT), SocketActionSender and the singletons the start reaches (BackgroundController,
-    /// WindowManager; CameraUI and PrintScreen, which the loader's blur reaches when it shows for a
-    /// search), all kept across the switch to the Menu scene through
+    /// WindowManager, the message window WindowController; CameraUI and PrintScreen, which the blur
+    /// reaches when the loader shows for a search or the battle's card exchange opens, with the
+    /// overlays PrintScreen hides for its snapshot: CursorCanvasInstance, the loader's
+    /// LoaderCanvasInstance, ToolTipController), all kept across the switch to the Menu scene through
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
     /// stops its Update. WindowController holds the message window (the no-connection message) and the
     /// windows' click blocker; WindowManager loads the Beta, AchievementReward, SellConfirmation and
