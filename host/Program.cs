@@ -6,6 +6,7 @@ using System.Threading;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Scripts.Controllers.UI;
 using UnityEngine;
+using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
 using UnityEngine.SceneManagement;
 
@@ -64,15 +65,29 @@ namespace Host
                 menuUp = GameState.Instance.AllDataReady && MainMenuController.I != null;
                 // Then, in the battle's card exchange (its timer running), keeps the dealt hand.
                 if (played && CardController.I != null && CardController.I.Timer.TimeLeft > 0) CardController.I.ReRoll();
-                // After it, closes the quest-complete window (a won battle completes a quest) so the end of the battle goes on.
-                var quest = DailyQuestCompleteWindowController.Instance;
-                if (played && quest != null && quest.gameObject.activeSelf) quest.CloseButton.onClick.Invoke();
+                // After it, closes each window the battle's end shows (each holds it up until closed) as it
+                // opens: the result and the quests by their buttons (a won battle completes a quest), the
+                // units' level-up and the rank by a click beside them (they have no button).
+                if (played)
+                {
+                    Close(EndBattleWindowController.Instance, w => w.OkButton);
+                    Close(UnitLevelUpWindowController.Instance, w => WindowController.I.WindowClickBlocker);
+                    Close(RankUpWindow.I, w => WindowController.I.WindowClickBlocker);
+                    Close(DailyQuestCompleteWindowController.Instance, w => w.CloseButton);
+                    Close(DailyQuestWindowController.Instance, w => w.CloseButton);
+                }
                 var wait = TimeSpan.FromSeconds(FrameRunner.DefaultDeltaTime) - (clock.Elapsed - now);
                 if (wait > TimeSpan.Zero) stop.Wait(wait);
             }
             Debug.Log("host: stopped after " + clock.Elapsed.TotalSeconds.ToString("0.0", CultureInfo.InvariantCulture) + " s");
             FrameRunner.Reset();
             return 0;
+        }
+
+        /// <summary>Presses the window's close button once the window is open.</summary>
+        private static void Close<T>(T window, Func<T, Button> button) where T : BaseWindowController
+        {
+            if (window != null && window.gameObject.activeSelf) button(window).onClick.Invoke();
         }
 
         private static int Usage()

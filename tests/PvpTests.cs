@@ -12,6 +12,7 @@ using Assets.Logic.LogicBushido.Interfaces;
 using Assets.Logic.LogicBushido.Tools;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Core;
+using Assets.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -22,7 +23,8 @@ namespace Tests
     /// Job C4: two clients find a game through the server stand-in and play a battle to its end. The
     /// client is full of singletons, so one client runs in this process (HostClient, driven like its
     /// user) and the other as a host process (`host Loader --play 0`: it presses play once its menu is
-    /// up, keeps its hand in the card exchange, and otherwise waits).
+    /// up, keeps its hand in the card exchange, closes the windows of the battle's end, and otherwise
+    /// waits).
     /// </summary>
     public class PvpTests
     {
@@ -105,10 +107,29 @@ namespace Tests
             Assert.Equal((int)loser["Experience"], Game.I.Me.Experience);
             Assert.Equal((int)loser["Coins"], Game.I.Me.Coins);
 
+            // The windows of the battle's end open one after the other, each holding up the way back to
+            // the menu until it is closed by its own button: the result (a defeat), then the quests. The
+            // other client (`--play`) closes its own (the result, its units' level-up, its rank, the
+            // completed quest, the quests) and leaves the room. Neither client logs an exception.
+            Assert.True(a.RunUntil(() => Open(EndBattleWindowController.Instance)), server.Log);
+            Assert.Equal(Helper.GetLocalizationString("ui_endbattle_defeat"), EndBattleWindowController.Instance.Title.text);
+            a.RunUntil(() => false, 0.5);
+            Assert.True(Open(EndBattleWindowController.Instance));
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            EndBattleWindowController.Instance.OkButton.onClick.Invoke();
+            // The quests window: a card for each of this player's three quests (none completed).
+            Assert.True(a.RunUntil(() => Open(DailyQuestWindowController.Instance)), server.Log);
+            Assert.Equal(3, DailyQuestWindowController.Instance.Grid.childCount);
+            DailyQuestWindowController.Instance.CloseButton.onClick.Invoke();
             Assert.True(a.RunUntil(() => SceneManager.GetActiveScene().name == "Menu", 30), server.Log);
             Logged(a, server, $"{other} left the room");
             Logged(a, server, $"{me} left the room");
+            Assert.Empty(a.Log.Exceptions);
+            Assert.DoesNotContain("Exception", b.Output);
         }
+
+        /// <summary>Whether the window is open (shown and not yet closed).</summary>
+        private static bool Open(BaseWindowController window) => window != null && window.gameObject.activeSelf;
 
         /// <summary>The client's room as it is now (a click on an enemy puts a copy in its place).</summary>
         private static RoomBushido Room => GameState.Instance.CurrentRoom;

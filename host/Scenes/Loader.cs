@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Loader;
@@ -23,9 +24,10 @@ namespace Host.Scenes
     /// LoaderCanvasInstance, ToolTipController), all kept across the switch to the Menu scene through
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
     /// stops its Update. WindowController holds the message window (the no-connection message) and the
-    /// windows' click blocker; WindowManager loads the Beta, AchievementReward, SellConfirmation and
-    /// DailyQuestComplete windows from Resources, where each prefab is the blank one Resources.Load
-    /// gives with its window controller added (the last with its quest card prefab).
+    /// windows' click blocker; WindowManager loads from Resources the Beta, AchievementReward and
+    /// SellConfirmation windows and the ones a battle's end shows (EndBattle, UnitLevelUp, RankUp,
+    /// DailyQuestComplete, DailyQuest), where each prefab is the blank one Resources.Load gives with
+    /// its window controller added and the parts and templates (blank prefabs too) its Show reads.
     /// </summary>
     public class Loader : HostScene
     {
@@ -49,13 +51,29 @@ namespace Host.Scenes
             Add<LoaderController>(loaderControllerGo, c => c.LoaderRoot = loaderControllerGo);
             Add<LoaderCanvasInstance>(loaderControllerGo);
             Add<BackgroundController>(Root("Background"));
+            var questCard = Add<QuestCardController>(Prefab("QuestCard")).gameObject;
+            var kamon = Add<KamonController>(Prefab("Kamon")).gameObject;
             Add<WindowManager>(Root("WindowManager"), c => c.WindowPrefabPaths = new[]
             {
                 Window<BetaWindowController>(WindowManager.WindowName.Beta),
                 Window<AchievementRewardWindowController>(WindowManager.WindowName.AchievementReward),
                 Window<SellConfirmationController>(WindowManager.WindowName.SellConfirmation),
-                Window<DailyQuestCompleteWindowController>(WindowManager.WindowName.DailyQuestComplete,
-                    w => w.QuestPrefab = Add<QuestCardController>(Resources.Load<GameObject>("Windows/QuestCard")).gameObject),
+                Window<DailyQuestCompleteWindowController>(WindowManager.WindowName.DailyQuestComplete, w => w.QuestPrefab = questCard),
+                Window<DailyQuestWindowController>(WindowManager.WindowName.DailyQuest, w => w.AvailableQuestPrefab = questCard),
+                Window<EndBattleWindowController>(WindowManager.WindowName.EndBattle, w => EndBattle(w, kamon)),
+                Window<UnitLevelUpWindowController>(WindowManager.WindowName.UnitLevelUp, w =>
+                {
+                    w.KamonPrefab = kamon;
+                    w.Grid = Add<UISuperGrid>(Child(w.gameObject, "Grid"));
+                    w.LevelUpUnitPrefab = Add<UnitLevelUpController>(Prefab("LevelUpUnit"), u =>
+                    {
+                        u.UnitPrefab = Add<UnitDragController>(Prefab("LevelUpUnitIcon"), d => Child(d.gameObject, "ColorBase").AddComponent<Image>()).gameObject;
+                        u.Progress = Add<UICircleProgress>(Child(u.gameObject, "Progress"));
+                        u.AbActiveIcon = With<TooltipTarget>(Hidden(u.gameObject, "AbActiveIcon"));
+                        u.AbPassiveIcon = With<TooltipTarget>(Hidden(u.gameObject, "AbPassiveIcon"));
+                    }).gameObject;
+                }),
+                Window<RankUpWindow>(WindowManager.WindowName.RankUp, w => w.RankController = Add<RankInfoController>(Child(w.gameObject, "RankInfo"))),
             });
             var windows = Root("WindowCanvas");
             Add<WindowController>(windows, c =>
@@ -82,11 +100,34 @@ namespace Host.Scenes
             Activate();
         }
 
+        /// <summary>
+        /// The end of battle's window: the result's flag (with its animator and kamon), a side per
+        /// army (its flag, unit tile and the placer's 13 positions), and the bonus row template (Name
+        /// and Count texts).
+        /// </summary>
+        private static void EndBattle(EndBattleWindowController w, GameObject kamon)
+        {
+            w.MainFlagPrefab = Add<EndBattleFlagController>(With<Animator>(Prefab("EndBattleFlag")), f => f.KamonPrefab = kamon).gameObject;
+            w.SidePrefab = Add<EndBattlePart>(Prefab("EndBattleSide"), s =>
+            {
+                s.FlagPrefab = w.MainFlagPrefab;
+                s.UnitPrefab = Add<FinishBattleUnitController>(Prefab("EndBattleUnit")).gameObject;
+                var placer = Child(s.gameObject, "UnitPlacer");
+                s.UnitPlacer = Add<UnitPlaserEndBattle>(placer, p => p.Positions = Enumerable.Range(1, 13).Select(i => Child(placer, "Position" + i)).ToList());
+            }).gameObject;
+            w.OkButton = With<Image>(Child(w.gameObject, "OkButton")).AddComponent<Button>();
+            w.TextDescriptionPrefab = Prefab("EndBattleRow");
+            foreach (var text in new[] { "Name", "Count" }) Child(w.TextDescriptionPrefab, text).AddComponent<Text>();
+        }
+
+        /// <summary>A prefab under Windows/ as Resources.Load gives it (blank).</summary>
+        private static GameObject Prefab(string name) => Resources.Load<GameObject>("Windows/" + name);
+
         /// <summary>The window's prefab, as Resources.Load gives it (blank), with its controller; its entry in WindowPrefabPaths.</summary>
         private static WindowManager.WindowPath Window<T>(WindowManager.WindowName name, Action<T> setup = null) where T : BaseWindowController
         {
             var path = "Windows/" + name;
-            Add<T>(Resources.Load<GameObject>(path), c =>
+            Add<T>(Prefab(name.ToString()), c =>
             {
                 c.WindowName = name;
                 setup?.Invoke(c);
