@@ -33,8 +33,7 @@ namespace Host.Scenes
             var uiCam = Child(adminGo, "UiCam").AddComponent<Camera>();
             // One world unit per screen pixel, as the editor's canvas is laid out.
             uiCam.orthographicSize = Screen.height / 2f;
-            var topMenuGo = Child(adminGo, "AdminTopMenu");
-            topMenuGo.SetActive(false);
+            var topMenuGo = Hidden(adminGo, "AdminTopMenu");
 
             var editorsGo = Root("Editors");
             var mapTab = Hidden(editorsGo, "MapEditorTab");

@@ -26,15 +26,13 @@ namespace Host.Scenes
 
             var go = Root("ReplayConnection");
             Add<SocketIOComponent>(go, s => s.url = Settings.SocketUrl("replays"));
-            var templates = Child(go, "Templates");
-            templates.SetActive(false);
+            var templates = Hidden(go, "Templates");
             var battleButton = Child(templates, "BattleButton");
             Add<Image>(battleButton);
             Add<Button>(battleButton);
             var text = Add<Text>(Child(battleButton, "Text"));
             Add<ReplayButtonBattle>(battleButton, b => b.ButtonText = text);
-            var gameCanvas = Child(go, "GameCanvas");
-            gameCanvas.SetActive(false);
+            var gameCanvas = Hidden(go, "GameCanvas");
             MapView(Child(gameCanvas, "Map"), Child(gameCanvas, "MapView"), prefabs);
             Add<ReplayConnection>(go, c =>
             {

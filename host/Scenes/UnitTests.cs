@@ -24,8 +24,7 @@ namespace Host.Scenes
             var initGo = Root("UnitTestInit");
             var controllerGo = Root("UnitTestControllerStart");
             var windowCanvas = Root("WindowCanvas");
-            _templates = Child(controllerGo, "Templates");
-            _templates.SetActive(false);
+            _templates = Hidden(controllerGo, "Templates");
 
             var startScreen = Hidden(controllerGo, "StartScreen");
             Add<SocketIOComponent>(initGo, s => s.url = Settings.SocketUrl("unittests"));

@@ -26,8 +26,8 @@
 //        friend's room pairs two Steam-verified players in a Steam lobby.
 'use strict';
 const crypto = require('crypto');
-const { newId } = require('./store');
-const { newProfile } = require('./login');
+const { newId, copy } = require('./store');
+const { newProfile, sendPlayerData } = require('./login');
 const { refuse, accountOf } = require('./profile');
 
 // The client's own rules (Assets.Scripts.Tools.RegexValid).
@@ -35,10 +35,6 @@ const EMAIL = /^([\w.-]+)@([\w-]+)((\.(\w){2,3})+)$/;
 const PASSWORD = /^[0-9a-zA-Z]{6,20}$/;
 const FORGOT_PASS_MINUTES = 5;
 const FOUND_PLAYERS = 20;
-
-function copy(value) {
-  return JSON.parse(JSON.stringify(value));
-}
 
 function hashPassword(password, salt) {
   return crypto.scryptSync(password, salt, 32).toString('hex');
@@ -117,17 +113,7 @@ module.exports = function accounts(server) {
       ctx.emit('OnIncorrectLogin');
       return;
     }
-    const now = new Date().toISOString();
-    account.profile.LastLoginTime = now;
-    store.save();
-    ctx.session.userId = account.userId;
-    ctx.send('PlayerData', {
-      Id: account.userId,
-      Token: account.token,
-      Data: account.profile,
-      ServerTime: now,
-      ArenaRating: account.arenaRating,
-    });
+    sendPlayerData(ctx, store, account);
   });
 
   server.on('meta', 'LogOut', ctx => {

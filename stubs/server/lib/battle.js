@@ -21,7 +21,7 @@
 // confirmed action and each player's LogHash at the finish. Rejoining a running battle is not done
 // here: server.roomOf stays '' for everyone.
 'use strict';
-const { newId } = require('./store');
+const { newId, copy } = require('./store');
 const { battleLogs } = require('./tools');
 
 const ACTION_INIT_ROOM = 4;
@@ -29,10 +29,6 @@ const JOIN = 0;
 const BattleType = { Skirmish: 0, Friend: 1, Arena: 2, Casual: 3, Single: 4 };
 const QUEUED_TYPES = [BattleType.Skirmish, BattleType.Arena, BattleType.Casual];
 const SETTLE_SECONDS = 30;
-
-function copy(value) {
-  return JSON.parse(JSON.stringify(value));
-}
 
 function shuffled(list) {
   const result = list.slice();

@@ -11,10 +11,7 @@
 // name, paints by name with null for a deleted one), laid over data/ at start and after each edit,
 // so the next static data any socket gets carries them. data/ itself is never written.
 'use strict';
-
-function copy(value) {
-  return JSON.parse(JSON.stringify(value));
-}
+const { copy } = require('./store');
 
 function named(value) {
   return value !== null && typeof value === 'object' && typeof value.Name === 'string' && value.Name !== '';

@@ -10,11 +10,7 @@
 //        -> JoinedToLobby with the room to rejoin ('' for none).
 // The login hash the client adds is not checked.
 'use strict';
-const { newId } = require('./store');
-
-function copy(value) {
-  return JSON.parse(JSON.stringify(value));
-}
+const { newId, copy } = require('./store');
 
 /** The template profile for a new account: its own unit and card ids, its user id, today's dates. */
 function newProfile(template, userId, now) {
@@ -40,6 +36,21 @@ function newProfile(template, userId, now) {
   data.RegisterTime = now;
   data.LastLoginTime = now;
   return data;
+}
+
+/** Logs the account in on this socket: its login time saved, then PlayerData (GetterPlayerData). */
+function sendPlayerData(ctx, store, account) {
+  const now = new Date().toISOString();
+  account.profile.LastLoginTime = now;
+  store.save();
+  ctx.session.userId = account.userId;
+  ctx.send('PlayerData', {
+    Id: account.userId,
+    Token: account.token,
+    Data: account.profile,
+    ServerTime: now,
+    ArenaRating: account.arenaRating,
+  });
 }
 
 module.exports = function login(server) {
@@ -84,18 +95,8 @@ module.exports = function login(server) {
       ctx.emit('InvalidLogInByUniqueId');
       return;
     }
-    const now = new Date().toISOString();
     account.token = newId('t');
-    account.profile.LastLoginTime = now;
-    store.save();
-    ctx.session.userId = account.userId;
-    ctx.send('PlayerData', {
-      Id: account.userId,
-      Token: account.token,
-      Data: account.profile,
-      ServerTime: now,
-      ArenaRating: account.arenaRating,
-    });
+    sendPlayerData(ctx, store, account);
   });
 
   server.on('meta', 'ping', ctx => ctx.emit('pong'));
@@ -124,3 +125,4 @@ module.exports = function login(server) {
 };
 
 module.exports.newProfile = newProfile;
+module.exports.sendPlayerData = sendPlayerData;

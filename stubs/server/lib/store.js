@@ -10,6 +10,11 @@ const crypto = require('crypto');
 const fs = require('fs');
 const path = require('path');
 
+/** A deep copy of plain JSON data. */
+function copy(value) {
+  return JSON.parse(JSON.stringify(value));
+}
+
 function newId(prefix) {
   return (prefix || '') + crypto.randomBytes(8).toString('hex');
 }
@@ -53,4 +58,4 @@ class Store {
   }
 }
 
-module.exports = { Store, newId };
+module.exports = { Store, newId, copy };
