@@ -25,9 +25,10 @@ namespace Host.Scenes
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
     /// stops its Update. WindowController holds the message window (the no-connection message) and the
     /// windows' click blocker; WindowManager loads from Resources the Beta, AchievementReward and
-    /// SellConfirmation windows and the ones a battle's end shows (EndBattle, UnitLevelUp, RankUp,
-    /// DailyQuestComplete, DailyQuest), where each prefab is the blank one Resources.Load gives with
-    /// its window controller added and the parts and templates (blank prefabs too) its Show reads.
+    /// SellConfirmation windows, the ones a battle's end shows (EndBattle, UnitLevelUp, RankUp,
+    /// DailyQuestComplete, DailyQuest, CampaignReward) and the yes/no Confirmation, where each prefab
+    /// is the blank one Resources.Load gives with its window controller added and the parts and
+    /// templates (blank prefabs too) its Show reads.
     /// </summary>
     public class Loader : HostScene
     {
@@ -53,6 +54,7 @@ namespace Host.Scenes
             Add<BackgroundController>(Root("Background"));
             var questCard = Add<QuestCardController>(Prefab("QuestCard")).gameObject;
             var kamon = Add<KamonController>(Prefab("Kamon")).gameObject;
+            var unitIcon = Add<UnitDragController>(Prefab("UnitIcon"), d => Child(d.gameObject, "ColorBase").AddComponent<Image>()).gameObject;
             Add<WindowManager>(Root("WindowManager"), c => c.WindowPrefabPaths = new[]
             {
                 Window<BetaWindowController>(WindowManager.WindowName.Beta),
@@ -67,13 +69,15 @@ namespace Host.Scenes
                     w.Grid = Add<UISuperGrid>(Child(w.gameObject, "Grid"));
                     w.LevelUpUnitPrefab = Add<UnitLevelUpController>(Prefab("LevelUpUnit"), u =>
                     {
-                        u.UnitPrefab = Add<UnitDragController>(Prefab("LevelUpUnitIcon"), d => Child(d.gameObject, "ColorBase").AddComponent<Image>()).gameObject;
+                        u.UnitPrefab = unitIcon;
                         u.Progress = Add<UICircleProgress>(Child(u.gameObject, "Progress"));
                         u.AbActiveIcon = With<TooltipTarget>(Hidden(u.gameObject, "AbActiveIcon"));
                         u.AbPassiveIcon = With<TooltipTarget>(Hidden(u.gameObject, "AbPassiveIcon"));
                     }).gameObject;
                 }),
                 Window<RankUpWindow>(WindowManager.WindowName.RankUp, w => w.RankController = Add<RankInfoController>(Child(w.gameObject, "RankInfo"))),
+                Window<CampaignRewardWindowController>(WindowManager.WindowName.CampaignReward, w => CampaignReward(w, unitIcon)),
+                Window<ConfirmationWindowController>(WindowManager.WindowName.Confirmation),
             });
             var windows = Root("WindowCanvas");
             Add<WindowController>(windows, c =>
@@ -118,6 +122,22 @@ namespace Host.Scenes
             w.OkButton = With<Image>(Child(w.gameObject, "OkButton")).AddComponent<Button>();
             w.TextDescriptionPrefab = Prefab("EndBattleRow");
             foreach (var text in new[] { "Name", "Count" }) Child(w.TextDescriptionPrefab, text).AddComponent<Text>();
+        }
+
+        /// <summary>
+        /// The reward window (a campaign's rewards, a win's coins, an arena chest): a template per kind
+        /// of reward (the unit tile, a card view, a kamon image, a paint with its colour mask, the coins
+        /// and the chest) and its receive button, which closes it.
+        /// </summary>
+        private static void CampaignReward(CampaignRewardWindowController w, GameObject unitIcon)
+        {
+            w.UnitPrefab = unitIcon;
+            w.CardPrefabs = CardView(Prefab("RewardCard"), "CardView").gameObject;
+            w.KamonPrefab = With<Image>(Prefab("RewardKamon"));
+            w.PaintPrefab = Add<ImageMaskColorChanger>(Prefab("RewardPaint")).gameObject;
+            w.CoinsPrefab = Prefab("RewardCoins");
+            w.ChestPrefab = Prefab("RewardChest");
+            Child(w.gameObject, "RecieveButton").AddComponent<Button>().onClick.AddListener(w.Hide);
         }
 
         /// <summary>A prefab under Windows/ as Resources.Load gives it (blank).</summary>
