@@ -18,7 +18,11 @@ using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
 using Assets.Scripts.Tools;
+using Assets.Scripts.Views;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 using static Assets.Logic.LogicBushido.Data.Rooms.RoomBushido;
 using static Assets.Logic.LogicBushido.Data.WarbandData;
@@ -26,9 +30,9 @@ using static Assets.Logic.LogicBushido.Data.WarbandData;
 namespace Tests
 {
     /// <summary>
-    /// Job C2: each lobby request goes from the Emiter method its screen calls, through the server
-    /// stand-in, back through EventHandler's handler of the reply; Game.I and the stored account
-    /// end the same.
+    /// Job C2: each lobby request goes from its screen's button (or, where the host builds no screen
+    /// for it, from the Emiter method the screen calls), through the server stand-in, back through
+    /// EventHandler's handler of the reply; Game.I and the stored account end the same.
     /// </summary>
     public class LobbyTests
     {
@@ -63,6 +67,15 @@ namespace Tests
             /// <summary>Sends, then runs frames until the client has handled the reply; returns the exceptions logged meanwhile.</summary>
             public List<string> Reply(string ev, Action send)
             {
+                Client.Log.Clear();
+                Handled(ev, send);
+                // The exceptions that EventHandler's handlers throw or log (their stacks pass through it).
+                return Client.Log.Exceptions.Where(b => b.Contains("Assets.Scripts.Core.EventHandler.")).ToList();
+            }
+
+            /// <summary>Presses (or sends), then runs frames until the client has handled the reply; the log is kept.</summary>
+            public void Handled(string ev, Action press)
+            {
                 if (!_replies.ContainsKey(ev))
                 {
                     _replies[ev] = 0;
@@ -70,11 +83,15 @@ namespace Tests
                     ServiceState.Instance.Socket.On(ev, _ => _replies[ev]++);
                 }
                 int before = _replies[ev];
-                Client.Log.Clear();
-                send();
+                press();
                 Assert.True(Client.RunUntil(() => _replies[ev] > before, 10), "no " + ev + "\n" + Server.Log);
-                // The exceptions that EventHandler's handlers throw or log (their stacks pass through it).
-                return Client.Log.Exceptions.Where(b => b.Contains("Assets.Scripts.Core.EventHandler.")).ToList();
+            }
+
+            /// <summary>Presses what slides a lobby screen in or out, then runs frames until the slide has ended.</summary>
+            public void Slide(Action press)
+            {
+                press();
+                Assert.True(Client.RunUntil(() => MainMenuController.I.Animated, 5));
             }
 
             /// <summary>Sends, then runs frames until the server has logged this line (a refusal, say).</summary>
@@ -100,36 +117,63 @@ namespace Tests
 
         private static List<string> Ids(JToken list) => list.Select(x => (string)x).ToList();
 
+        /// <summary>The tiles a page of a paged list shows, in order.</summary>
+        private static List<T> Tiles<T>(UnitGridView page) => page.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<T>()).ToList();
+
         [Fact]
-        public void Warband_UnitsCardsAndPaintsAreSavedAndTheWarbandSwitched()
+        public void Warband_TheSelectorSwitchesItAndTheCollectionsListsSaveItsUnitsCardsAndPaints()
         {
             using var lobby = new Lobby();
-            var units = new List<WarbandUnit> { new WarbandUnit { Position = 1, UniqId = lobby.Me.Army.PlayerUnits.Keys.First() }, new WarbandUnit { Position = 4, UniqId = lobby.Me.Army.PlayerUnits.Keys.Last() } };
-            Assert.Empty(lobby.Reply("OnSaveWarbandUnits", () => lobby.Emiter.SaveWarbandUnits(WarbandType.Skirmish, units)));
-            Assert.Equal(units, lobby.Me.Warbands.Items[0].UniqId);
-            Assert.Equal(units.Select(u => u.UniqId), lobby.Profile["Warbands"]["Items"][0]["UniqId"].Select(u => (string)u["UniqId"]));
-
-            var cards = lobby.Me.Army.PlayerCards.Keys.Take(2).ToList();
-            Assert.Empty(lobby.Reply("OnSaveWarbandCards", () => lobby.Emiter.SaveWarbandCards(WarbandType.Skirmish, cards)));
-            Assert.Equal(cards, lobby.Me.Warbands.Items[0].Cards);
-            Assert.Equal(cards, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
-
-            // The player owns one paint: the save leaves the head unpainted to be seen.
-            var paints = new PaintSetData { ArmorHead = null };
-            Assert.Empty(lobby.Reply("OnSaveWarbandPaint", () => lobby.Emiter.SaveWarbandPaints(WarbandType.Skirmish, paints)));
-            Assert.Null(lobby.Me.Warbands.Items[0].BasePaints.ArmorHead);
-            Assert.Equal(JTokenType.Null, lobby.Profile["Warbands"]["Items"][0]["BasePaints"]["ArmorHead"].Type);
-            var unowned = Game.I.Config.Paints.Keys.First(p => !lobby.Me.Inventory.Paints.Contains(p));
-            lobby.ServerLogs("SaveWarbandPaints refused", () => lobby.Emiter.SaveWarbandPaints(WarbandType.Skirmish, new PaintSetData { ArmorHead = unowned }));
-            Assert.Null(lobby.Me.Warbands.Items[0].BasePaints.ArmorHead);
-
-            Assert.Empty(lobby.Reply("OnSwitchWarband", () => lobby.Emiter.SwitchWarband(1)));
+            var table = LobbyController.I;
+            // The selector's second warband (empty) is the one the table and the lists then show.
+            lobby.Handled("OnSwitchWarband", () => WarbandController.I.OnWarbandClick(1));
             Assert.Equal(1, lobby.Me.SelectedWarbandId);
             Assert.Equal(1, (int)lobby.Profile["SelectedWarbandId"]);
 
-            // A unit the player does not own is refused.
+            // Two tiles of the units list are dragged onto the table's first and third slots, then saved.
+            lobby.Slide(table.ShowUnitsList);
+            var tiles = Tiles<LobbyUnitInfoController>(UnitListPageController.I.Grids[0]);
+            var units = new[] { (tiles[0].UniqId, 1), (tiles[1].UniqId, 3) };
+            var pointer = new PointerEventData(EventSystem.current);
+            foreach (var (id, position) in units)
+            {
+                var icon = tiles.First(t => t.UniqId == id).Unit.GetComponent<UnitDragController>();
+                icon.OnBeginDrag(pointer);
+                table.UnitSlots.First(s => s.Position == position).OnDrop(pointer);
+                icon.OnEndDrag(pointer);
+            }
+            lobby.Handled("OnSaveWarbandUnits", table.SaveWarbandUnits);
+            Assert.Equal(units, lobby.Me.Warbands.Items[1].UniqId.Select(u => (u.UniqId, u.Position)));
+            Assert.Equal(units, lobby.Profile["Warbands"]["Items"][1]["UniqId"].Select(u => ((string)u["UniqId"], (int)u["Position"])));
+            // The reply closes the list.
+            Assert.True(lobby.Client.RunUntil(() => !UnitListPageController.I.gameObject.activeSelf && MainMenuController.I.Animated, 5));
+
+            // Two tiles of the cards list are clicked into the warband's row, then the lobby's accept button saves them.
+            lobby.Slide(table.ShowCardsList);
+            foreach (var card in Tiles<LobbyCardController>(LobbyCardsPageController.I.Grids[0]).Take(2)) card.GetComponent<Button>().onClick.Invoke();
+            var cards = table.SelectedCards.ToList();
+            Assert.Equal(2, cards.Count);
+            lobby.Handled("OnSaveWarbandCards", table.ButtonsRoot.Find("AcceptButton").GetComponent<Button>().onClick.Invoke);
+            Assert.Equal(cards, lobby.Me.Warbands.Items[1].Cards);
+            Assert.Equal(cards, Ids(lobby.Profile["Warbands"]["Items"][1]["Cards"]));
+            Assert.True(lobby.Client.RunUntil(() => MainMenuController.I.Animated, 5));
+
+            // The paints list paints the heads with the player's second paint, then saves.
+            lobby.Slide(table.ShowPaintsList);
+            LobbyPaintsController.I.SelectTab((int)LobbyPaintsController.Tabs.Head);
+            var paint = LobbyPaintsController.I.ps.transform.Cast<Transform>().SelectMany(page => page.Cast<Transform>()).Select(t => t.GetComponent<LobbyPaint>()).Single(p => p != null && p._colorName == "Shu");
+            paint.GetComponent<Button>().onClick.Invoke();
+            lobby.Handled("OnSaveWarbandPaint", table.SaveWarbandPaints);
+            Assert.Equal(("Shu", "Amairo"), (lobby.Me.Warbands.Items[1].BasePaints.ArmorHead, lobby.Me.Warbands.Items[1].BasePaints.ArmorBody));
+            Assert.Equal("Shu", (string)lobby.Profile["Warbands"]["Items"][1]["BasePaints"]["ArmorHead"]);
+            Assert.True(lobby.Client.RunUntil(() => MainMenuController.I.Animated, 5));
+            Assert.Empty(lobby.Client.Log.Exceptions);
+
+            // A paint or a unit the player does not own is refused.
+            lobby.ServerLogs("SaveWarbandPaints refused", () => lobby.Emiter.SaveWarbandPaints(WarbandType.Skirmish, new PaintSetData { ArmorHead = "nobody's" }));
             lobby.ServerLogs("SaveWarbandUnits refused", () => lobby.Emiter.SaveWarbandUnits(WarbandType.Skirmish, new List<WarbandUnit> { new WarbandUnit { Position = 1, UniqId = "nobody's" } }));
-            Assert.Empty(lobby.Profile["Warbands"]["Items"][1]["UniqId"]);
+            Assert.Equal("Shu", (string)lobby.Profile["Warbands"]["Items"][1]["BasePaints"]["ArmorHead"]);
+            Assert.Equal(units.Length, lobby.Profile["Warbands"]["Items"][1]["UniqId"].Count());
         }
 
         [Fact]
@@ -200,13 +244,20 @@ namespace Tests
             Assert.Equal(dust, (int)lobby.Profile["Dust"]);
             Assert.DoesNotContain(card.Key, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
 
-            var sold = me.Army.PlayerUnits.Keys.ToList();
+            // The shop's collection of units: each row is marked for sale, then the collection's accept button sells them.
+            ShoopController.Instance.SellUnitButton.onClick.Invoke();
+            foreach (var row in ShoopController.Instance.Grid.Cast<Transform>().SelectMany(page => page.Cast<Transform>()).Select(r => r.GetComponent<ShoopUnitPrefab>()).Where(r => r != null))
+                row.SellButton.onClick.Invoke();
+            var sold = ShoopUnitPrefab.PreorderedUnits.ToList();
+            Assert.Equal(me.Army.PlayerUnits.Keys.OrderBy(k => k), sold.OrderBy(k => k));
             coins = me.Coins + sold.Sum(id => Game.I.Config.UnitSellPrice[me.Army.PlayerUnits[id].Quality][me.Army.PlayerUnits[id].Level]);
-            Assert.Empty(lobby.Reply("CollectionSold", () => lobby.Emiter.SellCollection(sold, GameItem.Type.UNIT)));
+            lobby.Handled("CollectionSold", ShoopController.Instance.Inventory.GetComponent<CollectionInventoryControl>().AcceptButton.onClick.Invoke);
+            Assert.Empty(lobby.Client.Log.Exceptions);
             Assert.Equal(coins, me.Coins);
             Assert.Empty(me.Army.PlayerUnits);
             Assert.Empty((JObject)lobby.Profile["Army"]["PlayerUnits"]);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+            Assert.False(ShoopController.Instance.Inventory.activeSelf);
 
             // A fifth copy crafted is one more than a warband may hold: the lobby's button offers it for sale, the confirmation sells it.
             var code = me.Army.PlayerCards.Values.First(v => me.Army.PlayerCards.Values.Count(x => x == v) == Game.I.Config.MaxUniqWarbandCards);
@@ -231,32 +282,46 @@ namespace Tests
         }
 
         [Fact]
-        public void Craft_UnitsAndCardsAreCraftedForDust()
+        public void Craft_UnitsAndCardsAreCraftedAtTheirTablesForDust()
         {
             using var lobby = new Lobby();
             var me = lobby.Me;
-            var code = me.Army.PlayerUnits.Values.First().UnitCode;
-            int dust = me.Dust - Game.I.Config.UnitCraftPrice[Game.I.Config.Units[code].Tier][Quality.Common];
+            lobby.Slide(LobbyController.I.ShowCraftList);
+            var tile = Tiles<LobbyUnitInfoController>(CraftUnitListPageScroller.I.Grids[0])[0];
+            var unit = tile.UnitCraft.GetComponent<CraftUnitController>();
+            var table = CraftTableControll.Instance;
+            // A tile shows its unit as a legend: the table does not craft what the dust does not pay for.
+            unit.OnPointerClick(null);
+            Assert.False(table.CraftButton.interactable);
+            // Its quality button makes it common, which the table crafts.
+            tile.ChangeQuality.onClick.Invoke();
+            unit.OnPointerClick(null);
+            int dust = me.Dust - Game.I.Config.UnitCraftPrice[Game.I.Config.Units[tile.UnitCode].Tier][Quality.Common];
             int units = me.Army.PlayerUnits.Count;
-            Assert.Empty(lobby.Reply("PlayerCraftUnit", () => lobby.Emiter.CraftUnit(code, (int)Quality.Common)));
+            lobby.Handled("PlayerCraftUnit", table.CraftButton.onClick.Invoke);
             Assert.Equal(dust, me.Dust);
             var crafted = me.Army.PlayerUnits.Values.Last();
             Assert.Equal(units + 1, me.Army.PlayerUnits.Count);
-            Assert.Equal((code, Quality.Common), (crafted.UnitCode, crafted.Quality));
-            Assert.Equal(code, (string)lobby.Profile["Army"]["PlayerUnits"][crafted.UniqId]["UnitCode"]);
+            Assert.Equal((tile.UnitCode, Quality.Common), (crafted.UnitCode, crafted.Quality));
+            Assert.Equal(tile.UnitCode, (string)lobby.Profile["Army"]["PlayerUnits"][crafted.UniqId]["UnitCode"]);
             Assert.Equal(dust, (int)lobby.Profile["Dust"]);
 
-            var cardCode = Game.I.Config.Cards.First(c => !c.Value.IsUnitCard).Key;
-            dust -= Game.I.Config.CardCraftPrice[Game.I.Config.Cards[cardCode].Quality];
-            Assert.Empty(lobby.Reply("PlayerCraftCard", () => lobby.Emiter.CraftCard(cardCode)));
+            // The cards to craft: a tile shows its card at its table, which crafts it; then the screen closes.
+            LobbyController.I.SwitchToCardList();
+            var card = Tiles<CraftCardController>(CraftCardPageController.I.Grids[0])[0];
+            card.GetComponent<Button>().onClick.Invoke();
+            dust -= Game.I.Config.CardCraftPrice[Game.I.Config.Cards[card.CardCode].Quality];
+            lobby.Handled("PlayerCraftCard", CraftCardTableControll.Instance.CraftButton.onClick.Invoke);
             Assert.Equal(dust, me.Dust);
-            var card = me.Army.PlayerCards.Last();
-            Assert.Equal(cardCode, card.Value);
-            Assert.Equal(cardCode, (string)lobby.Profile["Army"]["PlayerCards"][card.Key]);
+            Assert.Equal(card.CardCode, me.Army.PlayerCards.Last().Value);
+            Assert.Equal(card.CardCode, (string)lobby.Profile["Army"]["PlayerCards"][me.Army.PlayerCards.Last().Key]);
             Assert.Equal(dust, (int)lobby.Profile["Dust"]);
+            lobby.Slide(LobbyController.I.CloseCardCraftScroll);
+            Assert.False(CraftCardPageController.I.gameObject.activeSelf);
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
-            // Dust that does not pay for it crafts nothing.
-            lobby.ServerLogs("CraftUnit refused", () => lobby.Emiter.CraftUnit(code, (int)Quality.Legend));
+            // Nor does the server.
+            lobby.ServerLogs("CraftUnit refused", () => lobby.Emiter.CraftUnit(tile.UnitCode, (int)Quality.Legend));
             Assert.Equal(units + 1, lobby.Profile["Army"]["PlayerUnits"].Count());
         }
 
@@ -404,13 +469,22 @@ namespace Tests
         }
 
         [Fact]
-        public void Review_IsSent()
+        public void Review_IsSentFromTheForm()
         {
             using var lobby = new Lobby();
-            lobby.Stored(s => s["reviews"] != null, () => lobby.Emiter.SendReview("Subject", "Message"));
+            var form = ReviewForm.I;
+            form.Toggle();
+            form.SubjectField.text = "Subject";
+            // Without a message nothing is sent, and the form stays open.
+            form.Send();
+            Assert.True(form.IsActive);
+            form.MessageField.text = "Message";
+            lobby.Stored(s => s["reviews"] != null, form.Send);
             var review = Assert.Single(lobby.Store["reviews"]);
             Assert.Equal((lobby.Me.UserId, "Subject", "Message"), ((string)review["userId"], (string)review["subject"], (string)review["message"]));
             Assert.Equal(SystemInfoData.Instance.ProcessorCount, (int)review["system"]["ProcessorCount"]);
+            Assert.False(form.IsActive);
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]

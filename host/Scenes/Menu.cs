@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Lobby;
@@ -15,8 +17,10 @@ namespace Host.Scenes
     /// inactive until ShowAllControlls (put controllers that need the data under them), and
     /// LobbyController, whose cards list InitMainControlls opens, with its list buttons and the
     /// collection's cards list; MainMenuController (its play button, screen switch buttons and shop
-    /// highlights), the profile panel and the display scaler under UIRoot; the lobby screens the
-    /// lobby's requests reach under LobbyRoot. Templates (prefabs) sit on an inactive object.
+    /// highlights), the profile panel, the display scaler and the review form under UIRoot; the lobby
+    /// screens the lobby's requests reach under LobbyRoot, among them the collection's lists that
+    /// edit the warband (units, with the table's warband slots, and paints), the craft lists with
+    /// their tables and the shop's collection. Templates (prefabs) sit on an inactive object.
     /// </summary>
     public class Menu : HostScene
     {
@@ -40,13 +44,20 @@ namespace Host.Scenes
             var lobbyController = Root("LobbyController");
             // The card tile template of both cards lists: LobbyCardController over a card view.
             var tile = Child(prefabs, "CardTile");
-            Add<LobbyCardController>(tile, c => c.CardViewPrefab = CardView(prefabs, "CardView").gameObject);
+            var cardView = CardView(prefabs, "CardView").gameObject;
+            Add<LobbyCardController>(tile, c => c.CardViewPrefab = cardView);
+            var tab = PageTab(prefabs);
             Add<LobbyController>(lobbyController, c =>
             {
                 c.ButtonsRoot = Child(lobbyController, "Buttons").transform;
                 foreach (var name in new[] { "AcceptButton", "CancelButton" }) Child(c.ButtonsRoot.gameObject, name).AddComponent<Button>();
-                c.CardsPageList = CardsPage(menuController.LobbyRoot, prefabs, tile);
+                c.CardsPageList = CardsPage(menuController.LobbyRoot, tile, tab);
                 c.CardsList = CardsList(menuController.LobbyRoot, tile);
+                // The collection's screens that edit the warband and craft (job C2).
+                var unitTile = UnitTile(prefabs, cardView);
+                UnitsList(c, menuController.LobbyRoot, prefabs, unitTile, tab);
+                c.PaitsList = PaintsList(menuController.LobbyRoot, prefabs);
+                Craft(c, menuController.LobbyRoot, prefabs, unitTile, tab, cardView);
             });
             var mainMenu = Child(menuController.UIRoot, "MainMenu");
             Add<MainMenuController>(mainMenu, c =>
@@ -73,6 +84,7 @@ namespace Host.Scenes
                 c.Booster = Child(shop, "Booster");
                 c.Orders = Child(shop, "Orders");
                 for (int i = 0; i < 6; i++) Add<BoosterInfoController>(Child(i < 3 ? c.Booster : c.Orders, "BoosterTile" + i), t => t.BoosterNumber = i);
+                Collection(c, prefabs);
             });
             Add<Animator>(With<CanvasGroup>(Child(lobby, "BoosterAnimation")));
             Add<Animator>(With<CanvasGroup>(Child(lobby, "OrdersAnimation")));
@@ -87,6 +99,8 @@ namespace Host.Scenes
             Add<CardToolTipController>(Child(lobby, "CardToolTip"));
             Add<ResourcesManager>(Child(lobby, "ResourcesManager"));
             Add<SmallDisplayObjectsScaler>(Child(menuController.UIRoot, "SmallDisplayScaler"));
+            // The review form, which its Awake hides until the menu's review button toggles it, with its click blocker.
+            Add<ReviewForm>(Child(menuController.UIRoot, "ReviewForm"), r => r.BlockClick = With<Button>(Child(r.gameObject, "BlockClick")).AddComponent<Image>());
             // The chests: the opening clip's event lays out and credits the rewards (ChangeOpenState);
             // templates for the rewards the server gives (coins, dust, experience, a card) and their marks.
             var chests = Child(lobby, "Chests");
@@ -114,25 +128,38 @@ namespace Host.Scenes
 
         /// <summary>
         /// The collection's cards list (LobbyController.CardsPageList, hidden until ShowCardsList):
-        /// LobbyCardsPageController with its page dragger, two page grids, the warband's card row
-        /// (UISuperGrid), the card tile template and a page tab template (a Button with a PageText label).
+        /// LobbyCardsPageController, a paged list with the warband's card row (UISuperGrid).
         /// </summary>
-        private static GameObject CardsPage(GameObject parent, GameObject prefabs, GameObject tile)
+        private static GameObject CardsPage(GameObject parent, GameObject tile, GameObject tab)
         {
-            var go = Hidden(parent, "CardsPageList");
+            return Page<LobbyCardsPageController>(parent, "CardsPageList", tile, tab, c => c.CardsGrid = Add<UISuperGrid>(Child(c.gameObject, "CardsGrid")).transform).gameObject;
+        }
+
+        /// <summary>A page tab template (a Button with a PageText label), for the paged lists.</summary>
+        private static GameObject PageTab(GameObject prefabs)
+        {
             var tab = Child(prefabs, "PageTab");
             var button = tab.AddComponent<Button>();
             button.targetGraphic = tab.AddComponent<Image>();
             Child(tab, "PageText").AddComponent<Text>();
-            Add<LobbyCardsPageController>(go, c =>
+            return tab;
+        }
+
+        /// <summary>
+        /// A paged list (an AbstractPageController, hidden until it is opened): its page dragger, two
+        /// page grids, its tile template and the page tab template.
+        /// </summary>
+        private static T Page<T>(GameObject parent, string name, GameObject tile, GameObject tab, Action<T> setup = null) where T : AbstractPageController
+        {
+            var go = Hidden(parent, name);
+            return Add<T>(go, c =>
             {
                 c.Grids = new[] { Add<UnitGridView>(Child(go, "Page")), Add<UnitGridView>(Child(go, "NextPage")) };
-                c.CardsGrid = Add<UISuperGrid>(Child(go, "CardsGrid")).transform;
                 c.Dragger = Add<UnitPageDragger>(Child(go, "Dragger"));
                 c.UnitInfoPrefab = tile;
                 c.PageTabPrefab = tab;
+                setup?.Invoke(c);
             });
-            return go;
         }
 
         /// <summary>
@@ -150,6 +177,140 @@ namespace Host.Scenes
                 c.CardPrefab = tile;
             });
             return go;
+        }
+
+        /// <summary>
+        /// The tile of the units list and of the units to craft (LobbyUnitInfoController): the owned
+        /// unit's icon (Unit, dragged onto the table or clicked), the unit to craft (UnitCraft, hidden
+        /// until a craft tile shows it), its "UpgradeIcon" image and progress ring, and the templates
+        /// its Awake makes its card row from (the card view and a Text) and its ability rows (a Text).
+        /// </summary>
+        private static GameObject UnitTile(GameObject prefabs, GameObject cardView)
+        {
+            var tile = Child(prefabs, "UnitTile");
+            Child(tile, "UpgradeIcon").AddComponent<Image>();
+            Add<LobbyUnitInfoController>(tile, t =>
+            {
+                t.Unit = UnitIcon(tile, "Unit", d => d.Controller = t);
+                t.UnitCraft = CraftUnit(Hidden(tile, "UnitCraft")).gameObject;
+                t.Progress = Add<UICircleProgress>(Child(tile, "Progress"));
+                t.UnitCardPrefab = cardView;
+                t.CardElementTextPrefab = With<Text>(Child(prefabs, "CardText"));
+                t.AbilityTextPrefab = With<Text>(Child(prefabs, "AbilityText"));
+            });
+            return tile;
+        }
+
+        /// <summary>
+        /// A unit's icon (UnitDragController): the Image and CanvasGroup a drag reads, its "ColorBase"
+        /// tint and the unit's image with its paint mask.
+        /// </summary>
+        private static GameObject UnitIcon(GameObject parent, string name, Action<UnitDragController> setup = null)
+        {
+            var go = With<CanvasGroup>(With<Image>(Child(parent, name)));
+            Child(go, "ColorBase").AddComponent<Image>();
+            var image = Child(go, "UnitImage").AddComponent<Image>();
+            var drag = Add<UnitDragController>(go, d =>
+            {
+                d.UnitImage = image;
+                d.UnitMask = Add<ImageMaskColorChanger>(image.gameObject, m => m.Target = image);
+                setup?.Invoke(d);
+            });
+            // The slot it sits in is set at run time (HideInInspector): none in the scene.
+            drag.Slot = null;
+            return go;
+        }
+
+        /// <summary>A unit to craft (CraftUnitController) with its "ColorBase" tint.</summary>
+        private static CraftUnitController CraftUnit(GameObject go)
+        {
+            Child(go, "ColorBase").AddComponent<Image>();
+            return Add<CraftUnitController>(go);
+        }
+
+        /// <summary>
+        /// The collection's units list (LobbyController.UnitsPageList, hidden until ShowUnitsList):
+        /// UnitListPageController, a paged list of unit tiles, and the table's warband slots
+        /// (LobbyController.UnitSlots, under a CanvasGroup, the list's SlotsCanvas): six UnitSlots at
+        /// positions 1-6, each with its Image, making its unit from the warband unit's icon template.
+        /// </summary>
+        private static void UnitsList(LobbyController c, GameObject lobby, GameObject prefabs, GameObject tile, GameObject tab)
+        {
+            var table = Child(lobby, "UnitSlots");
+            var icon = UnitIcon(prefabs, "WarbandUnit");
+            for (int i = 1; i <= 6; i++)
+            {
+                var slot = Add<UnitSlot>(With<Image>(Child(table, "Slot" + i)), s =>
+                {
+                    s.Position = i;
+                    s.UnitPrefab = icon;
+                });
+                // Its unit is set at run time (HideInInspector): none in the scene.
+                slot.Unit = null;
+                c.UnitSlots.Add(slot);
+            }
+            c.UnitsPageList = Page<UnitListPageController>(lobby, "UnitsPageList", tile, tab, p => p.SlotsCanvas = table.AddComponent<CanvasGroup>()).gameObject;
+        }
+
+        /// <summary>
+        /// The warband's paints list (LobbyController.PaitsList, hidden until ShowPaintsList):
+        /// LobbyPaintsController with its page scroller and the paint card template (LobbyPaint with
+        /// its Button).
+        /// </summary>
+        private static GameObject PaintsList(GameObject lobby, GameObject prefabs)
+        {
+            var go = Hidden(lobby, "PaintsList");
+            var card = With<Button>(Child(prefabs, "PaintCard"));
+            Add<LobbyPaint>(card);
+            Add<LobbyPaintsController>(go, c =>
+            {
+                c.PaintCardPrefab = card;
+                c.ps = Add<PageScroller>(Child(go, "Pages"));
+            });
+            return go;
+        }
+
+        /// <summary>
+        /// The craft screens (LobbyController.CraftPageList and CraftCardPageList, hidden until
+        /// ShowCraftList and SwitchToCardList): the units to craft (CraftUnitListPageScroller, over the
+        /// unit tile) and the cards (CraftCardPageController, over a card tile: CraftCardController with
+        /// the card view template and the tile's own Button as its click button); and under the lobby
+        /// the tables that craft them: CraftTableControll with its unit to craft and
+        /// CraftCardTableControll with its card view.
+        /// </summary>
+        private static void Craft(LobbyController c, GameObject lobby, GameObject prefabs, GameObject unitTile, GameObject tab, GameObject cardView)
+        {
+            var unitTable = Child(lobby, "CraftTable");
+            Add<CraftTableControll>(unitTable, t => t.CraftUnit = CraftUnit(Child(unitTable, "CraftUnit")));
+            var cardTable = Child(lobby, "CraftCardTable");
+            Add<CraftCardTableControll>(cardTable, t => t.CardView = CardView(cardTable, "CardView"));
+            c.CraftPageList = Page<CraftUnitListPageScroller>(lobby, "CraftPageList", unitTile, tab).gameObject;
+            var cardTile = Child(prefabs, "CraftCardTile");
+            var click = cardTile.AddComponent<Button>();
+            Add<CraftCardController>(cardTile, t =>
+            {
+                t.CardViewPrefab = cardView;
+                typeof(CraftCardController).GetField("_clickButton", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(t, click);
+            });
+            c.CraftCardPageList = Page<CraftCardPageController>(lobby, "CraftCardPageList", cardTile, tab).gameObject;
+        }
+
+        /// <summary>
+        /// The shop's collection (ShoopController.Inventory, hidden until the shop's sell buttons open
+        /// it): CollectionInventoryControl with its accept and decline buttons, the page scroller
+        /// (Grid) its rows fill and the row templates: a card's (ShoopCardPrefab with
+        /// its card view) and a unit's (ShoopUnitPrefab with its "ColorBase" tint and its painted image).
+        /// </summary>
+        private static void Collection(ShoopController c, GameObject prefabs)
+        {
+            c.Inventory = Hidden(c.gameObject, "Inventory");
+            Add<CollectionInventoryControl>(c.Inventory);
+            c.Grid = Add<PageScroller>(Child(c.Inventory, "Grid")).transform;
+            c.CardCardPrefab = Child(prefabs, "CollectionCard");
+            Add<ShoopCardPrefab>(c.CardCardPrefab, r => r.CardViewController = CardView(c.CardCardPrefab, "CardView"));
+            c.UnitCardPrefab = Child(prefabs, "CollectionUnit");
+            Child(c.UnitCardPrefab, "ColorBase").AddComponent<Image>();
+            Add<ShoopUnitPrefab>(c.UnitCardPrefab, r => r.ColorChanger = Add<ImageMaskColorChanger>(Child(c.UnitCardPrefab, "Unit")));
         }
 
         /// <summary>A reward template with its number: a "Count" child with a Text and a CanvasGroup.</summary>
