@@ -67,17 +67,20 @@ namespace Host
 
     /// <summary>
     /// An animation clip's event, as a scene's animator plays it: once the animator's bool parameter
-    /// is set, the clip plays through (on a later frame) and its event runs.
+    /// is set, the clip plays through (on a later frame) and its event runs, once each time it is set.
     /// </summary>
     public class ClipEvent : MonoBehaviour
     {
         public Animator Animator;
         public string Parameter;
         public Action Event;
+        private bool _played;
 
         private void Update()
         {
-            if (Animator.GetBool(Parameter)) Event();
+            bool set = Animator.GetBool(Parameter);
+            if (set && !_played) Event();
+            _played = set;
         }
     }
 

@@ -13,6 +13,8 @@ using Assets.Scripts.Apple;
 using Assets.Scripts.Common;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.Campaign;
+using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using UnityEngine;
@@ -232,47 +234,114 @@ namespace Tests
         }
 
         /// <summary>
-        /// Job C6: the campaign screen (CampaignController, as the Menu scene holds it) of a logged-in
-        /// client: the campaign's scroll opens on its card's button, and the mission's start (where
-        /// the mission button's walk ends) builds the single-player room from the campaign's mission
-        /// and starts it in the Game scene, the computer's side with it.
+        /// Job C6: a logged-in client opens the campaign's scroll by its flag's button on the menu's map
+        /// (the campaign's card there), the scroll's animation drops in the first mission's marker, and a
+        /// click on it walks the figure there and starts the mission: the single-player room from the
+        /// campaign's mission, the computer's side with it, in the Game scene. The player plays it through
+        /// the map's click handlers (and the end turn button) against the computer until it is won; the
+        /// server keeps the mission as passed, the battle leaves for the menu, whose campaign screen
+        /// reopens the scroll with the next mission's marker; nothing logs an exception.
         /// </summary>
         [Fact]
-        public void C6_TheCampaignScreenStartsAMissionAgainstTheComputer()
+        public void C6_ACampaignMissionIsStartedFromTheMenuWonAgainstTheComputerAndKeptInTheProgress()
         {
             using var server = ServerStandIn.Start();
             using var client = HostClient.Start("Loader");
-            Assert.True(client.RunUntil(() => GameState.Instance.AllDataReady && MenuController.I != null && MenuController.I.LobbyRoot.activeSelf), server.Log);
-            var cc = CampaignScreen();
-            var campaign = Game.I.Campaigns.CampaignsList[0];
-            cc.ShowCampaignScroll(campaign.CampaignId);
-            Assert.Equal(campaign.CampaignId, cc.SelectedCampaignId);
-            Assert.Equal(campaign.CampaignId, PlayerPrefs.GetInt("OpenedCampaignId"));
-
-            cc.StartMission(0);
-            Assert.True(GameState.Instance.IsSinglePlayer);
-            var room = Assert.IsType<Assets.Logic.LogicBushido.Data.Rooms.SinglePlayerRoom>(GameState.Instance.CurrentRoom);
-            Assert.Equal(campaign.CampaignId, room.CampaignHelper.CampaignId);
-            Assert.Equal(0, room.CampaignHelper.MissionId);
-            // Both sides of the mission stand on its map.
-            Assert.False(room.AllMyUnitsDead());
-            Assert.False(room.PlayerKillAllUnitsAI());
+            var campaign = StartFirstMission(client, server);
+            var room = Assert.IsType<SinglePlayerRoom>(Room);
+            Assert.Equal((campaign, 0), (room.CampaignHelper.CampaignId, room.CampaignHelper.MissionId));
             Assert.NotNull(GameObject.Find("SkyNet"));
-            // The battle scene loads (the rest of its start is not followed here).
-            Assert.True(client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game"), server.Log);
+
+            var acted = new Dictionary<int, int>();
+            Assert.True(client.RunUntil(() =>
+            {
+                if (Room != null && Room.IsGameStarted && !Room.BattleFinished && Room.IsMyTurn() && Played()) Act(acted);
+                return server.Log.Contains("-> CampaignProgressSaved");
+            }, 240), server.Log);
+            Assert.True(Map.GetEnemyLiveUnits().Count == 0 && Map.GetAllyUnit(GameState.Instance.MyId).Any(u => u.IsLive));
+            // The mission completes a daily quest: its window holds the way back until it is closed.
+            Assert.True(client.RunUntil(() => DailyQuestCompleteWindowController.Instance != null && DailyQuestCompleteWindowController.Instance.gameObject.activeSelf), server.Log);
+            DailyQuestCompleteWindowController.Instance.CloseButton.onClick.Invoke();
+            Assert.True(client.RunUntil(BackInTheMenu), server.Log);
+            Assert.Equal(new[] { 0 }, Game.I.Me.Campaigns.Single(c => c.CampaignId == campaign).PassedMission);
+            Assert.Equal(new[] { 0 }, server.Accounts().Properties().Single().Value["profile"]["Campaigns"][0]["PassedMission"].ToObject<int[]>());
+            // The scroll is open again, the figure on the passed mission and the flag on the next one.
+            Assert.Equal(campaign, CampaignController.I.SelectedCampaignId);
+            Assert.True(client.RunUntil(() => Marker() != null && Marker().transform.localPosition.x == Game.I.Campaigns.CampaignsList[0].Missions[1].CoordsOnDeck.x), server.Log);
+            Assert.Null(GameObject.Find("SkyNet"));
+            Assert.Empty(client.Log.Exceptions);
         }
 
-        /// <summary>The Menu scene's campaign screen, its inspector references as CampaignHost gives them.</summary>
-        private static Assets.Scripts.Controllers.UI.Campaign.CampaignController CampaignScreen()
+        /// <summary>
+        /// A mission left by the surrender button of the battle's menu ends in the menu, the campaign's
+        /// progress as it was (nothing saved on the client or the server), and nothing logs an exception.
+        /// </summary>
+        [Fact]
+        public void C6_ASurrenderedMissionEndsInTheMenuWithNoProgress()
         {
-            var go = new GameObject("CampaignController");
-            go.SetActive(false);
-            var cc = go.AddComponent<Assets.Scripts.Controllers.UI.Campaign.CampaignController>();
-            cc.ChangeDiferentButtons = new System.Collections.Generic.List<GameObject> { new GameObject("Easy"), new GameObject("Normal"), new GameObject("Hard"), new GameObject("Insane") };
-            cc.CampaignViewer = go.AddComponent<Animator>();
-            Host.Placeholders.Fill(cc);
-            go.SetActive(true);
-            return cc;
+            using var server = ServerStandIn.Start();
+            using var client = HostClient.Start("Loader");
+            int campaign = StartFirstMission(client, server);
+            Assert.True(client.RunUntil(() => Room != null && Room.IsGameStarted && Room.IsMyTurn() && Played()), server.Log);
+            Object.FindObjectOfType<GameHUDController>().OnSurrendButtonClick();
+            Assert.True(client.RunUntil(BackInTheMenu), server.Log);
+            Assert.Empty(Game.I.Me.Campaigns.Single(c => c.CampaignId == campaign).PassedMission);
+            Assert.DoesNotContain("SaveCampaignProgress", server.Log);
+            Assert.Empty(server.Accounts().Properties().Single().Value["profile"]["Campaigns"][0]["PassedMission"]);
+            Assert.Null(GameObject.Find("SkyNet"));
+            Assert.Empty(client.Log.Exceptions);
+        }
+
+        /// <summary>Logs in, opens the first campaign's scroll by its flag and clicks the first mission's marker; the mission's battle is loaded.</summary>
+        private static int StartFirstMission(HostClient client, ServerStandIn server)
+        {
+            Assert.True(client.RunUntil(() => GameState.Instance.AllDataReady && CampaignController.I != null && !LoaderController.I.IsShow), server.Log);
+            int campaign = Game.I.Campaigns.CampaignsList[0].CampaignId;
+            GameObject.Find("Flag" + campaign).GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(campaign, PlayerPrefs.GetInt("OpenedCampaignId"));
+            Assert.True(client.RunUntil(() => Marker() != null), server.Log);
+            Marker().GetComponent<Button>().onClick.Invoke();
+            Assert.True(GameState.Instance.IsSinglePlayer);
+            Assert.True(client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && !LoaderController.I.IsShow), server.Log);
+            return campaign;
+        }
+
+        /// <summary>The next mission's marker on the campaign's scroll (the copy of the campaign's flag that InitMissions places).</summary>
+        private static GameObject Marker()
+        {
+            var layer = CampaignController.I.DynamicObjectsCanvasGroup.transform;
+            return Enumerable.Range(0, layer.childCount).Select(i => layer.GetChild(i).gameObject).LastOrDefault(g => g.activeSelf && g.name.StartsWith("Flag"));
+        }
+
+        /// <summary>The menu is up again (its main menu started, the loader hidden) and the room left.</summary>
+        private static bool BackInTheMenu() => GameState.Instance.CurrentRoom == null && CampaignController.I != null && !LoaderController.I.IsShow
+            && MainMenuController.I != null && MainMenuController.I.CurrentScreen == MainMenuController.MenuScreenE.Main;
+
+        /// <summary>
+        /// One step of the player's turn, by the map's clicks: shoot an enemy if it can, else walk into the
+        /// nearest enemy it reaches (a strike), else walk towards them; after three steps (or when no
+        /// step is left) the end turn button.
+        /// </summary>
+        private static void Act(Dictionary<int, int> acted)
+        {
+            acted.TryGetValue(Room.TurnNo, out int n);
+            acted[Room.TurnNo] = n + 1;
+            var unit = Room.GetSelectedUnit;
+            var from = Map.GetUnitHex(unit.UniqId);
+            var enemies = Map.GetEnemyLiveUnits().Select(e => Map.GetUnitHex(e.UniqId)).OrderBy(h => MapData.GetDistanceBetweenHex(h, from)).ToList();
+            var moves = Room.GetAvailableMoveHexes();
+            Hex target = null;
+            if (n < 3 && unit.IsRange && !unit.HasEnemyInControlZone() && unit.GetGameStat("Agility") > 0) target = enemies.FirstOrDefault();
+            if (n < 3 && target == null) target = enemies.FirstOrDefault(h => MapData.GetDistanceBetweenHex(h, from) == 1 || moves.Contains(h));
+            if (n == 0 && target == null && moves.Count > 0) target = moves.OrderBy(h => enemies.Min(e => MapData.GetDistanceBetweenHex(h, e))).First();
+            if (target == null)
+            {
+                EndTurnTimer.I.StartNewRoundButton();
+                return;
+            }
+            Click(from);
+            Click(target);
+            Click(target);
         }
     }
 }

@@ -16,7 +16,8 @@ namespace Host.Scenes
     /// card prefab a template with the CardViewController and the child names the code looks up, its
     /// timer counting on a Text); the turn's EndTurnTimer, RoundTimer and TimeLineController; the
     /// GameHUDController (surrender); the map's click handlers UserOnMapEventCreator and
-    /// AbilityTargetSelector and the HexCursorController (an emotion's target click); then InitRoom.
+    /// AbilityTargetSelector and the HexCursorController (an emotion's target click); what a campaign
+    /// mission's script and the turn queue reach (BattleWindows); then InitRoom.
     /// </summary>
     public class Game : HostScene
     {
@@ -62,8 +63,51 @@ namespace Host.Scenes
             Add<UserOnMapEventCreator>(Root("UserOnMap"));
             Add<AbilityTargetSelector>(Root("AbilityTargetSelector"));
             Add<HexCursorController>(Root("HexCursor"));
+            BattleWindows(prefabs);
             Add<InitRoom>(Root("InitRoom"));
             Activate();
+        }
+
+        /// <summary>
+        /// What a battle's script and its info clicks reach: the unit's info panel (CharInfoController,
+        /// a right click on a unit or the turn queue, or a mission's script) with its background and
+        /// close button, its stat rows ("AgilityScrollTop", ... with a "Text"), the unit's
+        /// "UnitRenderer", the stat icon, card, card view, ability and effect templates with the child
+        /// names it looks up, and the mission's tutorial window template (Temp: TutorialWindowController);
+        /// the cut scene player (CutSceneController, which keeps itself across scenes); GameUIHelper
+        /// with its black screen; the new round banner (NewRoundController).
+        /// </summary>
+        private void BattleWindows(GameObject prefabs)
+        {
+            var info = Root("CharInfo");
+            foreach (var row in new[] { "AgilityScrollTop", "LifeScrollTop", "DurScrollTop" }) Child(Child(info, row), "Text").AddComponent<Text>();
+            Child(info, "CloseButton").AddComponent<Button>();
+            Add<ImageMaskColorChanger>(Child(info, "UnitRenderer"));
+            Add<CharInfoController>(info, c =>
+            {
+                c.CharInfoBackground = Hidden(info, "Background");
+                c.LifeGO = With<Image>(Child(prefabs, "LifeIcon"));
+                c.DurGO = With<Image>(Child(prefabs, "ArmorIcon"));
+                c.AgilityGO = With<Image>(Child(prefabs, "AgilityIcon"));
+                c.CardPrefab = Child(prefabs, "CardInfo");
+                foreach (var part in new[] { "LockedContent", "NormalContent", "CardViewRoot" }) Child(c.CardPrefab, part);
+                foreach (var text in new[] { "Name", "MainDescription", "LockedDescription" }) Child(c.CardPrefab, text).AddComponent<Text>();
+                c.CardViewPrefab = CardView(prefabs, "CardInfoView").gameObject;
+                c.AbilityPrefab = Child(prefabs, "AbilityInfo");
+                foreach (var part in new[] { "LockedState", "NormalState" }) Child(c.AbilityPrefab, part);
+                foreach (var text in new[] { "Name", "Description", "LockedDescription" }) Child(c.AbilityPrefab, text).AddComponent<Text>();
+                c.BuffDebufPrefab = Child(prefabs, "EffectInfo");
+                Child(c.BuffDebufPrefab, "Icon").AddComponent<Image>();
+                foreach (var text in new[] { "Name", "Description" }) Child(c.BuffDebufPrefab, text).AddComponent<Text>();
+                c.KamonPrefab = Child(prefabs, "Kamon");
+                Add<KamonController>(c.KamonPrefab);
+                c.Temp = Child(prefabs, "TutorialWindow");
+                Add<TutorialWindowController>(c.Temp);
+            });
+            var cutScene = Root("CutScene");
+            Add<CutSceneController>(cutScene, c => c.Text = Child(cutScene, "Text").AddComponent<Text>());
+            Add<GameUIHelper>(Root("GameUI"), c => c.BlackScreen = Child(c.gameObject, "BlackScreen").AddComponent<Image>());
+            Add<NewRoundController>(Root("NewRound"));
         }
     }
 }

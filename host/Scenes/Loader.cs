@@ -26,7 +26,9 @@ namespace Host.Scenes
     /// stops its Update. WindowController holds the message window (the no-connection message) and the
     /// windows' click blocker; WindowManager loads from Resources the Beta, AchievementReward and
     /// SellConfirmation windows, the ones a battle's end shows (EndBattle, UnitLevelUp, RankUp,
-    /// DailyQuestComplete, DailyQuest, CampaignReward) and the yes/no Confirmation, where each prefab
+    /// DailyQuestComplete, DailyQuest, CampaignReward), those a campaign mission's script opens
+    /// (EndBattleCampaignWindow with its flag, CampaignShopWindow with its slot, CampaignOnDev), the
+    /// PVE event's description (PVEeventDescriptionWindow) and the yes/no Confirmation, where each prefab
     /// is the blank one Resources.Load gives with its window controller added and the parts and
     /// templates (blank prefabs too) its Show reads.
     /// </summary>
@@ -76,6 +78,10 @@ namespace Host.Scenes
                     }).gameObject;
                 }),
                 Window<RankUpWindow>(WindowManager.WindowName.RankUp, w => w.RankController = Add<RankInfoController>(Child(w.gameObject, "RankInfo"))),
+                Window<EndBattleCampaignController>(WindowManager.WindowName.EndBattleCampaignWindow, w => w.CampaignFlag = Add<EndBattleFlagCampaign>(With<Animator>(Prefab("EndBattleFlagCampaign")), f => f.KamonPrefab = kamon).gameObject),
+                Window<CampaignShopWindow>(WindowManager.WindowName.CampaignShopWindow, CampaignShop),
+                Window<PVEEventDescriptionWindow>(WindowManager.WindowName.PVEeventDescriptionWindow),
+                WindowByName(WindowManager.WindowName.CampaignOnDev, "Assets.Scripts.Controllers.UI.CampaignOnDevController"),
                 Window<CampaignRewardWindowController>(WindowManager.WindowName.CampaignReward, w => CampaignReward(w, unitIcon)),
                 Window<ConfirmationWindowController>(WindowManager.WindowName.Confirmation),
             });
@@ -138,6 +144,24 @@ namespace Host.Scenes
             w.CoinsPrefab = Prefab("RewardCoins");
             w.ChestPrefab = Prefab("RewardChest");
             Child(w.gameObject, "RecieveButton").AddComponent<Button>().onClick.AddListener(w.Hide);
+        }
+
+        /// <summary>
+        /// The campaign's shop in a mission: its slot template (CampaignShopCardController with a unit
+        /// view, a card view and the buy button), the slots' grid and the close button.
+        /// </summary>
+        private static void CampaignShop(CampaignShopWindow w)
+        {
+            w.ShopCardPrefab = Add<CampaignShopCardController>(Prefab("CampaignShopCard"), c => c.CardView = CardView(c.gameObject, "CardView")).gameObject;
+            w.Grid = Child(w.gameObject, "Grid").transform;
+            w.CloseButton = Child(w.gameObject, "CloseButton").AddComponent<Button>();
+        }
+
+        /// <summary>Window&lt;T&gt; for a window controller internal to its assembly, added by its full name.</summary>
+        private static WindowManager.WindowPath WindowByName(WindowManager.WindowName name, string typeName)
+        {
+            AddByName(Prefab(name.ToString()), typeName, c => ((BaseWindowController)c).WindowName = name);
+            return new WindowManager.WindowPath { WindowName = name, Path = "Windows/" + name };
         }
 
         /// <summary>A prefab under Windows/ as Resources.Load gives it (blank).</summary>

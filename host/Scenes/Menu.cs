@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.Campaign;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
@@ -109,6 +113,7 @@ namespace Host.Scenes
                 e.Parameter = "isOpen";
                 e.Event = chestsController.ChangeOpenState;
             });
+            CampaignScreen(menuController.UIRoot, prefabs);
             Activate();
         }
 
@@ -149,6 +154,97 @@ namespace Host.Scenes
                 c.CardsGrid = Add<UISuperGrid>(Child(go, "CardsGrid")).transform;
                 c.CardPrefab = tile;
             });
+            return go;
+        }
+
+        /// <summary>
+        /// The campaign screen on the main screen's map (under UIRoot, so it wakes with the data):
+        /// CampaignController on its scroll, whose animator's "isShow" clip ends in OnShowCampaignMap
+        /// (the mission markers drop in); the scroll's buttons (close, the difficulty with a button per
+        /// Dificulty, the progress reset, the PVE warband), coins, name and map art; the dynamic layer
+        /// with the figure (Unit, its icon and replay mark) over the mission markers and path dots made
+        /// from templates (a mission button: Button, TooltipTarget, CanvasGroup and MissionButton; a dot:
+        /// Image); the campaigns' box art (box_00...). A flag per campaign the menu names (ids 0-5: the
+        /// tutorial, two campaigns, three PVE events) is the campaign's card on the map: its button opens
+        /// the campaign's scroll (ShowCampaignScroll), and InitMissions copies it as the next mission's
+        /// marker; beside it a CampaignBlockIconController with its lock. Then the campaign picker
+        /// (LobbyCampaignController, hidden until a scene button opens it) with its card template
+        /// (CampaignCardController), the selected campaign's texts (CampaignSelectorController) and the
+        /// campaign booster's tile (BoosterCampaignController, its price beside an "Icon").
+        /// </summary>
+        private static void CampaignScreen(GameObject parent, GameObject prefabs)
+        {
+            var go = Child(parent, "Campaign");
+            go.AddComponent<CanvasGroup>();
+            var viewer = go.AddComponent<Animator>();
+            var dynamic = Child(go, "DynamicObjects");
+            var unit = Child(dynamic, "Unit");
+            var flags = Child(go, "Flags");
+            var ids = Enumerable.Range(0, 6).ToList();
+            var cc = Add<CampaignController>(go, c =>
+            {
+                c.CampaignViewer = viewer;
+                c.CloseButtonCanvasGroup = ScrollButton(go, "CloseButton", c.CloseCampaignScroll).GetComponent<CanvasGroup>();
+                c.OpenWarbandButton = ScrollButton(go, "PVEWarbandButton", null);
+                c.PVEWarbandCanvasGroup = c.OpenWarbandButton.GetComponent<CanvasGroup>();
+                c.ChangeDiferentButton = With<CanvasGroup>(Child(go, "DificultyButtons"));
+                c.ChangeDiferentCanvasGroup = c.ChangeDiferentButton.GetComponent<CanvasGroup>();
+                c.ChangeDiferentButtons = Enum.GetNames(typeof(Dificulty)).Select(d => ScrollButton(c.ChangeDiferentButton, d, c.ChangeDiference)).ToList();
+                c.RefreshCampaignButton = ScrollButton(go, "RefreshButton", c.ResetProgressCampaign);
+                c.RefreshCampaignCanvasGroup = c.RefreshCampaignButton.GetComponent<CanvasGroup>();
+                c.CoinsGO = Child(go, "Coins");
+                c.CoinsCount = Child(c.CoinsGO, "CoinsCount").AddComponent<Text>();
+                c.CampaignBack = Child(go, "Map").AddComponent<Image>();
+                c.CampignNameText = Child(go, "Name").AddComponent<Text>();
+                c.DynamicObjectsCanvasGroup = dynamic.AddComponent<CanvasGroup>();
+                c.DynamicObjects = Child(dynamic, "Markers").transform;
+                c.Unit = unit.transform;
+                c.UnitIcon = Child(unit, "Icon").AddComponent<Image>();
+                c.ReplayIcon = Hidden(unit, "ReplayIcon");
+                c.MissionButtonPrefab = MissionMarker(prefabs, "MissionButton");
+                c.DisableMissionButtonPrefab = MissionMarker(prefabs, "DisableMissionButton");
+                c.PathPointPrefab = With<Image>(Child(prefabs, "PathPoint"));
+                c.DisablePathPointPrefab = With<Image>(Child(prefabs, "DisablePathPoint"));
+                c.BoxSprites = ids.Select(id => Sprite.Create(null, default, default)).ToList();
+                for (int i = 0; i < ids.Count; i++) c.BoxSprites[i].name = string.Format("box_{0:00}", ids[i]);
+                c.Flags = ids.Select(id => new CampaignController.CampaignFlag { CampaignId = id, Flag = ScrollButton(flags, "Flag" + id, () => c.ShowCampaignScroll(id)) }).ToArray();
+                foreach (var flag in c.Flags) flag.Flag.AddComponent<TooltipTarget>();
+            });
+            Add<ClipEvent>(go, e =>
+            {
+                e.Animator = viewer;
+                e.Parameter = "isShow";
+                e.Event = cc.OnShowCampaignMap;
+            });
+            foreach (var id in ids) Add<CampaignBlockIconController>(Child(flags, "Lock" + id), b => b.CampaignId = id);
+            Add<CampaignSelectorController>(Child(go, "Selector"));
+            var booster = Child(go, "BoosterCampaign");
+            var price = Child(booster, "Price");
+            Child(price, "Icon").AddComponent<Image>();
+            Add<BoosterCampaignController>(booster, b => b.Cost = Child(price, "Cost").AddComponent<Text>());
+            var picker = Hidden(parent, "CampaignPicker");
+            Add<LobbyCampaignController>(picker, c =>
+            {
+                c.CampaignCard = Add<CampaignCardController>(Child(prefabs, "CampaignCard")).gameObject;
+                c.ps = Add<PageScroller>(Child(picker, "Pages"));
+            });
+        }
+
+        /// <summary>A scroll button: Image, CanvasGroup and a Button whose click calls the handler (none: the button is blank).</summary>
+        private static GameObject ScrollButton(GameObject parent, string name, UnityEngine.Events.UnityAction handler)
+        {
+            var go = With<CanvasGroup>(With<Image>(Child(parent, name)));
+            var button = go.AddComponent<Button>();
+            if (handler != null) button.onClick.AddListener(handler);
+            return go;
+        }
+
+        /// <summary>A mission marker template: Button, TooltipTarget (the mission's name), CanvasGroup and MissionButton.</summary>
+        private static GameObject MissionMarker(GameObject prefabs, string name)
+        {
+            var go = With<CanvasGroup>(With<Button>(With<Image>(Child(prefabs, name))));
+            Add<TooltipTarget>(go);
+            Add<MissionButton>(go);
             return go;
         }
 

@@ -671,7 +671,7 @@ namespace Assets.Scripts.Controllers.UI.Campaign
                 if (actualMission == missionNum)
                 {
                     var saveStruct = CampaignHelper.GetCampaignSaveStruct(SelectedCampaignId, actualMission);
-                    var dif = saveStruct.Dificulty;
+                    var dif = saveStruct == null ? Dificulty.Normal : saveStruct.Dificulty;
                     if (dif == Dificulty.Insane)
                     {
                         return false;
