@@ -266,8 +266,11 @@ namespace Tests
             Assert.Equal(new[] { 0 }, Game.I.Me.Campaigns.Single(c => c.CampaignId == campaign).PassedMission);
             Assert.Equal(new[] { 0 }, server.Accounts().Properties().Single().Value["profile"]["Campaigns"][0]["PassedMission"].ToObject<int[]>());
             // The scroll is open again, the figure on the passed mission and the flag on the next one.
+            var missions = Game.I.Campaigns.CampaignsList[0].Missions;
             Assert.Equal(campaign, CampaignController.I.SelectedCampaignId);
-            Assert.True(client.RunUntil(() => Marker() != null && Marker().transform.localPosition.x == Game.I.Campaigns.CampaignsList[0].Missions[1].CoordsOnDeck.x), server.Log);
+            Assert.True(client.RunUntil(() => Marker() != null && Marker().transform.localPosition.x == missions[1].CoordsOnDeck.x), server.Log);
+            Assert.True(CampaignController.I.Unit.gameObject.activeSelf);
+            Assert.Equal(missions[0].CoordsOnDeck.x, CampaignController.I.Unit.localPosition.x);
             Assert.Null(GameObject.Find("SkyNet"));
             Assert.Empty(client.Log.Exceptions);
         }
