@@ -18,7 +18,7 @@ namespace Host
     /// prints the log, until Ctrl-C or the given number of frames or seconds. `--play T` plays the
     /// user's part into a battle: presses the menu's play button for battle type T
     /// (MainMenuController.OnPlayClick) once the menu is up, then keeps the hand in the card exchange
-    /// and, after the battle, closes the quest-complete window.
+    /// and, after the battle, closes each window its end shows.
     /// </summary>
     public static class Program
     {
@@ -66,12 +66,14 @@ namespace Host
                 // Then, in the battle's card exchange (its timer running), keeps the dealt hand.
                 if (played && CardController.I != null && CardController.I.Timer.TimeLeft > 0) CardController.I.ReRoll();
                 // After it, closes each window the battle's end shows (each holds it up until closed) as it
-                // opens: the result and the quests by their buttons (a won battle completes a quest), the
-                // units' level-up and the rank by a click beside them (they have no button).
+                // opens: the result, the account's level-up and the quests by their buttons (a won battle
+                // completes a quest), the units' level-up and the rank by a click beside them (they have
+                // no button).
                 if (played)
                 {
                     Close(EndBattleWindowController.Instance, w => w.OkButton);
                     Close(UnitLevelUpWindowController.Instance, w => WindowController.I.WindowClickBlocker);
+                    Close(LevelUpWindow.I, w => w.ButtonOK);
                     Close(RankUpWindow.I, w => WindowController.I.WindowClickBlocker);
                     Close(DailyQuestCompleteWindowController.Instance, w => w.CloseButton);
                     Close(DailyQuestWindowController.Instance, w => w.CloseButton);

@@ -35,12 +35,17 @@ namespace Tests
         /// <summary>A client logged in through the Loader scene, its lobby screens up and its loader hidden, and the server stand-in.</summary>
         private sealed class Lobby : IDisposable
         {
-            public readonly ServerStandIn Server = ServerStandIn.Start();
-            public readonly HostClient Client = HostClient.Start("Loader");
+            public readonly ServerStandIn Server;
+            public readonly HostClient Client;
             private readonly Dictionary<string, int> _replies = new Dictionary<string, int>();
+            private readonly string _data;
 
-            public Lobby()
+            /// <param name="profile">Edits the profile a new account gets (in a copy of data/).</param>
+            public Lobby(Action<JToken> profile = null)
             {
+                if (profile != null) _data = ServerStandIn.DataFolder(profile);
+                Server = ServerStandIn.Start(_data);
+                Client = HostClient.Start("Loader");
                 try
                 {
                     Assert.True(Client.RunUntil(() => GameState.Instance.AllDataReady && !LoaderController.I.IsShow), Server.Log);
@@ -95,6 +100,7 @@ namespace Tests
             {
                 Client.Dispose();
                 Server.Dispose();
+                if (_data != null) Directory.Delete(_data, true);
             }
         }
 
@@ -304,30 +310,46 @@ namespace Tests
         }
 
         [Fact]
-        public void Profile_NameAndKamonAreSet()
+        public void Profile_TheWindowSetsTheNameAndKamonAndRefusesAnEmptyName()
         {
-            using var lobby = new Lobby();
-            Assert.Empty(lobby.Reply("OnSetName", () => lobby.Emiter.SetName("Kenshin")));
-            Assert.Equal("Kenshin", lobby.Me.UserName);
-            Assert.Equal("Kenshin", (string)lobby.Profile["UserName"]);
-            lobby.ServerLogs("SetName refused", () => lobby.Emiter.SetName("K"));
-            Assert.Equal("Kenshin", (string)lobby.Profile["UserName"]);
+            using var lobby = new Lobby(profile => ((JArray)profile["Inventory"]["Paints"]).Add("Shu"));
+            // The profile panel's click opens the window on its kamon page.
+            PlayerProfileController.I.OnPointerClick(null);
+            var window = ProfileWindowController.I;
+            Assert.True(window.gameObject.activeSelf && window.PlayerKamonContent.activeSelf);
+            Assert.Equal(lobby.Me.UserName, window.UserNameField.text);
+            window.UserNameField.text = "";
+            window.Apply();
+            Assert.True(window.gameObject.activeSelf);
 
-            // The profile window sets the kamon's colours to paints the player owns, then sends it.
-            var paint = lobby.Me.Inventory.Paints.Last();
-            lobby.Me.Kamon.BackgroundColor = paint;
-            lobby.Stored(s => (string)s["accounts"][lobby.Me.UserId]["profile"]["Kamon"]["BackgroundColor"] == paint, () => lobby.Emiter.SetKamon());
-            Assert.Equal(lobby.Me.Kamon.KamonId, (string)lobby.Profile["Kamon"]["KamonId"]);
+            // The background's next paint, then the name; Apply sends both and closes the window.
+            window.Next((int)ProfileWindowController.SelectorType.Background);
+            window.UserNameField.text = "Kenshin";
+            Assert.Empty(lobby.Client.Log.Exceptions);
+            Assert.Empty(lobby.Reply("OnSetName", window.Apply));
+            Assert.False(WindowManager.Instance.WindowIsActive(WindowManager.WindowName.PlayerProfile));
+            Assert.Equal(("Kenshin", "Shu"), (lobby.Me.UserName, lobby.Me.Kamon.BackgroundColor));
+            Assert.Equal(("Kenshin", "Shu"), ((string)lobby.Profile["UserName"], (string)lobby.Profile["Kamon"]["BackgroundColor"]));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(lobby.Server.Log, "<- SetName"));
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]
-        public void Settings_AreSaved()
+        public void Settings_TheWindowChangesTheMusicVolumeAndTheServerKeepsIt()
         {
             using var lobby = new Lobby();
-            Game.I.Settings.MusicVolume = 20;
-            Game.I.Settings.DisableEmotions = true;
-            lobby.Stored(s => (int)s["accounts"][lobby.Me.UserId]["profile"]["GameSettings"]["MusicVolume"] == 20, () => lobby.Emiter.SaveGameSettings(Game.I.Settings));
-            Assert.True((bool)lobby.Profile["GameSettings"]["DisableEmotions"]);
+            // The settings button (SettingOpener's Escape) opens the panel under the menu's SettingsRoot.
+            MenuController.I.ToggleSetting();
+            var settings = Assets.Scripts.Controllers.UI.Setting.SettingController.Instance;
+            Assert.Same(MenuController.I.SettingsRoot, settings.transform.parent);
+            Assert.Equal(0.5f, settings.MusicVolume.value);
+            settings.MusicVolume.value = 0.2f;
+            Assert.Equal(20, Game.I.Settings.MusicVolume);
+            // Accept saves the settings and loads the menu again.
+            lobby.Stored(s => (int)s["accounts"][lobby.Me.UserId]["profile"]["GameSettings"]["MusicVolume"] == 20, settings.Accept);
+            Assert.True(lobby.Client.RunUntil(() => MainMenuController.I != null && !LoaderController.I.IsShow), lobby.Server.Log);
+            Assert.Equal(20, Game.I.Settings.MusicVolume);
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]
@@ -433,6 +455,47 @@ namespace Tests
             Assert.Equal(achievements.Select(a => a.Key), lobby.Profile["AchievementReward"].Select(x => (int)x));
             lobby.ServerLogs("UnlockAchievement refused", () => lobby.Emiter.UnlockAchievement(new List<int> { achievements[0].Key }));
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+        }
+
+        [Fact]
+        public void Achievements_TheWindowListsTheAccountsAchievements()
+        {
+            using var lobby = new Lobby(profile => profile["AchievementsStats"]["TotalDamageDealed"] = 120);
+            // The achievements button (WindowOpenerHelper) opens the window: three cards a page, in the static data's order.
+            UnityEngine.Object.FindObjectOfType<WindowOpenerHelper>().OpenAchievementWindow();
+            var window = AchievementWindowController.Instance;
+            Assert.True(window.gameObject.activeSelf);
+            var cards = Enumerable.Range(0, window.Grid.childCount).Select(i => window.Grid.GetChild(i).GetComponent<AchievementCardController>()).ToList();
+            var achievements = Game.I.Config.Achievements.Keys.ToList();
+            Assert.Equal(achievements.Take(3).Select(a => $"ach_{a:00}_name"), cards.Select(c => c.QuestName.text));
+            Assert.EndsWith(": 120/500", cards[0].Progress.text);
+            Assert.Equal(Game.I.Config.Achievements[achievements[0]].CoinsCount.ToString(), cards[0].RewardCount.text);
+            Assert.False(cards[0].Complete.activeSelf);
+            window.NextPage();
+            Assert.Equal(achievements.Skip(3).Select(a => $"ach_{a:00}_name"), cards.Where(c => c.gameObject.activeSelf).Select(c => c.QuestName.text));
+            window.CloseButton.onClick.Invoke();
+            Assert.False(WindowManager.Instance.WindowIsActive(WindowManager.WindowName.Achievements));
+            Assert.Empty(lobby.Client.Log.Exceptions);
+        }
+
+        [Fact]
+        public void GuideBook_OpensOnTheScreensPageAndTurnsToAContentsEntry()
+        {
+            using var lobby = new Lobby();
+            // The guide's button (GuideOpener, or its H key) opens the book at the main screen's page.
+            UnityEngine.Object.FindObjectOfType<Assets.Scripts.Controllers.UI.GuideScripts.GuideOpener>().Open();
+            var book = GuideBookController.Instance;
+            Assert.True(book.gameObject.activeSelf);
+            Assert.Equal(20, book.Flipper.GetCurrentPage());
+            // Its contents list fills as it starts; an entry's button turns to its page.
+            lobby.Client.RunUntil(() => false, 0.1);
+            var entry = book.gameObject.GetChildByName("LeftContents").transform.GetChild(1).gameObject;
+            entry.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal(entry.GetChildByName("PageNumber").GetComponent<UnityEngine.UI.Text>().text, book.Flipper.GetCurrentPage().ToString());
+            Assert.Equal(4, book.Flipper.GetCurrentPage());
+            book.CloseButton.onClick.Invoke();
+            Assert.False(WindowManager.Instance.WindowIsActive(WindowManager.WindowName.GuideBook));
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
     }
 }

@@ -65,6 +65,25 @@ namespace Tests
         /// <summary>Starts the stand-in serving data/ (or the given folder) and waits until it listens.</summary>
         public static ServerStandIn Start(string dataDir = null) => new ServerStandIn(dataDir);
 
+        /// <summary>
+        /// A copy of data/ (BattleLogs.DataFolder) where the profile each new account gets
+        /// (PlayerData's Data) and, if given, the static data's ConfigData are edited; the caller deletes it.
+        /// </summary>
+        public static string DataFolder(Action<JToken> profile, Action<JToken> config = null)
+        {
+            var dir = BattleLogs.DataFolder();
+            Edit(Path.Combine(dir, "PlayerData.json"), json => profile(json["Data"]));
+            if (config != null) Edit(Path.Combine(dir, "StaticData.json"), json => config(json["ConfigData"]));
+            return dir;
+        }
+
+        private static void Edit(string file, Action<JObject> edit)
+        {
+            var json = JObject.Parse(File.ReadAllText(file));
+            edit(json);
+            File.WriteAllText(file, json.ToString());
+        }
+
         /// <summary>What the stand-in printed so far: one line per event in (&lt;-) and out (-&gt;).</summary>
         public string Log
         {

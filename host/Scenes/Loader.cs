@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.GuideScripts;
 using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Controllers.UI.Lobby;
+using Assets.Scripts.Controllers.UI.Setting;
 using Assets.Scripts.Core;
 using Assets.Scripts.Purchase;
 using Assets.Scripts.Tools;
@@ -26,9 +28,12 @@ namespace Host.Scenes
     /// stops its Update. WindowController holds the message window (the no-connection message) and the
     /// windows' click blocker; WindowManager loads from Resources the Beta, AchievementReward and
     /// SellConfirmation windows, the ones a battle's end shows (EndBattle, UnitLevelUp, RankUp,
-    /// DailyQuestComplete, DailyQuest, CampaignReward) and the yes/no Confirmation, where each prefab
-    /// is the blank one Resources.Load gives with its window controller added and the parts and
-    /// templates (blank prefabs too) its Show reads.
+    /// DailyQuestComplete, DailyQuest, CampaignReward), the yes/no Confirmation, the account's
+    /// after-battle windows (LevelUp, LegueUp, MapAvailableWindow, NewModeAvailable) and the menu's
+    /// (NewSeason, PlayerProfile, TutorialNotification, Achievements, GuideBook, and the Settings
+    /// panel that MenuController places under its SettingsRoot), where each prefab is the blank one
+    /// Resources.Load gives with its window controller added and the parts and templates (blank
+    /// prefabs too) its Show reads.
     /// </summary>
     public class Loader : HostScene
     {
@@ -78,6 +83,17 @@ namespace Host.Scenes
                 Window<RankUpWindow>(WindowManager.WindowName.RankUp, w => w.RankController = Add<RankInfoController>(Child(w.gameObject, "RankInfo"))),
                 Window<CampaignRewardWindowController>(WindowManager.WindowName.CampaignReward, w => CampaignReward(w, unitIcon)),
                 Window<ConfirmationWindowController>(WindowManager.WindowName.Confirmation),
+                // The account's after-battle windows and the menu's windows.
+                Window<LevelUpWindow>(WindowManager.WindowName.LevelUp, w => w.KamonPrefab = kamon),
+                Window<LegueUpWidnowController>(WindowManager.WindowName.LegueUp, w => LegueUp(w, kamon)),
+                Window<MapAvailableWindowController>(WindowManager.WindowName.MapAvailableWindow, w => w.KamonPrefab = kamon),
+                Window<NewModeAvailableWindowController>(WindowManager.WindowName.NewModeAvailable, w => w.KamonPrefab = kamon),
+                Window<NewSeasonWindowController>(WindowManager.WindowName.NewSeason, w => w.KamonPrefab = kamon),
+                Window<ProfileWindowController>(WindowManager.WindowName.PlayerProfile, w => Profile(w, kamon)),
+                Window<TutorNotifWindowController>(WindowManager.WindowName.TutorialNotification),
+                Window<AchievementWindowController>(WindowManager.WindowName.Achievements, w => w.AchievementPrefab = Add<AchievementCardController>(Prefab("AchievementCard")).gameObject),
+                Window<GuideBookController>(WindowManager.WindowName.GuideBook, GuideBook),
+                SettingsPanel(),
             });
             var windows = Root("WindowCanvas");
             Add<WindowController>(windows, c =>
@@ -138,6 +154,45 @@ namespace Host.Scenes
             w.CoinsPrefab = Prefab("RewardCoins");
             w.ChestPrefab = Prefab("RewardChest");
             Child(w.gameObject, "RecieveButton").AddComponent<Button>().onClick.AddListener(w.Hide);
+        }
+
+        /// <summary>The league-up window: the account's level progress template (its circle and kamon).</summary>
+        private static void LegueUp(LegueUpWidnowController w, GameObject kamon)
+        {
+            w.KamonPrefab = kamon;
+            w.LevelProgressPrefab = Add<LevelProgressController>(Prefab("LevelProgress"), l =>
+            {
+                l.AccountPogress = Add<UICircleProgress>(Child(l.gameObject, "Progress"));
+                l.KamonPrefab = kamon;
+            }).gameObject;
+        }
+
+        /// <summary>
+        /// The profile window: its kamon template and the Kamon tab's toggle, on (the tab that the
+        /// profile panel's click and the first login open).
+        /// </summary>
+        private static void Profile(ProfileWindowController w, GameObject kamon)
+        {
+            w.KamonPrefab = kamon;
+            w.KamonToggle = Child(w.gameObject, "KamonToggle").AddComponent<Toggle>();
+            w.KamonToggle.isOn = true;
+        }
+
+        /// <summary>The guide book: its two contents lists, with the entry template (a Button with Description and PageNumber texts).</summary>
+        private static void GuideBook(GuideBookController w)
+        {
+            var entry = Prefab("GuideEntry");
+            entry.AddComponent<Button>();
+            foreach (var text in new[] { "Description", "PageNumber" }) Child(entry, text).AddComponent<Text>();
+            Add<GuideLeftListController>(Child(w.gameObject, "LeftContents"), l => l.ListElementPrefab = entry);
+            Add<GuideRightListController>(Child(w.gameObject, "RightContents"), l => l.ListElementPrefab = entry);
+        }
+
+        /// <summary>The settings panel (SettingController in lobby mode), which MenuController loads under its SettingsRoot; GuideBook is the book it reopens in a new language.</summary>
+        private static WindowManager.WindowPath SettingsPanel()
+        {
+            Add<SettingController>(Prefab("Settings"), c => c.GuideBook = Prefab(WindowManager.WindowName.GuideBook.ToString()));
+            return new WindowManager.WindowPath { WindowName = WindowManager.WindowName.Settings, Path = "Windows/Settings" };
         }
 
         /// <summary>A prefab under Windows/ as Resources.Load gives it (blank).</summary>

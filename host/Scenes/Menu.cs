@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.GuideScripts;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
@@ -16,7 +17,8 @@ namespace Host.Scenes
     /// LobbyController, whose cards list InitMainControlls opens, with its list buttons and the
     /// collection's cards list; MainMenuController (its play button, screen switch buttons and shop
     /// highlights), the profile panel and the display scaler under UIRoot; the lobby screens the
-    /// lobby's requests reach under LobbyRoot. Templates (prefabs) sit on an inactive object.
+    /// lobby's requests reach under LobbyRoot; the openers of the menu's windows under UIRoot and
+    /// the click blocker behind the settings panel. Templates (prefabs) sit on an inactive object.
     /// </summary>
     public class Menu : HostScene
     {
@@ -34,6 +36,7 @@ namespace Host.Scenes
                 c.ControlCanvas = Hidden(menu, "ControlCanvas");
                 c.DecorAndCOntrollsRoot = Hidden(menu, "Decor&ControlCanvas");
                 c.LobbyRoot = Hidden(menu, "Lobby");
+                c.BlockClick = With<Image>(Child(menu, "BlockClick")).AddComponent<Button>();
             });
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
@@ -109,6 +112,7 @@ namespace Host.Scenes
                 e.Parameter = "isOpen";
                 e.Event = chestsController.ChangeOpenState;
             });
+            WindowOpeners(menuController.UIRoot);
             Activate();
         }
 
@@ -150,6 +154,20 @@ namespace Host.Scenes
                 c.CardPrefab = tile;
             });
             return go;
+        }
+
+        /// <summary>
+        /// The openers of the menu's windows, under UIRoot: the boosters' badge (BoosterNotifyController,
+        /// which opens the new-season window while a level group's chest is in the inventory), the
+        /// quests' and achievements' buttons (WindowOpenerHelper), the guide's button with its H key
+        /// (GuideOpener) and the settings' Escape key (SettingOpener).
+        /// </summary>
+        private static void WindowOpeners(GameObject uiRoot)
+        {
+            Add<BoosterNotifyController>(Child(uiRoot, "BoosterNotify"));
+            Add<WindowOpenerHelper>(Child(uiRoot, "WindowOpener"));
+            Add<GuideOpener>(Child(uiRoot, "GuideOpener"));
+            Add<SettingOpener>(Child(uiRoot, "SettingOpener"));
         }
 
         /// <summary>A reward template with its number: a "Count" child with a Text and a CanvasGroup.</summary>

@@ -18,9 +18,10 @@ namespace UnityEngine
             s_GameObjects.Add(go);
         }
 
+        /// <summary>Alive and not part of a loaded prefab (the prefab or an object under it).</summary>
         private static bool InScene(GameObject go)
         {
-            return !ReferenceEquals(go, null) && !go.m_IsAsset && go.IsAlive;
+            return !ReferenceEquals(go, null) && !go.m_Transform.root.m_GameObject.m_IsAsset && go.IsAlive;
         }
 
         // ---- components ----
