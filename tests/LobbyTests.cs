@@ -38,13 +38,11 @@ namespace Tests
             public readonly ServerStandIn Server;
             public readonly HostClient Client;
             private readonly Dictionary<string, int> _replies = new Dictionary<string, int>();
-            private readonly string _data;
 
             /// <param name="profile">Edits the profile a new account gets (in a copy of data/).</param>
             public Lobby(Action<JToken> profile = null)
             {
-                if (profile != null) _data = ServerStandIn.DataFolder(profile);
-                Server = ServerStandIn.Start(_data);
+                Server = ServerStandIn.Start(profile);
                 Client = HostClient.Start("Loader");
                 try
                 {
@@ -100,7 +98,6 @@ namespace Tests
             {
                 Client.Dispose();
                 Server.Dispose();
-                if (_data != null) Directory.Delete(_data, true);
             }
         }
 

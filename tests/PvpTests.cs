@@ -31,7 +31,8 @@ namespace Tests
         [Fact]
         public void C4_TwoClientsFindAGameShareTheRoomRelayActionsAndGetTheBattleResult()
         {
-            using var server = ServerStandIn.Start();
+            // Every account starts a win short of level 2: the winner's end shows the level-up window too.
+            using var server = ServerStandIn.Start(profile => profile["Experience"] = 90);
             using var b = HostProcess.Start("Loader", "--play", "0");
             using var a = HostClient.Start("Loader");
             Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);
@@ -100,7 +101,7 @@ namespace Tests
             var accounts = server.Accounts();
             var winner = accounts[other]["profile"];
             var loser = accounts[me]["profile"];
-            Assert.Equal(1, (int)winner["WinCount"]);
+            Assert.Equal((1, 2), ((int)winner["WinCount"], (int)winner["Level"]));
             Assert.Equal(1, (int)winner["RatingPoints"]);
             Assert.Equal("dq_win_1", (string)winner["Quests"][0]["LastQuestId"]);
             Assert.Equal(0, (int)loser["WinCount"]);
@@ -109,8 +110,8 @@ namespace Tests
 
             // The windows of the battle's end open one after the other, each holding up the way back to
             // the menu until it is closed by its own button: the result (a defeat), then the quests. The
-            // other client (`--play`) closes its own (the result, its units' level-up, its rank, the
-            // completed quest, the quests) and leaves the room. Neither client logs an exception.
+            // other client (`--play`) closes its own (the result, its units' level-up, its level-up, its
+            // rank, the completed quest, the quests) and leaves the room. Neither client logs an exception.
             Assert.True(a.RunUntil(() => Open(EndBattleWindowController.Instance)), server.Log);
             Assert.Equal(Helper.GetLocalizationString("ui_endbattle_defeat"), EndBattleWindowController.Instance.Title.text);
             a.RunUntil(() => false, 0.5);
@@ -126,6 +127,58 @@ namespace Tests
             Logged(a, server, $"{me} left the room");
             Assert.Empty(a.Log.Exceptions);
             Assert.DoesNotContain("Exception", b.Output);
+        }
+
+        /// <summary>
+        /// Jobs C4 and C2: a won battle lifts the account to level 2 (every account starts 10 experience,
+        /// a win's bonus, short of it). The other client (a host process, the room's first player) leaves
+        /// on its first turn; this one plays the turns out (each passes after the static data's
+        /// RoundTimeout, shortened here), then surrenders for it, and wins. The windows its end queues
+        /// open one after the other, each closed by its button (the units' level-up and the rank, which
+        /// have none, by a click beside them): the level-up window shows level 2 after the result and the
+        /// units' level-up, before the rank and the quests; then the menu, with no exception logged.
+        /// </summary>
+        [Fact]
+        public void LevelUp_AWonBattleLiftsTheAccountToLevel2AndItsEndShowsTheLevelUpWindow()
+        {
+            using var server = ServerStandIn.Start(profile => profile["Experience"] = 90, config => config["RoundTimeout"] = 3);
+            using var b = HostProcess.Start("Loader", "--play", "0");
+            using var a = HostClient.Start("Loader");
+            Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);
+            a.RunUntil(() => false, 0.2);
+            Assert.True(a.RunUntil(() => server.Log.Contains("<- FindGame"), 60), server.Log + b.Output);
+            MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
+            Assert.True(a.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), server.Log + b.Output);
+            CardController.I.ReRoll();
+            Assert.True(a.RunUntil(() => Room.AllReady && Room.TurnNo == 1, 60), server.Log + b.Output);
+            b.Dispose();
+            var room = Room;
+            Assert.True(a.RunUntil(() => room.ResponseFinishBattle, 60), server.Log);
+            Assert.Equal(Game.I.Me.UserId, room.GetWinnerId());
+
+            var windows = new (Func<BaseWindowController> Window, Func<UnityEngine.UI.Button> Button)[]
+            {
+                (() => EndBattleWindowController.Instance, () => EndBattleWindowController.Instance.OkButton),
+                (() => UnitLevelUpWindowController.Instance, () => WindowController.I.WindowClickBlocker),
+                (() => LevelUpWindow.I, () => LevelUpWindow.I.ButtonOK),
+                (() => RankUpWindow.I, () => WindowController.I.WindowClickBlocker),
+                (() => DailyQuestCompleteWindowController.Instance, () => DailyQuestCompleteWindowController.Instance.CloseButton),
+                (() => DailyQuestWindowController.Instance, () => DailyQuestWindowController.Instance.CloseButton),
+            };
+            var closed = new List<string>();
+            Assert.True(a.RunUntil(() =>
+            {
+                foreach (var (window, button) in windows.Where(w => Open(w.Window())))
+                {
+                    closed.Add(window() is LevelUpWindow up ? "LevelUp " + up.Level.text : window().GetType().Name);
+                    button().onClick.Invoke();
+                }
+                return SceneManager.GetActiveScene().name == "Menu";
+            }, 60), server.Log);
+            Assert.Equal(new[] { "EndBattleWindowController", "UnitLevelUpWindowController", "LevelUp 2", "RankUpWindow", "DailyQuestCompleteWindowController", "DailyQuestWindowController" }, closed);
+            Assert.Equal(2, Game.I.Me.Level);
+            Assert.Equal(2, (int)server.Accounts()[Game.I.Me.UserId]["profile"]["Level"]);
+            Assert.Empty(a.Log.Exceptions);
         }
 
         /// <summary>Whether the window is open (shown and not yet closed).</summary>

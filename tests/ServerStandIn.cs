@@ -11,8 +11,9 @@ namespace Tests
 {
     /// <summary>
     /// The server stand-in (stubs/server, node from PATH) on a free 127.0.0.1 port with its own
-    /// store file in a temp folder. Start also sets GAME_SERVER_PORT for this process, so the host's
-    /// scenes connect to it. Dispose stops it and removes the folder.
+    /// store file in a temp folder (and the data it serves, where a test edits it). Start also sets
+    /// GAME_SERVER_PORT for this process, so the host's scenes connect to it. Dispose stops it and
+    /// removes the folder.
     /// </summary>
     public sealed class ServerStandIn : IDisposable
     {
@@ -25,10 +26,19 @@ namespace Tests
         /// <summary>The JSON file where the stand-in keeps its accounts (see stubs/server/lib/store.js).</summary>
         public string StoreFile { get; }
 
-        private ServerStandIn(string dataDir)
+        private ServerStandIn(string dataDir, Action<JToken> profile = null, Action<JToken> config = null)
         {
             _dir = Path.Combine(Path.GetTempPath(), "server-standin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_dir);
+            if (profile != null)
+            {
+                dataDir = Path.Combine(_dir, "data");
+                Directory.CreateDirectory(dataDir);
+                foreach (var name in new[] { "StaticData.json", "PlayerData.json", "BattleLogs.json" })
+                    File.Copy(Path.Combine(Headless.Root, "data", name), Path.Combine(dataDir, name));
+                Edit(Path.Combine(dataDir, "PlayerData.json"), json => profile(json["Data"]));
+                if (config != null) Edit(Path.Combine(dataDir, "StaticData.json"), json => config(json["ConfigData"]));
+            }
             StoreFile = Path.Combine(_dir, "store.json");
             Port = FreePort();
             var start = new ProcessStartInfo("node", "server.js")
@@ -66,16 +76,10 @@ namespace Tests
         public static ServerStandIn Start(string dataDir = null) => new ServerStandIn(dataDir);
 
         /// <summary>
-        /// A copy of data/ (BattleLogs.DataFolder) where the profile each new account gets
-        /// (PlayerData's Data) and, if given, the static data's ConfigData are edited; the caller deletes it.
+        /// Starts the stand-in on a copy of data/ in its folder, where the profile each new account gets
+        /// (PlayerData's Data) and, if given, the static data's ConfigData are edited.
         /// </summary>
-        public static string DataFolder(Action<JToken> profile, Action<JToken> config = null)
-        {
-            var dir = BattleLogs.DataFolder();
-            Edit(Path.Combine(dir, "PlayerData.json"), json => profile(json["Data"]));
-            if (config != null) Edit(Path.Combine(dir, "StaticData.json"), json => config(json["ConfigData"]));
-            return dir;
-        }
+        public static ServerStandIn Start(Action<JToken> profile, Action<JToken> config = null) => new ServerStandIn(null, profile, config);
 
         private static void Edit(string file, Action<JObject> edit)
         {
