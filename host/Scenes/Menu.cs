@@ -6,6 +6,7 @@ using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Campaign;
+using Assets.Scripts.Controllers.UI.GuideScripts;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
@@ -23,7 +24,8 @@ namespace Host.Scenes
     /// highlights), the profile panel, the display scaler and the review form under UIRoot; the lobby
     /// screens the lobby's requests reach under LobbyRoot, among them the collection's lists that
     /// edit the warband (units, with the table's warband slots, and paints), the craft lists with
-    /// their tables and the shop's collection. Templates (prefabs) sit on an inactive object.
+    /// their tables and the shop's collection; the openers of the menu's windows under UIRoot and
+    /// the click blocker behind the settings panel. Templates (prefabs) sit on an inactive object.
     /// </summary>
     public class Menu : HostScene
     {
@@ -41,6 +43,7 @@ namespace Host.Scenes
                 c.ControlCanvas = Hidden(menu, "ControlCanvas");
                 c.DecorAndCOntrollsRoot = Hidden(menu, "Decor&ControlCanvas");
                 c.LobbyRoot = Hidden(menu, "Lobby");
+                c.BlockClick = With<Image>(Child(menu, "BlockClick")).AddComponent<Button>();
             });
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
@@ -127,6 +130,7 @@ namespace Host.Scenes
                 e.Event = chestsController.ChangeOpenState;
             });
             CampaignScreen(menuController.UIRoot, prefabs);
+            WindowOpeners(menuController.UIRoot);
             Activate();
         }
 
@@ -406,6 +410,20 @@ namespace Host.Scenes
             Add<TooltipTarget>(go);
             Add<MissionButton>(go);
             return go;
+        }
+
+        /// <summary>
+        /// The openers of the menu's windows, under UIRoot: the boosters' badge (BoosterNotifyController,
+        /// which opens the new-season window while a level group's chest is in the inventory), the
+        /// quests' and achievements' buttons (WindowOpenerHelper), the guide's button with its H key
+        /// (GuideOpener) and the settings' Escape key (SettingOpener).
+        /// </summary>
+        private static void WindowOpeners(GameObject uiRoot)
+        {
+            Add<BoosterNotifyController>(Child(uiRoot, "BoosterNotify"));
+            Add<WindowOpenerHelper>(Child(uiRoot, "WindowOpener"));
+            Add<GuideOpener>(Child(uiRoot, "GuideOpener"));
+            Add<SettingOpener>(Child(uiRoot, "SettingOpener"));
         }
 
         /// <summary>A reward template with its number: a "Count" child with a Text and a CanvasGroup.</summary>
