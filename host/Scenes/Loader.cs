@@ -11,6 +11,7 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Purchase;
 using Assets.Scripts.Tools;
 using Assets.SocketIO.Scripts.SocketIO;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -159,7 +160,7 @@ namespace Host.Scenes
             w.PaintPrefab = Add<ImageMaskColorChanger>(Prefab("RewardPaint")).gameObject;
             w.CoinsPrefab = Prefab("RewardCoins");
             w.ChestPrefab = Prefab("RewardChest");
-            Child(w.gameObject, "RecieveButton").AddComponent<Button>().onClick.AddListener(w.Hide);
+            UnityEventTools.AddPersistentListener(Child(w.gameObject, "RecieveButton").AddComponent<Button>().onClick, w.Hide);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEventBase, UnityEvent and UnityEvent<T0>: runtime listeners stored and invoked in order.
+// Stand-in for Unity's UnityEngine.Events.UnityEventBase, UnityEvent and UnityEvent<T0>: the persistent calls (a scene's,
+// kept by Instantiate) and the runtime listeners, stored and invoked in that order.
 using System;
 using System.Collections.Generic;
 
@@ -8,6 +9,17 @@ namespace UnityEngine.Events
     public abstract partial class UnityEventBase
     {
         internal readonly List<Delegate> m_Listeners = new List<Delegate>();
+
+        /// <summary>The calls a scene or prefab sets (UnityEditor.Events.UnityEventTools); RemoveAllListeners leaves them.</summary>
+        internal readonly List<Delegate> m_PersistentCalls = new List<Delegate>();
+
+        /// <summary>The persistent calls, then the runtime listeners.</summary>
+        internal Delegate[] Calls()
+        {
+            var calls = new List<Delegate>(m_PersistentCalls);
+            calls.AddRange(m_Listeners);
+            return calls.ToArray();
+        }
 
         internal void Add(Delegate listener)
         {
@@ -40,10 +52,10 @@ namespace UnityEngine.Events
             Remove(call);
         }
 
-        /// <summary>Calls the listeners present when Invoke starts, in the order they were added.</summary>
+        /// <summary>Calls the persistent calls, then the listeners present when Invoke starts, in the order they were added.</summary>
         public void Invoke()
         {
-            foreach (UnityAction call in m_Listeners.ToArray()) call();
+            foreach (UnityAction call in Calls()) call();
         }
     }
 
@@ -60,10 +72,10 @@ namespace UnityEngine.Events
             Remove(call);
         }
 
-        /// <summary>Calls the listeners present when Invoke starts, in the order they were added.</summary>
+        /// <summary>Calls the persistent calls, then the listeners present when Invoke starts, in the order they were added.</summary>
         public void Invoke(T0 arg0)
         {
-            foreach (UnityAction<T0> call in m_Listeners.ToArray()) call(arg0);
+            foreach (UnityAction<T0> call in Calls()) call(arg0);
         }
     }
 }

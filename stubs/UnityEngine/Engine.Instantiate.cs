@@ -159,7 +159,19 @@ namespace UnityEngine
                 return map.TryGetValue(uo, out mapped) ? mapped : uo;
             }
             var type = value.GetType();
-            if (value is UnityEventBase) return Activator.CreateInstance(type, true);
+            var unityEvent = value as UnityEventBase;
+            if (unityEvent != null)
+            {
+                // Unity keeps the persistent calls, a target in the copied tree becoming its copy; runtime listeners are not copied.
+                var events = (UnityEventBase)Activator.CreateInstance(type, true);
+                foreach (var call in unityEvent.m_PersistentCalls)
+                {
+                    var target = call.Target as Object;
+                    Object mapped;
+                    events.m_PersistentCalls.Add(!ReferenceEquals(target, null) && map.TryGetValue(target, out mapped) ? Delegate.CreateDelegate(call.GetType(), mapped, call.Method) : call);
+                }
+                return events;
+            }
             if (type.IsValueType || value is string) return value;
             var array = value as Array;
             if (array != null && array.Rank == 1)
