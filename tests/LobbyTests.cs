@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.GameReplay;
@@ -19,6 +20,8 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Data;
 using Assets.Scripts.Tools;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using static Assets.Logic.LogicBushido.Data.Rooms.RoomBushido;
 using static Assets.Logic.LogicBushido.Data.WarbandData;
@@ -35,12 +38,15 @@ namespace Tests
         /// <summary>A client logged in through the Loader scene, its lobby screens up and its loader hidden, and the server stand-in.</summary>
         private sealed class Lobby : IDisposable
         {
-            public readonly ServerStandIn Server = ServerStandIn.Start();
-            public readonly HostClient Client = HostClient.Start("Loader");
+            public readonly ServerStandIn Server;
+            public readonly HostClient Client;
             private readonly Dictionary<string, int> _replies = new Dictionary<string, int>();
 
-            public Lobby()
+            /// <summary>On the server stand-in serving data/, or the given folder.</summary>
+            public Lobby(string data = null)
             {
+                Server = ServerStandIn.Start(data);
+                Client = HostClient.Start("Loader");
                 try
                 {
                     Assert.True(Client.RunUntil(() => GameState.Instance.AllDataReady && !LoaderController.I.IsShow), Server.Log);
@@ -350,20 +356,61 @@ namespace Tests
             lobby.Stored(s => !s["accounts"][me.UserId]["profile"]["Campaigns"][0]["PassedMission"].Any(), () => lobby.Emiter.ResetCampaignProgress(campaignId));
         }
 
+        /// <summary>
+        /// The arena: an account with legend units enough for it (their tiers above 9), two of them in
+        /// its arena warband, opens the arena screen, which offers the entry in its buy window; short of
+        /// the fee the window sends nothing, with it the entry is bought and fills the screen; the arena
+        /// button then searches an arena battle, and the rating window lists the players the profile
+        /// came with.
+        /// </summary>
         [Fact]
-        public void Arena_AnEntryIsBoughtOnce()
+        public void Arena_AnEntryIsBoughtOnTheArenaScreenAndTheArenaButtonSearchesABattle()
         {
-            using var lobby = new Lobby();
-            int coins = lobby.Me.Coins - Game.I.Arena.EntranceFee.Coins;
-            // EnterOnArena's handler goes on to the arena's buy window, which is not in the host.
-            lobby.Reply("EnterOnArena", () => lobby.Emiter.BuyArena());
-            Assert.Equal(coins, lobby.Me.Coins);
-            Assert.Equal((0, 0), (lobby.Me.Arena.BattleCount, lobby.Me.Arena.WinCount));
-            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
-            Assert.Equal(0, (int)lobby.Profile["Arena"]["BattleCount"]);
+            var data = BattleLogs.DataFolder();
+            try
+            {
+                var file = Path.Combine(data, "PlayerData.json");
+                var profile = JObject.Parse(File.ReadAllText(file));
+                var units = (JObject)profile["Data"]["Army"]["PlayerUnits"];
+                for (int i = 4; i <= 6; i++) units["unit" + i] = units["unit1"].DeepClone();
+                foreach (var unit in units.Properties()) unit.Value["Quality"] = (int)Quality.Legend;
+                profile["Data"]["ArenaWarband"]["UniqId"] = JArray.Parse("[{'Position':1,'UniqId':'unit1'},{'Position':4,'UniqId':'unit3'}]");
+                profile["ArenaRating"] = JArray.Parse("[{'UserName':'Kenshin','WinCount':7},{'UserName':'Musashi','WinCount':5}]");
+                File.WriteAllText(file, profile.ToString());
+                using var lobby = new Lobby(data);
+                int fee = Game.I.Arena.EntranceFee.Coins, coins = lobby.Me.Coins;
 
-            lobby.ServerLogs("BuyArena refused", () => lobby.Emiter.BuyArena());
-            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+                LobbyArenaController.Instance.Show();
+                Assert.True(ArenaBuyWindow.Instance.gameObject.activeSelf);
+                // Short of the fee (the coins set here alone), the window sends nothing.
+                var coinsOfMe = typeof(PlayerData).GetProperty("Coins");
+                coinsOfMe.SetValue(lobby.Me, fee - 1);
+                ArenaBuyWindow.Instance.BuyButton.onClick.Invoke();
+                coinsOfMe.SetValue(lobby.Me, coins);
+                Assert.Empty(lobby.Client.Log.Exceptions);
+                lobby.Reply("EnterOnArena", () => ArenaBuyWindow.Instance.BuyButton.onClick.Invoke());
+                Assert.Single(Regex.Matches(lobby.Server.Log, "<- BuyArena"));
+                Assert.Equal(coins - fee, lobby.Me.Coins);
+                Assert.Equal(coins - fee, (int)lobby.Profile["Coins"]);
+                Assert.Equal((0, 0), ((int)lobby.Profile["Arena"]["BattleCount"], lobby.Me.Arena.BattleCount));
+                Assert.False(ArenaBuyWindow.Instance.gameObject.activeSelf);
+                Assert.Equal("0", LobbyArenaController.Instance.BattleCount.text);
+
+                GameObject.Find("ArenaButton").GetComponent<ConditionButton>().OnPointerClick(new PointerEventData(null));
+                Assert.True(lobby.Client.RunUntil(() => lobby.Server.Log.Contains("<- FindGame"), 10), lobby.Server.Log);
+                Assert.Equal(GameState.States.SearchApponent, GameState.Instance.State);
+                Assert.Equal("0", GameObject.Find("ArenaButton").GetComponent<ArenaButtonUpdater>().Counter.text);
+
+                MainMenuController.I.OpenArenaRating();
+                var rows = ArenaRatingController.Instance.ListRoot;
+                Assert.Equal(new[] { "Kenshin", "Musashi" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i).GetComponent<PlayerArenaRatingController>().UserName.text));
+                lobby.Client.RunUntil(() => false, 0.5);
+                Assert.Empty(lobby.Client.Log.Exceptions);
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
         }
 
         [Fact]

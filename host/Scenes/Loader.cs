@@ -6,11 +6,13 @@ using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
+using Assets.Logic.LogicBushido.Data.GameReplay;
 using Assets.Scripts.Purchase;
 using Assets.Scripts.Tools;
 using Assets.SocketIO.Scripts.SocketIO;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 
 namespace Host.Scenes
 {
@@ -58,6 +60,12 @@ namespace Host.Scenes
                 Window<BetaWindowController>(WindowManager.WindowName.Beta),
                 Window<AchievementRewardWindowController>(WindowManager.WindowName.AchievementReward),
                 Window<SellConfirmationController>(WindowManager.WindowName.SellConfirmation),
+                // The arena's (buy, rating) and the replays' windows (list, edit, rating).
+                Window<ArenaBuyWindow>(WindowManager.WindowName.ArenaBuy),
+                Window<ArenaRatingController>(WindowManager.WindowName.ArenaRatingWindow, w => w.ArenaRatingListElement = Add<PlayerArenaRatingController>(Prefab("ArenaRatingRow")).gameObject),
+                Window<ReplayWindowController>(WindowManager.WindowName.ReplayWindow, ReplayList),
+                Window<ReplayEditWindowController>(WindowManager.WindowName.ReplayEditWindow),
+                Window<ReplayRaitingWindowController>(WindowManager.WindowName.ReplayRatingWindow, w => w.StarsImages = Enumerable.Range(1, 5).Select(i => Child(w.gameObject, "Star" + i).AddComponent<Image>()).ToList()),
                 Window<DailyQuestCompleteWindowController>(WindowManager.WindowName.DailyQuestComplete, w => w.QuestPrefab = questCard),
                 Window<DailyQuestWindowController>(WindowManager.WindowName.DailyQuest, w => w.AvailableQuestPrefab = questCard),
                 Window<EndBattleWindowController>(WindowManager.WindowName.EndBattle, w => EndBattle(w, kamon)),
@@ -84,7 +92,7 @@ namespace Host.Scenes
                 c.WindowClickBlocker = With<Image>(Child(windows, "ClickBlocker")).AddComponent<Button>();
             });
             // The loader's blur (BlurController) over the CameraUI camera, snapshot by PrintScreen.
-            Root("CameraUI").AddComponent<Camera>();
+            With<BlurOptimized>(Root("CameraUI")).AddComponent<Camera>();
             var printScreen = Root("PrintScreen");
             Add<PrintScreen>(printScreen, c => c.Image = Child(Child(printScreen, "Blur"), "Image").AddComponent<Image>());
             // What the blur's snapshot hides while it takes it: the cursor, the loader and the tooltip.
@@ -118,6 +126,19 @@ namespace Host.Scenes
             w.OkButton = With<Image>(Child(w.gameObject, "OkButton")).AddComponent<Button>();
             w.TextDescriptionPrefab = Prefab("EndBattleRow");
             foreach (var text in new[] { "Name", "Count" }) Child(w.TextDescriptionPrefab, text).AddComponent<Text>();
+        }
+
+        /// <summary>
+        /// The replay list: its row template (ReplayElementController with its star templates), ten of
+        /// which it lays in its grid, a sort toggle per ReplayMetaData.SortType in the type's order, and
+        /// its page tab template (a Button with a PageText label).
+        /// </summary>
+        private static void ReplayList(ReplayWindowController w)
+        {
+            w.ReplayElementPrefab = Add<ReplayElementController>(Prefab("ReplayElement")).gameObject;
+            w.WindowTypeButtons = Enum.GetNames(typeof(ReplayMetaData.SortType)).Select(n => Child(w.gameObject, n).AddComponent<Toggle>()).ToList();
+            w.PageTabPrefab = With<Button>(Prefab("ReplayPageTab"));
+            Child(w.PageTabPrefab, "PageText").AddComponent<Text>();
         }
 
         /// <summary>A prefab under Windows/ as Resources.Load gives it (blank).</summary>

@@ -109,7 +109,37 @@ namespace Host.Scenes
                 e.Parameter = "isOpen";
                 e.Event = chestsController.ChangeOpenState;
             });
+            Arena(lobby, prefabs);
             Activate();
+        }
+
+        /// <summary>
+        /// The arena (job C2), under the lobby: the arena screen (LobbyArenaController; its skull
+        /// template with the "Cross" child its Fill marks) and the arena button, a ConditionButton whose
+        /// conditions (ListUiConditions) lead to ArenaButtonUpdater's handlers: without the legend units
+        /// an arena needs, NotHasArenaUnit; without an arena entry, NotHasArena (the buy window); with
+        /// both, its click searches an arena battle (SearchGame).
+        /// </summary>
+        private static void Arena(GameObject lobby, GameObject prefabs)
+        {
+            var skull = Child(prefabs, "Skull");
+            Child(skull, "Cross");
+            Add<LobbyArenaController>(Child(lobby, "Arena"), c => c.SkullPrefab = skull);
+            var button = Child(lobby, "ArenaButton");
+            var updater = Add<ArenaButtonUpdater>(button, u => u.Conditions = Add<ListUiConditions>(button, l => l.Conditions = new[]
+            {
+                Condition(UiCondition.ConditionType.HasLegendWarband, 0, u.NotHasArenaUnit),
+                Condition(UiCondition.ConditionType.HasArena, 1, u.NotHasArena),
+            }));
+            Add<ConditionButton>(button).onClick.AddListener(updater.SearchGame);
+        }
+
+        /// <summary>A condition of a ListUiConditions, with the call it makes when the condition is not met.</summary>
+        private static ListUiConditions.Condition Condition(UiCondition.ConditionType type, int priority, UnityEngine.Events.UnityAction notMet)
+        {
+            var condition = new ListUiConditions.Condition { Type = type, Priority = priority, ActionCondtionNotComplete = new UnityEngine.Events.UnityEvent() };
+            condition.ActionCondtionNotComplete.AddListener(notMet);
+            return condition;
         }
 
         /// <summary>
