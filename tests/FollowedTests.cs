@@ -220,10 +220,10 @@ namespace Tests
         private static MapData Map => GameState.Instance.DynamycMap;
 
         /// <summary>The view has played every queued animation and no longer blocks control.</summary>
-        private static bool Played() => ViewController.ViewState != ViewState.BlockControl && AnimationViewController.I != null && AnimationViewController.I.IsAllAnimationComplete();
+        internal static bool Played() => ViewController.ViewState != ViewState.BlockControl && AnimationViewController.I != null && AnimationViewController.I.IsAllAnimationComplete();
 
         /// <summary>A left click on the hex, as each of the battle map's click handlers gets it from the input.</summary>
-        private static void Click(Hex hex)
+        internal static void Click(Hex hex)
         {
             var screen = MapViewHelper.I.UiCam.WorldToScreenPoint(MapViewHelper.HexToWorld(hex));
             var onLeftClick = typeof(GameMapEventHolder).GetMethod("OnLeftClick", BindingFlags.NonPublic | BindingFlags.Instance);

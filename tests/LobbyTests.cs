@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.GameReplay;
@@ -413,41 +414,72 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// The replays: a battle against another client (a host process), where this client's first
+        /// unit moves and it then surrenders, is saved on the client by the result window's button; the
+        /// replay list's own replays send it through the edit window; the newest list shows it (its
+        /// page count from ReplayCount); a vote goes through the rating window; and the fetched replay
+        /// plays in the GameReplay scene to its end, where the rating window opens.
+        /// </summary>
         [Fact]
-        public void Replays_AreSentListedVotedOnAndFetched()
+        public void Replays_ABattleSavedOnTheClientIsSentListedVotedOnAndPlayed()
         {
             using var lobby = new Lobby();
-            var socket = ServiceState.Instance.Socket;
-            // The replay window is not in the host: what its handlers receive is read here as they read it.
-            List<ReplayGetterData> listed = null;
-            ReplayData fetched = null;
-            int count = -1;
-            socket.On("GetReplays", e => listed = Helper.GetData<List<ReplayGetterData>>(e.data));
-            socket.On("GetReplay", e => fetched = Utils.DeSerialize<ReplayData>(Helper.DecompressString(Helper.GetData<byte[]>(e.data))));
-            socket.On("ReplayCount", e => count = Helper.GetData<int>(e.data));
+            MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
+            Assert.True(lobby.Client.RunUntil(() => lobby.Server.Log.Contains("<- FindGame"), 10), lobby.Server.Log);
+            using var other = HostProcess.Start("Loader", "--play", "0");
+            Assert.True(lobby.Client.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), lobby.Server.Log + other.Output);
+            CardController.I.ReRoll();
+            var room = GameState.Instance.CurrentRoom;
+            Assert.True(lobby.Client.RunUntil(() => room.AllReady && room.TurnNo == 1 && room.IsMyTurn() && FollowedTests.Played(), 60), lobby.Server.Log + other.Output);
+            var map = GameState.Instance.DynamycMap;
+            var unit = map.GetUnitHex(room.GetSelectedUnit.UniqId);
+            var to = room.GetAvailableMoveHexes().First(h => !map.IsUnitOnHex(h));
+            FollowedTests.Click(unit);
+            FollowedTests.Click(to);
+            FollowedTests.Click(to);
+            PvpTests.Logged(lobby.Client, lobby.Server, $@"action {(int)ActionType.UnitMove} \S+ confirmed");
+            Assert.True(lobby.Client.RunUntil(FollowedTests.Played), lobby.Server.Log);
+            GameObject.Find("GameHUD").GetComponent<GameHUDController>().OnSurrendButtonClick();
+            Assert.True(lobby.Client.RunUntil(() => EndBattleWindowController.Instance != null && EndBattleWindowController.Instance.gameObject.activeSelf, 30), lobby.Server.Log);
+            EndBattleWindowController.Instance.SaveReplayButton.onClick.Invoke();
+            EndBattleWindowController.Instance.OkButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => DailyQuestWindowController.Instance != null && DailyQuestWindowController.Instance.gameObject.activeSelf), lobby.Server.Log);
+            DailyQuestWindowController.Instance.CloseButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && !LoaderController.I.IsShow, 30), lobby.Server.Log);
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
-            var meta = new ReplayMetaData { ReplayId = "local-1", LeftName = "Left", RightName = "Right", BattleType = BattleType.Skirmish, Level = 2, ReplayDate = DateTime.UtcNow };
-            var replay = new ReplayData { ReplayId = "local-1", HoldersList = new List<ReplayStepHolder>() };
-            lobby.Stored(s => s["replays"] != null && s["replays"].Count() == 1, () => lobby.Emiter.SendReplay(meta, replay));
+            // The own replays: the one saved, sent through the edit window.
+            MenuController.I.ShowReplayListWindow();
+            var list = ReplayWindowController.Instance;
+            list.WindowTypeButtons[(int)ReplayMetaData.SortType.Self].isOn = true;
+            var row = list.Grid.transform.GetChild(0).GetComponent<ReplayElementController>();
+            Assert.True(row.gameObject.activeSelf);
+            Assert.False(list.Grid.transform.GetChild(1).gameObject.activeSelf);
+            list.EditButton.onClick.Invoke();
+            lobby.Stored(s => s["replays"] != null && s["replays"].Count() == 1, () => ReplayEditWindowController.Instance.Confirm.onClick.Invoke());
             var stored = lobby.Store["replays"][0];
             Assert.Equal(lobby.Me.UserId, (string)stored["userId"]);
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
-            lobby.Reply("ReplayCount", () => lobby.Emiter.GetReplayCount(ReplayMetaData.SortType.New));
-            Assert.Equal(1, count);
-            lobby.Reply("GetReplays", () => lobby.Emiter.GetReplayList(ReplayMetaData.SortType.New, 0));
-            var entry = Assert.Single(listed);
-            Assert.Equal((string)stored["id"], entry.DatabaseReplayId);
-            Assert.Equal(("Left", "Right", 2, false), (entry.MetaData.LeftName, entry.MetaData.RightName, entry.MetaData.Level, entry.MetaData.Voted));
+            // The newest: it is listed on one page; a vote of 4 stars.
+            Assert.Empty(lobby.Reply("ReplayCount", () => list.WindowTypeButtons[(int)ReplayMetaData.SortType.New].isOn = true));
+            Assert.Equal(1, list.PageParent.childCount);
+            Assert.Contains(lobby.Me.UserName, row.RightName.text);
+            row.ShowRatingWindow();
+            ReplayRaitingWindowController.Instance.SetRaiting((int)VoteData.Values.Artful);
+            lobby.Stored(s => (int?)s["replays"][0]["votes"][lobby.Me.UserId] == (int)VoteData.Values.Artful, () => ReplayRaitingWindowController.Instance.ConfirmButton.onClick.Invoke());
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
-            lobby.Stored(s => s["replays"][0]["votes"][lobby.Me.UserId] != null, () => lobby.Emiter.VoteOn(entry.DatabaseReplayId, VoteData.ResourceType.Replay, VoteData.Values.Artful));
-            lobby.Reply("GetReplays", () => lobby.Emiter.GetReplayList(ReplayMetaData.SortType.Popular, 0));
-            Assert.Equal((float)VoteData.Values.Artful, Assert.Single(listed).Rating);
-            Assert.True(listed[0].MetaData.Voted);
-            lobby.Reply("GetReplays", () => lobby.Emiter.GetReplayList(ReplayMetaData.SortType.New, 1));
-            Assert.Empty(listed);
-
-            lobby.Reply("GetReplay", () => lobby.Emiter.GetReplay(entry.DatabaseReplayId));
-            Assert.Equal("local-1", fetched.ReplayId);
+            // Fetched, it plays in the GameReplay scene to its end, where the rating window opens again.
+            Assert.Empty(lobby.Reply("GetReplay", () => list.LoadDisplay.onClick.Invoke()));
+            Assert.True(lobby.Client.RunUntil(() => GameState.Instance.State == GameState.States.Replay), lobby.Server.Log);
+            Assert.Equal("GameReplay", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.Contains(ReplayWindowController.CurrentReplay.HoldersList.SelectMany(h => h.Animations), a => a.AnimationType == Assets.Logic.LogicBushido.Views.AnimationType.Move);
+            ReplayViewController.Instance.PlayButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => ReplayRaitingWindowController.Instance != null && ReplayRaitingWindowController.Instance.gameObject.activeSelf, 30));
+            Assert.Contains(lobby.Me.UserName, ReplayRaitingWindowController.Instance.VSText.text);
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]

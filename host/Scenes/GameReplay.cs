@@ -1,6 +1,5 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
-using Assets.Scripts.Core;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Logic.LogicBushido.Data.GameReplay;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Core;
-using Assets.Logic.LogicBushido.Data.GameReplay;
 using Assets.Scripts.Purchase;
 using Assets.Scripts.Tools;
 using Assets.SocketIO.Scripts.SocketIO;
@@ -30,6 +30,9 @@ namespace Host.Scenes
     /// SellConfirmation windows and the ones a battle's end shows (EndBattle, UnitLevelUp, RankUp,
     /// DailyQuestComplete, DailyQuest), where each prefab is the blank one Resources.Load gives with
     /// its window controller added and the parts and templates (blank prefabs too) its Show reads.
+    /// Among them the arena's windows (ArenaBuy; ArenaRatingWindow with its row template) and the
+    /// replays' (ReplayWindow, ReplayEditWindow, ReplayRatingWindow); CameraUI holds the BlurOptimized
+    /// that the arena screen turns on.
     /// </summary>
     public class Loader : HostScene
     {

@@ -16,7 +16,8 @@ namespace Host.Scenes
     /// LobbyController, whose cards list InitMainControlls opens, with its list buttons and the
     /// collection's cards list; MainMenuController (its play button, screen switch buttons and shop
     /// highlights), the profile panel and the display scaler under UIRoot; the lobby screens the
-    /// lobby's requests reach under LobbyRoot. Templates (prefabs) sit on an inactive object.
+    /// lobby's requests reach under LobbyRoot, the arena screen and button among them. Templates
+    /// (prefabs) sit on an inactive object.
     /// </summary>
     public class Menu : HostScene
     {

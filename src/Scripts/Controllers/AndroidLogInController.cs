@@ -142,6 +142,7 @@ namespace Assets.Scripts.Controllers
         {
             GameState.Instance.Logger = new ClientLogger();
             GameState.Instance.InstanceHelper = new GameInstanceHelper();
+            Service.Instance.InitFields();
 
             LogInSavedData loginData = Service.Instance.DataBase.GetField<LogInSavedData>("LogInSavedData", false);
 
