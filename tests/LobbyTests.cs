@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
+using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data;
 using Assets.Logic.LogicBushido.Data.GameReplay;
@@ -44,9 +46,10 @@ namespace Tests
             private readonly Dictionary<string, int> _replies = new Dictionary<string, int>();
 
             /// <param name="profile">Edits the profile a new account gets (in a copy of data/).</param>
-            public Lobby(Action<JToken> profile = null)
+            /// <param name="data">Else the data folder the server stand-in serves (data/ if none).</param>
+            public Lobby(Action<JToken> profile = null, string data = null)
             {
-                Server = ServerStandIn.Start(profile);
+                Server = profile != null ? ServerStandIn.Start(profile) : ServerStandIn.Start(data);
                 Client = HostClient.Start("Loader");
                 try
                 {
@@ -434,57 +437,129 @@ namespace Tests
             lobby.Stored(s => !s["accounts"][me.UserId]["profile"]["Campaigns"][0]["PassedMission"].Any(), () => lobby.Emiter.ResetCampaignProgress(campaignId));
         }
 
+        /// <summary>
+        /// The arena: an account with legend units enough for it (their tiers above 9), two of them in
+        /// its arena warband, opens the arena screen, which offers the entry in its buy window; short of
+        /// the fee the window sends nothing, with it the entry is bought and fills the screen; the arena
+        /// button then searches an arena battle, and the rating window lists the players the profile
+        /// came with.
+        /// </summary>
         [Fact]
-        public void Arena_AnEntryIsBoughtOnce()
+        public void Arena_AnEntryIsBoughtOnTheArenaScreenAndTheArenaButtonSearchesABattle()
         {
-            using var lobby = new Lobby();
-            int coins = lobby.Me.Coins - Game.I.Arena.EntranceFee.Coins;
-            // EnterOnArena's handler goes on to the arena's buy window, which is not in the host.
-            lobby.Reply("EnterOnArena", () => lobby.Emiter.BuyArena());
-            Assert.Equal(coins, lobby.Me.Coins);
-            Assert.Equal((0, 0), (lobby.Me.Arena.BattleCount, lobby.Me.Arena.WinCount));
-            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
-            Assert.Equal(0, (int)lobby.Profile["Arena"]["BattleCount"]);
+            var data = BattleLogs.DataFolder();
+            try
+            {
+                var file = Path.Combine(data, "PlayerData.json");
+                var profile = JObject.Parse(File.ReadAllText(file));
+                var units = (JObject)profile["Data"]["Army"]["PlayerUnits"];
+                for (int i = 4; i <= 6; i++) units["unit" + i] = units["unit1"].DeepClone();
+                foreach (var unit in units.Properties()) unit.Value["Quality"] = (int)Quality.Legend;
+                profile["Data"]["ArenaWarband"]["UniqId"] = JArray.Parse("[{'Position':1,'UniqId':'unit1'},{'Position':4,'UniqId':'unit3'}]");
+                profile["ArenaRating"] = JArray.Parse("[{'UserName':'Kenshin','WinCount':7},{'UserName':'Musashi','WinCount':5}]");
+                File.WriteAllText(file, profile.ToString());
+                using var lobby = new Lobby(data: data);
+                int fee = Game.I.Arena.EntranceFee.Coins, coins = lobby.Me.Coins;
 
-            lobby.ServerLogs("BuyArena refused", () => lobby.Emiter.BuyArena());
-            Assert.Equal(coins, (int)lobby.Profile["Coins"]);
+                LobbyArenaController.Instance.Show();
+                Assert.True(ArenaBuyWindow.Instance.gameObject.activeSelf);
+                // Short of the fee (the coins set here alone), the window sends nothing.
+                var coinsOfMe = typeof(PlayerData).GetProperty("Coins");
+                coinsOfMe.SetValue(lobby.Me, fee - 1);
+                ArenaBuyWindow.Instance.BuyButton.onClick.Invoke();
+                coinsOfMe.SetValue(lobby.Me, coins);
+                Assert.Empty(lobby.Client.Log.Exceptions);
+                lobby.Reply("EnterOnArena", () => ArenaBuyWindow.Instance.BuyButton.onClick.Invoke());
+                Assert.Single(Regex.Matches(lobby.Server.Log, "<- BuyArena"));
+                Assert.Equal(coins - fee, lobby.Me.Coins);
+                Assert.Equal(coins - fee, (int)lobby.Profile["Coins"]);
+                Assert.Equal((0, 0), ((int)lobby.Profile["Arena"]["BattleCount"], lobby.Me.Arena.BattleCount));
+                Assert.False(ArenaBuyWindow.Instance.gameObject.activeSelf);
+                Assert.Equal("0", LobbyArenaController.Instance.BattleCount.text);
+
+                GameObject.Find("ArenaButton").GetComponent<ConditionButton>().OnPointerClick(new PointerEventData(null));
+                Assert.True(lobby.Client.RunUntil(() => lobby.Server.Log.Contains("<- FindGame"), 10), lobby.Server.Log);
+                Assert.Equal(GameState.States.SearchApponent, GameState.Instance.State);
+                Assert.Equal("0", GameObject.Find("ArenaButton").GetComponent<ArenaButtonUpdater>().Counter.text);
+
+                MainMenuController.I.OpenArenaRating();
+                var rows = ArenaRatingController.Instance.ListRoot;
+                Assert.Equal(new[] { "Kenshin", "Musashi" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i).GetComponent<PlayerArenaRatingController>().UserName.text));
+                lobby.Client.RunUntil(() => false, 0.5);
+                Assert.Empty(lobby.Client.Log.Exceptions);
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
         }
 
+        /// <summary>
+        /// The replays: a battle against another client (a host process), where this client's first
+        /// unit moves and it then surrenders, is saved on the client by the result window's button; the
+        /// replay list's own replays send it through the edit window; the newest list shows it (its
+        /// page count from ReplayCount); a vote goes through the rating window; and the fetched replay
+        /// plays in the GameReplay scene to its end, where the rating window opens.
+        /// </summary>
         [Fact]
-        public void Replays_AreSentListedVotedOnAndFetched()
+        public void Replays_ABattleSavedOnTheClientIsSentListedVotedOnAndPlayed()
         {
             using var lobby = new Lobby();
-            var socket = ServiceState.Instance.Socket;
-            // The replay window is not in the host: what its handlers receive is read here as they read it.
-            List<ReplayGetterData> listed = null;
-            ReplayData fetched = null;
-            int count = -1;
-            socket.On("GetReplays", e => listed = Helper.GetData<List<ReplayGetterData>>(e.data));
-            socket.On("GetReplay", e => fetched = Utils.DeSerialize<ReplayData>(Helper.DecompressString(Helper.GetData<byte[]>(e.data))));
-            socket.On("ReplayCount", e => count = Helper.GetData<int>(e.data));
+            MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
+            Assert.True(lobby.Client.RunUntil(() => lobby.Server.Log.Contains("<- FindGame"), 10), lobby.Server.Log);
+            using var other = HostProcess.Start("Loader", "--play", "0");
+            Assert.True(lobby.Client.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), lobby.Server.Log + other.Output);
+            CardController.I.ReRoll();
+            var room = GameState.Instance.CurrentRoom;
+            Assert.True(lobby.Client.RunUntil(() => room.AllReady && room.TurnNo == 1 && room.IsMyTurn() && FollowedTests.Played(), 60), lobby.Server.Log + other.Output);
+            var map = GameState.Instance.DynamycMap;
+            var unit = map.GetUnitHex(room.GetSelectedUnit.UniqId);
+            var to = room.GetAvailableMoveHexes().First(h => !map.IsUnitOnHex(h));
+            FollowedTests.Click(unit);
+            FollowedTests.Click(to);
+            FollowedTests.Click(to);
+            PvpTests.Logged(lobby.Client, lobby.Server, $@"action {(int)ActionType.UnitMove} \S+ confirmed");
+            Assert.True(lobby.Client.RunUntil(FollowedTests.Played), lobby.Server.Log);
+            GameObject.Find("GameHUD").GetComponent<GameHUDController>().OnSurrendButtonClick();
+            Assert.True(lobby.Client.RunUntil(() => EndBattleWindowController.Instance != null && EndBattleWindowController.Instance.gameObject.activeSelf, 30), lobby.Server.Log);
+            EndBattleWindowController.Instance.SaveReplayButton.onClick.Invoke();
+            EndBattleWindowController.Instance.OkButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => DailyQuestWindowController.Instance != null && DailyQuestWindowController.Instance.gameObject.activeSelf), lobby.Server.Log);
+            DailyQuestWindowController.Instance.CloseButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && !LoaderController.I.IsShow, 30), lobby.Server.Log);
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
-            var meta = new ReplayMetaData { ReplayId = "local-1", LeftName = "Left", RightName = "Right", BattleType = BattleType.Skirmish, Level = 2, ReplayDate = DateTime.UtcNow };
-            var replay = new ReplayData { ReplayId = "local-1", HoldersList = new List<ReplayStepHolder>() };
-            lobby.Stored(s => s["replays"] != null && s["replays"].Count() == 1, () => lobby.Emiter.SendReplay(meta, replay));
+            // The own replays: the one saved, sent through the edit window.
+            MenuController.I.ShowReplayListWindow();
+            var list = ReplayWindowController.Instance;
+            list.WindowTypeButtons[(int)ReplayMetaData.SortType.Self].isOn = true;
+            var row = list.Grid.transform.GetChild(0).GetComponent<ReplayElementController>();
+            Assert.True(row.gameObject.activeSelf);
+            Assert.False(list.Grid.transform.GetChild(1).gameObject.activeSelf);
+            list.EditButton.onClick.Invoke();
+            lobby.Stored(s => s["replays"] != null && s["replays"].Count() == 1, () => ReplayEditWindowController.Instance.Confirm.onClick.Invoke());
             var stored = lobby.Store["replays"][0];
             Assert.Equal(lobby.Me.UserId, (string)stored["userId"]);
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
-            lobby.Reply("ReplayCount", () => lobby.Emiter.GetReplayCount(ReplayMetaData.SortType.New));
-            Assert.Equal(1, count);
-            lobby.Reply("GetReplays", () => lobby.Emiter.GetReplayList(ReplayMetaData.SortType.New, 0));
-            var entry = Assert.Single(listed);
-            Assert.Equal((string)stored["id"], entry.DatabaseReplayId);
-            Assert.Equal(("Left", "Right", 2, false), (entry.MetaData.LeftName, entry.MetaData.RightName, entry.MetaData.Level, entry.MetaData.Voted));
+            // The newest: it is listed on one page; a vote of 4 stars.
+            Assert.Empty(lobby.Reply("ReplayCount", () => list.WindowTypeButtons[(int)ReplayMetaData.SortType.New].isOn = true));
+            Assert.Equal(1, list.PageParent.childCount);
+            Assert.Contains(lobby.Me.UserName, row.RightName.text);
+            row.ShowRatingWindow();
+            ReplayRaitingWindowController.Instance.SetRaiting((int)VoteData.Values.Artful);
+            lobby.Stored(s => (int?)s["replays"][0]["votes"][lobby.Me.UserId] == (int)VoteData.Values.Artful, () => ReplayRaitingWindowController.Instance.ConfirmButton.onClick.Invoke());
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
-            lobby.Stored(s => s["replays"][0]["votes"][lobby.Me.UserId] != null, () => lobby.Emiter.VoteOn(entry.DatabaseReplayId, VoteData.ResourceType.Replay, VoteData.Values.Artful));
-            lobby.Reply("GetReplays", () => lobby.Emiter.GetReplayList(ReplayMetaData.SortType.Popular, 0));
-            Assert.Equal((float)VoteData.Values.Artful, Assert.Single(listed).Rating);
-            Assert.True(listed[0].MetaData.Voted);
-            lobby.Reply("GetReplays", () => lobby.Emiter.GetReplayList(ReplayMetaData.SortType.New, 1));
-            Assert.Empty(listed);
-
-            lobby.Reply("GetReplay", () => lobby.Emiter.GetReplay(entry.DatabaseReplayId));
-            Assert.Equal("local-1", fetched.ReplayId);
+            // Fetched, it plays in the GameReplay scene to its end, where the rating window opens again.
+            Assert.Empty(lobby.Reply("GetReplay", () => list.LoadDisplay.onClick.Invoke()));
+            Assert.True(lobby.Client.RunUntil(() => GameState.Instance.State == GameState.States.Replay), lobby.Server.Log);
+            Assert.Equal("GameReplay", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.Contains(ReplayWindowController.CurrentReplay.HoldersList.SelectMany(h => h.Animations), a => a.AnimationType == Assets.Logic.LogicBushido.Views.AnimationType.Move);
+            ReplayViewController.Instance.PlayButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => ReplayRaitingWindowController.Instance != null && ReplayRaitingWindowController.Instance.gameObject.activeSelf, 30));
+            Assert.Contains(lobby.Me.UserName, ReplayRaitingWindowController.Instance.VSText.text);
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Logic.LogicBushido.Data.GameReplay;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.GuideScripts;
@@ -14,6 +15,7 @@ using Assets.SocketIO.Scripts.SocketIO;
 using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 
 namespace Host.Scenes
 {
@@ -36,7 +38,9 @@ namespace Host.Scenes
     /// (NewSeason, PlayerProfile, TutorialNotification, Achievements, GuideBook, and the Settings
     /// panel that MenuController places under its SettingsRoot), where each prefab is the blank one
     /// Resources.Load gives with its window controller added and the parts and templates (blank
-    /// prefabs too) its Show reads.
+    /// prefabs too) its Show reads. Among them the arena's windows (ArenaBuy; ArenaRatingWindow with
+    /// its row template) and the replays' (ReplayWindow, ReplayEditWindow, ReplayRatingWindow);
+    /// CameraUI holds the BlurOptimized that the arena screen turns on.
     /// </summary>
     public class Loader : HostScene
     {
@@ -68,6 +72,12 @@ namespace Host.Scenes
                 Window<BetaWindowController>(WindowManager.WindowName.Beta),
                 Window<AchievementRewardWindowController>(WindowManager.WindowName.AchievementReward),
                 Window<SellConfirmationController>(WindowManager.WindowName.SellConfirmation),
+                // The arena's (buy, rating) and the replays' windows (list, edit, rating).
+                Window<ArenaBuyWindow>(WindowManager.WindowName.ArenaBuy),
+                Window<ArenaRatingController>(WindowManager.WindowName.ArenaRatingWindow, w => w.ArenaRatingListElement = Add<PlayerArenaRatingController>(Prefab("ArenaRatingRow")).gameObject),
+                Window<ReplayWindowController>(WindowManager.WindowName.ReplayWindow, ReplayList),
+                Window<ReplayEditWindowController>(WindowManager.WindowName.ReplayEditWindow),
+                Window<ReplayRaitingWindowController>(WindowManager.WindowName.ReplayRatingWindow, w => w.StarsImages = Enumerable.Range(1, 5).Select(i => Child(w.gameObject, "Star" + i).AddComponent<Image>()).ToList()),
                 Window<DailyQuestCompleteWindowController>(WindowManager.WindowName.DailyQuestComplete, w => w.QuestPrefab = questCard),
                 Window<DailyQuestWindowController>(WindowManager.WindowName.DailyQuest, w => w.AvailableQuestPrefab = questCard),
                 Window<EndBattleWindowController>(WindowManager.WindowName.EndBattle, w => EndBattle(w, kamon)),
@@ -111,7 +121,7 @@ namespace Host.Scenes
                 c.WindowClickBlocker = With<Image>(Child(windows, "ClickBlocker")).AddComponent<Button>();
             });
             // The loader's blur (BlurController) over the CameraUI camera, snapshot by PrintScreen.
-            Root("CameraUI").AddComponent<Camera>();
+            With<BlurOptimized>(Root("CameraUI")).AddComponent<Camera>();
             var printScreen = Root("PrintScreen");
             Add<PrintScreen>(printScreen, c => c.Image = Child(Child(printScreen, "Blur"), "Image").AddComponent<Image>());
             // What the blur's snapshot hides while it takes it: the cursor, the loader and the tooltip.
@@ -218,6 +228,19 @@ namespace Host.Scenes
         {
             Add<SettingController>(Prefab("Settings"), c => c.GuideBook = Prefab(WindowManager.WindowName.GuideBook.ToString()));
             return new WindowManager.WindowPath { WindowName = WindowManager.WindowName.Settings, Path = "Windows/Settings" };
+        }
+
+        /// <summary>
+        /// The replay list: its row template (ReplayElementController with its star templates), ten of
+        /// which it lays in its grid, a sort toggle per ReplayMetaData.SortType in the type's order, and
+        /// its page tab template (a Button with a PageText label).
+        /// </summary>
+        private static void ReplayList(ReplayWindowController w)
+        {
+            w.ReplayElementPrefab = Add<ReplayElementController>(Prefab("ReplayElement")).gameObject;
+            w.WindowTypeButtons = Enum.GetNames(typeof(ReplayMetaData.SortType)).Select(n => Child(w.gameObject, n).AddComponent<Toggle>()).ToList();
+            w.PageTabPrefab = With<Button>(Prefab("ReplayPageTab"));
+            Child(w.PageTabPrefab, "PageText").AddComponent<Text>();
         }
 
         /// <summary>A prefab under Windows/ as Resources.Load gives it (blank).</summary>

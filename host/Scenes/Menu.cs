@@ -24,7 +24,7 @@ namespace Host.Scenes
     /// highlights), the profile panel, the display scaler and the review form under UIRoot; the lobby
     /// screens the lobby's requests reach under LobbyRoot, among them the collection's lists that
     /// edit the warband (units, with the table's warband slots, and paints), the craft lists with
-    /// their tables and the shop's collection; the openers of the menu's windows under UIRoot and
+    /// their tables, the shop's collection, the arena screen and button; the openers of the menu's windows under UIRoot and
     /// the click blocker behind the settings panel. Templates (prefabs) sit on an inactive object.
     /// </summary>
     public class Menu : HostScene
@@ -131,7 +131,37 @@ namespace Host.Scenes
             });
             CampaignScreen(menuController.UIRoot, prefabs);
             WindowOpeners(menuController.UIRoot);
+            Arena(lobby, prefabs);
             Activate();
+        }
+
+        /// <summary>
+        /// The arena (job C2), under the lobby: the arena screen (LobbyArenaController; its skull
+        /// template with the "Cross" child its Fill marks) and the arena button, a ConditionButton whose
+        /// conditions (ListUiConditions) lead to ArenaButtonUpdater's handlers: without the legend units
+        /// an arena needs, NotHasArenaUnit; without an arena entry, NotHasArena (the buy window); with
+        /// both, its click searches an arena battle (SearchGame).
+        /// </summary>
+        private static void Arena(GameObject lobby, GameObject prefabs)
+        {
+            var skull = Child(prefabs, "Skull");
+            Child(skull, "Cross");
+            Add<LobbyArenaController>(Child(lobby, "Arena"), c => c.SkullPrefab = skull);
+            var button = Child(lobby, "ArenaButton");
+            var updater = Add<ArenaButtonUpdater>(button, u => u.Conditions = Add<ListUiConditions>(button, l => l.Conditions = new[]
+            {
+                Condition(UiCondition.ConditionType.HasLegendWarband, 0, u.NotHasArenaUnit),
+                Condition(UiCondition.ConditionType.HasArena, 1, u.NotHasArena),
+            }));
+            Add<ConditionButton>(button).onClick.AddListener(updater.SearchGame);
+        }
+
+        /// <summary>A condition of a ListUiConditions, with the call it makes when the condition is not met.</summary>
+        private static ListUiConditions.Condition Condition(UiCondition.ConditionType type, int priority, UnityEngine.Events.UnityAction notMet)
+        {
+            var condition = new ListUiConditions.Condition { Type = type, Priority = priority, ActionCondtionNotComplete = new UnityEngine.Events.UnityEvent() };
+            condition.ActionCondtionNotComplete.AddListener(notMet);
+            return condition;
         }
 
         /// <summary>
