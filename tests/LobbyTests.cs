@@ -377,7 +377,7 @@ namespace Tests
         [Fact]
         public void Profile_TheWindowSetsTheNameAndKamonAndRefusesAnEmptyName()
         {
-            using var lobby = new Lobby(profile => ((JArray)profile["Inventory"]["Paints"]).Add("Shu"));
+            using var lobby = new Lobby();
             // The profile panel's click opens the window on its kamon page.
             PlayerProfileController.I.OnPointerClick(null);
             var window = ProfileWindowController.I;
