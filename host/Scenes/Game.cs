@@ -74,8 +74,7 @@ namespace Host.Scenes
         /// close button, its stat rows ("AgilityScrollTop", ... with a "Text"), the unit's
         /// "UnitRenderer", the stat icon, card, card view, ability and effect templates with the child
         /// names it looks up, and the mission's tutorial window template (Temp: TutorialWindowController);
-        /// the cut scene player (CutSceneController, which keeps itself across scenes); GameUIHelper
-        /// with its black screen; the new round banner (NewRoundController).
+        /// GameUIHelper with its black screen; the new round banner (NewRoundController).
         /// </summary>
         private void BattleWindows(GameObject prefabs)
         {
@@ -104,8 +103,6 @@ namespace Host.Scenes
                 c.Temp = Child(prefabs, "TutorialWindow");
                 Add<TutorialWindowController>(c.Temp);
             });
-            var cutScene = Root("CutScene");
-            Add<CutSceneController>(cutScene, c => c.Text = Child(cutScene, "Text").AddComponent<Text>());
             Add<GameUIHelper>(Root("GameUI"), c => c.BlackScreen = Child(c.gameObject, "BlackScreen").AddComponent<Image>());
             Add<NewRoundController>(Root("NewRound"));
         }
