@@ -45,11 +45,10 @@ namespace Tests
             public readonly HostClient Client;
             private readonly Dictionary<string, int> _replies = new Dictionary<string, int>();
 
-            /// <param name="profile">Edits the profile a new account gets (in a copy of data/).</param>
-            /// <param name="data">Else the data folder the server stand-in serves (data/ if none).</param>
-            public Lobby(Action<JToken> profile = null, string data = null)
+            /// <param name="playerData">Edits PlayerData.json (its Data the profile a new account gets), in a copy of data/.</param>
+            public Lobby(Action<JToken> playerData = null)
             {
-                Server = profile != null ? ServerStandIn.Start(profile) : ServerStandIn.Start(data);
+                Server = ServerStandIn.Start(playerData);
                 Client = HostClient.Start("Loader");
                 try
                 {
@@ -447,51 +446,42 @@ namespace Tests
         [Fact]
         public void Arena_AnEntryIsBoughtOnTheArenaScreenAndTheArenaButtonSearchesABattle()
         {
-            var data = BattleLogs.DataFolder();
-            try
+            using var lobby = new Lobby(player =>
             {
-                var file = Path.Combine(data, "PlayerData.json");
-                var profile = JObject.Parse(File.ReadAllText(file));
-                var units = (JObject)profile["Data"]["Army"]["PlayerUnits"];
+                var units = (JObject)player["Data"]["Army"]["PlayerUnits"];
                 for (int i = 4; i <= 6; i++) units["unit" + i] = units["unit1"].DeepClone();
                 foreach (var unit in units.Properties()) unit.Value["Quality"] = (int)Quality.Legend;
-                profile["Data"]["ArenaWarband"]["UniqId"] = JArray.Parse("[{'Position':1,'UniqId':'unit1'},{'Position':4,'UniqId':'unit3'}]");
-                profile["ArenaRating"] = JArray.Parse("[{'UserName':'Kenshin','WinCount':7},{'UserName':'Musashi','WinCount':5}]");
-                File.WriteAllText(file, profile.ToString());
-                using var lobby = new Lobby(data: data);
-                int fee = Game.I.Arena.EntranceFee.Coins, coins = lobby.Me.Coins;
+                player["Data"]["ArenaWarband"]["UniqId"] = JArray.Parse("[{'Position':1,'UniqId':'unit1'},{'Position':4,'UniqId':'unit3'}]");
+                player["ArenaRating"] = JArray.Parse("[{'UserName':'Kenshin','WinCount':7},{'UserName':'Musashi','WinCount':5}]");
+            });
+            int fee = Game.I.Arena.EntranceFee.Coins, coins = lobby.Me.Coins;
 
-                LobbyArenaController.Instance.Show();
-                Assert.True(ArenaBuyWindow.Instance.gameObject.activeSelf);
-                // Short of the fee (the coins set here alone), the window sends nothing.
-                var coinsOfMe = typeof(PlayerData).GetProperty("Coins");
-                coinsOfMe.SetValue(lobby.Me, fee - 1);
-                ArenaBuyWindow.Instance.BuyButton.onClick.Invoke();
-                coinsOfMe.SetValue(lobby.Me, coins);
-                Assert.Empty(lobby.Client.Log.Exceptions);
-                lobby.Reply("EnterOnArena", () => ArenaBuyWindow.Instance.BuyButton.onClick.Invoke());
-                Assert.Single(Regex.Matches(lobby.Server.Log, "<- BuyArena"));
-                Assert.Equal(coins - fee, lobby.Me.Coins);
-                Assert.Equal(coins - fee, (int)lobby.Profile["Coins"]);
-                Assert.Equal((0, 0), ((int)lobby.Profile["Arena"]["BattleCount"], lobby.Me.Arena.BattleCount));
-                Assert.False(ArenaBuyWindow.Instance.gameObject.activeSelf);
-                Assert.Equal("0", LobbyArenaController.Instance.BattleCount.text);
+            LobbyArenaController.Instance.Show();
+            Assert.True(ArenaBuyWindow.Instance.gameObject.activeSelf);
+            // Short of the fee (the coins set here alone), the window sends nothing.
+            var coinsOfMe = typeof(PlayerData).GetProperty("Coins");
+            coinsOfMe.SetValue(lobby.Me, fee - 1);
+            ArenaBuyWindow.Instance.BuyButton.onClick.Invoke();
+            coinsOfMe.SetValue(lobby.Me, coins);
+            Assert.Empty(lobby.Client.Log.Exceptions);
+            lobby.Reply("EnterOnArena", () => ArenaBuyWindow.Instance.BuyButton.onClick.Invoke());
+            Assert.Single(Regex.Matches(lobby.Server.Log, "<- BuyArena"));
+            Assert.Equal(coins - fee, lobby.Me.Coins);
+            Assert.Equal(coins - fee, (int)lobby.Profile["Coins"]);
+            Assert.Equal((0, 0), ((int)lobby.Profile["Arena"]["BattleCount"], lobby.Me.Arena.BattleCount));
+            Assert.False(ArenaBuyWindow.Instance.gameObject.activeSelf);
+            Assert.Equal("0", LobbyArenaController.Instance.BattleCount.text);
 
-                GameObject.Find("ArenaButton").GetComponent<ConditionButton>().OnPointerClick(new PointerEventData(null));
-                Assert.True(lobby.Client.RunUntil(() => lobby.Server.Log.Contains("<- FindGame"), 10), lobby.Server.Log);
-                Assert.Equal(GameState.States.SearchApponent, GameState.Instance.State);
-                Assert.Equal("0", GameObject.Find("ArenaButton").GetComponent<ArenaButtonUpdater>().Counter.text);
+            GameObject.Find("ArenaButton").GetComponent<ConditionButton>().OnPointerClick(new PointerEventData(null));
+            Assert.True(lobby.Client.RunUntil(() => lobby.Server.Log.Contains("<- FindGame"), 10), lobby.Server.Log);
+            Assert.Equal(GameState.States.SearchApponent, GameState.Instance.State);
+            Assert.Equal("0", GameObject.Find("ArenaButton").GetComponent<ArenaButtonUpdater>().Counter.text);
 
-                MainMenuController.I.OpenArenaRating();
-                var rows = ArenaRatingController.Instance.ListRoot;
-                Assert.Equal(new[] { "Kenshin", "Musashi" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i).GetComponent<PlayerArenaRatingController>().UserName.text));
-                lobby.Client.RunUntil(() => false, 0.5);
-                Assert.Empty(lobby.Client.Log.Exceptions);
-            }
-            finally
-            {
-                Directory.Delete(data, true);
-            }
+            MainMenuController.I.OpenArenaRating();
+            var rows = ArenaRatingController.Instance.ListRoot;
+            Assert.Equal(new[] { "Kenshin", "Musashi" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i).GetComponent<PlayerArenaRatingController>().UserName.text));
+            lobby.Client.RunUntil(() => false, 0.5);
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         /// <summary>
@@ -606,7 +596,7 @@ namespace Tests
         [Fact]
         public void Achievements_TheWindowListsTheAccountsAchievements()
         {
-            using var lobby = new Lobby(profile => profile["AchievementsStats"]["TotalDamageDealed"] = 120);
+            using var lobby = new Lobby(player => player["Data"]["AchievementsStats"]["TotalDamageDealed"] = 120);
             // The achievements button (WindowOpenerHelper) opens the window: three cards a page, in the static data's order.
             UnityEngine.Object.FindObjectOfType<WindowOpenerHelper>().OpenAchievementWindow();
             var window = AchievementWindowController.Instance;

@@ -32,7 +32,7 @@ namespace Tests
         public void C4_TwoClientsFindAGameShareTheRoomRelayActionsAndGetTheBattleResult()
         {
             // Every account starts a win short of level 2: the winner's end shows the level-up window too.
-            using var server = ServerStandIn.Start(profile => profile["Experience"] = 90);
+            using var server = ServerStandIn.Start(player => player["Data"]["Experience"] = 90);
             using var b = HostProcess.Start("Loader", "--play", "0");
             using var a = HostClient.Start("Loader");
             Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);
@@ -141,7 +141,7 @@ namespace Tests
         [Fact]
         public void LevelUp_AWonBattleLiftsTheAccountToLevel2AndItsEndShowsTheLevelUpWindow()
         {
-            using var server = ServerStandIn.Start(profile => profile["Experience"] = 90, config => config["RoundTimeout"] = 3);
+            using var server = ServerStandIn.Start(player => player["Data"]["Experience"] = 90, config => config["RoundTimeout"] = 3);
             using var b = HostProcess.Start("Loader", "--play", "0");
             using var a = HostClient.Start("Loader");
             Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);

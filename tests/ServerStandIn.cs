@@ -26,17 +26,17 @@ namespace Tests
         /// <summary>The JSON file where the stand-in keeps its accounts (see stubs/server/lib/store.js).</summary>
         public string StoreFile { get; }
 
-        private ServerStandIn(string dataDir, Action<JToken> profile = null, Action<JToken> config = null)
+        private ServerStandIn(string dataDir, Action<JToken> playerData = null, Action<JToken> config = null)
         {
             _dir = Path.Combine(Path.GetTempPath(), "server-standin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_dir);
-            if (profile != null)
+            if (playerData != null)
             {
                 dataDir = Path.Combine(_dir, "data");
                 Directory.CreateDirectory(dataDir);
                 foreach (var name in new[] { "StaticData.json", "PlayerData.json", "BattleLogs.json" })
                     File.Copy(Path.Combine(Headless.Root, "data", name), Path.Combine(dataDir, name));
-                Edit(Path.Combine(dataDir, "PlayerData.json"), json => profile(json["Data"]));
+                Edit(Path.Combine(dataDir, "PlayerData.json"), playerData);
                 if (config != null) Edit(Path.Combine(dataDir, "StaticData.json"), json => config(json["ConfigData"]));
             }
             StoreFile = Path.Combine(_dir, "store.json");
@@ -76,10 +76,10 @@ namespace Tests
         public static ServerStandIn Start(string dataDir = null) => new ServerStandIn(dataDir);
 
         /// <summary>
-        /// Starts the stand-in on a copy of data/ in its folder, where the profile each new account gets
-        /// (PlayerData's Data) and, if given, the static data's ConfigData are edited.
+        /// Starts the stand-in on a copy of data/ in its folder, where PlayerData.json (its Data the profile
+        /// each new account gets) and, if given, the static data's ConfigData are edited.
         /// </summary>
-        public static ServerStandIn Start(Action<JToken> profile, Action<JToken> config = null) => new ServerStandIn(null, profile, config);
+        public static ServerStandIn Start(Action<JToken> playerData, Action<JToken> config = null) => new ServerStandIn(null, playerData, config);
 
         private static void Edit(string file, Action<JObject> edit)
         {
