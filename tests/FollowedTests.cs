@@ -158,13 +158,8 @@ namespace Tests
                     new WarbandUnit { Position = 4, UniqId = army.Single(u => u.UnitCode == "archer5").UniqId },
                 });
                 Assert.True(a.RunUntil(() => server.Log.Contains("-> OnSaveWarbandUnits")), server.Log);
-                MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
-                Assert.True(a.RunUntil(() => server.Log.Contains("<- FindGame"), 10), server.Log);
-                using var b = HostProcess.Start("Loader", "--play", "0");
-                Assert.True(a.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), server.Log + b.Output);
+                using var b = FirstTurnAgainstAnotherClient(a, server);
                 string other = Room.GetAnotherUserId(me);
-                CardController.I.ReRoll();
-                Assert.True(a.RunUntil(() => Room.AllReady && Room.TurnNo == 1 && Room.IsMyTurn() && Played(), 60), server.Log + b.Output);
                 var spearman = Room.GetSelectedUnit;
                 Assert.Equal("spearman2", spearman.UnitCode);
                 var swordsman = Map.GetEnemyLiveUnits().Single(u => u.UnitCode == "swordsman1");
@@ -213,6 +208,30 @@ namespace Tests
             finally
             {
                 Directory.Delete(data, true);
+            }
+        }
+
+        /// <summary>
+        /// Presses play for a skirmish, then starts another client (a host process with --play) that
+        /// presses it after, so this one is the room's first player; keeps the dealt hand and runs until
+        /// this client's first turn has begun. The other client is returned, to be disposed by the caller.
+        /// </summary>
+        internal static HostProcess FirstTurnAgainstAnotherClient(HostClient a, ServerStandIn server)
+        {
+            MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
+            Assert.True(a.RunUntil(() => server.Log.Contains("<- FindGame"), 10), server.Log);
+            var b = HostProcess.Start("Loader", "--play", "0");
+            try
+            {
+                Assert.True(a.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), server.Log + b.Output);
+                CardController.I.ReRoll();
+                Assert.True(a.RunUntil(() => Room.AllReady && Room.TurnNo == 1 && Room.IsMyTurn() && Played(), 60), server.Log + b.Output);
+                return b;
+            }
+            catch
+            {
+                b.Dispose();
+                throw;
             }
         }
 

@@ -495,13 +495,8 @@ namespace Tests
         public void Replays_ABattleSavedOnTheClientIsSentListedVotedOnAndPlayed()
         {
             using var lobby = new Lobby();
-            MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
-            Assert.True(lobby.Client.RunUntil(() => lobby.Server.Log.Contains("<- FindGame"), 10), lobby.Server.Log);
-            using var other = HostProcess.Start("Loader", "--play", "0");
-            Assert.True(lobby.Client.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), lobby.Server.Log + other.Output);
-            CardController.I.ReRoll();
+            using var other = FollowedTests.FirstTurnAgainstAnotherClient(lobby.Client, lobby.Server);
             var room = GameState.Instance.CurrentRoom;
-            Assert.True(lobby.Client.RunUntil(() => room.AllReady && room.TurnNo == 1 && room.IsMyTurn() && FollowedTests.Played(), 60), lobby.Server.Log + other.Output);
             var map = GameState.Instance.DynamycMap;
             var unit = map.GetUnitHex(room.GetSelectedUnit.UniqId);
             var to = room.GetAvailableMoveHexes().First(h => !map.IsUnitOnHex(h));
