@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
+using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Common;
 using Assets.Scripts.Tools;
 using UnityEngine;
@@ -43,6 +44,26 @@ namespace Host
             var go = Child(parent, name);
             foreach (var child in new[] { "Shadow", "CanUse", "CantUse" }) Child(go, child);
             return Add<CardViewController>(go);
+        }
+
+        /// <summary>
+        /// A unit's icon (UnitDragController): the Image and CanvasGroup a drag reads, its "ColorBase"
+        /// tint and the unit's image with its paint mask.
+        /// </summary>
+        private protected static GameObject UnitIcon(GameObject parent, string name, Action<UnitDragController> setup = null)
+        {
+            var go = With<CanvasGroup>(With<Image>(Child(parent, name)));
+            Child(go, "ColorBase").AddComponent<Image>();
+            var image = Child(go, "UnitImage").AddComponent<Image>();
+            var drag = Add<UnitDragController>(go, d =>
+            {
+                d.UnitImage = image;
+                d.UnitMask = Add<ImageMaskColorChanger>(image.gameObject, m => m.Target = image);
+                setup?.Invoke(d);
+            });
+            // The slot it sits in is set at run time (HideInInspector): none in the scene.
+            drag.Slot = null;
+            return go;
         }
 
         /// <summary>

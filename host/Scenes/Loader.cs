@@ -67,7 +67,7 @@ namespace Host.Scenes
             Add<BackgroundController>(Root("Background"));
             var questCard = Add<QuestCardController>(Prefab("QuestCard")).gameObject;
             var kamon = Add<KamonController>(Prefab("Kamon")).gameObject;
-            var unitIcon = Add<UnitDragController>(Prefab("UnitIcon"), d => Child(d.gameObject, "ColorBase").AddComponent<Image>()).gameObject;
+            var unitIcon = UnitIcon(Prefab("UnitIcon"), "Icon");
             Add<WindowManager>(Root("WindowManager"), c => c.WindowPrefabPaths = new[]
             {
                 Window<BetaWindowController>(WindowManager.WindowName.Beta),

@@ -239,26 +239,6 @@ namespace Host.Scenes
             return tile;
         }
 
-        /// <summary>
-        /// A unit's icon (UnitDragController): the Image and CanvasGroup a drag reads, its "ColorBase"
-        /// tint and the unit's image with its paint mask.
-        /// </summary>
-        private static GameObject UnitIcon(GameObject parent, string name, Action<UnitDragController> setup = null)
-        {
-            var go = With<CanvasGroup>(With<Image>(Child(parent, name)));
-            Child(go, "ColorBase").AddComponent<Image>();
-            var image = Child(go, "UnitImage").AddComponent<Image>();
-            var drag = Add<UnitDragController>(go, d =>
-            {
-                d.UnitImage = image;
-                d.UnitMask = Add<ImageMaskColorChanger>(image.gameObject, m => m.Target = image);
-                setup?.Invoke(d);
-            });
-            // The slot it sits in is set at run time (HideInInspector): none in the scene.
-            drag.Slot = null;
-            return go;
-        }
-
         /// <summary>A unit to craft (CraftUnitController) with its "ColorBase" tint.</summary>
         private static CraftUnitController CraftUnit(GameObject go)
         {
