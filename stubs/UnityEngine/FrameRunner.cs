@@ -69,7 +69,7 @@ namespace UnityEngine
         /// <summary>
         /// Destroys every object (OnDisable/OnDestroy are sent) and clears the stand-in's static state:
         /// time and frame count, timeScale, coroutines, pending destroys and scene loads, the active scene
-        /// name, SceneManager.SceneBuilder, loaded resources, the in-memory PlayerPrefs (the file stays)
+        /// name, SceneManager.SceneBuilder, loaded resources, the in-memory PlayerPrefs (the file stays), Input's presses
         /// and the cached Application paths (the environment is read again).
         /// </summary>
         public static void Reset()
@@ -82,6 +82,7 @@ namespace UnityEngine
             Application.ResetCache();
             Random.ResetCache();
             Screen.ResetCache();
+            Input.ResetCache();
         }
     }
 }

@@ -1,10 +1,34 @@
-// Stand-in for Unity's UnityEngine.Input, KeyCode, Touch and TouchPhase: nothing is pressed or touched.
+// Stand-in for Unity's UnityEngine.Input, KeyCode, Touch and TouchPhase: a key or mouse button is pressed only
+// when the one who presses (a test) sets it with Press; the mouse stays at the screen's corner and nothing is touched.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public partial class Input
     {
+        // Each press by its key: the first frame it is held and the frame it is released on.
+        private static readonly Dictionary<KeyCode, (int Down, int Up)> s_Presses = new Dictionary<KeyCode, (int, int)>();
+
+        /// <summary>
+        /// Presses the key (or mouse button: KeyCode.Mouse0, Mouse1) on the next frame and holds it for
+        /// <paramref name="frames"/> frames: down on the first, held on each, up on the frame after the last.
+        /// </summary>
+        public static void Press(KeyCode key, int frames = 1)
+        {
+            s_Presses[key] = (Time.frameCount + 1, Time.frameCount + 1 + frames);
+        }
+
+        internal static void ResetCache()
+        {
+            s_Presses.Clear();
+        }
+
+        private static bool On(KeyCode key, Func<(int Down, int Up), bool> when)
+        {
+            return s_Presses.TryGetValue(key, out var press) && when(press);
+        }
+
         public static Vector3 mousePosition { get { return Vector3.zero; } }
 
         public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
@@ -13,15 +37,15 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName) { return 0f; }
 
-        public static bool GetKey(KeyCode key) { return false; }
+        public static bool GetKey(KeyCode key) { return On(key, p => p.Down <= Time.frameCount && Time.frameCount < p.Up); }
 
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return On(key, p => p.Down == Time.frameCount); }
 
-        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 
-        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return On(KeyCode.Mouse0 + button, p => p.Up == Time.frameCount); }
 
         public static Touch GetTouch(int index)
         {
@@ -53,7 +77,9 @@ namespace UnityEngine
         PageUp = 280,
         PageDown = 281,
         LeftShift = 304,
-        LeftControl = 306
+        LeftControl = 306,
+        Mouse0 = 323,
+        Mouse1 = 324
     }
 
     public enum TouchPhase
