@@ -270,12 +270,12 @@ namespace Assets.Scripts.Controllers.UI.Campaign
         {
             try
             {
-                _currentCampaign = Game.I.Campaigns.CampaignsList.First(x => x.CampaignId == campaignId);
+                var campaign = Game.I.Campaigns.CampaignsList.First(x => x.CampaignId == campaignId);
 
                 string restrictions = string.Empty;
-                if (_currentCampaign.Restrictions != null)
+                if (campaign.Restrictions != null)
                 {
-                    foreach (var restriction in _currentCampaign.Restrictions)
+                    foreach (var restriction in campaign.Restrictions)
                     {
                         var condition = restriction;
                         if (!UiCondition.CheckCondition((UiCondition.ConditionType) condition.Type, condition.Data))
@@ -297,6 +297,7 @@ namespace Assets.Scripts.Controllers.UI.Campaign
                     PlayerPrefs.DeleteKey("OpenedCampaignId");
                     return;
                 }
+                _currentCampaign = campaign;
 
                 if (_currentCampaign.CampaignType == CampaignType.PVEEvent)
                 {
