@@ -570,7 +570,7 @@ namespace Assets.Scripts.Controllers.UI.Campaign
                 {
                     Service.Instance.DataBase.RemoveField("SinglePlayerRoom");
                     var saveStruct = CampaignHelper.GetCampaignSaveStruct(currentCampaignId, i);
-                    var dif = saveStruct.Dificulty;
+                    var dif = saveStruct == null ? Game.I.Me.CampaignDificulty : saveStruct.Dificulty;
 
                     if (dif == Dificulty.Insane)
                     {
