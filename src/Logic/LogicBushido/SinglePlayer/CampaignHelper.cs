@@ -223,6 +223,7 @@ namespace Assets.Logic.LogicBushido.SinglePlayer
             }
 
             var data = Game.I.Me.Campaigns.FirstOrDefault(x => x.CampaignId == campaignId);
+            if (data != null) data.PassedMission.Clear();
 
             if (data != null && data.States != null)
             {
