@@ -27,7 +27,7 @@ namespace Host.Scenes
     /// reaches when the loader shows for a search or the battle's card exchange opens, with the
     /// overlays PrintScreen hides for its snapshot: CursorCanvasInstance, the loader's
     /// LoaderCanvasInstance, ToolTipController) and the campaign's cut scene player
-    /// (CutSceneController), all kept across the switch to the Menu scene through
+    /// (CutSceneController and its skip button), all kept across the switch to the Menu scene through
     /// GameLoader.DontDestroyedGameObjects. The loader sits on its own LoaderRoot, so hiding the loader
     /// stops its Update. WindowController holds the message window (the no-connection message) and the
     /// windows' click blocker; WindowManager loads from Resources the Beta, AchievementReward and
@@ -128,9 +128,13 @@ namespace Host.Scenes
             // What the blur's snapshot hides while it takes it: the cursor, the loader and the tooltip.
             Add<CursorCanvasInstance>(Root("CursorCanvas"));
             Add<ToolTipController>(Root("ToolTip"));
-            // The campaign's cut scene player, which keeps itself across scenes.
+            // The campaign's cut scene player, which keeps itself across scenes, and its skip button.
             var cutScene = Root("CutScene");
-            Add<CutSceneController>(cutScene, c => c.Text = Child(cutScene, "Text").AddComponent<Text>());
+            Add<CutSceneController>(cutScene, c =>
+            {
+                c.Text = Child(cutScene, "Text").AddComponent<Text>();
+                UnityEventTools.AddPersistentListener(Child(cutScene, "SkipButton").AddComponent<Button>().onClick, c.Hide);
+            });
 
             var purchaser = Add<Purchaser>(loaderGo);
             Add<GameLoader>(loaderGo, c =>
