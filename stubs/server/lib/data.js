@@ -1,4 +1,4 @@
-// The game server's stand-in: the static data and the starting profile, read from data/.
+// The game server's stand-in: the static data, the starting profile and the campaign rewards, read from data/.
 //
 // StaticData.json is the GetterStaticData the client receives. It is sent as its own text with the
 // white space between tokens taken out (numbers and strings stay as written), and its hash is the
@@ -36,6 +36,9 @@ class GameData {
     this.setStaticText(fs.readFileSync(path.join(dir, 'StaticData.json'), 'utf8'));
     /** GetterPlayerData whose Data every new account starts from. */
     this.playerTemplate = JSON.parse(fs.readFileSync(path.join(dir, 'PlayerData.json'), 'utf8'));
+    /** The campaign missions' rewards (CampaignMisisionReward: {id, Rewards: [{Type, Data}]}) that a mission's RewardId names. */
+    const rewards = path.join(dir, 'CampaignRewards.json');
+    this.campaignRewards = fs.existsSync(rewards) ? JSON.parse(fs.readFileSync(rewards, 'utf8')) : [];
   }
 
   /** Replaces the static data with this JSON text (kept as written, white space aside). */
