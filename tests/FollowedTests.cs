@@ -17,6 +17,7 @@ using Assets.Scripts.Controllers.UI.Campaign;
 using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -256,20 +257,41 @@ namespace Tests
         /// Job C6: a logged-in client opens the campaign's scroll by its flag's button on the menu's map
         /// (the campaign's card there), the scroll's animation drops in the first mission's marker, and a
         /// click on it walks the figure there and starts the mission: the single-player room from the
-        /// campaign's mission, the computer's side with it, in the Game scene. The player plays it through
-        /// the map's click handlers (and the end turn button) against the computer until it is won; the
-        /// server keeps the mission as passed, the battle leaves for the menu, whose campaign screen
-        /// reopens the scroll with the next mission's marker; nothing logs an exception.
+        /// campaign's mission, the computer's side with it, in the Game scene. The mission's cut scene is
+        /// skipped by its button and the tutorial window its script opens is closed by a click; the player
+        /// plays it through the map's click handlers (and the end turn button) against the computer until
+        /// it is won; the server keeps the mission as passed and grants its reward, a unit and a card, each
+        /// shown in the reward window until its receive button; the battle leaves for the menu, whose
+        /// campaign screen reopens the scroll with the next mission's marker. A locked campaign's flag then
+        /// shows its warning, and the marker starts the next mission of the scroll's campaign, not the
+        /// locked one's; nothing logs an exception.
         /// </summary>
         [Fact]
         public void C6_ACampaignMissionIsStartedFromTheMenuWonAgainstTheComputerAndKeptInTheProgress()
         {
-            using var server = ServerStandIn.Start();
+            using var server = CampaignsServer(mission =>
+            {
+                // The mission plays a cut scene, and its script opens a tutorial window on the player's first unit before the first round.
+                mission["CutScene"] = JObject.FromObject(new { AnimationName = "intro", Texts = new[] { new { Duration = 1, Text = "intro_text", AddX = 0, AddY = 0 } } });
+                var tutorial = new { Param1 = TutorialWindowType.Unit, Param2 = "PlayerUnit0", Param3 = "tutorial_text", Param4 = "" };
+                ((JArray)mission["Actions"]["start"]).AddFirst(JObject.FromObject(new { actionType = CampaignData.CampainActionType.OpenTutorialWindow, Data = tutorial }));
+            });
             using var client = HostClient.Start("Loader");
             var campaign = StartFirstMission(client, server);
             var room = Assert.IsType<SinglePlayerRoom>(Room);
             Assert.Equal((campaign, 0), (room.CampaignHelper.CampaignId, room.CampaignHelper.MissionId));
             Assert.NotNull(GameObject.Find("SkyNet"));
+            var units = Game.I.Me.Army.PlayerUnits.Keys.ToList();
+            var cards = Game.I.Me.Army.PlayerCards.Keys.ToList();
+
+            // The cut scene plays before the round; its skip button hides it.
+            Assert.True(client.RunUntil(() => CutSceneController.I.IsActive), server.Log);
+            CutSceneController.I.gameObject.GetChildByName("SkipButton").GetComponent<Button>().onClick.Invoke();
+            Assert.False(CutSceneController.I.gameObject.activeSelf);
+            // The script's tutorial window holds the round until a click anywhere closes it.
+            Assert.True(client.RunUntil(() => Object.FindObjectOfType<TutorialWindowController>() is TutorialWindowController t && t.IsActive), server.Log);
+            Input.Press(KeyCode.Mouse0);
+            Assert.True(client.RunUntil(() => Object.FindObjectOfType<TutorialWindowController>() == null), server.Log);
 
             var acted = new Dictionary<int, int>();
             Assert.True(client.RunUntil(() =>
@@ -281,9 +303,20 @@ namespace Tests
             // The mission completes a daily quest: its window holds the way back until it is closed.
             Assert.True(client.RunUntil(() => DailyQuestCompleteWindowController.Instance != null && DailyQuestCompleteWindowController.Instance.gameObject.activeSelf), server.Log);
             DailyQuestCompleteWindowController.Instance.CloseButton.onClick.Invoke();
+            // The first pass's reward (data/CampaignRewards.json): the unit, then the card, each in the reward window until its receive button.
+            foreach (var name in new[] { Game.I.Config.Units["archer5"].Name, Game.I.Config.Cards["confusion"].GetNameCode() })
+            {
+                Assert.True(client.RunUntil(() => CampaignRewardWindowController.Instance is CampaignRewardWindowController w && w.IsActive && !w.IsPressedHide && w.RewardName.text == name.GetLocalizationString()), server.Log);
+                CampaignRewardWindowController.Instance.gameObject.GetChildByName("RecieveButton").GetComponent<Button>().onClick.Invoke();
+            }
             Assert.True(client.RunUntil(BackInTheMenu), server.Log);
             Assert.Equal(new[] { 0 }, Game.I.Me.Campaigns.Single(c => c.CampaignId == campaign).PassedMission);
-            Assert.Equal(new[] { 0 }, server.Accounts().Properties().Single().Value["profile"]["Campaigns"][0]["PassedMission"].ToObject<int[]>());
+            var profile = server.Accounts().Properties().Single().Value["profile"];
+            Assert.Equal(new[] { 0 }, profile["Campaigns"][0]["PassedMission"].ToObject<int[]>());
+            var unit = Game.I.Me.Army.PlayerUnits.Keys.Except(units).Single();
+            Assert.Equal("archer5", (string)profile["Army"]["PlayerUnits"][unit]["UnitCode"]);
+            var card = Game.I.Me.Army.PlayerCards.Keys.Except(cards).Single();
+            Assert.Equal("confusion", (string)profile["Army"]["PlayerCards"][card]);
             // The scroll is open again, the figure on the passed mission and the flag on the next one.
             var missions = Game.I.Campaigns.CampaignsList[0].Missions;
             Assert.Equal(campaign, CampaignController.I.SelectedCampaignId);
@@ -291,28 +324,127 @@ namespace Tests
             Assert.True(CampaignController.I.Unit.gameObject.activeSelf);
             Assert.Equal(missions[0].CoordsOnDeck.x, CampaignController.I.Unit.localPosition.x);
             Assert.Null(GameObject.Find("SkyNet"));
+
+            // The locked campaign's flag shows its warning (it needs an arena entry); the scroll's marker then starts this campaign's next mission.
+            GameObject.Find("Flag1").GetComponent<Button>().onClick.Invoke();
+            Assert.True(client.RunUntil(() => WindowController.I.Window.activeInHierarchy), server.Log);
+            WindowController.I.CloseButton.onClick.Invoke();
+            Marker().GetComponent<Button>().onClick.Invoke();
+            Assert.True(client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && !LoaderController.I.IsShow), server.Log);
+            room = Assert.IsType<SinglePlayerRoom>(Room);
+            Assert.Equal((campaign, 1), (room.CampaignHelper.CampaignId, room.CampaignHelper.MissionId));
             Assert.Empty(client.Log.Exceptions);
         }
 
         /// <summary>
-        /// A mission left by the surrender button of the battle's menu ends in the menu, the campaign's
-        /// progress as it was (nothing saved on the client or the server), and nothing logs an exception.
+        /// An event's mission interrupted (the client stopped while its room is saved, then started again
+        /// on the same device) brings up the saved-mission prompt at its marker, whose surrender closes it
+        /// and drops the saved room; then a mission left by the surrender button of the battle's menu ends
+        /// in the menu. The campaigns' progress stays as it was (nothing saved on the client or the
+        /// server), and nothing logs an exception.
         /// </summary>
         [Fact]
         public void C6_ASurrenderedMissionEndsInTheMenuWithNoProgress()
         {
-            using var server = ServerStandIn.Start();
+            using var server = CampaignsServer();
+            var folder = Path.Combine(Path.GetTempPath(), "client-" + System.Guid.NewGuid().ToString("N"));
+            try
+            {
+                var savedRoom = Path.Combine(folder, "SavedData", "SinglePlayerRoom.wbbd");
+                // The event's first mission, started from its marker; its room is saved as it is played (its script has a variable).
+                using (var first = HostClient.Start("Loader", folder))
+                {
+                    Assert.True(first.RunUntil(() => GameState.Instance.AllDataReady && CampaignController.I != null && !LoaderController.I.IsShow), server.Log);
+                    GameObject.Find("Flag2").GetComponent<Button>().onClick.Invoke();
+                    Assert.True(first.RunUntil(() => Marker() != null), server.Log);
+                    Marker().GetComponent<Button>().onClick.Invoke();
+                    Assert.True(first.RunUntil(() => Room != null && Room.IsGameStarted && Room.IsMyTurn() && Played()), server.Log);
+                    Assert.True(File.Exists(savedRoom));
+                    Assert.Empty(first.Log.Exceptions);
+                }
+                using var client = HostClient.Start("Loader", folder);
+                // The menu reopens the event's scroll; its marker asks whether to play the saved mission on.
+                Assert.True(client.RunUntil(() => GameState.Instance.AllDataReady && CampaignController.I != null && !LoaderController.I.IsShow && Marker() != null), server.Log);
+                Marker().GetComponent<Button>().onClick.Invoke();
+                var prompt = ConfirmationWindowController.Instance;
+                Assert.True(prompt.IsActive);
+                prompt.Cancel.onClick.Invoke();
+                Assert.True(client.RunUntil(() => prompt == null || !prompt.gameObject.activeSelf), server.Log);
+                Assert.False(File.Exists(savedRoom));
+                Assert.Null(Room);
+                Assert.Empty(Game.I.Me.Campaigns.Single(c => c.CampaignId == 2).PassedMission);
+                Assert.DoesNotContain("SaveCampaign", server.Log);
+                Assert.Empty(client.Log.Exceptions);
+
+                CloseScroll(client, server);
+                int campaign = StartFirstMission(client, server);
+                Assert.True(client.RunUntil(() => Room != null && Room.IsGameStarted && Room.IsMyTurn() && Played()), server.Log);
+                Object.FindObjectOfType<GameHUDController>().OnSurrendButtonClick();
+                Assert.True(client.RunUntil(BackInTheMenu), server.Log);
+                Assert.Empty(Game.I.Me.Campaigns.Single(c => c.CampaignId == campaign).PassedMission);
+                Assert.DoesNotContain("SaveCampaignProgress", server.Log);
+                Assert.Empty(server.Accounts().Properties().Single().Value["profile"]["Campaigns"][0]["PassedMission"]);
+                Assert.Null(GameObject.Find("SkyNet"));
+                Assert.Empty(client.Log.Exceptions);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// An event whose first mission is passed is reset from its scroll (the reset button, confirmed):
+        /// the server empties its progress, and the scroll opened again shows no mission passed (the
+        /// marker on the first mission, no figure); nothing logs an exception.
+        /// </summary>
+        [Fact]
+        public void C6_AnEventResetFromItsScrollShowsNoMissionPassed()
+        {
+            using var server = CampaignsServer();
             using var client = HostClient.Start("Loader");
-            int campaign = StartFirstMission(client, server);
-            Assert.True(client.RunUntil(() => Room != null && Room.IsGameStarted && Room.IsMyTurn() && Played()), server.Log);
-            Object.FindObjectOfType<GameHUDController>().OnSurrendButtonClick();
-            Assert.True(client.RunUntil(BackInTheMenu), server.Log);
-            Assert.Empty(Game.I.Me.Campaigns.Single(c => c.CampaignId == campaign).PassedMission);
-            Assert.DoesNotContain("SaveCampaignProgress", server.Log);
-            Assert.Empty(server.Accounts().Properties().Single().Value["profile"]["Campaigns"][0]["PassedMission"]);
-            Assert.Null(GameObject.Find("SkyNet"));
+            Assert.True(client.RunUntil(() => GameState.Instance.AllDataReady && CampaignController.I != null && !LoaderController.I.IsShow), server.Log);
+            var missions = Game.I.Campaigns.CampaignsList[3].Missions;
+            GameObject.Find("Flag3").GetComponent<Button>().onClick.Invoke();
+            Assert.True(client.RunUntil(() => Marker() != null), server.Log);
+            Assert.Equal(missions[1].CoordsOnDeck.x, Marker().transform.localPosition.x);
+            CampaignController.I.RefreshCampaignButton.GetComponent<Button>().onClick.Invoke();
+            ConfirmationWindowController.Instance.Confirm.onClick.Invoke();
+            Assert.True(client.RunUntil(() => !server.Accounts().Properties().Single().Value["profile"]["Campaigns"][2]["PassedMission"].Any()), server.Log);
+
+            CloseScroll(client, server);
+            GameObject.Find("Flag3").GetComponent<Button>().onClick.Invoke();
+            Assert.True(client.RunUntil(() => Marker() != null), server.Log);
+            Assert.Equal(missions[0].CoordsOnDeck.x, Marker().transform.localPosition.x);
+            Assert.False(CampaignController.I.Unit.gameObject.activeSelf);
             Assert.Empty(client.Log.Exceptions);
         }
+
+        /// <summary>
+        /// The server stand-in on a copy of data/ with three more campaigns, copies of the first: 1 locked
+        /// until the player has an arena entry, 2 and 3 events that the profile owns (2 with a script
+        /// variable, so its room is saved while it is played; 3 with its first mission passed); the first
+        /// campaign's first mission edited, if an edit is given.
+        /// </summary>
+        private static ServerStandIn CampaignsServer(System.Action<JToken> firstMission = null) => ServerStandIn.Start(player =>
+        {
+            var campaigns = (JArray)player["Data"]["Campaigns"];
+            campaigns.Add(new JObject { ["CampaignId"] = 2, ["PassedMission"] = new JArray(), ["PassedDificulty"] = new JArray(), ["States"] = new JObject() });
+            campaigns.Add(new JObject { ["CampaignId"] = 3, ["PassedMission"] = new JArray(0), ["PassedDificulty"] = new JArray(), ["States"] = new JObject { ["0"] = new JObject { ["Coins"] = 3 } } });
+        }, staticData: data =>
+        {
+            var list = (JArray)data["Campaigns"]["CampaignsList"];
+            for (int id = 1; id <= 3; id++)
+            {
+                var copy = list[0].DeepClone();
+                copy["CampaignId"] = id;
+                copy["CampaignType"] = (int)(id == 1 ? CampaignType.Normal : CampaignType.PVEEvent);
+                if (id == 1) copy["Restrictions"] = JArray.FromObject(new[] { new { Type = (int)UiCondition.ConditionType.HasArena, Data = (object)null } });
+                list.Add(copy);
+            }
+            list[2]["Missions"][0]["MissionVariable"] = new JObject { ["stage"] = "1" };
+            firstMission?.Invoke(list[0]["Missions"][0]);
+        });
 
         /// <summary>Logs in, opens the first campaign's scroll by its flag and clicks the first mission's marker; the mission's battle is loaded.</summary>
         private static int StartFirstMission(HostClient client, ServerStandIn server)
@@ -326,6 +458,14 @@ namespace Tests
             Assert.True(GameState.Instance.IsSinglePlayer);
             Assert.True(client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && !LoaderController.I.IsShow), server.Log);
             return campaign;
+        }
+
+        /// <summary>Closes the open scroll by its close button and runs until it is put away (the frame after its animator's).</summary>
+        private static void CloseScroll(HostClient client, ServerStandIn server)
+        {
+            CampaignController.I.CloseButtonCanvasGroup.GetComponent<Button>().onClick.Invoke();
+            Assert.True(client.RunUntil(() => !CampaignController.I.CampaignViewer.GetBool("isShow")), server.Log);
+            FrameRunner.Step();
         }
 
         /// <summary>The next mission's marker on the campaign's scroll (the copy of the campaign's flag that InitMissions places).</summary>

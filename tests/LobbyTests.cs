@@ -402,8 +402,9 @@ namespace Tests
         public void Settings_TheWindowChangesTheMusicVolumeAndTheServerKeepsIt()
         {
             using var lobby = new Lobby();
-            // The settings button (SettingOpener's Escape) opens the panel under the menu's SettingsRoot.
-            MenuController.I.ToggleSetting();
+            // The Escape key (SettingOpener) opens the panel under the menu's SettingsRoot.
+            Input.Press(KeyCode.Escape);
+            Assert.True(lobby.Client.RunUntil(() => Assets.Scripts.Controllers.UI.Setting.SettingController.Instance != null, 5));
             var settings = Assets.Scripts.Controllers.UI.Setting.SettingController.Instance;
             Assert.Same(MenuController.I.SettingsRoot, settings.transform.parent);
             Assert.Equal(0.5f, settings.MusicVolume.value);
@@ -425,9 +426,10 @@ namespace Tests
             var quest = Game.I.QuestData.QuestsList.First(q => q.ConditionType == Assets.Logic.LogicBushido.DailyQuests.QuestConditionType.CampaignProgress && q.CounterToComplete == 1);
             Assert.Contains(me.Quests, q => q.Current != null && q.Current.QuestId == quest.QuestId);
             int coins = me.Coins;
-            Assert.Empty(lobby.Reply("CampaignProgressSaved", () => lobby.Emiter.SaveCampaignProgress(new SingleGameData(campaignId, 0, Dificulty.Normal))));
-            Assert.Equal(new List<int> { 0 }, me.Campaigns[0].PassedMission);
-            Assert.Equal(new List<int> { 0 }, lobby.Profile["Campaigns"][0]["PassedMission"].Select(x => (int)x));
+            // The second mission, which has no reward (a reward's window is queued on the battle's view, which the menu has not).
+            Assert.Empty(lobby.Reply("CampaignProgressSaved", () => lobby.Emiter.SaveCampaignProgress(new SingleGameData(campaignId, 1, Dificulty.Normal))));
+            Assert.Equal(new List<int> { 1 }, me.Campaigns[0].PassedMission);
+            Assert.Equal(new List<int> { 1 }, lobby.Profile["Campaigns"][0]["PassedMission"].Select(x => (int)x));
             // The campaign quest was completed: its coins paid, its slot emptied.
             Assert.Equal(coins + quest.RewardData, me.Coins);
             Assert.Equal(me.Coins, (int)lobby.Profile["Coins"]);
