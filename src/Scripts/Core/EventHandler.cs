@@ -1001,7 +1001,6 @@ namespace Assets.Scripts.Core
             // Coins here are the new total, not a delta, so the value is set directly.
             Game.I.Me.SetCoins(itemSoldData.Coins);
             Debug.Log("Sold item ID #" + itemSoldData.ItemIds + " type #" + itemSoldData.Type + "by " + itemSoldData.Coins);
-            WarbandData currentWarband = null;
             switch (itemSoldData.Type)
             {
                 case GameItem.Type.UNIT:
@@ -1009,10 +1008,9 @@ namespace Assets.Scripts.Core
                     foreach (string itemId in itemSoldData.ItemIds)
                     {
                         Game.I.Me.Army.PlayerUnits.Remove(itemId);
-                        currentWarband = Game.I.Me.Warbands.Items.FirstOrDefault(x => x.UniqId.Any(k => k.UniqId == itemId));
-                        if (currentWarband != null)
+                        foreach (WarbandData warband in Game.I.Me.Warbands.Items)
                         {
-                            currentWarband.UniqId.RemoveAll(u => u.UniqId == itemId);
+                            warband.UniqId.RemoveAll(u => u.UniqId == itemId);
                         }
                     }
                     break;
@@ -1020,10 +1018,9 @@ namespace Assets.Scripts.Core
                     foreach (string itemId in itemSoldData.ItemIds)
                     {
                         Game.I.Me.Army.PlayerCards.Remove(itemId);
-                        currentWarband = Game.I.Me.Warbands.Items.FirstOrDefault(x => x.Cards.Contains(itemId));
-                        if (currentWarband != null)
+                        foreach (WarbandData warband in Game.I.Me.Warbands.Items)
                         {
-                            currentWarband.Cards.Remove(itemId);
+                            warband.Cards.Remove(itemId);
                         }
                     }
                     break;
