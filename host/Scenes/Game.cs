@@ -15,9 +15,10 @@ namespace Host.Scenes
     /// its emotion button and target marker templates); the CardController of the card exchange (its
     /// card prefab a template with the CardViewController and the child names the code looks up, its
     /// timer counting on a Text); the turn's EndTurnTimer, RoundTimer and TimeLineController; the
-    /// GameHUDController (surrender); the map's click handlers UserOnMapEventCreator and
-    /// AbilityTargetSelector and the HexCursorController (an emotion's target click); what a campaign
-    /// mission's script and the turn queue reach (BattleWindows); then InitRoom.
+    /// GameHUDController (surrender); the refused picks' notice (FastNotificationController); the map's
+    /// click handlers UserOnMapEventCreator and AbilityTargetSelector and the HexCursorController (an
+    /// emotion's target click); what a campaign mission's script and the turn queue reach
+    /// (BattleWindows); then InitRoom.
     /// </summary>
     public class Game : HostScene
     {
@@ -60,6 +61,7 @@ namespace Host.Scenes
             Add<RoundTimer>(Root("RoundTimer"));
             TimeLine(Root("TimeLine"), prefabs);
             Add<GameHUDController>(Root("GameHUD"));
+            Add<FastNotificationController>(Root("FastNotification"));
             Add<UserOnMapEventCreator>(Root("UserOnMap"));
             Add<AbilityTargetSelector>(Root("AbilityTargetSelector"));
             Add<HexCursorController>(Root("HexCursor"));

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Assets.Logic.LogicBushido.Data;
+using Assets.Logic.LogicBushido.Data.Shop;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Campaign;
 using Assets.Scripts.Controllers.UI.GuideScripts;
 using Assets.Scripts.Controllers.UI.Lobby;
+using Assets.Scripts.Controllers.UI.Shop;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using Assets.Scripts.Views;
@@ -25,7 +27,8 @@ namespace Host.Scenes
     /// screens the lobby's requests reach under LobbyRoot, among them the collection's lists that
     /// edit the warband (units, with the table's warband slots, and paints), the craft lists with
     /// their tables, the shop's collection, the arena screen and button; the openers of the menu's windows under UIRoot and
-    /// the click blocker behind the settings panel. Templates (prefabs) sit on an inactive object.
+    /// the click blocker behind the settings panel; the global click area and the refused picks' notice
+    /// (FastNotificationController). Templates (prefabs) sit on an inactive object.
     /// </summary>
     public class Menu : HostScene
     {
@@ -45,6 +48,12 @@ namespace Host.Scenes
                 c.LobbyRoot = Hidden(menu, "Lobby");
                 c.BlockClick = With<Image>(Child(menu, "BlockClick")).AddComponent<Button>();
             });
+            // The area over the screen whose click ends a chest's or a pack's opening and a card's view
+            // (Helper.SetGlobalClick), catching clicks only while one is awaited; and the refused picks' notice.
+            var clickArea = Child(menu, "GlobalClickArea");
+            clickArea.AddComponent<Image>().raycastTarget = false;
+            clickArea.AddComponent<Button>();
+            Add<FastNotificationController>(Root("FastNotification"));
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
             var lobbyController = Root("LobbyController");
@@ -80,20 +89,36 @@ namespace Host.Scenes
             var lobby = menuController.LobbyRoot;
             AddByName(Child(lobby, "WarbandSelector"), "Assets.Scripts.Controllers.UI.Lobby.WarbandController");
             var shop = Child(lobby, "Shop");
-            Add<ShoopController>(shop, c =>
+            var cardPrize = CardPrize(prefabs);
+            var shoop = Add<ShoopController>(shop, c =>
             {
                 c.InventoryBox = With<Image>(Child(shop, "InventoryBox"));
                 c.OrderPack = With<Image>(Child(shop, "OrderPack"));
                 c.PackCount = Child(Child(shop, "PackLabel"), "PackCount").AddComponent<Text>();
                 c.OrderCount = Child(Child(shop, "OrderLabel"), "OrderCount").AddComponent<Text>();
                 // A tile per pack on sale, BoosterNumber its index in the static data (unit packs 0-2, order packs 3-5).
-                c.Booster = Child(shop, "Booster");
-                c.Orders = Child(shop, "Orders");
+                c.Booster = With<CanvasGroup>(Child(shop, "Booster"));
+                c.Orders = With<CanvasGroup>(Child(shop, "Orders"));
+                c.Scenarios = With<CanvasGroup>(Child(shop, "Scenarios"));
+                // The tabs' buttons (unit packs, order packs, campaigns), whose sprite shows the open tab.
+                c.OpenBoosterButton = With<Button>(With<Image>(Child(shop, "OpenBoosterButton")));
+                c.OpenOrdersButton = With<Button>(With<Image>(Child(shop, "OpenOrdersButton")));
+                c.OpenCampaignButton = With<Button>(With<Image>(Child(shop, "OpenCampaignButton")));
                 for (int i = 0; i < 6; i++) Add<BoosterInfoController>(Child(i < 3 ? c.Booster : c.Orders, "BoosterTile" + i), t => t.BoosterNumber = i);
                 Collection(c, prefabs);
+                Packs(c, prefabs, cardPrize, cardView);
             });
-            Add<Animator>(With<CanvasGroup>(Child(lobby, "BoosterAnimation")));
-            Add<Animator>(With<CanvasGroup>(Child(lobby, "OrdersAnimation")));
+            // The pack-opening animators: the prize clip's event spreads the pack's prizes (ShopPrizes).
+            foreach (var name in new[] { "BoosterAnimation", "OrdersAnimation" })
+            {
+                var animator = Add<Animator>(With<CanvasGroup>(Child(lobby, name)));
+                Add<ClipEvent>(animator.gameObject, e =>
+                {
+                    e.Animator = animator;
+                    e.Parameter = "havePrize";
+                    e.Event = shoop.ShopPrizes;
+                });
+            }
             // The profile panel (level, kamon, the next level's rewards) and the cards' tooltip.
             var profile = Child(menuController.UIRoot, "PlayerProfile");
             Add<PlayerProfileController>(profile, c => c.LevelProgressControll = Add<LevelProgressController>(Child(profile, "LevelProgress"), l =>
@@ -107,19 +132,19 @@ namespace Host.Scenes
             Add<SmallDisplayObjectsScaler>(Child(menuController.UIRoot, "SmallDisplayScaler"));
             // The review form, which its Awake hides until the menu's review button toggles it, with its click blocker.
             Add<ReviewForm>(Child(menuController.UIRoot, "ReviewForm"), r => r.BlockClick = With<Button>(Child(r.gameObject, "BlockClick")).AddComponent<Image>());
-            // The chests: the opening clip's event lays out and credits the rewards (ChangeOpenState);
+            // The chests: the open button, the opening clip's event lays out and credits the rewards (ChangeOpenState);
             // templates for the rewards the server gives (coins, dust, experience, a card) and their marks.
             var chests = Child(lobby, "Chests");
             var chestAnimator = chests.AddComponent<Animator>();
             var chestsController = Add<ChestsController>(chests, c =>
             {
                 c.ChestAnimator = chestAnimator;
+                c.OpenChestButton = Child(chests, "OpenChestButton").AddComponent<Button>();
+                c.OpenChestButton.onClick.AddListener(c.OpenChest);
                 c.CoinsItemPrefab = CountedItem(prefabs, "CoinsItem");
                 c.DustPrefab = CountedItem(prefabs, "DustItem");
                 c.ExperienceItemPrefab = CountedItem(prefabs, "ExperienceItem");
-                c.CardPrefab = Child(prefabs, "CardPrize");
-                var view = CardView(c.CardPrefab, "CardView");
-                AddByName(c.CardPrefab, "Assets.Scripts.Controllers.UI.Shop.ShopCardPrizeController", p => p.GetType().GetField("CardView").SetValue(p, view));
+                c.CardPrefab = cardPrize;
                 c.Marks = new List<RectTransform>();
                 for (int i = 0; i < 4; i++) c.Marks.Add((RectTransform)Child(chests, "Mark" + i).transform);
             });
@@ -250,7 +275,8 @@ namespace Host.Scenes
         /// The collection's units list (LobbyController.UnitsPageList, hidden until ShowUnitsList):
         /// UnitListPageController, a paged list of unit tiles, and the table's warband slots
         /// (LobbyController.UnitSlots, under a CanvasGroup, the list's SlotsCanvas): six UnitSlots at
-        /// positions 1-6, each with its Image, making its unit from the warband unit's icon template.
+        /// positions 1-6, each with its Image, making its unit from the warband unit's icon template;
+        /// and the spot a unit dragged off the table flies to (DropFreeUnitPosition).
         /// </summary>
         private static void UnitsList(LobbyController c, GameObject lobby, GameObject prefabs, GameObject tile, GameObject tab)
         {
@@ -268,6 +294,7 @@ namespace Host.Scenes
                 c.UnitSlots.Add(slot);
             }
             c.UnitsPageList = Page<UnitListPageController>(lobby, "UnitsPageList", tile, tab, p => p.SlotsCanvas = table.AddComponent<CanvasGroup>()).gameObject;
+            Child(lobby, "DropFreeUnitPosition");
         }
 
         /// <summary>
@@ -329,6 +356,52 @@ namespace Host.Scenes
             c.UnitCardPrefab = Child(prefabs, "CollectionUnit");
             Child(c.UnitCardPrefab, "ColorBase").AddComponent<Image>();
             Add<ShoopUnitPrefab>(c.UnitCardPrefab, r => r.ColorChanger = Add<ImageMaskColorChanger>(Child(c.UnitCardPrefab, "Unit")));
+        }
+
+        /// <summary>
+        /// The shop's pack piles, each opened by a tap (BoosterDragStart, on the pile's Button: a copy of
+        /// the pack, PrefabToCreate, flies to the middle marker, then the pack opens), and what an opened
+        /// pack shows: its prizes (a card's, a unit's) on the marks they fly to (Markers, enough for a
+        /// pack's items) and PrizesRoot, which ShopPrizes looks up.
+        /// </summary>
+        private static void Packs(ShoopController c, GameObject prefabs, GameObject cardPrize, GameObject cardView)
+        {
+            var middle = Child(c.gameObject, "MiddleMarker");
+            foreach (var (pile, type) in new[] { (c.InventoryBox, BoosterType.Unit), (c.OrderPack, BoosterType.Order) })
+            {
+                Add<BoosterDragStart>(With<Button>(pile), d =>
+                {
+                    d.BoosterType = type;
+                    d.MiddleMarker = middle;
+                    d.PrefabToCreate = With<Image>(Child(prefabs, type + "Pack"));
+                });
+            }
+            c.Markers = Enumerable.Range(0, 5).Select(i => Child(c.gameObject, "Marker" + i)).ToList();
+            c.CardPrizePrefab = cardPrize;
+            c.UnitPrizePrefab = Prize(prefabs, "UnitPrize");
+            Add<ShopUnitPrizeController>(c.UnitPrizePrefab, p =>
+            {
+                p.UnitViewController = UnitIcon(c.UnitPrizePrefab, "Unit").GetComponent<UnitDragController>();
+                p.UnitInfoController = Add<PrizeUnitInfoController>(Hidden(c.UnitPrizePrefab, "UnitInfo"), i => i.UnitCardPrefab = cardView);
+            });
+            Child(c.gameObject, "PrizesRoot");
+        }
+
+        /// <summary>A prize's template (of a chest or a pack): its CanvasGroup and the "Ray" (a CanvasGroup) that fades as the prizes are dismissed.</summary>
+        private static GameObject Prize(GameObject prefabs, string name)
+        {
+            var go = With<CanvasGroup>(Child(prefabs, name));
+            With<CanvasGroup>(Child(go, "Ray"));
+            return go;
+        }
+
+        /// <summary>A card prize (a chest's or a pack's): ShopCardPrizeController with its card view.</summary>
+        private static GameObject CardPrize(GameObject prefabs)
+        {
+            var go = Prize(prefabs, "CardPrize");
+            var view = CardView(go, "CardView");
+            Add<ShopCardPrizeController>(go, p => p.CardView = view);
+            return go;
         }
 
         /// <summary>
