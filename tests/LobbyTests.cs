@@ -106,6 +106,15 @@ namespace Tests
                 Assert.True(Client.RunUntil(() => Server.Log.Contains(line), 10), "no '" + line + "'\n" + Server.Log);
             }
 
+            /// <summary>The click anywhere that ends an opening or a view: the global click area's button, which catches clicks only while one is awaited.</summary>
+            public void ClickAnywhere()
+            {
+                var area = GameObject.Find("GlobalClickArea");
+                Assert.True(area.GetComponent<Image>().raycastTarget);
+                area.GetComponent<Button>().onClick.Invoke();
+                Assert.False(area.GetComponent<Image>().raycastTarget);
+            }
+
             /// <summary>Sends a request that has no reply, then runs frames until the store shows it.</summary>
             public void Stored(Func<JObject, bool> done, Action send)
             {
@@ -140,13 +149,26 @@ namespace Tests
             var tiles = Tiles<LobbyUnitInfoController>(UnitListPageController.I.Grids[0]);
             var units = new[] { (tiles[0].UniqId, 1), (tiles[1].UniqId, 3) };
             var pointer = new PointerEventData(EventSystem.current);
-            foreach (var (id, position) in units)
+            foreach (var (id, position) in units.Append((tiles[2].UniqId, 2)))
             {
                 var icon = tiles.First(t => t.UniqId == id).Unit.GetComponent<UnitDragController>();
                 icon.OnBeginDrag(pointer);
                 table.UnitSlots.First(s => s.Position == position).OnDrop(pointer);
                 icon.OnEndDrag(pointer);
+                // A frame passes before the next drag (the dragged copy is destroyed at its end).
+                FrameRunner.Step();
             }
+            // A unit already in the warband is refused with a notice; the third, dragged off the table, leaves it.
+            var refused = tiles[0].Unit.GetComponent<UnitDragController>();
+            refused.OnBeginDrag(pointer);
+            refused.OnEndDrag(pointer);
+            Assert.Equal(Helper.GetLocalizationString("notification_unit_in_warband"), FastNotificationController.Instance.NotificationText.text);
+            var placed = table.UnitSlots.First(s => s.Position == 2).Unit.GetComponent<UnitDragController>();
+            placed.OnBeginDrag(pointer);
+            placed.OnEndDrag(pointer);
+            Assert.DoesNotContain(table.SelectedUnits, u => u.UniqId == tiles[2].UniqId);
+            lobby.Client.RunUntil(() => false, 0.5);
+            Assert.Empty(lobby.Client.Log.Exceptions);
             lobby.Handled("OnSaveWarbandUnits", table.SaveWarbandUnits);
             Assert.Equal(units, lobby.Me.Warbands.Items[1].UniqId.Select(u => (u.UniqId, u.Position)));
             Assert.Equal(units, lobby.Profile["Warbands"]["Items"][1]["UniqId"].Select(u => ((string)u["UniqId"], (int)u["Position"])));
@@ -182,49 +204,77 @@ namespace Tests
         }
 
         [Fact]
-        public void Shop_BoostersAreBoughtWithCoinsAndOpened()
+        public void Shop_BoostersAreBoughtWithCoinsAndOpenedByATapOnTheirPile()
         {
-            using var lobby = new Lobby();
+            // The coins pay for the order packs and the unit pack bought here, no more.
+            using var lobby = new Lobby(player => player["Data"]["Coins"] = 120 + 100);
+            var shop = ShoopController.Instance;
+            BoosterInfoController Tile(int number) => new[] { shop.Booster, shop.Orders }.SelectMany(p => p.transform.Cast<Transform>()).Select(t => t.GetComponent<BoosterInfoController>()).Single(t => t.BoosterNumber == number);
             int index = Game.I.Config.Boosters.FindIndex(b => b.BoosterType == BoosterType.Order && b.Count > 1);
+            int unitIndex = Game.I.Config.Boosters.FindIndex(b => b.id == "booster_unit_1");
             var orders = Game.I.Config.Boosters[index];
-            int coins = lobby.Me.Coins;
+            Assert.Equal(lobby.Me.Coins, orders.Cost.Coins + Game.I.Config.Boosters[unitIndex].Cost.Coins);
             // The shop's tile buys it; the reply's handler flies the packs from the tile to the pile.
-            lobby.Reply("PlayerBuyBooster", () => ShoopController.Instance.BuyBooster(index));
-            Assert.Equal(coins - orders.Cost.Coins, lobby.Me.Coins);
+            lobby.Reply("PlayerBuyBooster", Tile(index).OnBuyForCoinsClick);
             Assert.Equal(orders.Count, lobby.Me.Inventory.Boosters.Count(b => b.BoosterType == BoosterType.Order));
             Assert.Equal(lobby.Me.Coins, (int)lobby.Profile["Coins"]);
             Assert.Equal(lobby.Me.Inventory.Boosters.Select(b => b.id), lobby.Profile["Inventory"]["Boosters"].Select(b => (string)b["id"]));
             // The packs land on the pile, with nothing thrown on the way.
-            Assert.True(lobby.Client.RunUntil(() => ShoopController.Instance.BoosterCount == orders.Count, 5));
+            Assert.True(lobby.Client.RunUntil(() => shop.BoosterCount == orders.Count, 5));
             Assert.Empty(lobby.Client.Log.Exceptions);
+            Assert.Empty(lobby.Reply("PlayerBuyBooster", Tile(unitIndex).OnBuyForCoinsClick));
+            Assert.Equal(0, lobby.Me.Coins);
+            // Short of coins, the tile's request is refused and its message window tells so.
+            lobby.ServerLogs("BuyBooster refused", Tile(unitIndex).OnBuyForCoinsClick);
+            Assert.True(WindowController.I.Window.activeSelf);
+            Assert.Equal(orders.Count + 1, lobby.Me.Inventory.Boosters.Count);
 
-            // The shop opens the first pack of the pile (its handler starts the pack's animation, then sends).
+            // A tap on the order pile flies its first pack to the middle and opens it; the prizes are
+            // spread, and the click that ends the opening puts them away and counts the pile again.
             var pack = lobby.Me.Inventory.Boosters[0];
             int cards = lobby.Me.Army.PlayerCards.Count;
-            Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => ShoopController.Instance.OpenOrderPack()));
+            lobby.Handled("PlayerActivatedBooster", shop.OrderPack.GetComponent<Button>().onClick.Invoke);
             Assert.DoesNotContain(pack, lobby.Me.Inventory.Boosters);
-            Assert.Equal(orders.Count - 1, lobby.Me.Inventory.Boosters.Count);
+            Assert.Equal(orders.Count, lobby.Me.Inventory.Boosters.Count);
             Assert.True(lobby.Me.Army.PlayerCards.Count > cards);
             Assert.All(lobby.Me.Army.PlayerCards.Values, code => Assert.True(Game.I.Config.Cards.ContainsKey(code)));
             var stored = (JObject)lobby.Profile["Army"]["PlayerCards"];
             Assert.Equal(lobby.Me.Army.PlayerCards.OrderBy(c => c.Key), stored.Properties().Select(p => new KeyValuePair<string, string>(p.Name, (string)p.Value)).OrderBy(c => c.Key));
-            Assert.Equal(orders.Count - 1, lobby.Profile["Inventory"]["Boosters"].Count());
+            Assert.Equal(orders.Count, lobby.Profile["Inventory"]["Boosters"].Count());
+            Assert.True(lobby.Client.RunUntil(() => shop.Shadow.transform.childCount == lobby.Me.Army.PlayerCards.Count - cards, 5));
+            lobby.ClickAnywhere();
+            Assert.True(lobby.Client.RunUntil(() => shop.Shadow.transform.childCount == 0, 5));
+            Assert.Equal(orders.Count - 1, shop.BoosterCount);
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
-            Assert.Empty(lobby.Reply("PlayerBuyBooster", () => ShoopController.Instance.BuyBooster(Game.I.Config.Boosters.FindIndex(b => b.id == "booster_unit_1"))));
+            // The unit pile opens the same way.
             var unitPack = lobby.Me.Inventory.Boosters.First(b => b.BoosterType == BoosterType.Unit);
             int units = lobby.Me.Army.PlayerUnits.Count;
-            Assert.Empty(lobby.Reply("PlayerActivatedBooster", () => ShoopController.Instance.OpenBooster()));
+            lobby.Handled("PlayerActivatedBooster", shop.InventoryBox.GetComponent<Button>().onClick.Invoke);
             Assert.DoesNotContain(unitPack, lobby.Me.Inventory.Boosters);
             Assert.True(lobby.Me.Army.PlayerUnits.Count > units);
             Assert.Equal(lobby.Me.Army.PlayerUnits.Keys.OrderBy(k => k), ((JObject)lobby.Profile["Army"]["PlayerUnits"]).Properties().Select(p => p.Name).OrderBy(k => k));
             Assert.All(lobby.Me.Army.PlayerUnits.Values, u => Assert.Equal(0, u.Experience));
+            Assert.True(lobby.Client.RunUntil(() => shop.Shadow.transform.childCount == lobby.Me.Army.PlayerUnits.Count - units, 5));
+            lobby.ClickAnywhere();
+            Assert.True(lobby.Client.RunUntil(() => shop.Shadow.transform.childCount == 0, 5));
+            Assert.False(shop.InventoryBox.activeSelf);
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]
         public void Inventory_ItemsAreSoldAndBrokenAndExtraCardsSold()
         {
-            using var lobby = new Lobby();
+            // Three more units (so that one may be broken: the rest still pay the account's warpoints),
+            // and the second warband holds the third unit, as the first does.
+            using var lobby = new Lobby(player =>
+            {
+                var army = (JObject)player["Data"]["Army"]["PlayerUnits"];
+                for (int i = 4; i <= 6; i++) army["unit" + i] = army["unit1"].DeepClone();
+                player["Data"]["Warbands"]["Items"][1]["UniqId"] = JArray.Parse("[{'Position':1,'UniqId':'unit3'}]");
+            });
             var me = lobby.Me;
+            var shared = me.Army.PlayerUnits.Keys.Single(id => me.Warbands.Items.Count(w => w.UniqId.Any(u => u.UniqId == id)) == 2);
             var unit = me.Army.PlayerUnits.Values.First();
             int coins = me.Coins + Game.I.Config.UnitSellPrice[unit.Quality][unit.Level];
             lobby.Reply("GameItemSold", () => lobby.Emiter.SellItem(unit.UniqId, GameItem.Type.UNIT));
@@ -235,19 +285,26 @@ namespace Tests
             Assert.DoesNotContain(lobby.Profile["PVEWarband"]["UniqId"], u => (string)u["UniqId"] == unit.UniqId);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
 
-            // The warband is picked (its cards fill the lobby's row), the cards list opened, and a card of the warband broken.
-            lobby.Reply("OnSwitchWarband", () => lobby.Emiter.SwitchWarband(0));
-            LobbyController.I.ShowCardsList();
-            var card = me.Army.PlayerCards.First(c => me.Warbands.Items[0].Cards.Contains(c.Key));
-            Assert.Contains(card.Key, LobbyController.I.SelectedCards);
-            int dust = me.Dust + Game.I.Config.CardBreakPrice[Game.I.Config.Cards[card.Value].Quality];
-            Assert.Empty(lobby.Reply("GameItemBroke", () => lobby.Emiter.BreakItem(card.Key, GameItem.Type.CARD)));
+            // The warband is picked by the selector (its units fill the table), the units list opened, and a
+            // unit of the warband broken by its tile's sell button and the confirmation's.
+            lobby.Handled("OnSwitchWarband", () => WarbandController.I.OnWarbandClick(0));
+            lobby.Slide(LobbyController.I.ShowUnitsList);
+            var broken = me.Warbands.Items[0].UniqId.First(u => u.UniqId != shared).UniqId;
+            Assert.Contains(LobbyController.I.SelectedUnits, u => u.UniqId == broken);
+            var data = me.Army.PlayerUnits[broken];
+            int dust = me.Dust + Game.I.Config.UnitBreakPrice[Game.I.Config.Units[data.UnitCode].Tier][data.Quality] + Game.I.Config.UnitBreakLevelCoef[data.Quality] * data.Level;
+            lobby.Reply("GameItemBroke", () =>
+            {
+                Tiles<LobbyUnitInfoController>(UnitListPageController.I.Grids[0]).Single(t => t.UniqId == broken).SellUnitButton.onClick.Invoke();
+                SellConfirmationController.Instance.ConfirmButton2.onClick.Invoke();
+            });
+            Assert.Empty(lobby.Client.Log.Exceptions);
             Assert.Equal(dust, me.Dust);
-            Assert.False(me.Army.PlayerCards.ContainsKey(card.Key));
-            Assert.DoesNotContain(card.Key, me.Warbands.Items[0].Cards);
-            Assert.DoesNotContain(card.Key, LobbyController.I.SelectedCards);
+            Assert.False(me.Army.PlayerUnits.ContainsKey(broken));
+            Assert.DoesNotContain(me.Warbands.Items[0].UniqId, u => u.UniqId == broken);
+            Assert.DoesNotContain(LobbyController.I.SelectedUnits, u => u.UniqId == broken);
             Assert.Equal(dust, (int)lobby.Profile["Dust"]);
-            Assert.DoesNotContain(card.Key, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
+            Assert.DoesNotContain(lobby.Profile["Warbands"]["Items"][0]["UniqId"], u => (string)u["UniqId"] == broken);
 
             // The shop's collection of units: each row is marked for sale, then the collection's accept button sells them.
             ShoopController.Instance.SellUnitButton.onClick.Invoke();
@@ -263,6 +320,11 @@ namespace Tests
             Assert.Empty((JObject)lobby.Profile["Army"]["PlayerUnits"]);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
             Assert.False(ShoopController.Instance.Inventory.activeSelf);
+            // The unit both warbands held has left both, and the selector still switches to the second.
+            Assert.DoesNotContain(me.Warbands.Items, w => w.UniqId.Any(u => u.UniqId == shared));
+            lobby.Handled("OnSwitchWarband", () => WarbandController.I.OnWarbandClick(1));
+            Assert.Equal(1, me.SelectedWarbandId);
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
             // A fifth copy crafted is one more than a warband may hold: the lobby's button offers it for sale, the confirmation sells it.
             var code = me.Army.PlayerCards.Values.First(v => me.Army.PlayerCards.Values.Count(x => x == v) == Game.I.Config.MaxUniqWarbandCards);
@@ -282,7 +344,7 @@ namespace Tests
             Assert.Equal(me.Warbands.Items[0].Cards, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
 
             // What the player does not own is not sold.
-            lobby.ServerLogs("SellGameItem refused", () => lobby.Emiter.SellItem(card.Key, GameItem.Type.CARD));
+            lobby.ServerLogs("SellGameItem refused", () => lobby.Emiter.SellItem(broken, GameItem.Type.UNIT));
             Assert.Equal(me.Coins, (int)lobby.Profile["Coins"]);
         }
 
@@ -331,16 +393,18 @@ namespace Tests
         }
 
         [Fact]
-        public void Chest_OpeningGrantsItsContents()
+        public void Chest_OpeningGrantsItsContentsAndItsClickShowsTheNextChest()
         {
-            using var lobby = new Lobby();
+            using var lobby = new Lobby(player => player["Data"]["Inventory"]["Chests"]["chest2"] = "chest_wood");
             var me = lobby.Me;
+            var chests = ChestsController.Instance;
+            Assert.Equal("2", chests.CountChest.text);
             var chestId = me.Inventory.Chests.Keys.First();
             var before = lobby.Profile;
-            // The chest screen's handler sends the request; the reply's handler ends in the opening
+            // The chest screen's open button sends the request; the reply's handler ends in the opening
             // animation (no audio clip in the host), and the animation's event credits the rewards locally.
-            lobby.Reply("ChestOpened", () => ChestsController.Instance.OpenChest());
-            Assert.True(lobby.Client.RunUntil(() => ChestsController.Instance.ChestIsOpen, 5));
+            lobby.Reply("ChestOpened", chests.OpenChestButton.onClick.Invoke);
+            Assert.True(lobby.Client.RunUntil(() => chests.ChestIsOpen, 5));
             Assert.False(me.Inventory.Chests.ContainsKey(chestId));
             var after = lobby.Profile;
             Assert.Null(after["Inventory"]["Chests"][chestId]);
@@ -352,6 +416,23 @@ namespace Tests
             Assert.Equal(((int)after["Coins"], (int)after["Dust"]), (me.Coins, me.Dust));
             Assert.Equal(((JObject)after["Army"]["PlayerCards"]).Properties().Select(p => p.Name).OrderBy(k => k), me.Army.PlayerCards.Keys.OrderBy(k => k));
             Assert.Equal((int)after["Level"], me.Level);
+
+            // The click that ends the opening puts the rewards away and shows the next chest, closed, with its open button.
+            lobby.ClickAnywhere();
+            Assert.False(chests.ChestIsOpen);
+            Assert.True(chests.OpenChestButton.gameObject.activeSelf);
+            Assert.Equal("1", chests.CountChest.text);
+            Assert.True(lobby.Client.RunUntil(() => chests.PrizeRoot.childCount == 0, 5));
+            Assert.Empty(lobby.Client.Log.Exceptions);
+            // It opens the same way; after its click no chest is left to show.
+            lobby.Reply("ChestOpened", chests.OpenChestButton.onClick.Invoke);
+            Assert.True(lobby.Client.RunUntil(() => chests.ChestIsOpen, 5));
+            Assert.Empty(me.Inventory.Chests);
+            Assert.Empty(lobby.Profile["Inventory"]["Chests"]);
+            lobby.ClickAnywhere();
+            Assert.False(chests.OpenChestButton.gameObject.activeSelf);
+            Assert.True(lobby.Client.RunUntil(() => chests.PrizeRoot.childCount == 0, 5));
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]
