@@ -2,6 +2,7 @@ using System.Linq;
 using Assets.Logic.LogicBushido.Action;
 using Assets.Logic.LogicBushido.Core;
 using Assets.Logic.LogicBushido.Data.Rooms;
+using Assets.Logic.LogicBushido.Tools;
 using Xunit;
 
 namespace Tests
@@ -31,6 +32,43 @@ namespace Tests
             var map = Assets.Logic.LogicBushido.Data.Game.I.Maps.Maps[0];
             Assert.All(room.GetMap().GetAllyUnit("p1"), u => Assert.Contains(room.GetMap().GetUnitHex(u.UniqId), map.DefaultRightPositions));
             Assert.All(room.GetMap().GetAllyUnit("p2"), u => Assert.Contains(room.GetMap().GetUnitHex(u.UniqId), map.DefaultLeftPositions));
+        }
+
+        /// <summary>
+        /// The opponent (p2) leaves two battles of one session: each time, the round timer of p2's turns
+        /// (RoundTimer's EnemyStartNewRound) passes its first missed turn and gives up for it on the next,
+        /// so p1 wins; the first battle's end drops the room (GiveUpAction), and the next room starts anew.
+        /// </summary>
+        [Fact]
+        public void R1_ABattleWhoseOpponentLeftEndsByItsGiveUpAndSoDoesTheSessionsNextOne()
+        {
+            var b = new BattleSession();
+            for (int battle = 1; battle <= 2; battle++)
+            {
+                if (battle == 2)
+                {
+                    GameController.ExecuteAction(ActionType.GiveUpAction, new StringParams());
+                    GameController.ExecuteAction(ActionType.SeedRandom, 54321);
+                    GameController.ExecuteAction(ActionType.CreateRoom, Headless.CreateRoomJson());
+                }
+                b.Begin();
+                var room = b.Room;
+                b.Info.SetId("p1");
+                // SocketCloud.PlayerLeaveRoom.
+                GameState.Instance.LeaveInfo.EnemyLeaveRoom();
+                for (int i = 0; i < 10 && !room.BattleFinished; i++)
+                {
+                    // Each turn's time runs out (RoundTimer).
+                    if (room.IsMyTurn()) room.SendStartNewRound();
+                    else GameState.Instance.LeaveInfo.EnemyStartNewRound();
+                    b.Drain();
+                    b.Info.SetId("p1");
+                }
+                Assert.True(room.BattleFinished, "battle " + battle);
+                Assert.Equal("p1", room.GetWinnerId());
+                Assert.Equal(battle, b.Emitter.FinishBattleCalls);
+            }
+            Assert.Empty(b.Logger.Exceptions);
         }
     }
 }

@@ -87,11 +87,12 @@ namespace Assets.Logic.LogicBushido.Data
         }
 
         /// <summary>
-        /// Resets only the missed-turn count; the leave flag and turns used are kept.
+        /// Resets the missed-turn count and the turns used, for a new room; the leave flag is kept.
         /// </summary>
         public void ResetCounter()
         {
             _turnMissed = 0;
+            _turnUsed.Clear();
         }
     }
 }
