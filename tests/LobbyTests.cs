@@ -610,7 +610,7 @@ namespace Tests
         }
 
         [Fact]
-        public void GuideBook_OpensOnTheScreensPageAndTurnsToAContentsEntry()
+        public void GuideBook_OpensOnTheScreensPageTurnsToAContentsEntryAndTurnsPages()
         {
             using var lobby = new Lobby();
             // The guide's button (GuideOpener, or its H key) opens the book at the main screen's page.
@@ -624,6 +624,12 @@ namespace Tests
             entry.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             Assert.Equal(entry.GetChildByName("PageNumber").GetComponent<UnityEngine.UI.Text>().text, book.Flipper.GetCurrentPage().ToString());
             Assert.Equal(4, book.Flipper.GetCurrentPage());
+            // The next and previous buttons turn a page (a spread of two) right and left.
+            book.FlipNext.onClick.Invoke();
+            Assert.Equal(6, book.Flipper.GetCurrentPage());
+            book.FlipPrev.onClick.Invoke();
+            book.FlipPrev.onClick.Invoke();
+            Assert.Equal(2, book.Flipper.GetCurrentPage());
             book.CloseButton.onClick.Invoke();
             Assert.False(WindowManager.Instance.WindowIsActive(WindowManager.WindowName.GuideBook));
             Assert.Empty(lobby.Client.Log.Exceptions);

@@ -217,9 +217,17 @@ namespace Host.Scenes
             w.KamonToggle.isOn = true;
         }
 
-        /// <summary>The guide book: its two contents lists, with the entry template (a Button with Description and PageNumber texts).</summary>
+        /// <summary>
+        /// The guide book: its two contents lists, with the entry template (a Button with Description and
+        /// PageNumber texts), and its next and previous buttons, which turn the book's page (AutoFlip) right and left.
+        /// </summary>
         private static void GuideBook(GuideBookController w)
         {
+            w.Flipper = Child(w.gameObject, "Flipper").AddComponent<AutoFlip>();
+            w.FlipNext = Child(w.gameObject, "FlipNext").AddComponent<Button>();
+            w.FlipPrev = Child(w.gameObject, "FlipPrev").AddComponent<Button>();
+            UnityEventTools.AddPersistentListener(w.FlipNext.onClick, w.Flipper.FlipRightPage);
+            UnityEventTools.AddPersistentListener(w.FlipPrev.onClick, w.Flipper.FlipLeftPage);
             var entry = Prefab("GuideEntry");
             entry.AddComponent<Button>();
             foreach (var text in new[] { "Description", "PageNumber" }) Child(entry, text).AddComponent<Text>();
