@@ -355,12 +355,19 @@ namespace Tests
         }
 
         [Fact]
-        public void Quest_ADailyQuestIsReplacedOnceEveryTwelveHours()
+        public void Quest_ADailyQuestIsReplacedByItsCardOnceEveryTwelveHours()
         {
             using var lobby = new Lobby();
             var me = lobby.Me;
-            var replaced = me.Quests.First(q => Game.I.QuestData.QuestsTypes.First(t => t.Type == Game.I.QuestData.QuestsList.First(s => s.QuestId == q.Current.QuestId).Type).CanReplace).Current.QuestId;
-            Assert.Empty(lobby.Reply("OnReplaceQuest", () => lobby.Emiter.ReplaceQuest(replaced)));
+            // The quests' button opens the window: a card per quest, the newest first; a replaceable quest's card shows its replace button.
+            UnityEngine.Object.FindObjectOfType<WindowOpenerHelper>().Open();
+            var window = DailyQuestWindowController.Instance;
+            List<QuestCardController> Cards() => window.Grid.Cast<Transform>().Select(t => t.GetComponent<QuestCardController>()).ToList();
+            var shown = me.Quests.Where(q => q.Current != null).OrderByDescending(q => q.Current.Date).Select(q => q.Current.QuestId).ToList();
+            var card = Cards().First(c => c.ReplaceButton.gameObject.activeSelf);
+            var replaced = shown[Cards().IndexOf(card)];
+            Assert.True(Game.I.QuestData.QuestsTypes.First(t => t.Type == Game.I.QuestData.QuestsList.First(q => q.QuestId == replaced).Type).CanReplace);
+            Assert.Empty(lobby.Reply("OnReplaceQuest", card.ReplaceButton.onClick.Invoke));
             var ids = me.Quests.Select(q => q.Current.QuestId).ToList();
             Assert.DoesNotContain(replaced, ids);
             Assert.Equal(ids.Count, ids.Distinct().Count());
@@ -368,6 +375,11 @@ namespace Tests
             Assert.Equal(Game.I.QuestData.QuestsList.First(q => q.QuestId == replaced).Type, Game.I.QuestData.QuestsList.First(q => q.QuestId == slot.Current.QuestId).Type);
             Assert.True((DateTime.UtcNow - me.LastDailyQuestReplaceDate.ToUniversalTime()).Duration() < TimeSpan.FromMinutes(1));
             Assert.Equal(ids, lobby.Profile["Quests"].Select(q => (string)q["Current"]["QuestId"]));
+            // The open window lists the new quest, and no card offers a replacement any more.
+            var name = Helper.GetLocalizationString(Game.I.QuestData.QuestsList.First(q => q.QuestId == slot.Current.QuestId).QuestName);
+            Assert.Contains(Cards(), c => c.QuestName.text == name);
+            Assert.DoesNotContain(Cards(), c => c.ReplaceButton.gameObject.activeSelf);
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
             lobby.ServerLogs("ReplaceQuest refused", () => lobby.Emiter.ReplaceQuest(ids[0]));
             Assert.Equal(ids, lobby.Profile["Quests"].Select(q => (string)q["Current"]["QuestId"]));
