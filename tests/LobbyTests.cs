@@ -500,11 +500,12 @@ namespace Tests
         /// The replays: a battle against another client (a host process), where this client's first
         /// unit moves and it then surrenders, is saved on the client by the result window's button; the
         /// replay list's own replays send it through the edit window; the newest list shows it (its
-        /// page count from ReplayCount); a vote goes through the rating window; and the fetched replay
+        /// page count from ReplayCount); a vote goes through the rating window; the sort tabs switch the
+        /// list to the popular replays and back to the newest; and the fetched replay
         /// plays in the GameReplay scene to its end, where the rating window opens.
         /// </summary>
         [Fact]
-        public void Replays_ABattleSavedOnTheClientIsSentListedVotedOnAndPlayed()
+        public void Replays_ABattleSavedOnTheClientIsSentListedByItsSortTabsVotedOnAndPlayed()
         {
             using var lobby = new Lobby();
             using var other = FollowedTests.FirstTurnAgainstAnotherClient(lobby.Client, lobby.Server);
@@ -529,7 +530,9 @@ namespace Tests
             // The own replays: the one saved, sent through the edit window.
             MenuController.I.ShowReplayListWindow();
             var list = ReplayWindowController.Instance;
-            list.WindowTypeButtons[(int)ReplayMetaData.SortType.Self].isOn = true;
+            // A click on a sort tab flips its toggle (as Toggle.OnPointerClick does); the tabs are one group.
+            void Press(ReplayMetaData.SortType tab) => list.WindowTypeButtons[(int)tab].isOn = !list.WindowTypeButtons[(int)tab].isOn;
+            Press(ReplayMetaData.SortType.Self);
             var row = list.Grid.transform.GetChild(0).GetComponent<ReplayElementController>();
             Assert.True(row.gameObject.activeSelf);
             Assert.False(list.Grid.transform.GetChild(1).gameObject.activeSelf);
@@ -540,13 +543,23 @@ namespace Tests
             Assert.Empty(lobby.Client.Log.Exceptions);
 
             // The newest: it is listed on one page; a vote of 4 stars.
-            Assert.Empty(lobby.Reply("ReplayCount", () => list.WindowTypeButtons[(int)ReplayMetaData.SortType.New].isOn = true));
+            Assert.Empty(lobby.Reply("ReplayCount", () => Press(ReplayMetaData.SortType.New)));
             Assert.Equal(1, list.PageParent.childCount);
             Assert.Contains(lobby.Me.UserName, row.RightName.text);
             row.ShowRatingWindow();
             ReplayRaitingWindowController.Instance.SetRaiting((int)VoteData.Values.Artful);
             lobby.Stored(s => (int?)s["replays"][0]["votes"][lobby.Me.UserId] == (int)VoteData.Values.Artful, () => ReplayRaitingWindowController.Instance.ConfirmButton.onClick.Invoke());
             Assert.Empty(lobby.Client.Log.Exceptions);
+
+            // The popular tab lists the popular replays, the new tab the newest again; the tab pressed is the one on.
+            foreach (var tab in new[] { ReplayMetaData.SortType.Popular, ReplayMetaData.SortType.New })
+            {
+                int asked = Regex.Matches(lobby.Server.Log, $"<- GetReplay {{\"SortType\":{(int)tab},").Count;
+                Assert.Empty(lobby.Reply("GetReplays", () => Press(tab)));
+                Assert.Equal(asked + 1, Regex.Matches(lobby.Server.Log, $"<- GetReplay {{\"SortType\":{(int)tab},").Count);
+                Assert.Equal(new[] { tab }, Enum.GetValues<ReplayMetaData.SortType>().Where(t => list.WindowTypeButtons[(int)t].isOn));
+                Assert.True(row.gameObject.activeSelf);
+            }
 
             // Fetched, it plays in the GameReplay scene to its end, where the rating window opens again.
             Assert.Empty(lobby.Reply("GetReplay", () => list.LoadDisplay.onClick.Invoke()));

@@ -244,13 +244,15 @@ namespace Host.Scenes
 
         /// <summary>
         /// The replay list: its row template (ReplayElementController with its star templates), ten of
-        /// which it lays in its grid, a sort toggle per ReplayMetaData.SortType in the type's order, and
-        /// its page tab template (a Button with a PageText label).
+        /// which it lays in its grid, a sort toggle per ReplayMetaData.SortType in the type's order (the
+        /// sort tabs, one ToggleGroup), and its page tab template (a Button with a PageText label).
         /// </summary>
         private static void ReplayList(ReplayWindowController w)
         {
             w.ReplayElementPrefab = Add<ReplayElementController>(Prefab("ReplayElement")).gameObject;
-            w.WindowTypeButtons = Enum.GetNames(typeof(ReplayMetaData.SortType)).Select(n => Child(w.gameObject, n).AddComponent<Toggle>()).ToList();
+            var tabs = Child(w.gameObject, "SortTabs").AddComponent<ToggleGroup>();
+            w.WindowTypeButtons = Enum.GetNames(typeof(ReplayMetaData.SortType)).Select(n => Child(tabs.gameObject, n).AddComponent<Toggle>()).ToList();
+            w.WindowTypeButtons.ForEach(t => t.group = tabs);
             w.PageTabPrefab = With<Button>(Prefab("ReplayPageTab"));
             Child(w.PageTabPrefab, "PageText").AddComponent<Text>();
         }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.UI.Toggle: setting isOn to a new value fires onValueChanged.
+// Stand-in for Unity's UnityEngine.UI.Toggle: setting isOn to a new value fires onValueChanged; in a ToggleGroup
+// the toggle turned on turns the others off first, and the one that is on stays on.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -13,6 +14,8 @@ namespace UnityEngine.UI
 
         private bool m_IsOn;
 
+        private ToggleGroup m_Group;
+
         public bool isOn
         {
             get { return m_IsOn; }
@@ -21,7 +24,28 @@ namespace UnityEngine.UI
                 if (m_IsOn == value)
                     return;
                 m_IsOn = value;
+                if (m_Group != null && (m_IsOn || !m_Group.AnyTogglesOn()))
+                {
+                    m_IsOn = true;
+                    m_Group.NotifyToggleOn(this);
+                }
                 onValueChanged.Invoke(m_IsOn);
+            }
+        }
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set
+            {
+                if (m_Group != null)
+                    m_Group.UnregisterToggle(this);
+                m_Group = value;
+                if (m_Group == null)
+                    return;
+                m_Group.RegisterToggle(this);
+                if (m_IsOn)
+                    m_Group.NotifyToggleOn(this);
             }
         }
     }
