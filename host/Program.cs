@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using Assets.Logic.LogicBushido.Core;
+using Assets.Logic.LogicBushido.Data;
 using Assets.Scripts.Controllers.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,8 +18,9 @@ namespace Host
     /// through SceneManager (SceneBuilder builds it), runs frames at real time (~60 a second) and
     /// prints the log, until Ctrl-C or the given number of frames or seconds. `--play T` plays the
     /// user's part into a battle: presses the menu's play button for battle type T
-    /// (MainMenuController.OnPlayClick) once the menu is up, then keeps the hand in the card exchange
-    /// and, after the battle, closes each window its end shows.
+    /// (MainMenuController.OnPlayClick) once the menu is up (for an arena battle, once it has an entry:
+    /// without one, the arena screen's buy window buys it first), then keeps the hand in the card
+    /// exchange and, after the battle, closes each window its end shows.
     /// </summary>
     public static class Program
     {
@@ -28,7 +30,7 @@ namespace Host
             int maxFrames = int.MaxValue;
             double maxSeconds = double.PositiveInfinity;
             int play = -1;
-            bool menuUp = false, played = false;
+            bool menuUp = false, played = false, buying = false;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--frames" && i + 1 < args.Length) maxFrames = int.Parse(args[++i], CultureInfo.InvariantCulture);
@@ -57,7 +59,16 @@ namespace Host
                 FrameRunner.Step((float)(now - last).TotalSeconds);
                 last = now;
                 // Pressed a frame after the menu woke, once its Start has run.
-                if (play >= 0 && !played && menuUp)
+                if (play >= 0 && !played && menuUp && play == (int)BattleType.Arena && Game.I.Me.Arena == null)
+                {
+                    if (!buying)
+                    {
+                        LobbyArenaController.Instance.Show();
+                        ArenaBuyWindow.Instance.BuyButton.onClick.Invoke();
+                    }
+                    buying = true;
+                }
+                else if (play >= 0 && !played && menuUp)
                 {
                     MainMenuController.I.OnPlayClick(play);
                     played = true;

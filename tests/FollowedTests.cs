@@ -212,15 +212,17 @@ namespace Tests
         }
 
         /// <summary>
-        /// Presses play for a skirmish, then starts another client (a host process with --play) that
-        /// presses it after, so this one is the room's first player; keeps the dealt hand and runs until
-        /// this client's first turn has begun. The other client is returned, to be disposed by the caller.
+        /// Presses play for a skirmish (unless this client already searches a battle, as the arena
+        /// button has it do), then starts another client (a host process with --play and the same
+        /// battle type) that presses it after, so this one is the room's first player; keeps the dealt
+        /// hand and runs until this client's first turn has begun. The other client is returned, to be
+        /// disposed by the caller.
         /// </summary>
-        internal static HostProcess FirstTurnAgainstAnotherClient(HostClient a, ServerStandIn server)
+        internal static HostProcess FirstTurnAgainstAnotherClient(HostClient a, ServerStandIn server, BattleType type = BattleType.Skirmish)
         {
-            MainMenuController.I.OnPlayClick((int)BattleType.Skirmish);
+            if (GameState.Instance.State != GameState.States.SearchApponent) MainMenuController.I.OnPlayClick((int)type);
             Assert.True(a.RunUntil(() => server.Log.Contains("<- FindGame"), 10), server.Log);
-            var b = HostProcess.Start("Loader", "--play", "0");
+            var b = HostProcess.Start("Loader", "--play", ((int)type).ToString());
             try
             {
                 Assert.True(a.RunUntil(() => CardController.I != null && CardController.I.Timer.TimeLeft > 0, 60), server.Log + b.Output);

@@ -450,13 +450,14 @@ namespace Tests
 
         /// <summary>
         /// The arena: an account with legend units enough for it (their tiers above 9), two of them in
-        /// its arena warband, opens the arena screen, which offers the entry in its buy window; short of
+        /// its arena warband with the skirmish warband's cards, opens the arena screen, which offers the entry in its buy window; short of
         /// the fee the window sends nothing, with it the entry is bought and fills the screen; the arena
         /// button then searches an arena battle, and the rating window lists the players the profile
-        /// came with.
+        /// came with. Another client with an entry is paired with it; this one surrenders, both get back
+        /// to the menu, and the arena screen shows the loss.
         /// </summary>
         [Fact]
-        public void Arena_AnEntryIsBoughtOnTheArenaScreenAndTheArenaButtonSearchesABattle()
+        public void Arena_AnEntryIsBoughtOnTheArenaScreenAndTheArenaButtonSearchesABattleWhoseLossTheScreenShows()
         {
             using var lobby = new Lobby(player =>
             {
@@ -464,6 +465,7 @@ namespace Tests
                 for (int i = 4; i <= 6; i++) units["unit" + i] = units["unit1"].DeepClone();
                 foreach (var unit in units.Properties()) unit.Value["Quality"] = (int)Quality.Legend;
                 player["Data"]["ArenaWarband"]["UniqId"] = JArray.Parse("[{'Position':1,'UniqId':'unit1'},{'Position':4,'UniqId':'unit3'}]");
+                player["Data"]["ArenaWarband"]["Cards"] = player["Data"]["Warbands"]["Items"][0]["Cards"].DeepClone();
                 player["ArenaRating"] = JArray.Parse("[{'UserName':'Kenshin','WinCount':7},{'UserName':'Musashi','WinCount':5}]");
             });
             int fee = Game.I.Arena.EntranceFee.Coins, coins = lobby.Me.Coins;
@@ -494,6 +496,32 @@ namespace Tests
             Assert.Equal(new[] { "Kenshin", "Musashi" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i).GetComponent<PlayerArenaRatingController>().UserName.text));
             lobby.Client.RunUntil(() => false, 0.5);
             Assert.Empty(lobby.Client.Log.Exceptions);
+
+            // Another client with an entry (a host process, which buys its own) searches too and is
+            // paired with this one; this one surrenders on its first turn.
+            using var other = FollowedTests.FirstTurnAgainstAnotherClient(lobby.Client, lobby.Server, BattleType.Arena);
+            Assert.Equal(BattleType.Arena, GameState.Instance.CurrentRoom.GameMode);
+            string winner = GameState.Instance.CurrentRoom.GetAnotherUserId(lobby.Me.UserId);
+            GameObject.Find("GameHUD").GetComponent<GameHUDController>().OnSurrendButtonClick();
+            // The result window (in the arena, this side alone and no bonuses), then the quests; then the menu.
+            Assert.True(lobby.Client.RunUntil(() => EndBattleWindowController.Instance != null && EndBattleWindowController.Instance.gameObject.activeSelf, 30), lobby.Server.Log);
+            EndBattleWindowController.Instance.OkButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => DailyQuestWindowController.Instance != null && DailyQuestWindowController.Instance.gameObject.activeSelf), lobby.Server.Log);
+            DailyQuestWindowController.Instance.CloseButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && !LoaderController.I.IsShow, 30), lobby.Server.Log);
+            // The other, the winner, closes its own windows and leaves the room too.
+            PvpTests.Logged(lobby.Client, lobby.Server, $"{winner} left the room");
+
+            // The arena screen shows the loss the server counted: no win, the first of the three skulls crossed.
+            Assert.Equal((1, 0, 1), ((int)lobby.Profile["Arena"]["BattleCount"], (int)lobby.Profile["Arena"]["WinCount"], (int)lobby.Profile["Arena"]["LoseCount"]));
+            Assert.Equal((1, 0, 1), (lobby.Me.Arena.BattleCount, lobby.Me.Arena.WinCount, lobby.Me.Arena.LoseCount));
+            LobbyArenaController.Instance.Show();
+            var skulls = LobbyArenaController.Instance.SkullGrid.transform;
+            Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => skulls.GetChild(i).gameObject.GetChildByName("Cross").activeSelf));
+            Assert.Equal("0", LobbyArenaController.Instance.BattleCount.text);
+            Assert.Equal(1, (int)lobby.Server.Accounts()[winner]["profile"]["Arena"]["WinCount"]);
+            Assert.Empty(lobby.Client.Log.Exceptions);
+            Assert.DoesNotContain("Exception", other.Output);
         }
 
         /// <summary>

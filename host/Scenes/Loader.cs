@@ -143,7 +143,8 @@ namespace Host.Scenes
 
         /// <summary>
         /// The end of battle's window: the result's flag (with its animator and kamon), a side per
-        /// army (its flag, unit tile and the placer's 13 positions), and the bonus row template (Name
+        /// army (its flag, unit tile and the placer's 13 positions), the bonus and penalty panels in a
+        /// panel of their own (which an arena battle's end hides), and the bonus row template (Name
         /// and Count texts).
         /// </summary>
         private static void EndBattle(EndBattleWindowController w, GameObject kamon)
@@ -157,6 +158,9 @@ namespace Host.Scenes
                 s.UnitPlacer = Add<UnitPlaserEndBattle>(placer, p => p.Positions = Enumerable.Range(1, 13).Select(i => Child(placer, "Position" + i)).ToList());
             }).gameObject;
             w.OkButton = With<Image>(Child(w.gameObject, "OkButton")).AddComponent<Button>();
+            var rows = Child(w.gameObject, "BonusesAndPenalties");
+            w.BonusPanel = Child(rows, "BonusPanel");
+            w.PenaltyPanel = Child(rows, "PenaltyPanel");
             w.TextDescriptionPrefab = Prefab("EndBattleRow");
             foreach (var text in new[] { "Name", "Count" }) Child(w.TextDescriptionPrefab, text).AddComponent<Text>();
         }
