@@ -436,12 +436,19 @@ namespace Tests
         }
 
         [Fact]
-        public void Quest_ADailyQuestIsReplacedOnceEveryTwelveHours()
+        public void Quest_ADailyQuestIsReplacedByItsCardOnceEveryTwelveHours()
         {
             using var lobby = new Lobby();
             var me = lobby.Me;
-            var replaced = me.Quests.First(q => Game.I.QuestData.QuestsTypes.First(t => t.Type == Game.I.QuestData.QuestsList.First(s => s.QuestId == q.Current.QuestId).Type).CanReplace).Current.QuestId;
-            Assert.Empty(lobby.Reply("OnReplaceQuest", () => lobby.Emiter.ReplaceQuest(replaced)));
+            // The quests' button opens the window: a card per quest, the newest first; a replaceable quest's card shows its replace button.
+            UnityEngine.Object.FindObjectOfType<WindowOpenerHelper>().Open();
+            var window = DailyQuestWindowController.Instance;
+            List<QuestCardController> Cards() => window.Grid.Cast<Transform>().Select(t => t.GetComponent<QuestCardController>()).ToList();
+            var shown = me.Quests.Where(q => q.Current != null).OrderByDescending(q => q.Current.Date).Select(q => q.Current.QuestId).ToList();
+            var card = Cards().First(c => c.ReplaceButton.gameObject.activeSelf);
+            var replaced = shown[Cards().IndexOf(card)];
+            Assert.True(Game.I.QuestData.QuestsTypes.First(t => t.Type == Game.I.QuestData.QuestsList.First(q => q.QuestId == replaced).Type).CanReplace);
+            Assert.Empty(lobby.Reply("OnReplaceQuest", card.ReplaceButton.onClick.Invoke));
             var ids = me.Quests.Select(q => q.Current.QuestId).ToList();
             Assert.DoesNotContain(replaced, ids);
             Assert.Equal(ids.Count, ids.Distinct().Count());
@@ -449,6 +456,11 @@ namespace Tests
             Assert.Equal(Game.I.QuestData.QuestsList.First(q => q.QuestId == replaced).Type, Game.I.QuestData.QuestsList.First(q => q.QuestId == slot.Current.QuestId).Type);
             Assert.True((DateTime.UtcNow - me.LastDailyQuestReplaceDate.ToUniversalTime()).Duration() < TimeSpan.FromMinutes(1));
             Assert.Equal(ids, lobby.Profile["Quests"].Select(q => (string)q["Current"]["QuestId"]));
+            // The open window lists the new quest, and no card offers a replacement any more.
+            var name = Helper.GetLocalizationString(Game.I.QuestData.QuestsList.First(q => q.QuestId == slot.Current.QuestId).QuestName);
+            Assert.Contains(Cards(), c => c.QuestName.text == name);
+            Assert.DoesNotContain(Cards(), c => c.ReplaceButton.gameObject.activeSelf);
+            Assert.Empty(lobby.Client.Log.Exceptions);
 
             lobby.ServerLogs("ReplaceQuest refused", () => lobby.Emiter.ReplaceQuest(ids[0]));
             Assert.Equal(ids, lobby.Profile["Quests"].Select(q => (string)q["Current"]["QuestId"]));
@@ -521,13 +533,14 @@ namespace Tests
 
         /// <summary>
         /// The arena: an account with legend units enough for it (their tiers above 9), two of them in
-        /// its arena warband, opens the arena screen, which offers the entry in its buy window; short of
+        /// its arena warband with the skirmish warband's cards, opens the arena screen, which offers the entry in its buy window; short of
         /// the fee the window sends nothing, with it the entry is bought and fills the screen; the arena
         /// button then searches an arena battle, and the rating window lists the players the profile
-        /// came with.
+        /// came with. Another client with an entry is paired with it; this one surrenders, both get back
+        /// to the menu, and the arena screen shows the loss.
         /// </summary>
         [Fact]
-        public void Arena_AnEntryIsBoughtOnTheArenaScreenAndTheArenaButtonSearchesABattle()
+        public void Arena_AnEntryIsBoughtOnTheArenaScreenAndTheArenaButtonSearchesABattleWhoseLossTheScreenShows()
         {
             using var lobby = new Lobby(player =>
             {
@@ -535,6 +548,7 @@ namespace Tests
                 for (int i = 4; i <= 6; i++) units["unit" + i] = units["unit1"].DeepClone();
                 foreach (var unit in units.Properties()) unit.Value["Quality"] = (int)Quality.Legend;
                 player["Data"]["ArenaWarband"]["UniqId"] = JArray.Parse("[{'Position':1,'UniqId':'unit1'},{'Position':4,'UniqId':'unit3'}]");
+                player["Data"]["ArenaWarband"]["Cards"] = player["Data"]["Warbands"]["Items"][0]["Cards"].DeepClone();
                 player["ArenaRating"] = JArray.Parse("[{'UserName':'Kenshin','WinCount':7},{'UserName':'Musashi','WinCount':5}]");
             });
             int fee = Game.I.Arena.EntranceFee.Coins, coins = lobby.Me.Coins;
@@ -565,17 +579,44 @@ namespace Tests
             Assert.Equal(new[] { "Kenshin", "Musashi" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i).GetComponent<PlayerArenaRatingController>().UserName.text));
             lobby.Client.RunUntil(() => false, 0.5);
             Assert.Empty(lobby.Client.Log.Exceptions);
+
+            // Another client with an entry (a host process, which buys its own) searches too and is
+            // paired with this one; this one surrenders on its first turn.
+            using var other = FollowedTests.FirstTurnAgainstAnotherClient(lobby.Client, lobby.Server, BattleType.Arena);
+            Assert.Equal(BattleType.Arena, GameState.Instance.CurrentRoom.GameMode);
+            string winner = GameState.Instance.CurrentRoom.GetAnotherUserId(lobby.Me.UserId);
+            GameObject.Find("GameHUD").GetComponent<GameHUDController>().OnSurrendButtonClick();
+            // The result window (in the arena, this side alone and no bonuses), then the quests; then the menu.
+            Assert.True(lobby.Client.RunUntil(() => EndBattleWindowController.Instance != null && EndBattleWindowController.Instance.gameObject.activeSelf, 30), lobby.Server.Log);
+            EndBattleWindowController.Instance.OkButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => DailyQuestWindowController.Instance != null && DailyQuestWindowController.Instance.gameObject.activeSelf), lobby.Server.Log);
+            DailyQuestWindowController.Instance.CloseButton.onClick.Invoke();
+            Assert.True(lobby.Client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && !LoaderController.I.IsShow, 30), lobby.Server.Log);
+            // The other, the winner, closes its own windows and leaves the room too.
+            PvpTests.Logged(lobby.Client, lobby.Server, $"{winner} left the room");
+
+            // The arena screen shows the loss the server counted: no win, the first of the three skulls crossed.
+            Assert.Equal((1, 0, 1), ((int)lobby.Profile["Arena"]["BattleCount"], (int)lobby.Profile["Arena"]["WinCount"], (int)lobby.Profile["Arena"]["LoseCount"]));
+            Assert.Equal((1, 0, 1), (lobby.Me.Arena.BattleCount, lobby.Me.Arena.WinCount, lobby.Me.Arena.LoseCount));
+            LobbyArenaController.Instance.Show();
+            var skulls = LobbyArenaController.Instance.SkullGrid.transform;
+            Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => skulls.GetChild(i).gameObject.GetChildByName("Cross").activeSelf));
+            Assert.Equal("0", LobbyArenaController.Instance.BattleCount.text);
+            Assert.Equal(1, (int)lobby.Server.Accounts()[winner]["profile"]["Arena"]["WinCount"]);
+            Assert.Empty(lobby.Client.Log.Exceptions);
+            Assert.DoesNotContain("Exception", other.Output);
         }
 
         /// <summary>
         /// The replays: a battle against another client (a host process), where this client's first
         /// unit moves and it then surrenders, is saved on the client by the result window's button; the
         /// replay list's own replays send it through the edit window; the newest list shows it (its
-        /// page count from ReplayCount); a vote goes through the rating window; and the fetched replay
+        /// page count from ReplayCount); a vote goes through the rating window; the sort tabs switch the
+        /// list to the popular replays and back to the newest; and the fetched replay
         /// plays in the GameReplay scene to its end, where the rating window opens.
         /// </summary>
         [Fact]
-        public void Replays_ABattleSavedOnTheClientIsSentListedVotedOnAndPlayed()
+        public void Replays_ABattleSavedOnTheClientIsSentListedByItsSortTabsVotedOnAndPlayed()
         {
             using var lobby = new Lobby();
             using var other = FollowedTests.FirstTurnAgainstAnotherClient(lobby.Client, lobby.Server);
@@ -600,7 +641,9 @@ namespace Tests
             // The own replays: the one saved, sent through the edit window.
             MenuController.I.ShowReplayListWindow();
             var list = ReplayWindowController.Instance;
-            list.WindowTypeButtons[(int)ReplayMetaData.SortType.Self].isOn = true;
+            // A click on a sort tab flips its toggle (as Toggle.OnPointerClick does); the tabs are one group.
+            void Press(ReplayMetaData.SortType tab) => list.WindowTypeButtons[(int)tab].isOn = !list.WindowTypeButtons[(int)tab].isOn;
+            Press(ReplayMetaData.SortType.Self);
             var row = list.Grid.transform.GetChild(0).GetComponent<ReplayElementController>();
             Assert.True(row.gameObject.activeSelf);
             Assert.False(list.Grid.transform.GetChild(1).gameObject.activeSelf);
@@ -611,13 +654,23 @@ namespace Tests
             Assert.Empty(lobby.Client.Log.Exceptions);
 
             // The newest: it is listed on one page; a vote of 4 stars.
-            Assert.Empty(lobby.Reply("ReplayCount", () => list.WindowTypeButtons[(int)ReplayMetaData.SortType.New].isOn = true));
+            Assert.Empty(lobby.Reply("ReplayCount", () => Press(ReplayMetaData.SortType.New)));
             Assert.Equal(1, list.PageParent.childCount);
             Assert.Contains(lobby.Me.UserName, row.RightName.text);
             row.ShowRatingWindow();
             ReplayRaitingWindowController.Instance.SetRaiting((int)VoteData.Values.Artful);
             lobby.Stored(s => (int?)s["replays"][0]["votes"][lobby.Me.UserId] == (int)VoteData.Values.Artful, () => ReplayRaitingWindowController.Instance.ConfirmButton.onClick.Invoke());
             Assert.Empty(lobby.Client.Log.Exceptions);
+
+            // The popular tab lists the popular replays, the new tab the newest again; the tab pressed is the one on.
+            foreach (var tab in new[] { ReplayMetaData.SortType.Popular, ReplayMetaData.SortType.New })
+            {
+                int asked = Regex.Matches(lobby.Server.Log, $"<- GetReplay {{\"SortType\":{(int)tab},").Count;
+                Assert.Empty(lobby.Reply("GetReplays", () => Press(tab)));
+                Assert.Equal(asked + 1, Regex.Matches(lobby.Server.Log, $"<- GetReplay {{\"SortType\":{(int)tab},").Count);
+                Assert.Equal(new[] { tab }, Enum.GetValues<ReplayMetaData.SortType>().Where(t => list.WindowTypeButtons[(int)t].isOn));
+                Assert.True(row.gameObject.activeSelf);
+            }
 
             // Fetched, it plays in the GameReplay scene to its end, where the rating window opens again.
             Assert.Empty(lobby.Reply("GetReplay", () => list.LoadDisplay.onClick.Invoke()));
@@ -693,7 +746,7 @@ namespace Tests
         }
 
         [Fact]
-        public void GuideBook_OpensOnTheScreensPageAndTurnsToAContentsEntry()
+        public void GuideBook_OpensOnTheScreensPageTurnsToAContentsEntryAndTurnsPages()
         {
             using var lobby = new Lobby();
             // The guide's button (GuideOpener, or its H key) opens the book at the main screen's page.
@@ -707,6 +760,12 @@ namespace Tests
             entry.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             Assert.Equal(entry.GetChildByName("PageNumber").GetComponent<UnityEngine.UI.Text>().text, book.Flipper.GetCurrentPage().ToString());
             Assert.Equal(4, book.Flipper.GetCurrentPage());
+            // The next and previous buttons turn a page (a spread of two) right and left.
+            book.FlipNext.onClick.Invoke();
+            Assert.Equal(6, book.Flipper.GetCurrentPage());
+            book.FlipPrev.onClick.Invoke();
+            book.FlipPrev.onClick.Invoke();
+            Assert.Equal(2, book.Flipper.GetCurrentPage());
             book.CloseButton.onClick.Invoke();
             Assert.False(WindowManager.Instance.WindowIsActive(WindowManager.WindowName.GuideBook));
             Assert.Empty(lobby.Client.Log.Exceptions);

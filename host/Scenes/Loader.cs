@@ -147,7 +147,8 @@ namespace Host.Scenes
 
         /// <summary>
         /// The end of battle's window: the result's flag (with its animator and kamon), a side per
-        /// army (its flag, unit tile and the placer's 13 positions), and the bonus row template (Name
+        /// army (its flag, unit tile and the placer's 13 positions), the bonus and penalty panels in a
+        /// panel of their own (which an arena battle's end hides), and the bonus row template (Name
         /// and Count texts).
         /// </summary>
         private static void EndBattle(EndBattleWindowController w, GameObject kamon)
@@ -161,6 +162,9 @@ namespace Host.Scenes
                 s.UnitPlacer = Add<UnitPlaserEndBattle>(placer, p => p.Positions = Enumerable.Range(1, 13).Select(i => Child(placer, "Position" + i)).ToList());
             }).gameObject;
             w.OkButton = With<Image>(Child(w.gameObject, "OkButton")).AddComponent<Button>();
+            var rows = Child(w.gameObject, "BonusesAndPenalties");
+            w.BonusPanel = Child(rows, "BonusPanel");
+            w.PenaltyPanel = Child(rows, "PenaltyPanel");
             w.TextDescriptionPrefab = Prefab("EndBattleRow");
             foreach (var text in new[] { "Name", "Count" }) Child(w.TextDescriptionPrefab, text).AddComponent<Text>();
         }
@@ -221,9 +225,17 @@ namespace Host.Scenes
             w.KamonToggle.isOn = true;
         }
 
-        /// <summary>The guide book: its two contents lists, with the entry template (a Button with Description and PageNumber texts).</summary>
+        /// <summary>
+        /// The guide book: its two contents lists, with the entry template (a Button with Description and
+        /// PageNumber texts), and its next and previous buttons, which turn the book's page (AutoFlip) right and left.
+        /// </summary>
         private static void GuideBook(GuideBookController w)
         {
+            w.Flipper = Child(w.gameObject, "Flipper").AddComponent<AutoFlip>();
+            w.FlipNext = Child(w.gameObject, "FlipNext").AddComponent<Button>();
+            w.FlipPrev = Child(w.gameObject, "FlipPrev").AddComponent<Button>();
+            UnityEventTools.AddPersistentListener(w.FlipNext.onClick, w.Flipper.FlipRightPage);
+            UnityEventTools.AddPersistentListener(w.FlipPrev.onClick, w.Flipper.FlipLeftPage);
             var entry = Prefab("GuideEntry");
             entry.AddComponent<Button>();
             foreach (var text in new[] { "Description", "PageNumber" }) Child(entry, text).AddComponent<Text>();
@@ -240,13 +252,15 @@ namespace Host.Scenes
 
         /// <summary>
         /// The replay list: its row template (ReplayElementController with its star templates), ten of
-        /// which it lays in its grid, a sort toggle per ReplayMetaData.SortType in the type's order, and
-        /// its page tab template (a Button with a PageText label).
+        /// which it lays in its grid, a sort toggle per ReplayMetaData.SortType in the type's order (the
+        /// sort tabs, one ToggleGroup), and its page tab template (a Button with a PageText label).
         /// </summary>
         private static void ReplayList(ReplayWindowController w)
         {
             w.ReplayElementPrefab = Add<ReplayElementController>(Prefab("ReplayElement")).gameObject;
-            w.WindowTypeButtons = Enum.GetNames(typeof(ReplayMetaData.SortType)).Select(n => Child(w.gameObject, n).AddComponent<Toggle>()).ToList();
+            var tabs = Child(w.gameObject, "SortTabs").AddComponent<ToggleGroup>();
+            w.WindowTypeButtons = Enum.GetNames(typeof(ReplayMetaData.SortType)).Select(n => Child(tabs.gameObject, n).AddComponent<Toggle>()).ToList();
+            w.WindowTypeButtons.ForEach(t => t.group = tabs);
             w.PageTabPrefab = With<Button>(Prefab("ReplayPageTab"));
             Child(w.PageTabPrefab, "PageText").AddComponent<Text>();
         }
