@@ -5,6 +5,7 @@ using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Lobby;
 using Assets.Scripts.Common;
 using Assets.Scripts.Tools;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -184,7 +185,7 @@ namespace Host
             return Add<DiceDropperController>(go, c => c.MyDicePrefab = c.EnemyDicePrefab = dice);
         }
 
-        /// <summary>The turn queue (TimeLineController), for the Game and ReplayDebug scenes: its separator and its queue entry template.</summary>
+        /// <summary>The turn queue (TimeLineController), for the Game and ReplayDebug scenes: its separator and its queue entry template, whose click (TimeLineUnitInfo.OnClick) reads the mouse button.</summary>
         protected static Assets.Scripts.Controllers.TimeLineController TimeLine(GameObject go, GameObject prefabs)
         {
             return Add<Assets.Scripts.Controllers.TimeLineController>(go, c =>
@@ -193,7 +194,7 @@ namespace Host
                 c.UnitPrefab = Child(prefabs, "TimeLineUnit");
                 c.UnitPrefab.AddComponent<RectTransform>();
                 c.UnitPrefab.AddComponent<CanvasGroup>();
-                Add<TimeLineUnitInfo>(c.UnitPrefab);
+                UnityEventTools.AddPersistentListener(c.UnitPrefab.AddComponent<Button>().onClick, Add<TimeLineUnitInfo>(c.UnitPrefab).OnClick);
             });
         }
 

@@ -202,6 +202,16 @@ namespace Tests
                 PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitShoot} \S+ confirmed by {other}: .*\(same\)");
                 // The shot's animations, here and (a little later) on the other client.
                 Assert.True(a.RunUntil(Played), server.Log);
+                // A right click on the turn queue's first unit opens its info panel; its close button closes it.
+                var queued = Assets.Scripts.Controllers.TimeLineController.Instance.TimeLineRoot.GetChild(0).GetComponent<TimeLineUnitInfo>();
+                Input.Press(KeyCode.Mouse1);
+                Assert.True(a.RunUntil(() => Input.GetMouseButtonUp(1), 1));
+                queued.GetComponent<Button>().onClick.Invoke();
+                Assert.True(CharInfoController.I.CharInfoBackground.activeSelf);
+                Assert.Equal(queued.Health.text, CharInfoController.I._currentUnit.GetGameStat("Toughness").ToString());
+                a.RunUntil(() => false, 0.2);
+                CharInfoController.I.gameObject.GetChildByName("CloseButton").GetComponent<Button>().onClick.Invoke();
+                Assert.False(CharInfoController.I.CharInfoBackground.activeSelf);
                 a.RunUntil(() => false, 1);
                 Assert.Empty(a.Log.Exceptions);
                 Assert.DoesNotContain("Exception", b.Output);
