@@ -144,7 +144,7 @@ namespace Tests
             Assert.Equal(1, lobby.Me.SelectedWarbandId);
             Assert.Equal(1, (int)lobby.Profile["SelectedWarbandId"]);
 
-            // Two tiles of the units list are dragged onto the table's first and third slots, then saved.
+            // Three tiles of the units list are dragged onto the table's first, third and second slots, then saved.
             lobby.Slide(table.ShowUnitsList);
             var tiles = Tiles<LobbyUnitInfoController>(UnitListPageController.I.Grids[0]);
             var units = new[] { (tiles[0].UniqId, 1), (tiles[1].UniqId, 3) };
@@ -168,6 +168,16 @@ namespace Tests
             placed.OnEndDrag(pointer);
             Assert.DoesNotContain(table.SelectedUnits, u => u.UniqId == tiles[2].UniqId);
             lobby.Client.RunUntil(() => false, 0.5);
+            // The next drag (the third unit back onto its slot) takes a copy of its own tile again.
+            var again = tiles[2].Unit.GetComponent<UnitDragController>();
+            again.OnBeginDrag(pointer);
+            table.UnitSlots.First(s => s.Position == 2).OnDrop(pointer);
+            again.OnEndDrag(pointer);
+            FrameRunner.Step();
+            var dropped = table.UnitSlots.First(s => s.Position == 2).Unit.GetComponent<UnitDragController>();
+            Assert.Equal(tiles[2].UniqId, dropped.UnitId);
+            Assert.Equal(1f, dropped.GetComponent<CanvasGroup>().alpha);
+            units = units.Append((tiles[2].UniqId, 2)).ToArray();
             Assert.Empty(lobby.Client.Log.Exceptions);
             lobby.Handled("OnSaveWarbandUnits", table.SaveWarbandUnits);
             Assert.Equal(units, lobby.Me.Warbands.Items[1].UniqId.Select(u => (u.UniqId, u.Position)));

@@ -202,11 +202,11 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 					var group = DragElement.GetComponent<CanvasGroup>();
 					if (group != null)
 					{
-						// These completion callbacks call OnEndDrag again; DragUnitId is already
-						// null by then, so the second pass only restores raycasts and returns.
+						// The fade's callback calls OnEndDrag again; DragUnitId is already null by
+						// then, so that pass only restores raycasts and returns. The move's ends the drag.
 						group.DOFade(0, 0.3f).OnComplete(() => this.OnEndDrag(eventData));
 					}
-					DragElement.transform.DOLocalMove(UnitDragController.DropFreeUnitPosition.transform.localPosition, 0.3f, false).OnComplete(() => this.OnEndDrag(eventData));
+					DragElement.transform.DOLocalMove(UnitDragController.DropFreeUnitPosition.transform.localPosition, 0.3f, false).OnComplete(() => base.OnEndDrag(eventData));
 			}
 			else
 			{
