@@ -52,7 +52,7 @@ namespace UnityEngine
 
         private static bool Runs(MonoBehaviour mb)
         {
-            return mb.IsAlive && mb.m_Awoken && mb.m_Enabled && !mb.m_GameObject.m_Transform.root.m_GameObject.m_IsAsset && mb.m_GameObject.activeInHierarchy;
+            return mb.IsAlive && mb.m_Awoken && mb.m_Enabled && InScene(mb.m_GameObject) && mb.m_GameObject.activeInHierarchy;
         }
 
         /// <summary>Start for every running behaviour that has not had it yet.</summary>
