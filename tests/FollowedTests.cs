@@ -138,88 +138,80 @@ namespace Tests
         [Fact]
         public void C5_TheBattleMapTakesAMoveAStrikeAnEmotionACardAndAShotAndTheOtherClientFollows()
         {
-            var data = BattleLogs.DataFolder();
-            var profile = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(data, "PlayerData.json")));
-            var warband = profile["Data"]["Warbands"]["Items"][0];
-            warband["UniqId"] = Newtonsoft.Json.Linq.JArray.Parse("[{'Position':4,'UniqId':'unit3'},{'Position':1,'UniqId':'unit1'}]");
-            warband["Cards"] = new Newtonsoft.Json.Linq.JArray("card1", "card5", "card6", "card7", "card8");
-            profile["Data"]["Army"]["PlayerUnits"]["unit2"]["UnitExtraStats"]["Agility"] = 3;
-            File.WriteAllText(Path.Combine(data, "PlayerData.json"), profile.ToString());
-            try
+            using var server = ServerStandIn.Start(profile =>
             {
-                using var server = ServerStandIn.Start(data);
-                using var a = HostClient.Start("Loader");
-                Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);
-                a.RunUntil(() => false, 0.2);
-                string me = Game.I.Me.UserId;
-                var army = Game.I.Me.Army.PlayerUnits.Values;
-                GameState.Instance.Emiter.SaveWarbandUnits(WarbandType.Skirmish, new List<WarbandUnit>
-                {
-                    new WarbandUnit { Position = 3, UniqId = army.Single(u => u.UnitCode == "spearman2").UniqId },
-                    new WarbandUnit { Position = 4, UniqId = army.Single(u => u.UnitCode == "archer5").UniqId },
-                });
-                Assert.True(a.RunUntil(() => server.Log.Contains("-> OnSaveWarbandUnits")), server.Log);
-                using var b = FirstTurnAgainstAnotherClient(a, server);
-                string other = Room.GetAnotherUserId(me);
-                var spearman = Room.GetSelectedUnit;
-                Assert.Equal("spearman2", spearman.UnitCode);
-                var swordsman = Map.GetEnemyLiveUnits().Single(u => u.UnitCode == "swordsman1");
-                var enemy = Map.GetEnemyLiveUnits().Single(u => u.UnitCode == "archer5");
-
-                var to = Room.GetAvailableMoveHexes().Where(h => !Map.IsUnitOnHex(h) && MapData.GetDistanceBetweenHex(h, Map.GetUnitHex(swordsman.UniqId)) == 1)
-                    .OrderBy(h => MapData.GetDistanceBetweenHex(h, Map.GetUnitHex(spearman.UniqId))).First();
-                Click(Map.GetUnitHex(spearman.UniqId));
-                Click(to);
-                Click(to);
-                PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitMove} \S+ confirmed by {other}: .*\(same\)");
-                Assert.Equal(to, Map.GetUnitHex(spearman.UniqId));
-                Assert.True(a.RunUntil(Played), server.Log);
-                Click(Map.GetUnitHex(swordsman.UniqId));
-                Click(Map.GetUnitHex(swordsman.UniqId));
-                PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitKick} \S+ confirmed by {other}: .*\(same\)");
-
-                Assert.True(a.RunUntil(() => Room.IsMyTurn() && Room.GetSelectedUnit.UnitCode == "archer5" && Played()), server.Log + b.Output);
-                var archer = Room.GetSelectedUnit;
-                var emotion = EmotionsController.Instance.VerticalLayoutRoot.GetChild(0).GetComponent<OneEmotionController>();
-                emotion.OnEmotionClick();
-                Assert.True(EmotionsController.Instance.CanTarget);
-                EmotionsController.Instance.SendEmote(archer.UniqId);
-                Assert.Equal(emotion.Emotion.Dialogs[0].GetLocalizationString(), AnimationViewController.I.GetUnitAnimator(archer.UniqId).EmotionRoot.GetChildByName("EmotionText").GetComponent<Text>().text);
-                Assert.True(a.RunUntil(() => server.Log.Contains("-> Emote")), server.Log);
-
-                int confusions = Room.GetMyHand().Count(c => c.StaticId == "confusion");
-                var card = Enumerable.Range(0, CardController.I.transform.childCount).Select(i => CardController.I.transform.GetChild(i).GetComponent<OneCardController>())
-                    .First(c => c != null && c.enabled && c.CardView.GetCardCode() == "confusion");
-                card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { delta = new Vector2(0, 10) });
-                Click(Map.GetUnitHex(enemy.UniqId));
-                Click(Map.GetUnitHex(enemy.UniqId));
-                PvpTests.Logged(a, server, $@"action {(int)ActionType.UseCard} \S+ confirmed by {other}: .*\(same\)");
-                Assert.Equal(confusions - 1, Room.GetMyHand().Count(c => c.StaticId == "confusion"));
-
-                Assert.True(a.RunUntil(Played), server.Log);
-                Click(Map.GetUnitHex(enemy.UniqId));
-                Click(Map.GetUnitHex(enemy.UniqId));
-                PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitShoot} \S+ confirmed by {other}: .*\(same\)");
-                // The shot's animations, here and (a little later) on the other client.
-                Assert.True(a.RunUntil(Played), server.Log);
-                // A right click on the turn queue's first unit opens its info panel; its close button closes it.
-                var queued = Assets.Scripts.Controllers.TimeLineController.Instance.TimeLineRoot.GetChild(0).GetComponent<TimeLineUnitInfo>();
-                Input.Press(KeyCode.Mouse1);
-                Assert.True(a.RunUntil(() => Input.GetMouseButtonUp(1), 1));
-                queued.GetComponent<Button>().onClick.Invoke();
-                Assert.True(CharInfoController.I.CharInfoBackground.activeSelf);
-                Assert.Equal(queued.Health.text, CharInfoController.I._currentUnit.GetGameStat("Toughness").ToString());
-                a.RunUntil(() => false, 0.2);
-                CharInfoController.I.gameObject.GetChildByName("CloseButton").GetComponent<Button>().onClick.Invoke();
-                Assert.False(CharInfoController.I.CharInfoBackground.activeSelf);
-                a.RunUntil(() => false, 1);
-                Assert.Empty(a.Log.Exceptions);
-                Assert.DoesNotContain("Exception", b.Output);
-            }
-            finally
+                var warband = profile["Data"]["Warbands"]["Items"][0];
+                warband["UniqId"] = JArray.Parse("[{'Position':4,'UniqId':'unit3'},{'Position':1,'UniqId':'unit1'}]");
+                warband["Cards"] = new JArray("card1", "card5", "card6", "card7", "card8");
+                profile["Data"]["Army"]["PlayerUnits"]["unit2"]["UnitExtraStats"]["Agility"] = 3;
+            });
+            using var a = HostClient.Start("Loader");
+            Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);
+            a.RunUntil(() => false, 0.2);
+            string me = Game.I.Me.UserId;
+            var army = Game.I.Me.Army.PlayerUnits.Values;
+            GameState.Instance.Emiter.SaveWarbandUnits(WarbandType.Skirmish, new List<WarbandUnit>
             {
-                Directory.Delete(data, true);
-            }
+                new WarbandUnit { Position = 3, UniqId = army.Single(u => u.UnitCode == "spearman2").UniqId },
+                new WarbandUnit { Position = 4, UniqId = army.Single(u => u.UnitCode == "archer5").UniqId },
+            });
+            Assert.True(a.RunUntil(() => server.Log.Contains("-> OnSaveWarbandUnits")), server.Log);
+            using var b = FirstTurnAgainstAnotherClient(a, server);
+            string other = Room.GetAnotherUserId(me);
+            var spearman = Room.GetSelectedUnit;
+            Assert.Equal("spearman2", spearman.UnitCode);
+            var swordsman = Map.GetEnemyLiveUnits().Single(u => u.UnitCode == "swordsman1");
+            var enemy = Map.GetEnemyLiveUnits().Single(u => u.UnitCode == "archer5");
+
+            var to = Room.GetAvailableMoveHexes().Where(h => !Map.IsUnitOnHex(h) && MapData.GetDistanceBetweenHex(h, Map.GetUnitHex(swordsman.UniqId)) == 1)
+                .OrderBy(h => MapData.GetDistanceBetweenHex(h, Map.GetUnitHex(spearman.UniqId))).First();
+            Click(Map.GetUnitHex(spearman.UniqId));
+            Click(to);
+            Click(to);
+            PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitMove} \S+ confirmed by {other}: .*\(same\)");
+            Assert.Equal(to, Map.GetUnitHex(spearman.UniqId));
+            Assert.True(a.RunUntil(Played), server.Log);
+            Click(Map.GetUnitHex(swordsman.UniqId));
+            Click(Map.GetUnitHex(swordsman.UniqId));
+            PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitKick} \S+ confirmed by {other}: .*\(same\)");
+
+            Assert.True(a.RunUntil(() => Room.IsMyTurn() && Room.GetSelectedUnit.UnitCode == "archer5" && Played()), server.Log + b.Output);
+            var archer = Room.GetSelectedUnit;
+            var emotion = EmotionsController.Instance.VerticalLayoutRoot.GetChild(0).GetComponent<OneEmotionController>();
+            emotion.OnEmotionClick();
+            Assert.True(EmotionsController.Instance.CanTarget);
+            EmotionsController.Instance.SendEmote(archer.UniqId);
+            Assert.Equal(emotion.Emotion.Dialogs[0].GetLocalizationString(), AnimationViewController.I.GetUnitAnimator(archer.UniqId).EmotionRoot.GetChildByName("EmotionText").GetComponent<Text>().text);
+            Assert.True(a.RunUntil(() => server.Log.Contains("-> Emote")), server.Log);
+
+            int confusions = Room.GetMyHand().Count(c => c.StaticId == "confusion");
+            var card = Enumerable.Range(0, CardController.I.transform.childCount).Select(i => CardController.I.transform.GetChild(i).GetComponent<OneCardController>())
+                .First(c => c != null && c.enabled && c.CardView.GetCardCode() == "confusion");
+            card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { delta = new Vector2(0, 10) });
+            Click(Map.GetUnitHex(enemy.UniqId));
+            Click(Map.GetUnitHex(enemy.UniqId));
+            PvpTests.Logged(a, server, $@"action {(int)ActionType.UseCard} \S+ confirmed by {other}: .*\(same\)");
+            Assert.Equal(confusions - 1, Room.GetMyHand().Count(c => c.StaticId == "confusion"));
+
+            Assert.True(a.RunUntil(Played), server.Log);
+            Click(Map.GetUnitHex(enemy.UniqId));
+            Click(Map.GetUnitHex(enemy.UniqId));
+            PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitShoot} \S+ confirmed by {other}: .*\(same\)");
+            // The shot's animations, here and (a little later) on the other client.
+            Assert.True(a.RunUntil(Played), server.Log);
+            // A right click on the turn queue's first unit opens its info panel; its close button closes it.
+            var queued = Assets.Scripts.Controllers.TimeLineController.Instance.TimeLineRoot.GetChild(0).GetComponent<TimeLineUnitInfo>();
+            Input.Press(KeyCode.Mouse1);
+            Assert.True(a.RunUntil(() => Input.GetMouseButtonUp(1), 1));
+            queued.GetComponent<Button>().onClick.Invoke();
+            Assert.True(CharInfoController.I.CharInfoBackground.activeSelf);
+            Assert.Equal(queued.Health.text, CharInfoController.I._currentUnit.GetGameStat("Toughness").ToString());
+            a.RunUntil(() => false, 0.2);
+            CharInfoController.I.gameObject.GetChildByName("CloseButton").GetComponent<Button>().onClick.Invoke();
+            Assert.False(CharInfoController.I.CharInfoBackground.activeSelf);
+            a.RunUntil(() => false, 1);
+            Assert.Empty(a.Log.Exceptions);
+            Assert.DoesNotContain("Exception", b.Output);
         }
 
         /// <summary>

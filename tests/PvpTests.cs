@@ -141,7 +141,7 @@ namespace Tests
         [Fact]
         public void LevelUp_AWonBattleLiftsTheAccountToLevel2AndItsEndShowsTheLevelUpWindow()
         {
-            using var server = ServerStandIn.Start(player => player["Data"]["Experience"] = 90, config => config["RoundTimeout"] = 3);
+            using var server = ServerStandIn.Start(player => player["Data"]["Experience"] = 90, data => data["ConfigData"]["RoundTimeout"] = 3);
             using var b = HostProcess.Start("Loader", "--play", "0");
             using var a = HostClient.Start("Loader");
             Assert.True(a.RunUntil(() => GameState.Instance.AllDataReady && MainMenuController.I != null), server.Log);

@@ -26,7 +26,7 @@ namespace Tests
         /// <summary>The JSON file where the stand-in keeps its accounts (see stubs/server/lib/store.js).</summary>
         public string StoreFile { get; }
 
-        private ServerStandIn(string dataDir, Action<JToken> playerData = null, Action<JToken> config = null, Action<JToken> staticData = null)
+        private ServerStandIn(string dataDir, Action<JToken> playerData = null, Action<JToken> staticData = null)
         {
             _dir = Path.Combine(Path.GetTempPath(), "server-standin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_dir);
@@ -37,7 +37,6 @@ namespace Tests
                 foreach (var name in new[] { "StaticData.json", "PlayerData.json", "BattleLogs.json", "CampaignRewards.json" })
                     File.Copy(Path.Combine(Headless.Root, "data", name), Path.Combine(dataDir, name));
                 Edit(Path.Combine(dataDir, "PlayerData.json"), playerData);
-                if (config != null) Edit(Path.Combine(dataDir, "StaticData.json"), json => config(json["ConfigData"]));
                 if (staticData != null) Edit(Path.Combine(dataDir, "StaticData.json"), staticData);
             }
             StoreFile = Path.Combine(_dir, "store.json");
@@ -78,9 +77,9 @@ namespace Tests
 
         /// <summary>
         /// Starts the stand-in on a copy of data/ in its folder, where PlayerData.json (its Data the profile
-        /// each new account gets) and, if given, the static data's ConfigData or the whole static data are edited.
+        /// each new account gets) and, if given, the static data are edited.
         /// </summary>
-        public static ServerStandIn Start(Action<JToken> playerData, Action<JToken> config = null, Action<JToken> staticData = null) => new ServerStandIn(null, playerData, config, staticData);
+        public static ServerStandIn Start(Action<JToken> playerData, Action<JToken> staticData = null) => new ServerStandIn(null, playerData, staticData);
 
         private static void Edit(string file, Action<JObject> edit)
         {
