@@ -137,8 +137,31 @@ namespace Tests
         [Fact]
         public void Warband_TheSelectorSwitchesItAndTheCollectionsListsSaveItsUnitsCardsAndPaints()
         {
-            using var lobby = new Lobby();
+            // The first warband holds two units, so that a slot of the table is free.
+            using var lobby = new Lobby(player => ((JArray)player["Data"]["Warbands"]["Items"][0]["UniqId"]).RemoveAt(2));
             var table = LobbyController.I;
+            var pointer = new PointerEventData(EventSystem.current);
+            void Drop(UnitDragController icon, UnitSlot slot)
+            {
+                icon.OnBeginDrag(pointer);
+                slot.OnDrop(pointer);
+                icon.OnEndDrag(pointer);
+                // A frame passes before the next drag (the dragged copy is destroyed at its end).
+                FrameRunner.Step();
+            }
+            // Right after the login, the units list shows the table's open slots with the first warband's units,
+            // and a unit dragged onto a free slot is taken and saved.
+            lobby.Slide(table.ShowUnitsList);
+            Assert.Equal(lobby.Me.UnitSlots, table.UnitSlots.Count(s => !s.Lock));
+            Assert.Equal(lobby.Me.Warbands.Items[0].UniqId.Select(u => u.UniqId).OrderBy(id => id), table.SelectedUnits.Select(u => u.UniqId).OrderBy(id => id));
+            var free = table.UnitSlots.First(s => !s.Lock && Helper.EmptyString(s.UnitId));
+            var added = Tiles<LobbyUnitInfoController>(UnitListPageController.I.Grids[0]).First(t => table.SelectedUnits.All(u => u.UniqId != t.UniqId));
+            Drop(added.Unit.GetComponent<UnitDragController>(), free);
+            Assert.Equal(added.UniqId, free.UnitId);
+            lobby.Handled("OnSaveWarbandUnits", table.SaveWarbandUnits);
+            Assert.Contains(lobby.Profile["Warbands"]["Items"][0]["UniqId"], u => (string)u["UniqId"] == added.UniqId && (int)u["Position"] == free.Position);
+            Assert.True(lobby.Client.RunUntil(() => !UnitListPageController.I.gameObject.activeSelf && MainMenuController.I.Animated, 5));
+
             // The selector's second warband (empty) is the one the table and the lists then show.
             lobby.Handled("OnSwitchWarband", () => WarbandController.I.OnWarbandClick(1));
             Assert.Equal(1, lobby.Me.SelectedWarbandId);
@@ -148,16 +171,8 @@ namespace Tests
             lobby.Slide(table.ShowUnitsList);
             var tiles = Tiles<LobbyUnitInfoController>(UnitListPageController.I.Grids[0]);
             var units = new[] { (tiles[0].UniqId, 1), (tiles[1].UniqId, 3) };
-            var pointer = new PointerEventData(EventSystem.current);
             foreach (var (id, position) in units.Append((tiles[2].UniqId, 2)))
-            {
-                var icon = tiles.First(t => t.UniqId == id).Unit.GetComponent<UnitDragController>();
-                icon.OnBeginDrag(pointer);
-                table.UnitSlots.First(s => s.Position == position).OnDrop(pointer);
-                icon.OnEndDrag(pointer);
-                // A frame passes before the next drag (the dragged copy is destroyed at its end).
-                FrameRunner.Step();
-            }
+                Drop(tiles.First(t => t.UniqId == id).Unit.GetComponent<UnitDragController>(), table.UnitSlots.First(s => s.Position == position));
             // A unit already in the warband is refused with a notice; the third, dragged off the table, leaves it.
             var refused = tiles[0].Unit.GetComponent<UnitDragController>();
             refused.OnBeginDrag(pointer);
@@ -169,11 +184,7 @@ namespace Tests
             Assert.DoesNotContain(table.SelectedUnits, u => u.UniqId == tiles[2].UniqId);
             lobby.Client.RunUntil(() => false, 0.5);
             // The next drag (the third unit back onto its slot) takes a copy of its own tile again.
-            var again = tiles[2].Unit.GetComponent<UnitDragController>();
-            again.OnBeginDrag(pointer);
-            table.UnitSlots.First(s => s.Position == 2).OnDrop(pointer);
-            again.OnEndDrag(pointer);
-            FrameRunner.Step();
+            Drop(tiles[2].Unit.GetComponent<UnitDragController>(), table.UnitSlots.First(s => s.Position == 2));
             var dropped = table.UnitSlots.First(s => s.Position == 2).Unit.GetComponent<UnitDragController>();
             Assert.Equal(tiles[2].UniqId, dropped.UnitId);
             Assert.Equal(1f, dropped.GetComponent<CanvasGroup>().alpha);
@@ -270,6 +281,15 @@ namespace Tests
             Assert.True(lobby.Client.RunUntil(() => shop.Shadow.transform.childCount == 0, 5));
             Assert.False(shop.InventoryBox.activeSelf);
             Assert.Empty(lobby.Client.Log.Exceptions);
+
+            // The tabs' buttons switch the panels: the one a tab opens is shown, the others hidden.
+            var panels = new[] { shop.Booster, shop.Orders, shop.Scenarios };
+            foreach (var (tab, panel) in new[] { (shop.OpenOrdersButton, shop.Orders), (shop.OpenCampaignButton, shop.Scenarios), (shop.OpenBoosterButton, shop.Booster) })
+            {
+                tab.GetComponent<Button>().onClick.Invoke();
+                Assert.True(lobby.Client.RunUntil(() => panels.All(p => p.activeSelf == (p == panel)), 5));
+            }
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]
@@ -284,13 +304,15 @@ namespace Tests
                 player["Data"]["Warbands"]["Items"][1]["UniqId"] = JArray.Parse("[{'Position':1,'UniqId':'unit3'}]");
             });
             var me = lobby.Me;
+            // Every warband, the arena's and the PVE's (which holds the first warband's units) among them.
+            IEnumerable<WarbandData> Warbands() => me.Warbands.Items.Append(me.ArenaWarband).Append(me.PVEWarband);
             var shared = me.Army.PlayerUnits.Keys.Single(id => me.Warbands.Items.Count(w => w.UniqId.Any(u => u.UniqId == id)) == 2);
             var unit = me.Army.PlayerUnits.Values.First();
             int coins = me.Coins + Game.I.Config.UnitSellPrice[unit.Quality][unit.Level];
             lobby.Reply("GameItemSold", () => lobby.Emiter.SellItem(unit.UniqId, GameItem.Type.UNIT));
             Assert.Equal(coins, me.Coins);
             Assert.False(me.Army.PlayerUnits.ContainsKey(unit.UniqId));
-            Assert.DoesNotContain(me.Warbands.Items[0].UniqId, u => u.UniqId == unit.UniqId);
+            Assert.DoesNotContain(Warbands(), w => w.UniqId.Any(u => u.UniqId == unit.UniqId));
             Assert.Null(lobby.Profile["Army"]["PlayerUnits"][unit.UniqId]);
             Assert.DoesNotContain(lobby.Profile["PVEWarband"]["UniqId"], u => (string)u["UniqId"] == unit.UniqId);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
@@ -311,7 +333,7 @@ namespace Tests
             Assert.Empty(lobby.Client.Log.Exceptions);
             Assert.Equal(dust, me.Dust);
             Assert.False(me.Army.PlayerUnits.ContainsKey(broken));
-            Assert.DoesNotContain(me.Warbands.Items[0].UniqId, u => u.UniqId == broken);
+            Assert.DoesNotContain(Warbands(), w => w.UniqId.Any(u => u.UniqId == broken));
             Assert.DoesNotContain(LobbyController.I.SelectedUnits, u => u.UniqId == broken);
             Assert.Equal(dust, (int)lobby.Profile["Dust"]);
             Assert.DoesNotContain(lobby.Profile["Warbands"]["Items"][0]["UniqId"], u => (string)u["UniqId"] == broken);
@@ -330,8 +352,8 @@ namespace Tests
             Assert.Empty((JObject)lobby.Profile["Army"]["PlayerUnits"]);
             Assert.Equal(coins, (int)lobby.Profile["Coins"]);
             Assert.False(ShoopController.Instance.Inventory.activeSelf);
-            // The unit both warbands held has left both, and the selector still switches to the second.
-            Assert.DoesNotContain(me.Warbands.Items, w => w.UniqId.Any(u => u.UniqId == shared));
+            // The unit three warbands held has left them all, and the selector still switches to the second.
+            Assert.DoesNotContain(Warbands(), w => w.UniqId.Any(u => u.UniqId == shared));
             lobby.Handled("OnSwitchWarband", () => WarbandController.I.OnWarbandClick(1));
             Assert.Equal(1, me.SelectedWarbandId);
             Assert.Empty(lobby.Client.Log.Exceptions);
@@ -356,6 +378,11 @@ namespace Tests
             // What the player does not own is not sold.
             lobby.ServerLogs("SellGameItem refused", () => lobby.Emiter.SellItem(broken, GameItem.Type.UNIT));
             Assert.Equal(me.Coins, (int)lobby.Profile["Coins"]);
+
+            // The PVE warband, which held the sold units, is chosen with an empty table.
+            WarbandController.I.OnPVEWarbandClick();
+            Assert.Empty(LobbyController.I.SelectedUnits);
+            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]

@@ -13,6 +13,7 @@ using Assets.Scripts.Controllers.UI.Shop;
 using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using Assets.Scripts.Views;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,7 +22,7 @@ namespace Host.Scenes
     /// <summary>
     /// The Menu scene, as far as logging in reaches it: MenuController, whose UI roots start
     /// inactive until ShowAllControlls (put controllers that need the data under them), and
-    /// LobbyController, whose cards list InitMainControlls opens, with its list buttons and the
+    /// LobbyController (under LobbyRoot), whose cards list InitMainControlls opens, with its list buttons and the
     /// collection's cards list; MainMenuController (its play button, screen switch buttons and shop
     /// highlights), the profile panel, the display scaler and the review form under UIRoot; the lobby
     /// screens the lobby's requests reach under LobbyRoot, among them the collection's lists that
@@ -56,7 +57,8 @@ namespace Host.Scenes
             Add<FastNotificationController>(Root("FastNotification"));
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
-            var lobbyController = Root("LobbyController");
+            // Under LobbyRoot, so that its Start (which fills the table) runs once the player's data is there.
+            var lobbyController = Child(menuController.LobbyRoot, "LobbyController");
             // The card tile template of both cards lists: LobbyCardController over a card view.
             var tile = Child(prefabs, "CardTile");
             var cardView = CardView(prefabs, "CardView").gameObject;
@@ -100,10 +102,13 @@ namespace Host.Scenes
                 c.Booster = With<CanvasGroup>(Child(shop, "Booster"));
                 c.Orders = With<CanvasGroup>(Child(shop, "Orders"));
                 c.Scenarios = With<CanvasGroup>(Child(shop, "Scenarios"));
-                // The tabs' buttons (unit packs, order packs, campaigns), whose sprite shows the open tab.
+                // The tabs' buttons (unit packs, order packs, campaigns), whose sprite shows the open tab, and their calls.
                 c.OpenBoosterButton = With<Button>(With<Image>(Child(shop, "OpenBoosterButton")));
                 c.OpenOrdersButton = With<Button>(With<Image>(Child(shop, "OpenOrdersButton")));
                 c.OpenCampaignButton = With<Button>(With<Image>(Child(shop, "OpenCampaignButton")));
+                UnityEventTools.AddPersistentListener(c.OpenBoosterButton.GetComponent<Button>().onClick, c.OpenBoosters);
+                UnityEventTools.AddPersistentListener(c.OpenOrdersButton.GetComponent<Button>().onClick, c.OpenOrders);
+                UnityEventTools.AddPersistentListener(c.OpenCampaignButton.GetComponent<Button>().onClick, c.OpenScenarios);
                 for (int i = 0; i < 6; i++) Add<BoosterInfoController>(Child(i < 3 ? c.Booster : c.Orders, "BoosterTile" + i), t => t.BoosterNumber = i);
                 Collection(c, prefabs);
                 Packs(c, prefabs, cardPrize, cardView);

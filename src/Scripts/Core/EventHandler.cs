@@ -196,6 +196,7 @@ namespace Assets.Scripts.Core
                     Game.I.Me.Army.PlayerUnits.Remove(itemSoldData.ItemId);
                     Game.I.Me.Warbands.Items.FindAll(x => x.UniqId.Any(k => k.UniqId == itemSoldData.ItemId)).ForEach(x => x.UniqId.RemoveAll(u => u.UniqId == itemSoldData.ItemId));
                     Game.I.Me.ArenaWarband.UniqId.RemoveAll(x => x.UniqId.Equals(itemSoldData.ItemId));
+                    Game.I.Me.PVEWarband.UniqId.RemoveAll(x => x.UniqId.Equals(itemSoldData.ItemId));
                     if (LobbyController.I != null)
                     {
                         LobbyController.I.CheckUnitDeck();
@@ -215,6 +216,7 @@ namespace Assets.Scripts.Core
                 case GameItem.Type.CARD:
                     Game.I.Me.Army.PlayerCards.Remove(itemSoldData.ItemId);
                     Game.I.Me.ArenaWarband.Cards.RemoveAll(x => x.Equals(itemSoldData.ItemId));
+                    Game.I.Me.PVEWarband.Cards.RemoveAll(x => x.Equals(itemSoldData.ItemId));
                     LobbyController.I.DeleteCardFromWarband(itemSoldData.ItemId);
                     Game.I.Me.Warbands.Items.FindAll(x => x.Cards.Contains(itemSoldData.ItemId)).ForEach(x => x.Cards.RemoveAll(c => c.Equals(itemSoldData.ItemId)));
 
@@ -1008,7 +1010,7 @@ namespace Assets.Scripts.Core
                     foreach (string itemId in itemSoldData.ItemIds)
                     {
                         Game.I.Me.Army.PlayerUnits.Remove(itemId);
-                        foreach (WarbandData warband in Game.I.Me.Warbands.Items)
+                        foreach (WarbandData warband in Game.I.Me.Warbands.Items.Concat(new[] { Game.I.Me.ArenaWarband, Game.I.Me.PVEWarband }))
                         {
                             warband.UniqId.RemoveAll(u => u.UniqId == itemId);
                         }
@@ -1018,7 +1020,7 @@ namespace Assets.Scripts.Core
                     foreach (string itemId in itemSoldData.ItemIds)
                     {
                         Game.I.Me.Army.PlayerCards.Remove(itemId);
-                        foreach (WarbandData warband in Game.I.Me.Warbands.Items)
+                        foreach (WarbandData warband in Game.I.Me.Warbands.Items.Concat(new[] { Game.I.Me.ArenaWarband, Game.I.Me.PVEWarband }))
                         {
                             warband.Cards.Remove(itemId);
                         }
@@ -1045,6 +1047,8 @@ namespace Assets.Scripts.Core
             {
                 case GameItem.Type.UNIT:
                     Game.I.Me.Army.PlayerUnits.Remove(itemSoldData.ItemId);
+                    Game.I.Me.ArenaWarband.UniqId.RemoveAll(x => x.UniqId.Equals(itemSoldData.ItemId));
+                    Game.I.Me.PVEWarband.UniqId.RemoveAll(x => x.UniqId.Equals(itemSoldData.ItemId));
                     Game.I.Me.Warbands.Items.FindAll(x => x.UniqId.Any(k => k.UniqId == itemSoldData.ItemId)).ForEach(x => x.UniqId.RemoveAll(u => u.UniqId == itemSoldData.ItemId));
 
                     if (LobbyController.I != null)
@@ -1060,6 +1064,8 @@ namespace Assets.Scripts.Core
                     break;
                 case GameItem.Type.CARD:
                     Game.I.Me.Army.PlayerCards.Remove(itemSoldData.ItemId);
+                    Game.I.Me.ArenaWarband.Cards.RemoveAll(x => x.Equals(itemSoldData.ItemId));
+                    Game.I.Me.PVEWarband.Cards.RemoveAll(x => x.Equals(itemSoldData.ItemId));
                     LobbyController.I.DeleteCardFromWarband(itemSoldData.ItemId);
                     Game.I.Me.Warbands.Items.FindAll(x => x.Cards.Contains(itemSoldData.ItemId)).ForEach(x => x.Cards.RemoveAll(c => c.Equals(itemSoldData.ItemId)));
 
