@@ -399,8 +399,8 @@ namespace Tests
 
         /// <summary>
         /// An event whose first mission is passed is reset from its scroll (the reset button, confirmed):
-        /// the server empties its progress, and the scroll opened again shows no mission passed (the
-        /// marker on the first mission, no figure); nothing logs an exception.
+        /// the server empties its progress, and the open scroll shows no mission passed (the marker on the
+        /// first mission, no figure, coins 0); its marker starts the first mission; nothing logs an exception.
         /// </summary>
         [Fact]
         public void C6_AnEventResetFromItsScrollShowsNoMissionPassed()
@@ -416,11 +416,13 @@ namespace Tests
             ConfirmationWindowController.Instance.Confirm.onClick.Invoke();
             Assert.True(client.RunUntil(() => !server.Accounts().Properties().Single().Value["profile"]["Campaigns"][2]["PassedMission"].Any()), server.Log);
 
-            CloseScroll(client, server);
-            GameObject.Find("Flag3").GetComponent<Button>().onClick.Invoke();
-            Assert.True(client.RunUntil(() => Marker() != null), server.Log);
             Assert.Equal(missions[0].CoordsOnDeck.x, Marker().transform.localPosition.x);
             Assert.False(CampaignController.I.Unit.gameObject.activeSelf);
+            Assert.Equal("0", CampaignController.I.CoinsCount.text);
+            Marker().GetComponent<Button>().onClick.Invoke();
+            Assert.True(client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && !LoaderController.I.IsShow), server.Log);
+            var helper = Assert.IsType<SinglePlayerRoom>(Room).CampaignHelper;
+            Assert.Equal((3, 0), (helper.CampaignId, helper.MissionId));
             Assert.Empty(client.Log.Exceptions);
         }
 

@@ -857,6 +857,9 @@ namespace Assets.Scripts.Controllers.UI.Campaign
                 {
                     GameState.Instance.Emiter.ResetCampaignProgress(SelectedCampaignId);
                     CampaignHelper.ResetCampaign(SelectedCampaignId);
+                    ResetCampaign();
+                    InitMissions(SelectedCampaignId);
+                    CoinsCount.text = "0";
                     OpenWarbandButton.SetActive(true);
                     ChangeDiferentButton.SetActive(true);
                     RefreshCampaignButton.SetActive(false);
