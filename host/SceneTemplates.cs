@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Lobby;
@@ -7,6 +8,7 @@ using Assets.Scripts.Common;
 using Assets.Scripts.Tools;
 using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
@@ -100,7 +102,7 @@ namespace Host
         /// game camera (named "Camera", as the blur finds it) and its six background and 24 border
         /// renderers; MapViewController on view, with its templates under prefabs (map object, map
         /// token, path step with its renderer), the path arrows, the shot labels (a "Label" child with
-        /// its Text) and the hex info marker.
+        /// its Text), the hex info marker and the turn queue's highlight.
         /// </summary>
         protected static MapViewController MapView(GameObject map, GameObject view, GameObject prefabs)
         {
@@ -126,6 +128,9 @@ namespace Host
                 c.ShootInfo = Label(view, "ShootInfo");
                 c.EnemyShootInfo = Label(view, "EnemyShootInfo");
                 c.ShootObjectInfo = HexInfo(view, "ShootObjectInfo");
+                // The highlight that a left click on a queued unit (the turn queue's) shows over its hex.
+                typeof(MapViewController).GetField("TimeLineHighLightController", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(c, Add<TimeLineHightLightController>(Child(view, "TimeLineHighLight"), h => h.Image = Hidden(h.gameObject, "Image")));
             });
         }
 
@@ -185,7 +190,7 @@ namespace Host
             return Add<DiceDropperController>(go, c => c.MyDicePrefab = c.EnemyDicePrefab = dice);
         }
 
-        /// <summary>The turn queue (TimeLineController), for the Game and ReplayDebug scenes: its separator and its queue entry template, whose click (TimeLineUnitInfo.OnClick) reads the mouse button.</summary>
+        /// <summary>The turn queue (TimeLineController), for the Game and ReplayDebug scenes: its separator and its queue entry template, whose event trigger takes a click of either mouse button (TimeLineUnitInfo.OnClick reads which).</summary>
         protected static Assets.Scripts.Controllers.TimeLineController TimeLine(GameObject go, GameObject prefabs)
         {
             return Add<Assets.Scripts.Controllers.TimeLineController>(go, c =>
@@ -194,7 +199,9 @@ namespace Host
                 c.UnitPrefab = Child(prefabs, "TimeLineUnit");
                 c.UnitPrefab.AddComponent<RectTransform>();
                 c.UnitPrefab.AddComponent<CanvasGroup>();
-                UnityEventTools.AddPersistentListener(c.UnitPrefab.AddComponent<Button>().onClick, Add<TimeLineUnitInfo>(c.UnitPrefab).OnClick);
+                var click = new EventTrigger.Entry { eventID = EventTriggerType.PointerClick };
+                UnityEventTools.AddVoidPersistentListener(click.callback, Add<TimeLineUnitInfo>(c.UnitPrefab).OnClick);
+                c.UnitPrefab.AddComponent<EventTrigger>().triggers.Add(click);
             });
         }
 

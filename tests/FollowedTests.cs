@@ -19,6 +19,7 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Assets.Logic.LogicBushido.Data.WarbandData;
@@ -199,11 +200,17 @@ namespace Tests
             PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitShoot} \S+ confirmed by {other}: .*\(same\)");
             // The shot's animations, here and (a little later) on the other client.
             Assert.True(a.RunUntil(Played), server.Log);
-            // A right click on the turn queue's first unit opens its info panel; its close button closes it.
+            // A click on the turn queue's first unit, as the pointer's click reaches its cell when the mouse button is released:
+            // the left button's doesn't open the unit's info panel, the right button's does; its close button closes it.
             var queued = Assets.Scripts.Controllers.TimeLineController.Instance.TimeLineRoot.GetChild(0).GetComponent<TimeLineUnitInfo>();
+            var cell = queued.GetComponent<IPointerClickHandler>();
+            Input.Press(KeyCode.Mouse0);
+            Assert.True(a.RunUntil(() => Input.GetMouseButtonUp(0), 1));
+            cell.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+            Assert.False(CharInfoController.I.CharInfoBackground.activeSelf);
             Input.Press(KeyCode.Mouse1);
             Assert.True(a.RunUntil(() => Input.GetMouseButtonUp(1), 1));
-            queued.GetComponent<Button>().onClick.Invoke();
+            cell.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right });
             Assert.True(CharInfoController.I.CharInfoBackground.activeSelf);
             Assert.Equal(queued.Health.text, CharInfoController.I._currentUnit.GetGameStat("Toughness").ToString());
             a.RunUntil(() => false, 0.2);

@@ -10,5 +10,10 @@ namespace UnityEditor.Events
         {
             unityEvent.m_PersistentCalls.Add(call);
         }
+
+        public static void AddVoidPersistentListener(UnityEventBase unityEvent, UnityAction call)
+        {
+            unityEvent.m_PersistentCalls.Add(call);
+        }
     }
 }

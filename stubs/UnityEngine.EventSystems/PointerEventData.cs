@@ -1,7 +1,11 @@
-// Stand-in for Unity's UnityEngine.EventSystems.PointerEventData.
+// Stand-in for Unity's UnityEngine.EventSystems.BaseEventData and PointerEventData.
 namespace UnityEngine.EventSystems
 {
-    public partial class PointerEventData
+    public partial class BaseEventData
+    {
+    }
+
+    public partial class PointerEventData : BaseEventData
     {
         public enum InputButton
         {

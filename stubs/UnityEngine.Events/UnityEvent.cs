@@ -72,10 +72,14 @@ namespace UnityEngine.Events
             Remove(call);
         }
 
-        /// <summary>Calls the persistent calls, then the listeners present when Invoke starts, in the order they were added.</summary>
+        /// <summary>
+        /// Calls the persistent calls, then the listeners present when Invoke starts, in the order they were added;
+        /// a persistent call set without the argument (UnityEventTools.AddVoidPersistentListener) is called without it.
+        /// </summary>
         public void Invoke(T0 arg0)
         {
-            foreach (UnityAction<T0> call in Calls()) call(arg0);
+            foreach (var call in Calls())
+                if (call is UnityAction<T0> action) action(arg0); else ((UnityAction)call)();
         }
     }
 }
