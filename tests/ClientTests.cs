@@ -9,7 +9,9 @@ using Assets.Scripts.Controllers.UI;
 using Assets.Scripts.Controllers.UI.Loader;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
+using Assets.Scripts.Tools;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Tests
@@ -47,6 +49,12 @@ namespace Tests
             client.RunUntil(() => false, 3);
             Assert.False(LoaderController.I.IsShow);
             Assert.False(LoaderController.I.LoaderRoot.activeSelf);
+            // The Play Games install prompt (the stand-in's device has no such app) is up over the menu; its Cancel button closes it.
+            var prompt = ConfirmationWindowController.Instance;
+            Assert.Equal("googleplaygames_title".GetLocalizationString(), prompt.Title.text);
+            Assert.True(prompt.IsActive);
+            prompt.Cancel.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+            Assert.True(client.RunUntil(() => prompt == null || !prompt.gameObject.activeSelf), server.Log);
             Assert.Empty(client.Log.Exceptions);
         }
 

@@ -34,14 +34,14 @@ namespace Host.Scenes
     /// SellConfirmation windows, the ones a battle's end shows (EndBattle, UnitLevelUp, RankUp,
     /// DailyQuestComplete, DailyQuest, CampaignReward), those a campaign mission's script opens
     /// (EndBattleCampaignWindow with its flag, CampaignShopWindow with its slot, CampaignOnDev), the
-    /// PVE event's description (PVEeventDescriptionWindow), the yes/no Confirmation, the account's
-    /// after-battle windows (LevelUp, LegueUp, MapAvailableWindow, NewModeAvailable) and the menu's
-    /// (NewSeason, PlayerProfile, TutorialNotification, Achievements, GuideBook, and the Settings
-    /// panel that MenuController places under its SettingsRoot), where each prefab is the blank one
-    /// Resources.Load gives with its window controller added and the parts and templates (blank
-    /// prefabs too) its Show reads. Among them the arena's windows (ArenaBuy; ArenaRatingWindow with
-    /// its row template) and the replays' (ReplayWindow, ReplayEditWindow, ReplayRatingWindow);
-    /// CameraUI holds the BlurOptimized that the arena screen turns on.
+    /// PVE event's description (PVEeventDescriptionWindow), the yes/no Confirmation (whose Cancel
+    /// button hides it), the account's after-battle windows (LevelUp, LegueUp, MapAvailableWindow,
+    /// NewModeAvailable) and the menu's (NewSeason, PlayerProfile, TutorialNotification, Achievements,
+    /// GuideBook, and the Settings panel that MenuController places under its SettingsRoot), where each
+    /// prefab is the blank one Resources.Load gives with its window controller added and the parts and
+    /// templates (blank prefabs too) its Show reads. Among them the arena's windows (ArenaBuy;
+    /// ArenaRatingWindow with its row template) and the replays' (ReplayWindow, ReplayEditWindow,
+    /// ReplayRatingWindow); CameraUI holds the BlurOptimized that the arena screen turns on.
     /// </summary>
     public class Loader : HostScene
     {
@@ -100,7 +100,7 @@ namespace Host.Scenes
                 Window<PVEEventDescriptionWindow>(WindowManager.WindowName.PVEeventDescriptionWindow),
                 WindowByName(WindowManager.WindowName.CampaignOnDev, "Assets.Scripts.Controllers.UI.CampaignOnDevController"),
                 Window<CampaignRewardWindowController>(WindowManager.WindowName.CampaignReward, w => CampaignReward(w, unitIcon)),
-                Window<ConfirmationWindowController>(WindowManager.WindowName.Confirmation),
+                Window<ConfirmationWindowController>(WindowManager.WindowName.Confirmation, w => UnityEventTools.AddPersistentListener((w.Cancel = Child(w.gameObject, "Cancel").AddComponent<Button>()).onClick, w.Hide)),
                 // The account's after-battle windows and the menu's windows.
                 Window<LevelUpWindow>(WindowManager.WindowName.LevelUp, w => w.KamonPrefab = kamon),
                 Window<LegueUpWidnowController>(WindowManager.WindowName.LegueUp, w => LegueUp(w, kamon)),
