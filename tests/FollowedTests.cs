@@ -19,6 +19,7 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Tools;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Assets.Logic.LogicBushido.Data.WarbandData;
@@ -199,11 +200,17 @@ namespace Tests
             PvpTests.Logged(a, server, $@"action {(int)ActionType.UnitShoot} \S+ confirmed by {other}: .*\(same\)");
             // The shot's animations, here and (a little later) on the other client.
             Assert.True(a.RunUntil(Played), server.Log);
-            // A right click on the turn queue's first unit opens its info panel; its close button closes it.
+            // A click on the turn queue's first unit, as the pointer's click reaches its cell when the mouse button is released:
+            // the left button's doesn't open the unit's info panel, the right button's does; its close button closes it.
             var queued = Assets.Scripts.Controllers.TimeLineController.Instance.TimeLineRoot.GetChild(0).GetComponent<TimeLineUnitInfo>();
+            var cell = queued.GetComponent<IPointerClickHandler>();
+            Input.Press(KeyCode.Mouse0);
+            Assert.True(a.RunUntil(() => Input.GetMouseButtonUp(0), 1));
+            cell.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+            Assert.False(CharInfoController.I.CharInfoBackground.activeSelf);
             Input.Press(KeyCode.Mouse1);
             Assert.True(a.RunUntil(() => Input.GetMouseButtonUp(1), 1));
-            queued.GetComponent<Button>().onClick.Invoke();
+            cell.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right });
             Assert.True(CharInfoController.I.CharInfoBackground.activeSelf);
             Assert.Equal(queued.Health.text, CharInfoController.I._currentUnit.GetGameStat("Toughness").ToString());
             a.RunUntil(() => false, 0.2);
@@ -399,8 +406,8 @@ namespace Tests
 
         /// <summary>
         /// An event whose first mission is passed is reset from its scroll (the reset button, confirmed):
-        /// the server empties its progress, and the scroll opened again shows no mission passed (the
-        /// marker on the first mission, no figure); nothing logs an exception.
+        /// the server empties its progress, and the open scroll shows no mission passed (the marker on the
+        /// first mission, no figure, coins 0); its marker starts the first mission; nothing logs an exception.
         /// </summary>
         [Fact]
         public void C6_AnEventResetFromItsScrollShowsNoMissionPassed()
@@ -416,11 +423,13 @@ namespace Tests
             ConfirmationWindowController.Instance.Confirm.onClick.Invoke();
             Assert.True(client.RunUntil(() => !server.Accounts().Properties().Single().Value["profile"]["Campaigns"][2]["PassedMission"].Any()), server.Log);
 
-            CloseScroll(client, server);
-            GameObject.Find("Flag3").GetComponent<Button>().onClick.Invoke();
-            Assert.True(client.RunUntil(() => Marker() != null), server.Log);
             Assert.Equal(missions[0].CoordsOnDeck.x, Marker().transform.localPosition.x);
             Assert.False(CampaignController.I.Unit.gameObject.activeSelf);
+            Assert.Equal("0", CampaignController.I.CoinsCount.text);
+            Marker().GetComponent<Button>().onClick.Invoke();
+            Assert.True(client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && !LoaderController.I.IsShow), server.Log);
+            var helper = Assert.IsType<SinglePlayerRoom>(Room).CampaignHelper;
+            Assert.Equal((3, 0), (helper.CampaignId, helper.MissionId));
             Assert.Empty(client.Log.Exceptions);
         }
 
