@@ -426,6 +426,11 @@ namespace Tests
             Assert.Equal(missions[0].CoordsOnDeck.x, Marker().transform.localPosition.x);
             Assert.False(CampaignController.I.Unit.gameObject.activeSelf);
             Assert.Equal("0", CampaignController.I.CoinsCount.text);
+            // The event's warband button, shown again, opens the Collection screen with the PVE warband chosen.
+            Assert.True(CampaignController.I.OpenWarbandButton.activeSelf);
+            CampaignController.I.OpenWarbandButton.GetComponent<Button>().onClick.Invoke();
+            Assert.True(client.RunUntil(() => MainMenuController.I.CurrentScreen == MainMenuController.MenuScreenE.Collection), server.Log);
+            Assert.Equal(WarbandType.Campaign, Assets.Scripts.Controllers.UI.Lobby.LobbyController.I.SelectedWarbandType);
             Marker().GetComponent<Button>().onClick.Invoke();
             Assert.True(client.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && !LoaderController.I.IsShow), server.Log);
             var helper = Assert.IsType<SinglePlayerRoom>(Room).CampaignHelper;

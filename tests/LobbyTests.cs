@@ -358,10 +358,17 @@ namespace Tests
             Assert.Equal(1, me.SelectedWarbandId);
             Assert.Empty(lobby.Client.Log.Exceptions);
 
-            // A fifth copy crafted is one more than a warband may hold: the lobby's button offers it for sale, the confirmation sells it.
+            // The PVE warband, which held the sold units, is chosen with an empty table.
+            WarbandController.I.OnPVEWarbandClick();
+            Assert.Empty(LobbyController.I.SelectedUnits);
+            Assert.Empty(lobby.Client.Log.Exceptions);
+
+            // A fifth copy crafted is one more than a warband may hold: the lobby's button offers it for sale, the confirmation
+            // sells it; the copy sold is in the chosen warband's deck, and no cards list has been opened.
             var code = me.Army.PlayerCards.Values.First(v => me.Army.PlayerCards.Values.Count(x => x == v) == Game.I.Config.MaxUniqWarbandCards);
             lobby.Reply("PlayerCraftCard", () => lobby.Emiter.CraftCard(code));
             var extra = me.Army.PlayerCards.First(c => c.Value == code).Key;
+            Assert.Contains(extra, LobbyController.I.SelectedCards);
             dust = me.Dust + Game.I.Config.CardBreakPrice[Game.I.Config.Cards[code].Quality];
             lobby.Reply("SellExtraCards", () =>
             {
@@ -371,18 +378,14 @@ namespace Tests
             Assert.Empty(lobby.Client.Log.Exceptions);
             Assert.Equal(dust, me.Dust);
             Assert.DoesNotContain(extra, me.Army.PlayerCards.Keys);
-            Assert.DoesNotContain(extra, me.Warbands.Items[0].Cards.Concat(me.PVEWarband.Cards));
+            Assert.DoesNotContain(Warbands(), w => w.Cards.Contains(extra));
             Assert.Equal(dust, (int)lobby.Profile["Dust"]);
-            Assert.Equal(me.Warbands.Items[0].Cards, Ids(lobby.Profile["Warbands"]["Items"][0]["Cards"]));
+            var stored = lobby.Profile["Warbands"]["Items"].Append(lobby.Profile["ArenaWarband"]).Append(lobby.Profile["PVEWarband"]);
+            Assert.Equal(stored.Select(w => Ids(w["Cards"])), Warbands().Select(w => w.Cards));
 
             // What the player does not own is not sold.
             lobby.ServerLogs("SellGameItem refused", () => lobby.Emiter.SellItem(broken, GameItem.Type.UNIT));
             Assert.Equal(me.Coins, (int)lobby.Profile["Coins"]);
-
-            // The PVE warband, which held the sold units, is chosen with an empty table.
-            WarbandController.I.OnPVEWarbandClick();
-            Assert.Empty(LobbyController.I.SelectedUnits);
-            Assert.Empty(lobby.Client.Log.Exceptions);
         }
 
         [Fact]

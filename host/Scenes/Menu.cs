@@ -89,7 +89,7 @@ namespace Host.Scenes
             // The lobby's screens that the server's replies reach (job C2), under LobbyRoot: the
             // warband selector, the shop with its booster tiles, pack piles and pack-opening animators, the chests.
             var lobby = menuController.LobbyRoot;
-            AddByName(Child(lobby, "WarbandSelector"), "Assets.Scripts.Controllers.UI.Lobby.WarbandController");
+            var warbandSelector = AddByName(Child(lobby, "WarbandSelector"), "Assets.Scripts.Controllers.UI.Lobby.WarbandController");
             var shop = Child(lobby, "Shop");
             var cardPrize = CardPrize(prefabs);
             var shoop = Add<ShoopController>(shop, c =>
@@ -159,7 +159,7 @@ namespace Host.Scenes
                 e.Parameter = "isOpen";
                 e.Event = chestsController.ChangeOpenState;
             });
-            CampaignScreen(menuController.UIRoot, prefabs);
+            CampaignScreen(menuController.UIRoot, prefabs, warbandSelector);
             WindowOpeners(menuController.UIRoot);
             Arena(lobby, prefabs);
             Activate();
@@ -413,7 +413,8 @@ namespace Host.Scenes
         /// The campaign screen on the main screen's map (under UIRoot, so it wakes with the data):
         /// CampaignController on its scroll, whose animator's "isShow" clip ends in OnShowCampaignMap
         /// (the mission markers drop in); the scroll's buttons (close, the difficulty with a button per
-        /// Dificulty, the progress reset, the PVE warband), coins, name and map art; the dynamic layer
+        /// Dificulty, the progress reset, the PVE warband, whose persistent call opens the selector's
+        /// PVE warband), coins, name and map art; the dynamic layer
         /// with the figure (Unit, its icon and replay mark) over the mission markers and path dots made
         /// from templates (a mission button: Button, TooltipTarget, CanvasGroup and MissionButton; a dot:
         /// Image); the campaigns' box art (box_00...). A flag per campaign the menu names (ids 0-5: the
@@ -424,7 +425,7 @@ namespace Host.Scenes
         /// (CampaignCardController), the selected campaign's texts (CampaignSelectorController) and the
         /// campaign booster's tile (BoosterCampaignController, its price beside an "Icon").
         /// </summary>
-        private static void CampaignScreen(GameObject parent, GameObject prefabs)
+        private static void CampaignScreen(GameObject parent, GameObject prefabs, Component warbandSelector)
         {
             var go = Child(parent, "Campaign");
             go.AddComponent<CanvasGroup>();
@@ -438,6 +439,8 @@ namespace Host.Scenes
                 c.CampaignViewer = viewer;
                 c.CloseButtonCanvasGroup = ScrollButton(go, "CloseButton", c.CloseCampaignScroll).GetComponent<CanvasGroup>();
                 c.OpenWarbandButton = ScrollButton(go, "PVEWarbandButton", null);
+                UnityEventTools.AddPersistentListener(c.OpenWarbandButton.GetComponent<Button>().onClick,
+                    (UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), warbandSelector, "OnPVEWarbandClick"));
                 c.PVEWarbandCanvasGroup = c.OpenWarbandButton.GetComponent<CanvasGroup>();
                 c.ChangeDiferentButton = With<CanvasGroup>(Child(go, "DificultyButtons"));
                 c.ChangeDiferentCanvasGroup = c.ChangeDiferentButton.GetComponent<CanvasGroup>();

@@ -623,9 +623,8 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             CardsCount++;
             SelectedCards.Remove(cardId);
 
-            // This assumes a card controller exists; with none, the call throws after the count
-            // has already been updated.
-            PlatformSelector.Instance.GetCurrentLobbyCardController().RemoveCardFromGrid(cardId);
+            if (PlatformSelector.Instance.GetCurrentLobbyCardController() != null)
+                PlatformSelector.Instance.GetCurrentLobbyCardController().RemoveCardFromGrid(cardId);
 
         }
 
