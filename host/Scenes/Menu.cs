@@ -413,8 +413,8 @@ namespace Host.Scenes
         /// The campaign screen on the main screen's map (under UIRoot, so it wakes with the data):
         /// CampaignController on its scroll, whose animator's "isShow" clip ends in OnShowCampaignMap
         /// (the mission markers drop in); the scroll's buttons (close, the difficulty with a button per
-        /// Dificulty, the progress reset, the PVE warband, whose persistent call opens the selector's
-        /// PVE warband), coins, name and map art; the dynamic layer
+        /// Dificulty, the progress reset, the PVE warband, which opens the selector's PVE
+        /// warband), coins, name and map art; the dynamic layer
         /// with the figure (Unit, its icon and replay mark) over the mission markers and path dots made
         /// from templates (a mission button: Button, TooltipTarget, CanvasGroup and MissionButton; a dot:
         /// Image); the campaigns' box art (box_00...). A flag per campaign the menu names (ids 0-5: the
@@ -438,8 +438,7 @@ namespace Host.Scenes
             {
                 c.CampaignViewer = viewer;
                 c.CloseButtonCanvasGroup = ScrollButton(go, "CloseButton", c.CloseCampaignScroll).GetComponent<CanvasGroup>();
-                c.OpenWarbandButton = ScrollButton(go, "PVEWarbandButton", null);
-                UnityEventTools.AddPersistentListener(c.OpenWarbandButton.GetComponent<Button>().onClick,
+                c.OpenWarbandButton = ScrollButton(go, "PVEWarbandButton",
                     (UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), warbandSelector, "OnPVEWarbandClick"));
                 c.PVEWarbandCanvasGroup = c.OpenWarbandButton.GetComponent<CanvasGroup>();
                 c.ChangeDiferentButton = With<CanvasGroup>(Child(go, "DificultyButtons"));
@@ -485,12 +484,12 @@ namespace Host.Scenes
             });
         }
 
-        /// <summary>A scroll button: Image, CanvasGroup and a Button whose click calls the handler (none: the button is blank).</summary>
+        /// <summary>A scroll button: Image, CanvasGroup and a Button whose click calls the handler.</summary>
         private static GameObject ScrollButton(GameObject parent, string name, UnityEngine.Events.UnityAction handler)
         {
             var go = With<CanvasGroup>(With<Image>(Child(parent, name)));
             var button = go.AddComponent<Button>();
-            if (handler != null) button.onClick.AddListener(handler);
+            button.onClick.AddListener(handler);
             return go;
         }
 
