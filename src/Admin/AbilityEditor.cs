@@ -13,6 +13,10 @@ namespace Assets.Admin
 
         public void Init()
         {
+            for (int i = Grid.childCount - 1; i >= 0; i--) {
+                Destroy(Grid.GetChild(i).gameObject);
+            }
+
             // Every enum value gets a card, so adding an ability type adds a row here with no
             // other change.
             foreach (Logic.LogicBushido.Abilities.AbilityType abilityType in Enum.GetValues(typeof(Logic.LogicBushido.Abilities.AbilityType))) {
