@@ -38,6 +38,7 @@ namespace Assets.Admin
         private void Subscribe(SocketIOComponent socketIoComponent)
         {
             socketIoComponent.On("StaticData", GetStaticData);
+            socketIoComponent.On("UnitTests", UnitTests);
 
             socketIoComponent.On("ConnectionOpen", ConnectionOpen);
         }
