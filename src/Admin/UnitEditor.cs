@@ -126,8 +126,9 @@ namespace Assets.Admin
 
       var unitPrefix = "newunt";
       var number = 1;
-      // Only config keys are checked, so new rows not yet in the config can reuse the same code.
-      while(Admin.I.Config.Units.ContainsKey(unitPrefix + number))
+      // Both config keys and existing rows are checked, so new rows not yet in the config get distinct codes.
+      while(Admin.I.Config.Units.ContainsKey(unitPrefix + number)
+        || unitsObj.Any(u => u.GetComponent<OneUnitEditor>().UnitData.UnitCode == unitPrefix + number))
       {
         number += 1;
       }
