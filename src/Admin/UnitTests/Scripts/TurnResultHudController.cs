@@ -153,10 +153,10 @@ namespace Assets.Admin.UnitTests.Scripts
                 if (arr.Count() == 2)
                 {
                     var x = -100;
-                    int.TryParse(arr[0], out x);
+                    if (!int.TryParse(arr[0], out x)) { x = -100; }
 
                     var y = -100;
-                    int.TryParse(arr[1], out y);
+                    if (!int.TryParse(arr[1], out y)) { y = -100; }
                     // -100 is the unset marker, so a coordinate equal to -100 is rejected rather
                     // than stored.
                     if (x == -100 || y == -100)
@@ -396,7 +396,7 @@ namespace Assets.Admin.UnitTests.Scripts
             {
                 var text = moralShouldBe.text;
                 var value = -1;
-                int.TryParse(text, out value);
+                if (!int.TryParse(text, out value)) { value = -1; }
 
                 // -1 marks "not set" in the expected data, so it cannot be stored as an expected
                 // value.
@@ -442,7 +442,7 @@ namespace Assets.Admin.UnitTests.Scripts
             {
                 var text = moralShouldBe.text;
                 var value = -1;
-                int.TryParse(text, out value);
+                if (!int.TryParse(text, out value)) { value = -1; }
 
                 if (value == -1)
                 {
@@ -480,7 +480,7 @@ namespace Assets.Admin.UnitTests.Scripts
             {
                 var text = moralShouldBe.text;
                 var value = -1;
-                int.TryParse(text, out value);
+                if (!int.TryParse(text, out value)) { value = -1; }
 
                 if (value == -1)
                 {
@@ -518,7 +518,7 @@ namespace Assets.Admin.UnitTests.Scripts
             {
                 var text = moralShouldBe.text;
                 var moral = -1;
-                int.TryParse(text, out moral);
+                if (!int.TryParse(text, out moral)) { moral = -1; }
 
                 if (moral == -1)
                 {
