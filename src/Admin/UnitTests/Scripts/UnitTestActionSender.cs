@@ -158,6 +158,14 @@ namespace Assets.Admin.UnitTests.Scripts
                 // Units only present in the expected result are never visited, so a missing unit
                 // is not reported as a mismatch.
                 var souldBeUnit = souldBePlayer.UnitsResults.FirstOrDefault(x => x.uniqId.Equals(currentUnit.uniqId));
+                if (souldBeUnit == null)
+                {
+                    // The result panel makes no expected entry for a unit with no hex (a dead one),
+                    // so only a unit on the map with no entry is a mismatch.
+                    if (currentUnit.UnitHex != null)
+                        _testResult.AddString($"Unit does not assert");
+                    continue;
+                }
                 AssertUnit(souldBeUnit, currentUnit);
             }
         }
