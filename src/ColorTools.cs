@@ -88,12 +88,17 @@ public class ColorTools : MonoBehaviour
 
     public void SavePaint(string name, string hex)
     {
+        if (StaticData.Paints.ContainsKey(name))
+        {
+            UpdatePaint(name, hex);
+            return;
+        }
+
         var json = new JSONObject();
         json.AddField("Name", name);
         json.AddField("Hex", hex);
         Socket.Emit("SavePaint", json);
-        // Dictionary.Add throws on a duplicate name, after the save has already been sent to the
-        // server.
+        // An existing name is saved as an update above, so Add only sees new names.
         StaticData.Paints.Add(name, new PaintData {HexColor = hex});
         ColorToolsPaintList.Instance.AddCard(name);
     }
