@@ -21,8 +21,12 @@ public class ColorToolsPaintList : MonoBehaviour
 
     public void Init()
     {
-        // Each call adds cards without clearing existing ones, so a repeated Init duplicates the
-        // list.
+        // Existing cards are removed first, so a repeated Init rebuilds the list; a deleted
+        // paint's card is already destroyed.
+        foreach (var existing in _cards.Values)
+            if (existing != null)
+                Destroy(existing.gameObject);
+        _cards.Clear();
         foreach (var colorCode in ColorTools.Instance.StaticData.Paints.Keys)
         {
             AddCard(colorCode);
