@@ -538,6 +538,8 @@ namespace Assets.Logic.LogicBushido.Abilities
                 return AbilityType.CrutialAttack;
             if (abil is AbilityMoralDubble)
                 return AbilityType.DubbleMoral;
+            if (abil is AbilityMarksMan)
+                return AbilityType.MarksMan;
             if (abil is AbilityStraightShot)
                 return AbilityType.StraightShot;
             if (abil is AbilityArquebus)
