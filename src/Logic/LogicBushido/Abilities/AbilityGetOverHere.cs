@@ -43,11 +43,11 @@ namespace Assets.Logic.LogicBushido.Abilities
                 return resultHex;
 
             bool left = true;
-            // Each miss flips the side, but GetNextDirection always steps from the original
-            // direction, so only direction-1 and direction+1 are tried.
+            // Each miss flips the side and every second try widens the step from the original
+            // direction, so all five remaining directions are tried.
             for (int i = 0; i < 5; i++)
             {
-                resultHex = unitCell.GetHexByDirection(GetNextDirection(direction, left));
+                resultHex = unitCell.GetHexByDirection((direction + (left ? -1 : 1) * (i / 2 + 1) + 6) % 6);
                 if (GameState.Instance.DynamycMap.IsFullPassability(resultHex))
                     return resultHex;
                 else
