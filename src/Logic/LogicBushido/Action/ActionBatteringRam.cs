@@ -52,12 +52,12 @@ namespace Assets.Logic.LogicBushido.Action
 
             // Steps run from index 1 to Count-3, and the final hex is placed later in AnimateKick.
             // With 5 free hexes, moves go to hexes 1 and 2 and the ram ends on hex 4. Fewer than 4
-            // hexes means no step moves, and an empty path fails on Last().
+            // hexes means no step moves, and an empty path keeps the ram on its own hex.
             for(int i = 1; i < _hexPath.Count - 2; i++)
             {
                 MakeMove(_hexPath[i]);
             }
-            _lastHex = _hexPath.Last();
+            _lastHex = _hexPath.Count > 0 ? _hexPath.Last() : GameState.Instance.DynamycMap.GetUnitHex(attackUnit.UniqId);
 
 
             // Attack minus defence: positive hurts the defender, negative hurts the attacker by
