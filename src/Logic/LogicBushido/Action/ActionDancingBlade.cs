@@ -34,7 +34,7 @@ namespace Assets.Logic.LogicBushido.Action
 			base.AnimateKickAbility(attackUnit, defUnit, damage, AttackType.Aby);
 			attackUnit.CheckAbilityesEffects(); // Check other abilites
 
-            CellData neighborCell = attackUnitCell.GetMirrorCell(defUnitCell);
+            CellData neighborCell = defUnitCell.GetMirrorCell(attackUnitCell);
             if (neighborCell == null)
             {
                 return;
