@@ -16,7 +16,7 @@ namespace Assets.Logic.LogicBushido.Action
         }
         /// <summary>
         /// Pushes an enemy target, kicks it again with param1 of 2, then moves the attacker onto
-        /// the target's hex.
+        /// the cell the target vacated.
         /// </summary>
         protected override void AnimateKick(Unit attackUnit, Unit defUnit, int damage)
         {
@@ -30,8 +30,8 @@ namespace Assets.Logic.LogicBushido.Action
             var mirrorCell = defUnitCell.GetMirrorCell(attackUnitCell);
             if (defUnit.OwnerId != attackUnit.OwnerId)
             {
-                // No null check on mirrorCell itself before its Hex is read.
-                if (mirrorCell.Hex != null && GameState.Instance.DynamycMap.IsFullPassability(mirrorCell))
+                // The mirror cell may be missing at the map edge.
+                if (mirrorCell != null && mirrorCell.Hex != null && GameState.Instance.DynamycMap.IsFullPassability(mirrorCell))
                 {
                     MakeMoveByAbility(defUnit, mirrorCell.Hex);
                 }
@@ -42,9 +42,12 @@ namespace Assets.Logic.LogicBushido.Action
             par.param1 = 2;
             par.attackType = AttackType.Abx;
             GameController.ExecuteAction(ActionType.UnitKick, par, null);
-            // defUnit.Hex is read after the push, so the attacker follows the target to its new
-            // position.
-            this.MakeMoveByAbility(attackUnit, defUnit.Hex);
+            // The attacker moves onto the target's original cell only once that cell has been
+            // vacated.
+            if (GameState.Instance.DynamycMap.IsFullPassability(defUnitCell))
+            {
+                this.MakeMoveByAbility(attackUnit, defUnitCell.Hex);
+            }
         }
         protected override Dice GetDefenderUnitDice(Unit unit)
         {
