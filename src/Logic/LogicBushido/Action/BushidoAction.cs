@@ -145,14 +145,14 @@ namespace Assets.Logic.LogicBushido.Action
 				this.FlyTextParam.Add(new FlyTextParams(damage, this.map.GetUnitHex(unit.UniqId), ImageTypeE.Armor));
 				return;
 			}
-			if (oldArmor > 0)
+			if (oldArmor > 0 && !armorIgnore)
 			{
 				this.FlyTextParam.Add(new FlyTextParams(oldArmor, this.map.GetUnitHex(unit.UniqId), ImageTypeE.Armor));
 			}
 			int oldToughness = unit.GetGameStat("Toughness");
 			// Never used afterwards.
 			int damage2 = oldToughness + num;
-			this.FlyTextParam.Add(new FlyTextParams(num, this.map.GetUnitHex(unit.UniqId), ImageTypeE.Health));
+			this.FlyTextParam.Add(new FlyTextParams(armorIgnore ? -damage : num, this.map.GetUnitHex(unit.UniqId), ImageTypeE.Health));
 			// Armour 1, damage 3: armour goes to 0 and Toughness changes by -2.
 			if (!armorIgnore)
 			{
