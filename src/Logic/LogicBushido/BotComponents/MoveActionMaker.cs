@@ -74,7 +74,7 @@ namespace Assets.Logic.LogicBushido.BotComponents
                     // The shot score is multiplied by the result-shot score. When the result-shot
                     // scores are non-empty, a hex missing from them has no shot term.
                     middleResult.Add(hex, GetHexValue(shotPositionsHexes, hex) * rangeMaganerkoeffiz*
-                        GetHexValue(canResultShootPosition, hex)+
+                        (canResultShootPosition.Count == 0 ? 1f : GetHexValue(canResultShootPosition, hex))+
                                           GetHexValue(enemyShootPositionsHexes, hex) * 0.2f +
                                                GetHexValue(clearShotHexes, hex) * 0.4f +
                                           GetHexValue(tacticalHexes, hex) * 0.05f -
