@@ -96,7 +96,7 @@ namespace Assets.Logic.LogicBushido.BotComponents
                 res -= 2;
             }
             // A ranged unit with an adjacent enemy is penalised by twice its Toughness.
-            if (unit.IsRange && _currentMap.GetUnitCell(unit.UniqId).GetNeighboursHexs().Any(x => _currentMap.IsUnitOnHex(x) && _currentMap.GetUnitOnHex(x).IsEnemy(unit)))
+            if (unit.IsRange && _currentMap.GetUnitCell(unit.UniqId)?.GetNeighboursHexs().Any(x => _currentMap.IsUnitOnHex(x) && _currentMap.GetUnitOnHex(x).IsEnemy(unit)) == true)
             {
                 res -= unit.GetGameStat("Toughness") * 2;
             }
