@@ -15,6 +15,8 @@ namespace Assets.Logic.LogicBushido.Conditions
         public override bool IsComplete()
         {
             var unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
+            if (unit == null)
+                return false;
 
             return !unit.HaveAbilityWithType(AbilityType.AvoidDeath);
         }
