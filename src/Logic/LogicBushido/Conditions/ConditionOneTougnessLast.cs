@@ -14,7 +14,10 @@ namespace Assets.Logic.LogicBushido.Conditions
         /// </summary>
         public override bool IsComplete()
         {
-            return GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId).InGameStats["Toughness"] == 1;
+            var unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
+            if (unit == null)
+                return false;
+            return unit.InGameStats["Toughness"] == 1;
         }
     }
 }
