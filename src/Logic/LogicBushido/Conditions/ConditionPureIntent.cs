@@ -17,6 +17,7 @@ namespace Assets.Logic.LogicBushido.Conditions{
 
         public override bool IsComplete(){
             Unit u = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
+            if (u == null){return false;}
             CellData centerCell = GameState.Instance.DynamycMap.GetUnitCell(u.UniqId);
             // A unit with no cell on the map never meets the condition.
             if (centerCell == null){return false;}
