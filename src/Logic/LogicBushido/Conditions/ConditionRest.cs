@@ -12,6 +12,7 @@ namespace Assets.Logic.LogicBushido.Conditions{
         public override bool IsComplete(){
             const int distanceFromHex = 3;
             var unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
+            if (unit == null) return false;
             var hexes = GameState.Instance.DynamycMap.GetHexesInRadius(GameState.Instance.DynamycMap.GetUnitHex(unit.UniqId), distanceFromHex);
 
             // Stops at the first enemy found, since one is enough to deny rest.
@@ -24,8 +25,8 @@ namespace Assets.Logic.LogicBushido.Conditions{
                 }
             }
 
-            // The null check comes after unit.UniqId has already been read above, so it never
-            // guards that read.
+            // A missing unit has already returned false above; the null check here repeats
+            // that guard.
             return unit != null && !unit.IsUnitMove() && haveNearEnemies == false;
         }
     }
