@@ -13,7 +13,8 @@ namespace Assets.Logic.LogicBushido.Conditions{
         public override bool IsComplete(){
             Data.Units.Unit owner = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
             Data.Units.Unit target = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.TargetUnitUniqId);
-            // Neither unit is null-checked before the distance is taken or IsEnemy is called.
+            // Both units are null-checked before the distance is taken or IsEnemy is called.
+            if (owner == null || target == null) return false;
             int distance = GameState.Instance.DynamycMap.GetDistanceBetweenUnits(owner,target);
             return owner.IsEnemy(target) && distance>1 && distance<3;
         }
