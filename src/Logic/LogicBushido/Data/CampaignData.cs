@@ -169,6 +169,7 @@ namespace Assets.Logic.LogicBushido.Data
                     CoordsOnDeck = this.CoordsOnDeck,
                     Path = this.Path,
                     RewardId = this.RewardId,
+                    NameCode = this.NameCode,
                     CutScene = this.CutScene
                 };
             }
