@@ -56,7 +56,7 @@ namespace Assets.Logic.LogicBushido.Data
                     return 5;
 
                 case Achievement.ACH_FLAWLESS_VICTORY_15:
-                    return 25;
+                    return 15;
 
                 case Achievement.ACH_LONE_TIGER_10:
                     return 10;
