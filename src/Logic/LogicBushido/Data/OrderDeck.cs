@@ -173,7 +173,10 @@ namespace Assets.Logic.LogicBushido.Data
             // AddToHand stops at HandSize, so any extra new cards are not added to the hand.
             foreach (var newCard in newCards)
             {
-                AddToHand(newCard);
+                if (newCard != null)
+                {
+                    AddToHand(newCard);
+                }
             }
         }
 
@@ -199,7 +202,7 @@ namespace Assets.Logic.LogicBushido.Data
             {
                 return null;
             }
-            var card = _deck[_rnd.Next(0, _deck.Count - 1)];
+            var card = _deck[_rnd.Next(0, _deck.Count)];
             _deck.Remove(card);
             return card;
         }
@@ -213,7 +216,7 @@ namespace Assets.Logic.LogicBushido.Data
             {
                 return null;
             }
-            var card = _deck[GameState.Instance.Random.GetRandom(randomId).Next(0, _deck.Count - 1)];
+            var card = _deck[GameState.Instance.Random.GetRandom(randomId).Next(0, _deck.Count)];
             _deck.Remove(card);
             return card;
         }
