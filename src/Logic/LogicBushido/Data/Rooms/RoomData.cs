@@ -301,11 +301,11 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
                 {
                     if (Data.Actions.ContainsKey(notDeleteCondition.Key))
                     {
-                        // A first-time match stores TurnNo + 1, so the action first fires two
-                        // turns after the condition is met. For example, a match on turn 3 stores
-                        // 4, and the action runs on turn 5 (4 < 5).
+                        // A first-time match stores TurnNo - 1, so the action fires on the turn
+                        // the condition is met. For example, a match on turn 3 stores 2, and the
+                        // action runs on turn 3 (2 < 3).
                         if (!_actionDoneOnTurn.ContainsKey(notDeleteCondition.Key))
-                            _actionDoneOnTurn.Add(notDeleteCondition.Key, TurnNo + 1);
+                            _actionDoneOnTurn.Add(notDeleteCondition.Key, TurnNo - 1);
                         if (_actionDoneOnTurn[notDeleteCondition.Key] < TurnNo)
                         {
                             GameState.Instance.Logger.Log("Action Do", notDeleteCondition.Key);
