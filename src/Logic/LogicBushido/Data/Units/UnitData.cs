@@ -62,6 +62,10 @@ namespace Assets.Logic.LogicBushido.Data.Units
                 Tier = Tier,
                 Stats = Stats,
                 IsRange = IsRange,
+                IgnoreForBooster = IgnoreForBooster,
+                UnitClass = UnitClass,
+                UpgradeAbilityId = UpgradeAbilityId != null ? new Dictionary<int, AbilityType>(UpgradeAbilityId) : null,
+                UpgradeCardsId = UpgradeCardsId != null ? new Dictionary<int, string>(UpgradeCardsId) : null,
             };
             newUnit.AbilityId.AddRange(AbilityId);
             newUnit.CardsId.AddRange(CardsId);
