@@ -709,8 +709,8 @@ namespace Assets.Logic.LogicBushido.Map
 				if (IsUnitOnHex(hex))
 				{
 					var hexUnit = GetUnitOnCell(cell);
-					// Checks whether the given unit is alive, not the neighbour.
-					if (!hexUnit.IsEnemy(unit) && unit.IsLive)
+					// Checks whether the neighbour is alive.
+					if (!hexUnit.IsEnemy(unit) && hexUnit.IsLive)
 					{
 						result.Add(hexUnit);
 					}
@@ -1083,6 +1083,7 @@ namespace Assets.Logic.LogicBushido.Map
 
 
 			MapTokenPositions = new List<Hex>();
+			if (_currentMap.RandomMapObjectsPositions == null || _currentMap.RandomMapObjectsPositions.Count <= 0) return;
 			var random = new Random();
 			for (int i = 0; i < 3; i++)
 			{
