@@ -57,7 +57,7 @@ namespace Assets.Logic.LogicBushido.MapTokens
 			ApplyAllAndDelete();
 			// Once the flag has spawned no further tokens appear, but existing ones, the flag
 			// included, still get checked each call.
-			if (_flag)
+			if (_flag || _off)
 			{
 				return;
 			}
