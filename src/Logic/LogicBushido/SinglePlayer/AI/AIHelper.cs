@@ -155,6 +155,7 @@ namespace Assets.Logic.LogicBushido.SinglePlayer.AI
 			// A dead unit only gets StartNewRound and possibly SkipTurn.
 			if (!selectedUnit.IsLive)
 			{
+				GameState.Instance.CurrentRoom = room;
 				return list;
 			}
 
