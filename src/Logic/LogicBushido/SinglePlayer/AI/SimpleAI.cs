@@ -74,7 +74,7 @@ namespace Assets.Logic.LogicBushido.SinglePlayer.AI
 		    var possibleMeleeAttackAction = AIHelper.GetPossibleMeleeAttackList();
 		    if (possibleMeleeAttackAction.Count > 0)
 		    {
-			    // The path is used without checking for an empty track.
+			    // An empty track leaves the action unset so the plain move check runs.
 			    var pathTrack = GameState.Instance.CurrentRoom.FindPath(
 				    GameState.Instance.DynamycMap.GetUnitHex(GameState.Instance.CurrentRoom.SelectedUnit),
 				    GameState.Instance.DynamycMap.GetUnitHex(possibleMeleeAttackAction.First()),
@@ -82,14 +82,17 @@ namespace Assets.Logic.LogicBushido.SinglePlayer.AI
 					    GameState.Instance.CurrentRoom.SelectedUnit)
 					    .GetGameStat("Agility"));
 
-			    var moveParam = new MoveActionParams
+			    if (pathTrack != null && pathTrack.Track.Any())
 			    {
-				    OwnerId = GameState.Instance.MyId,
-				    Path = pathTrack,
-				    UnitUniqId = GameState.Instance.CurrentRoom.SelectedUnit
-			    };
+				    var moveParam = new MoveActionParams
+				    {
+					    OwnerId = GameState.Instance.MyId,
+					    Path = pathTrack,
+					    UnitUniqId = GameState.Instance.CurrentRoom.SelectedUnit
+				    };
 
-			    action = new Pair<ActionType, object>(ActionType.UnitMove, moveParam);
+				    action = new Pair<ActionType, object>(ActionType.UnitMove, moveParam);
+			    }
 		    }
 
 		    if (action != null)
