@@ -118,6 +118,8 @@ namespace Assets.Logic.LogicBushido.SinglePlayer
 
             if (missionId == 0) //Первая миссия
             {
+                Coins = 0;
+                DeadUnits = null;
                 // On a replay of the first mission, the difficulty from its earlier save wins over
                 // the profile setting.
                 var nextMissionSaveStruct = GetCampaignSaveStruct(_campaignId, 0);
