@@ -319,10 +319,9 @@ namespace Assets.Logic.LogicBushido.Tools
                 if (cellData == null)
                     continue;
 
-                // This check skips the passability -3 rule, so such cells count here only if a
-                // unit stands on them.
-                if (!string.IsNullOrEmpty(cellData.ObjectId) &&
-                         cellData.ObjectId[0] != '*')
+                // Same blocking rule as GetBlockCount, passability -3 included.
+                if (IsCellBlockObject(cellData) &&
+                    (string.IsNullOrEmpty(cellData.ObjectId) || cellData.ObjectId[0] != '*'))
                 {
                     blockCount++;
                     if (blockCount == number)
