@@ -70,6 +70,16 @@ public class PauseUIHelper : MonoBehaviour
     public void UnPause()
     {
         Debug.Log("Unpause game");
+        // Finish any slide-out still running so positions and the pause state are settled.
+        CharGO.transform.DOKill(true);
+        EndTurnGO.transform.DOKill(true);
+        Moral.transform.DOKill(true);
+        CardHand.transform.DOKill(true);
+        CardMiddleHud.transform.DOKill(true);
+        Setting.transform.DOKill(true);
+        // The completed slide-out has just started the decor bars' slide; finish it too.
+        PauseBottom.transform.DOKill(true);
+        PauseTop.transform.DOKill(true);
         // Reactivated first so the pieces are visible while they slide back in.
         SetPauseActive(false);
         AnimationViewController.I.ShowHealthBars();
