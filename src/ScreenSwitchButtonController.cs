@@ -55,14 +55,14 @@ public class ScreenSwitchButtonController : MonoBehaviour, IPointerEnterHandler,
                 NormalState.DOFade(0, AnimationTime / 2);
                 // Labels rise 12 units while selected and return to the stored start when
                 // deselected.
-                LabelsRoot.DOLocalMoveY(_startLablesYPosition + _labelsMoveOffset, AnimationTime);
+                LabelsRoot.DOAnchorPosY(_startLablesYPosition + _labelsMoveOffset, AnimationTime);
             }
             else
             {
                 NormalState.sprite = _normalNormalState;
                 NormalState.DOFade(1, AnimationTime);
                 SelectedState.DOFade(0, AnimationTime/2);
-                LabelsRoot.DOLocalMoveY(_startLablesYPosition, AnimationTime);
+                LabelsRoot.DOAnchorPosY(_startLablesYPosition, AnimationTime);
             }
         }
     }

@@ -48,6 +48,14 @@ namespace DG.Tweening
                 p => target.anchoredPosition = TweenLerp.Vector2(from, endValue, p, snapping));
         }
 
+        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
+        {
+            float from = 0f;
+            return TweenManager.Add(new Tweener(), target, duration,
+                () => from = target.anchoredPosition.y,
+                p => target.anchoredPosition = new Vector2(target.anchoredPosition.x, TweenLerp.Snap(TweenLerp.Float(from, endValue, p), snapping)));
+        }
+
         public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
         {
             Vector2 from = default(Vector2);
