@@ -59,10 +59,13 @@ namespace Assets.Scripts.Apple
         private bool _achievementsLoaded = false;
         private float _timeGarbage = 0f;
 
-        public AchievementGameCenterController Instance{ get; private set;}
+        public static AchievementGameCenterController Instance{ get; private set;}
         private void Awake()
         {
             Debug.Log("awake achievement ios");
+            // The login hands each new controller to GameState, so the new one stays and an older one goes.
+            if (Instance != null && Instance != this)
+                Destroy(Instance.gameObject);
             // The controller survives scene loads, so the Completed flags and the pending-save
             // timer persist for the whole session.
             DontDestroyOnLoad(this.gameObject);
