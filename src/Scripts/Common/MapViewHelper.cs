@@ -138,7 +138,7 @@ namespace Assets.Scripts.Common
             List<Hex> passWaveList = new List<Hex>();
             foreach (var n in neighbours)
             {
-                Hex his = new Hex(hex.X + n.X, hex.Y + n.Y);
+                Hex his = new Hex(n.X, n.Y);
                 queueList.Add(his);
             }
 
