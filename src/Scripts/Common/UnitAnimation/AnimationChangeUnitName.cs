@@ -26,6 +26,8 @@ namespace Assets.Scripts.Common.UnitAnimation
         {
             // The unit is looked up by unique id when the step plays, not when it is queued.
             Unit unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_unitId);
+            if (unit == null)
+                return;
             unit.Name = _name;
         }
     }
