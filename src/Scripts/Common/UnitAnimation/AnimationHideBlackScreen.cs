@@ -22,12 +22,16 @@ namespace Assets.Scripts.Common.UnitAnimation
 
         public void Play(AnimationViewController controller)
         {
-            // With no UI helper the callback never runs, so IsComplete stays false and the queue
-            // waits on this animation.
+            // With no UI helper there is nothing to hide, so the animation completes at once
+            // and the queue moves on.
             if (GameUIHelper.Instance != null)
             {
                 // The callback sets the flag only once the hide has finished.
                 GameUIHelper.Instance.HideBlackScreen(() => _animationComplete = true);
+            }
+            else
+            {
+                _animationComplete = true;
             }
         }
     }
