@@ -21,9 +21,11 @@ namespace Assets.Scripts.Common.UnitAnimation
 
         public void Play(AnimationViewController controller)
         {
-            // With no GameUIHelper instance the callback never runs, so this step never completes.
+            // With no GameUIHelper instance there is no fade, so this step completes at once.
             if (GameUIHelper.Instance != null)
                 GameUIHelper.Instance.ShowBlackScreen(() => { _animationComplete = true; });
+            else
+                _animationComplete = true;
         }
         #endregion
     }
