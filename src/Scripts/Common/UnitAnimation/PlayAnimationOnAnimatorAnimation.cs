@@ -29,10 +29,9 @@ namespace Assets.Scripts.Common.UnitAnimation
         public bool IsComplete()
         {
             AnimatorStateInfo stateInfo = unit.GetCurrentAnimatorStateInfo(0);
-            // This compares normalizedTime with the clip length in seconds. For example, a 2 s
-            // clip completes only once normalizedTime exceeds 2, which is after more than two
-            // loops.
-            return stateInfo.normalizedTime > unit.GetCurrentAnimatorStateInfo(0).length;
+            // normalizedTime reaches 1 once the clip has played through a single time,
+            // whatever its length in seconds.
+            return stateInfo.normalizedTime >= 1f;
         }
     }
 }
