@@ -277,6 +277,7 @@ namespace Assets.Scripts.Controllers
       // Dropping the current animation lets Update start the next queued item on the next frame
       // without waiting.
       _currentAnimation = null;
+      ViewState = ViewState.OnControl;
     }
 
     public void HideHealthBars()
