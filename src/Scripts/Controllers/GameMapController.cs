@@ -572,7 +572,7 @@ namespace Assets.Scripts.Controllers
                 if (Wait)
                     continue;
                 // Moral from dice is credited only to the local side, and only once, because the
-                // fields are cleared after the damage text is shown.
+                // fields are cleared right after they are credited.
                 if ((_attackerUnit != null) && (!_attackerUnit.IsEnemy) && (_attackDice != null) && (_attackDice.Moral > 0))
                     MyMoralCount += _attackDice.Moral;
                 if ((_defenderUnit != null) && (!_defenderUnit.IsEnemy) && (_defenderDice != null) && (_defenderDice.Moral > 0))
@@ -590,6 +590,10 @@ namespace Assets.Scripts.Controllers
                 }
                 else
                 {
+                    _attackDice = null;
+                    _defenderDice = null;
+                    _attackerUnit = null;
+                    _defenderUnit = null;
                     if (FindObjectOfType<FlyTextController>() == null)
                     {
                         Wait = false;
