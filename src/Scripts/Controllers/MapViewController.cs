@@ -66,7 +66,7 @@ namespace Assets.Scripts.Controllers
 		public Text ShootLabel;
 		/// <summary>
 		/// The last from/to pair drawn by FindPathAndShow. A repeated request for the same pair is
-		/// skipped.
+		/// skipped while its path is shown.
 		/// </summary>
 		private Hex _prevTo = new Hex();
 		private Hex _prevFrom = new Hex();
@@ -1324,8 +1324,8 @@ namespace Assets.Scripts.Controllers
 		{
 			try
 			{
-				// Same from and to as last time: nothing is redrawn.
-				if (!(from == _prevFrom) || !(to == _prevTo))
+				// Same from and to as last time, with the path still shown: nothing is redrawn.
+				if (!(from == _prevFrom) || !(to == _prevTo) || _pathObjects.Count == 0)
 				{
 					_prevFrom = from;
 					_prevTo = to;
