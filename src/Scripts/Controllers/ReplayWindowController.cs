@@ -118,10 +118,13 @@ namespace Assets.Scripts.Controllers
 
 
                     var replay = Service.Instance.DataBase.GetField<ReplayData>(_selectedReplayMeta.ReplayId, true);
-                    // If no replay is stored under that id, the spinner callback returns without
-                    // hiding the spinner.
+                    // If no replay is stored under that id, the spinner is hidden and the callback
+                    // returns.
                     if (replay == null)
+                    {
+                        WindowController.I.HideSpinner();
                         return;
+                    }
 
                     CurrentReplay = replay;
                     CurrentMetaReplay = _selectedReplayMeta;
@@ -198,8 +201,9 @@ namespace Assets.Scripts.Controllers
         public void ChangeReplayWindowType(ReplayMetaData.SortType type)
         {
             _windowType = type;
-            // The list is filled before the page count changes, so _currentPage from the previous
-            // tab may be past this tab's last page.
+            // The list is filled before the page count changes, so the page is reset to the first
+            // one, which every tab has.
+            _currentPage = 0;
             FillCurrent();
 
             InitPages();
@@ -354,9 +358,8 @@ namespace Assets.Scripts.Controllers
         {
             ShowButtons(true);
             var list = Service.Instance.DataBase.GetField<List<ReplayMetaData>>("ReplayMetaList", false) ?? new List<ReplayMetaData>();
-            // The whole local list is passed, so ShowByList shows only its first ten entries
-            // whatever the value of _currentPage.
-            ShowByList(list);
+            // Only the ten entries of the current page are passed to ShowByList.
+            ShowByList(list.Skip(_currentPage * 10).Take(10).ToList());
         }
 
         private void ShowButtons(bool self)
