@@ -1009,6 +1009,7 @@ namespace Assets.Scripts.Controllers
         {
             _switchElemetsClick.Play();
             Vector2 nativePosition = Inventory.transform.localPosition;
+            CloseButton.onClick.RemoveAllListeners();
             CloseButton.onClick.AddListener(delegate
             {
                 Inventory.transform.DOLocalMove(new Vector2(nativePosition.x - 2000, nativePosition.y), 0.5f)
@@ -1026,6 +1027,7 @@ namespace Assets.Scripts.Controllers
 
                 // The toggle's own index becomes the ShoopType, so the Toggles order must match
                 // the enum.
+                toggle.onValueChanged.RemoveAllListeners();
                 toggle.onValueChanged.AddListener(delegate
                 {
                     if (toggleGO.GetComponent<Toggle>().isOn)
@@ -1244,6 +1246,7 @@ namespace Assets.Scripts.Controllers
             var i = Game.I.Me.Inventory.Boosters.FirstOrDefault(x => x.BoosterType == BoosterType.Unit);
             if (i == null)
             {
+                Helper.SetGlobalRaycastBlock(false);
                 return;
             }
 
@@ -1259,6 +1262,7 @@ namespace Assets.Scripts.Controllers
             var i = Game.I.Me.Inventory.Boosters.FirstOrDefault(x => x.BoosterType == BoosterType.Order);
             if (i == null)
             {
+                Helper.SetGlobalRaycastBlock(false);
                 return;
             }
 
