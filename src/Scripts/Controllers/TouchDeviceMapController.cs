@@ -178,8 +178,8 @@ namespace Assets.Scripts.Controllers
                     // Shift that returns the touch centre to the same world point after zoom.
                     var delta = (Vector2)(GameCamera.ScreenToWorldPoint(_centerTouchScreenPos) - centerInWorldCoords);
 
-                    // Pan is dropped when either axis moves less than 1.5 pixels.
-                    if (Mathf.Abs(_deltaTouchPosition.x) < 1.5f || Mathf.Abs(_deltaTouchPosition.y) < 1.5f)
+                    // Pan is dropped when both axes move less than 1.5 pixels.
+                    if (Mathf.Abs(_deltaTouchPosition.x) < 1.5f && Mathf.Abs(_deltaTouchPosition.y) < 1.5f)
                     {
                         _deltaTouchPosition = Vector2.zero;
                     }
