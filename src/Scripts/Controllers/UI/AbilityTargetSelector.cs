@@ -221,7 +221,7 @@ namespace Assets.Scripts.Controllers.UI
                         }
                     case CardTargetVisualType.AllAlies:
                         {
-                            foreach (var unit in GameState.Instance.DynamycMap.GetAllyUnit(GameState.Instance.CurrentRoom.SelectedUnit))
+                            foreach (var unit in GameState.Instance.DynamycMap.GetAllyUnit(SelectedUnit.Data.OwnerId))
                             {
                                 MapViewController.I.ShowShootObjectInfo(GameState.Instance.DynamycMap.GetUnitHex(unit), HexInfoType.CardAlly);
                             }
@@ -229,9 +229,12 @@ namespace Assets.Scripts.Controllers.UI
                         }
                     case CardTargetVisualType.AllEnemy:
                         {
-                            foreach (var unit in GameState.Instance.DynamycMap.GetAllyUnit(GameState.Instance.CurrentRoom.SelectedUnit))
+                            foreach (var hex in GameState.Instance.DynamycMap.GetAllUnitHex())
                             {
-                                MapViewController.I.ShowShootObjectInfo(GameState.Instance.DynamycMap.GetUnitHex(unit), HexInfoType.CardEnemy);
+                                if (SelectedUnit.Data.IsEnemy(GameState.Instance.DynamycMap.GetUnitOnHex(hex)))
+                                {
+                                    MapViewController.I.ShowShootObjectInfo(hex, HexInfoType.CardEnemy);
+                                }
                             }
                             break;
                         }
