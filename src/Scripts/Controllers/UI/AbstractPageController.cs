@@ -128,7 +128,7 @@ namespace Assets.Scripts.Controllers.UI
 			}
 
 			// Falls back to the first page when the list shrank past the current page.
-			if (pageTabCount < _page)
+			if (pageTabCount <= _page)
 				OpenPage(0);
 		}
 
