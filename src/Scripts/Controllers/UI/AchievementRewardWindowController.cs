@@ -46,11 +46,13 @@ namespace Assets.Scripts.Controllers.UI
 			if (OkButton != null)
 				OkButton.onClick.AddListener(() =>
 				{
+					_isShow = false;
 					this.Hide();
 				});
 			if (CloseButton != null)
 				CloseButton.onClick.AddListener(() =>
 				{
+					_isShow = false;
 					this.Hide();
 				});
 		}
@@ -120,6 +122,7 @@ namespace Assets.Scripts.Controllers.UI
 			// An empty queue closes the window.
 			if (_rewards.Count==0)
 			{
+				_isShow = false;
 				this.Hide();
 				return;
 			}
