@@ -84,6 +84,7 @@ namespace Assets.Scripts.Controllers.UI
         {
             try
             {
+                var wasEmpty = _historyElements.Count == 0;
                 foreach (var historyElement in historyElements)
                 {
                     // Oldest entry is dropped before adding, keeping the count at MaxElementCount;
@@ -107,7 +108,7 @@ namespace Assets.Scripts.Controllers.UI
                 }
                 // Opens the panel only when the first entry arrives; later additions rely on it
                 // already being visible.
-                if (_historyElements.Count == 1)
+                if (wasEmpty && _historyElements.Count > 0)
                 {
                     Show();
                 }
