@@ -86,7 +86,7 @@ namespace Assets.Scripts.Controllers.UI
         {
             ObjectType = Type.Unit;
             FillUnit(unitId, UnitInfoRoot);
-            var myTurn = GameState.Instance.DynamycMap.GetUnitByUniqId(unitId).OwnerId.Equals(GameState.Instance.MyId);
+            var myTurn = OwnerId.Equals(GameState.Instance.MyId);
             if (historyElement.UnitDices.ContainsKey(unitId))
             {
                 var diceResult = historyElement.UnitDices[unitId];
