@@ -186,13 +186,14 @@ namespace Assets.Scripts.Controllers.UI
                 }
                 else
                 {
-                    _go.transform.DOLocalMove(this.transform.localPosition, 0.3f).OnComplete(()=>{
+                    var returningGo = _go;
+                    returningGo.transform.DOLocalMove(this.transform.localPosition, 0.3f).OnComplete(()=>{
                         // Both dragging flags are cleared here, because this path does not know
                         // which kind of pack was dragged.
                         ShoopController.Instance.SetBoosterDragging(false);
                         ShoopController.Instance.SetOrderDragging(false);
                         ShoopController.Instance.InitBoosters();
-                        Destroy(_go);
+                        Destroy(returningGo);
                         // A quick pulse to 1.1 and back shows that the pack has returned to its
                         // slot.
                         transform.DOScale(1.1f, 0.1f).OnComplete(()=>
