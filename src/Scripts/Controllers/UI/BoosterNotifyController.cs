@@ -11,6 +11,8 @@ namespace Assets.Scripts.Controllers.UI
     /// </summary>
     public class BoosterNotifyController : MonoBehaviour
     {       
+        private bool newSeasonShown;
+
         void Start ()
         {
             GameEventHolder.Instance.OnAnyCollectionUpdate += Refresh;
@@ -38,12 +40,16 @@ namespace Assets.Scripts.Controllers.UI
             }
             foreach (var chestStaticId in Game.I.Me.Inventory.Chests.Values)
             {
-                // Each chest in the inventory that belongs to a level group opens the new-season
-                // window and saves its RatingShow flag as false.
+                // The first chest in the inventory that belongs to a level group opens the new-season
+                // window once; each such chest saves its RatingShow flag as false.
                 if (Game.I.RatingConfig.LevelsGroup.Any(x => x.ChestId.Equals(chestStaticId))) //Если этот сундук используется в группе уровней
                 {
-                    WindowManager.Instance.Load(WindowManager.WindowName.NewSeason, null);
-                    NewSeasonWindowController.I.Show();
+                    if (!newSeasonShown)
+                    {
+                        WindowManager.Instance.Load(WindowManager.WindowName.NewSeason, null);
+                        NewSeasonWindowController.I.Show();
+                        newSeasonShown = true;
+                    }
                     Service.Instance.DataBase.SaveField("RatingShow", chestStaticId, false);
                 }
             }            
