@@ -331,14 +331,14 @@ namespace Assets.Scripts.Controllers.UI.Campaign
 
 				// For PVE events the warband and difficulty buttons are shown only before any
 				// mission is passed. After that only the reset button is available.
-				if (playerCampaignData.PassedMission.Count == 0 && _currentCampaign.CampaignType == CampaignType.PVEEvent)
+				if (_currentCampaign.CampaignType == CampaignType.PVEEvent && playerCampaignData.PassedMission.Count == 0)
 				{
                     OpenWarbandButton.SetActive(true);
                     ChangeDiferentButton.SetActive(true);
                     RefreshCampaignButton.SetActive(false);
                     SetDiference(Game.I.Me.CampaignDificulty);
 				}
-                else if (playerCampaignData.PassedMission.Count != 0 && _currentCampaign.CampaignType == CampaignType.PVEEvent)
+                else if (_currentCampaign.CampaignType == CampaignType.PVEEvent && playerCampaignData.PassedMission.Count != 0)
                 {
                     OpenWarbandButton.SetActive(false);
                     ChangeDiferentButton.SetActive(false);
