@@ -102,7 +102,8 @@ namespace Assets.Scripts.Controllers.UI
                 _items.Add(shopItem);
             }
 
-            CheckCoins();
+            if (_room != null)
+                CheckCoins();
             // Last page index counted from zero. Example: 5 items give ceil(5/3)-1 = 1; with no
             // items it is -1 and NextPage does nothing.
             _maxPage = (int)Math.Ceiling((double)(_items.Count) / 3) - 1;
