@@ -226,8 +226,8 @@ namespace Assets.Scripts.Controllers.UI {
             var size = AbilityInfoRoot.sizeDelta;
 
             if (size.y > MacAbilityInfoHeight) {
-                // This adds to mainRoot's current height, not to the saved base height.
-                mainRoot.sizeDelta = new Vector2(mainRoot.sizeDelta.x, mainRoot.sizeDelta.y + (AbilityInfoRoot.sizeDelta.y - MacAbilityInfoHeight));
+                // This adds to the saved base height, not to mainRoot's current height.
+                mainRoot.sizeDelta = new Vector2(mainRoot.sizeDelta.x, _originalControllSizeHeight + (AbilityInfoRoot.sizeDelta.y - MacAbilityInfoHeight));
             }
             else {
                 mainRoot.sizeDelta = new Vector2(mainRoot.sizeDelta.x, _originalControllSizeHeight);
