@@ -61,6 +61,9 @@ namespace Assets.Scripts.Controllers.UI
 
         private ColorCorrectionCurves _colorCorrection;
 
+        private GameObject _mainFlag;   //Созданный флаг
+        private readonly List<GameObject> _sides = new List<GameObject>();  //Созданные стороны армий
+
         /// <summary>
         /// Окно для отображения информации об исходе сражения
         /// </summary>
@@ -124,7 +127,16 @@ namespace Assets.Scripts.Controllers.UI
                             // A draw counts as a win for the flag, sound, bonus rows, total and
                             // button sprites; only the title tells a draw apart.
                             bool isWeWin = _winner || data.IsDraw;
+                            if (_mainFlag != null)
+                                Destroy(_mainFlag);
+                            foreach (var side in _sides)
+                            {
+                                if (side != null)
+                                    Destroy(side);
+                            }
+                            _sides.Clear();
                             GameObject mainFlag = Instantiate(MainFlagPrefab);
+                            _mainFlag = mainFlag;
                             mainFlag.transform.SetParent(FlagRoot, false);
                             mainFlag.transform.localPosition = Vector3.zero;
                             mainFlag.GetComponent<EndBattleFlagController>().Init(Game.I.Me.UserId, isWeWin, true, data.ArenaData);
@@ -186,6 +198,7 @@ namespace Assets.Scripts.Controllers.UI
                             if (_arena)
                             {
                                 var playerSide = Instantiate(SidePrefab);
+                                _sides.Add(playerSide);
                                 playerSide.transform.SetParent(ContentCanvasGroup.transform, false);
                                 playerSide.transform.SetSiblingIndex(1);
                                 EndBattlePart playerSideController = playerSide.GetComponent<EndBattlePart>();
@@ -205,6 +218,7 @@ namespace Assets.Scripts.Controllers.UI
                                 // The winner's side is shifted 1050 units right of its prefab
                                 // position.
                                 var allySide = Instantiate(SidePrefab);
+                                _sides.Add(allySide);
                                 allySide.transform.SetParent(ContentCanvasGroup.transform, false);
                                 allySide.GetComponent<EndBattlePart>().InitWindow(data, winSide, true);
                                 allySide.transform.localPosition =
@@ -212,6 +226,7 @@ namespace Assets.Scripts.Controllers.UI
                                                 allySide.transform.localPosition.y, allySide.transform.localPosition.z);
 
                                 var enemySide = Instantiate(SidePrefab);
+                                _sides.Add(enemySide);
                                 enemySide.transform.SetParent(ContentCanvasGroup.transform, false);
                                 // The losing side is shown with the winning style only on a draw.
                                 enemySide.GetComponent<EndBattlePart>().InitWindow(data, loseSide, data.IsDraw);
