@@ -242,8 +242,8 @@ namespace Assets.Scripts.Controllers.UI
                     break;
                 case AudioType.BackGroundOnce:
                 case AudioType.BackGroundLoop:
-                    // Here Camera.main isn't null-checked, unlike the effect branch above.
-                    _aso.volume = 300f / Camera.main.orthographicSize;
+                    // Without a main camera the base volume is 1 before the music setting applies.
+                    _aso.volume = Camera.main != null ? 300f / Camera.main.orthographicSize : 1f;
                     break;
             }
 
