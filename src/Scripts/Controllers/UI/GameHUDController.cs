@@ -61,12 +61,31 @@ namespace Assets.Scripts.Controllers.UI
             }
         }
 
+        private bool _escapePressed;
+        private bool _settingsOpen;
+
+        private void Update()
+        {
+            // While the settings are open their panel closes itself on Escape, so the press is
+            // kept only when they were closed at the end of the last frame.
+            if (Input.GetKeyDown(KeyCode.Escape) && !_settingsOpen)
+            {
+                _escapePressed = true;
+            }
+        }
+
+        private void LateUpdate()
+        {
+            _settingsOpen = SettingController.Instance != null && SettingController.Instance.gameObject.activeInHierarchy;
+        }
+
         private void FixedUpdate()
         {
-            // GetKeyDown in FixedUpdate depends on physics steps, so an Escape press can be seen
-            // in several steps or in none.
-            if (Input.GetKeyDown(KeyCode.Escape))
+            // The Escape press is read every frame in Update and handled once in the next
+            // physics step.
+            if (_escapePressed)
             {
+                _escapePressed = false;
                 OnSettingsClick();
             }
         }
