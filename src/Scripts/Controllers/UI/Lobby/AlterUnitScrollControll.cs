@@ -411,9 +411,8 @@ animatedList.Clear();
 _isAnimationPlayed = true;
 animatedList.Add(currentPageHolder.transform);
 // The outgoing page moves by OFFSET in the move direction and is hidden when the move completes.
-// Note that this uses world position.y as the base for a local move.
 currentPageHolder.transform.DOLocalMoveY(
-currentPageHolder.transform.position.y + prevMoveDir, 0.5f).OnComplete(() => { currentPageHolder.SetActive(false); });
+currentPageHolder.transform.localPosition.y + prevMoveDir, 0.5f).OnComplete(() => { currentPageHolder.SetActive(false); });
 
 // A page that is already visible keeps its position. Only a page that was hidden is placed
 // off-screen and has its units marked as viewed.
@@ -429,8 +428,8 @@ _holders[newPage].transform.DOLocalMoveY(_nativeHolderPosition.y, 0.5f).OnComple
 }
 
 // Maps the page back onto the scrollbar, for example page 2 of 5 gives 0.5. With a single page
-// numberOfSteps - 1 is zero and the float division yields infinity or NaN instead of throwing.
-ScrollBar.value = (1f / (ScrollBar.numberOfSteps - 1)) * newPage;
+// the value stays at zero.
+ScrollBar.value = ScrollBar.numberOfSteps > 1 ? (1f / (ScrollBar.numberOfSteps - 1)) * newPage : 0f;
 }
 
 public void ViewNewUnits()
