@@ -21,6 +21,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
         /// always fills the counter.
         /// </summary>
         int _currentCount = -1;
+        int _currentLoseCount = -1;
         /// <summary>
         /// Starts true to match a layout that shows coins; ShowCoins keeps this flag and the icon
         /// state in step.
@@ -29,7 +30,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 
         /// <summary>
         /// Polls the player's arena each physics tick and only touches the UI when the
-        /// coins/counter mode or the win count changes.
+        /// coins/counter mode, the win count or the lose count changes.
         /// </summary>
         void FixedUpdate()
         {
@@ -47,9 +48,9 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                 {
                     ShowCoins(false);
                 }
-                // Lose markers are refreshed only when the win count changes, so a loss with
-                // unchanged wins does not redraw them.
-                if (_currentCount != Game.I.Me.Arena.WinCount)
+                // Counter and lose markers are refreshed when the win count or the lose count
+                // changes.
+                if (_currentCount != Game.I.Me.Arena.WinCount || _currentLoseCount != Game.I.Me.Arena.LoseCount)
                 {
                     SetArenaCount(Game.I.Me.Arena.WinCount);
                 }
@@ -94,6 +95,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             ToughnessRoot.SetActive(true);
             Counter.text = winCount.ToString();
             _currentCount = winCount;
+            _currentLoseCount = Game.I.Me.Arena.LoseCount;
             for (var i = 0; i < LoseObjects.Count; i++)
             {
                 // Lights the first LoseCount markers; with 3 markers and LoseCount 2, markers 0
