@@ -373,7 +373,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 				animatedList.Add(currentPageHolder.transform);
 				// The old page slides out by OFFSET in the direction of travel and is hidden when
 				// the tween ends.
-				currentPageHolder.transform.DOLocalMoveY(currentPageHolder.transform.position.y + dir, 0.5f)
+				currentPageHolder.transform.DOLocalMoveY(currentPageHolder.transform.localPosition.y + dir, 0.5f)
 						.OnComplete(() => { currentPageHolder.SetActive(false); });
 
 				if (!_holders[newPage].activeSelf)
@@ -389,8 +389,8 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 				_holders[newPage].transform.DOLocalMoveY(_nativeHolderPosition.y, 0.5f)
 						.OnComplete(() => { SetDragHolder(newPage); });
 			}
-			// Keeps the scrollbar in step with the page; with a single step the divisor is zero.
-			ScrollBar.value = 1f/(ScrollBar.numberOfSteps - 1) * newPage;
+			// Keeps the scrollbar in step with the page; with a single step the value stays at zero.
+			ScrollBar.value = ScrollBar.numberOfSteps > 1 ? 1f/(ScrollBar.numberOfSteps - 1) * newPage : 0f;
 		}
 
 		public void ViewNewUnits()
@@ -481,8 +481,12 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 			}
 			else
 			{
-				Helper.GetChildByName(toggle.gameObject, "Desc").SetActive(false);
-				Helper.GetChildByName(toggle.gameObject, "Asc").SetActive(false);
+				var desc = toggle != null ? Helper.GetChildByName(toggle.gameObject, "Desc") : null;
+				if (desc != null)
+				{
+					desc.SetActive(false);
+					Helper.GetChildByName(toggle.gameObject, "Asc").SetActive(false);
+				}
 			}
 
 		}
