@@ -53,12 +53,15 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 		}
 
 		/// <summary>
-		/// Needs a card to be selected already. _currentSelectCard is only set when some campaign
+		/// Deselects the previous card, if any. _currentSelectCard is only set when some campaign
 		/// matches the player's saved campaign id.
 		/// </summary>
 		public void SelectCard(CampaignCardController card)
 		{
-			_currentSelectCard.Select(false);
+			if (_currentSelectCard != null)
+			{
+				_currentSelectCard.Select(false);
+			}
 			card.Select(true);
 			_currentSelectCard = card;
 		}
