@@ -285,7 +285,10 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             _cardsGrid.Add(cardId, cardGo);
             // Finds which code owns this id so that code's tile can refresh its state.
             string cardCode = _cardPack.Where(x => x.Value.Contains(cardId)).Select(x => x.Key).FirstOrDefault();
-            _cardsControllers[cardCode].CheckState();
+            if (cardCode != null && _cardsControllers.ContainsKey(cardCode))
+            {
+                _cardsControllers[cardCode].CheckState();
+            }
             // When no free card slots remain, every tile is refreshed so they stop offering the
             // add action.
             if (LobbyController.I.CardsCount == 0)
@@ -303,7 +306,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             {
                 Destroy(_cardsControllers[cardCode].gameObject);
                 _cardsControllers.Remove(cardCode);
-                if (_cardPack.ContainsKey(cardCode) && _cardPack[cardCode].Count == 1)
+                if (_cardPack.ContainsKey(cardCode))
                 {
                     _cardPack.Remove(cardCode);
                 }
@@ -361,7 +364,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             // (13-1)/12+1 = 2 holders, so holder 2 and beyond are destroyed.
             if (_holders.Count > (cardCodes.Count - 1) / STEP + 1)
             {
-                for (int j = (cardCodes.Count - 1) / STEP + 1; j < _holders.Count; j++)
+                for (int j = _holders.Count - 1; j >= (cardCodes.Count - 1) / STEP + 1; j--)
                 {
                     Destroy(_holders[j]);
                     _holders.Remove(j);
@@ -398,7 +401,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             // An empty placeholder takes the freed slot so the grid keeps its size.
             GameObject cardEmpty = CreateEmptyCard();
             string cardCode = _cardPack.Where(x => x.Value.Contains(cardId)).Select(x => x.Key).FirstOrDefault();
-            if (_cardsControllers.ContainsKey(cardCode))
+            if (cardCode != null && _cardsControllers.ContainsKey(cardCode))
             {
                 _cardsControllers[cardCode].CheckState();
             }
