@@ -543,14 +543,16 @@ namespace Assets.Scripts.Controllers.UI.Lobby
         public void CheckUnitDeck()
         {
             // Units no longer in the army are dropped from the selection and the table, and the
-            // remaining points are then worked out again from the skirmish budget.
+            // remaining points are then worked out again from the selected mode's budget.
             foreach (var unit in SelectedUnits.FindAll(x => !Game.I.Me.Army.PlayerUnits.ContainsKey(x.UniqId)))
             {
                 DeleteUnitFromDeck(unit.UniqId);
                 SelectedUnits.RemoveAll(x => x.UniqId.Equals(unit.UniqId));
             }
 
-            Warpoints = Game.I.Me.Warpoints;
+            Warpoints = SelectedWarbandType == WarbandData.WarbandType.Arena
+                ? Game.I.Arena.BattleConditions.MaxWarpointsCount
+                : SelectedWarbandType == WarbandData.WarbandType.Campaign ? 40 : Game.I.Me.Warpoints;
             foreach (var warbandUnit in SelectedUnits)
             {
                 Warpoints -= Game.I.Config.Units[Game.I.Me.Army.PlayerUnits[warbandUnit.UniqId].UnitCode].Tier;
