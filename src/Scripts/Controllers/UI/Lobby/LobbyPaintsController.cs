@@ -66,13 +66,17 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             if (cardHolders == null)
                 cardHolders = new List<GameObject>();
 
+            // ps.Init destroys the pages of an earlier call, so a call again builds every card anew.
             cardHolders.Clear();
+            _paintsCard.Clear();
+
+            if (_paints == null && Game.I.Me != null)
+                _paints = Game.I.Me.Inventory.Paints;
 
             int cardCount = 0;
 
             // Paints that already have a card are skipped, so duplicate colours get only one card.
-            // Calling this again only adds cards for new paints.
-            foreach (var color in _paints)
+            foreach (var color in _paints ?? new List<string>())
             {
                 if (_paintsCard.ContainsKey(color))
                     continue;
