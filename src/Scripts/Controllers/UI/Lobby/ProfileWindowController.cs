@@ -335,7 +335,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 
         /// <summary>
         /// Cycles backward and wraps from the first to the last. A current value that is not found
-        /// gives index -1, so ElementAt(-2) throws.
+        /// (IndexOf -1) selects the last item.
         /// </summary>
         public void Prev(int type)
         {
@@ -346,7 +346,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                 case SelectorType.Icon:
                     index = Game.I.Me.Inventory.Kamons.IndexOf(SelectedKamon);
 
-                    if (index == 0)
+                    if (index <= 0)
                         index = Game.I.Me.Inventory.Kamons.Count;
 
                     SelectedKamon = Game.I.Me.Inventory.Kamons.ElementAt(index - 1);
@@ -354,7 +354,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                 case SelectorType.IconColor:
                     index = Game.I.Me.Inventory.Paints.IndexOf(SelectedIconColor);
 
-                    if (index == 0)
+                    if (index <= 0)
                         index = Game.I.Me.Inventory.Paints.Count;
 
                     SelectedIconColor = Game.I.Me.Inventory.Paints.ElementAt(index - 1);
@@ -362,7 +362,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                 case SelectorType.Background:
                     index = Game.I.Me.Inventory.Paints.IndexOf(SelectedBackgroundColor);
 
-                    if (index == 0)
+                    if (index <= 0)
                         index = Game.I.Me.Inventory.Paints.Count;
 
                     SelectedBackgroundColor = Game.I.Me.Inventory.Paints.ElementAt(index - 1);
