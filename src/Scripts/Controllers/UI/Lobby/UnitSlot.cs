@@ -78,6 +78,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                     return;
                 }
 				Clear();
+				Slots[slot.UnitId] = slot.Unit;
             }
             LobbyController.I.AddUnitToWarband(
 		        new WarbandUnit()
@@ -110,7 +111,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 
 	    /// <summary>
 	    /// Receives the displaced unit in a swap: it keeps its warband entry, only its position
-	    /// changes, and it is not added to Slots.
+	    /// changes, and OnDrop adds it to Slots again.
 	    /// </summary>
 	    public void DropUnit(string unitId, GameObject unit)
 	    {
