@@ -33,6 +33,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 		public Text UpgradeButtonCoinsCount;
 
 	    private string _cardId;
+	    private string _upgradeButtonDefaultText;
 	    
 
 		/// <summary>
@@ -53,13 +54,23 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 			Init();
 			FillWhatWeTake();
 
-			// The button is blocked when the level after the next would pass 5, e.g. level 4 gives
-			// 6 > 5, so only levels 0 to 3 can press it.
-			if (Game.I.Me.Army.PlayerUnits[_uniqId].Level + 2 > 5)
+			// The button is blocked when the next level would pass 5, e.g. level 5 gives
+			// 6 > 5, so only levels 0 to 4 can press it.
+			if (_upgradeButtonDefaultText == null)
+			{
+				_upgradeButtonDefaultText = UpgradeButtonText.text;
+			}
+			if (Game.I.Me.Army.PlayerUnits[_uniqId].Level + 1 > 5)
 			{
 				UpgradeButton.interactable = false;
 				UpgradeButtonCoinsCount.gameObject.SetActive(false);
 				UpgradeButtonText.text = "Юнит максимального уровня";
+			}
+			else
+			{
+				UpgradeButton.interactable = true;
+				UpgradeButtonCoinsCount.gameObject.SetActive(true);
+				UpgradeButtonText.text = _upgradeButtonDefaultText;
 			}
 		}
 
