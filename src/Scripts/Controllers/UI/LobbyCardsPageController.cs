@@ -183,7 +183,7 @@ namespace Assets.Scripts.Controllers.UI
             CardsGrid.GetComponent<UISuperGrid>().Replace(position, unitCard);
             _cardsGrid.Add(cardId, unitCard);
             var key = _cardPack.Where(x => x.Value.Contains(cardId)).Select(x => x.Key).FirstOrDefault();
-            if (_cardsControllers.ContainsKey(key))
+            if (key != null && _cardsControllers.ContainsKey(key))
                 _cardsControllers[key].CheckState();
             // Zero remaining means the last free slot was just taken, so every listed card
             // refreshes its state, not only the one whose copy was added.
@@ -277,7 +277,7 @@ namespace Assets.Scripts.Controllers.UI
             // same number of slots and later adds still land in order.
             var emptyCard = CreateEmptyCard();
             var key = _cardPack.Where(x => x.Value.Contains(cardId)).Select(x => x.Key).FirstOrDefault();
-            if (_cardsControllers.ContainsKey(key))
+            if (key != null && _cardsControllers.ContainsKey(key))
                 _cardsControllers[key].CheckState();
             // One remaining means a slot has just been freed after the grid was full, so every
             // listed card refreshes its state again.
