@@ -629,7 +629,7 @@ namespace Assets.Scripts.Controllers.UI
             try
             {
                 _dragDeltaPosition = Vector2.zero;
-                if (!GameState.Instance.CurrentRoom.IsMyTurn())
+                if (!_startDrag)
                 {
                     return;
                 }
@@ -637,6 +637,13 @@ namespace Assets.Scripts.Controllers.UI
                 SetAsBefore();
                 _startDrag = false;
                 CardController.I.IsStartDrag = false;
+
+                if (!GameState.Instance.CurrentRoom.IsMyTurn())
+                {
+                    AbilityTargetSelector.I.CancelUse();
+                    ToHand();
+                    return;
+                }
 
                 _preparePlay = true;
                 CardController.I.SelectedCard = gameObject;
