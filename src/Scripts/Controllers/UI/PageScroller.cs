@@ -203,7 +203,7 @@ namespace Assets.Scripts.Controllers.UI
                  if(_currentPage == _holders.Count - 1)
                      PrevPage();
                  else
-                     oldValue = _currentPage * (ScrollBar.numberOfSteps - 1);
+                     oldValue = _currentPage / Mathf.Max(1f, _holders.Count - 2);
 
                 // Always drops the highest key, whichever page the caller meant.
                 _holders.Remove(_holders.Count - 1);
@@ -294,7 +294,7 @@ namespace Assets.Scripts.Controllers.UI
                 }
                 _isAnimationPlayed = true;
                 animatedList.Add(currentPageHolder.transform);
-                currentPageHolder.transform.DOLocalMoveY(currentPageHolder.transform.position.y + offset, 0.5f, false).OnComplete(() =>
+                currentPageHolder.transform.DOLocalMoveY(currentPageHolder.transform.localPosition.y + offset, 0.5f, false).OnComplete(() =>
                                                                                                  {
                                                                                                      currentPageHolder.SetActive(false);
                                                                                                  });
