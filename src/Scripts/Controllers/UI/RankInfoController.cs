@@ -89,13 +89,14 @@ namespace Assets.Scripts.Controllers.UI
         }
 
         /// <summary>
-        /// The stars are looked up under the rank saved by Init, not the new rating's rank. Only
+        /// The stars are looked up under the new rating's rank, whose root is made the active one. Only
         /// stars whose sprite disagrees with the new CurrentPoints get a splash.
         /// </summary>
         private void UpdateStarByRating(Rating rating)
         {
             var index = 0;
-            foreach (var star in PlayerRankRoots.Find(x => x.Rank == _playerRating.CurrentRank).Stars)
+            PlayerRankRoots.ForEach(x => x.Root.SetActive(x.Rank == rating.CurrentRank));
+            foreach (var star in PlayerRankRoots.Find(x => x.Rank == rating.CurrentRank).Stars)
             {
                 if (index < rating.CurrentPoints && star.GetComponent<Image>().sprite == EmptyStart ||
                     index >= rating.CurrentPoints && star.GetComponent<Image>().sprite == ActiveStar)
@@ -114,17 +115,19 @@ namespace Assets.Scripts.Controllers.UI
         /// <summary>
         /// The range covers star indices from begin up to but not including end. With CurrentPoints
         /// = 1 and delta = 2 it covers indices 1 and 2. With delta = -1 it covers only index 0.
-        /// When delta is zero no star is in range, so the callback never runs.
+        /// When no star is in range, the callback runs once right away.
         /// </summary>
         private void DeltaStar(int delta, Action callback)
         {
             var index = 0;
             var begin = delta >= 0 ? _playerRating.CurrentPoints : _playerRating.CurrentPoints + delta;
             var end = delta >= 0 ? _playerRating.CurrentPoints + delta : _playerRating.CurrentPoints;
+            var animated = false;
             foreach (var star in PlayerRankRoots.Find(x => x.Rank == _playerRating.CurrentRank).Stars)
             {
                 if (index >= begin && index < end)
                 {
+                    animated = true;
                     var newStart = star;
                     CreateSplash(newStart, () =>
                     {
@@ -132,6 +135,10 @@ namespace Assets.Scripts.Controllers.UI
                     }, () => { callback(); });
                 }
                 index++;
+            }
+            if (!animated)
+            {
+                callback();
             }
         }
 
