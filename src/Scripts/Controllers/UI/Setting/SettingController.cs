@@ -217,7 +217,7 @@ namespace Assets.Scripts.Controllers.UI.Setting
                 {
                     ResolutionText.text = Game.I.Settings.ResolutionWidth + "x" + Game.I.Settings.ResolutionHight;
                 }
-                else
+                else if (availableResolutions.Count > 0)
                 {
                     // The saved resolution is not in the filtered list, so the last entry is used
                     // instead. That entry is written only to the live settings, so it is lost on
@@ -431,6 +431,10 @@ namespace Assets.Scripts.Controllers.UI.Setting
             // Steps from the current entry and wraps at both ends. With 4 entries, index 3 plus 1
             // gives 4, and 4 % 4 is 0. Index 0 minus 1 gives -1, which is reset to 3. If the
             // current size is not listed, FindIndex returns -1, so Next lands on 0.
+            if (availableResolutions.Count == 0)
+            {
+                return;
+            }
             resolutionIndex = availableResolutions.FindIndex(x => x.width == Game.I.Settings.ResolutionWidth && x.height == Game.I.Settings.ResolutionHight) + count;
             if (resolutionIndex < 0)
             {
