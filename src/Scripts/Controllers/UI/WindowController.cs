@@ -121,7 +121,7 @@ namespace Assets.Scripts.Controllers.UI
             WindowClickBlocker.onClick.RemoveAllListeners();
             WindowClickBlocker.onClick.AddListener(() =>
             {
-                OnClose();
+                CloseButton.onClick.Invoke();
             });
             Window.transform.parent.gameObject.SetActive(true);
             // Scale starts at zero so the pop animation to 1.2 and back to 1 runs from nothing.
