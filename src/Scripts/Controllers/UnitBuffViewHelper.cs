@@ -22,8 +22,7 @@ namespace Assets.Scripts.Controllers
 
         void InitPositionPool()
         {
-            // Eight slots are prepared; more simultaneous buffs than that would index past the
-            // pool.
+            // Eight slots are prepared; more simultaneous buffs than that are not shown.
             for (int i = 0; i < INITIAL_EFFECT_COUNT; i++)
             {
                 //изначально отбой до края юнита на 56px & Ширина каждого более менее 40px
@@ -53,6 +52,8 @@ namespace Assets.Scripts.Controllers
             // A new buff takes the slot after the current count, assuming slots are packed from
             // zero.
             int mId = _buffToPosition.Count;
+            if (mId >= _positionPool.Count)
+                return;
             var buffObj = GetBuffGO(Data);
             buffObj.transform.DOLocalMove(_positionPool[mId], _animationTime);
             _buffToPosition.Add(Data.Id, buffObj);
