@@ -313,20 +313,20 @@ namespace Assets.Scripts.Controllers
 
 
             string path = UnitTexturePath + Data.UnitCode + "/idle";
-            // This is a substring test on the key, so a unit code that is contained in another
-            // code's keys will skip loading its own sprites.
-            if (!idleSprites.Any(x => x.Key.Contains(Data.UnitCode)))
+            // The exact idle key for this direction is checked, so each unit code loads its own
+            // sprites.
+            if (!idleSprites.ContainsKey(CurrentDirection + "idl00" + Data.UnitCode) || !idleSpritesM.ContainsKey(CurrentDirection + "idl00m" + Data.UnitCode))
             {
                 foreach (var v in Resources.LoadAll<Sprite>(path))
                 {
                     idleName = v.name + Data.UnitCode;
-                    idleSprites.Add(idleName, v);
+                    idleSprites[idleName] = v;
                 }
 
                 foreach (var v in Resources.LoadAll<Sprite>(path + "m"))
                 {
                     idleMaskName = v.name + Data.UnitCode;
-                    idleSpritesM.Add(idleMaskName, v);
+                    idleSpritesM[idleMaskName] = v;
                 }
             }
             // The key is direction + "idl00" + unit code, e.g. "5idl00" followed by the code. The
