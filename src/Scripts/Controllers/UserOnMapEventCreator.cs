@@ -51,9 +51,9 @@ namespace Assets.Scripts.Controllers
                 if (hexes.Any(x => DynamycMap.GetCell(x) != null && GameState.Instance.DynamycMap.IsNoShoot(DynamycMap.GetCell(x)))) 
                     return;
                 
-                // There is no return after the shot, so when the target hex is also within move
-                // range the code below can still send a melee or move order.
+                // The double click ends after the shot, so no melee or move order follows it.
                 TryShootAttack(DynamycMap.GetUnitOnHex(hex).UniqId);
+                return;
             }
 
             // Melee and move orders both need the hex to be in the room's list of available moves.
