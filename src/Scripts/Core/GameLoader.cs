@@ -83,7 +83,7 @@ namespace Assets.Scripts.Core
 					"Game.I.Maps != null", Game.I.Maps != null,
 					"Game.I.Settings != null", Game.I.Settings != null,
 					"Game.I.Me != null", Game.I.Me != null,
-					"Game.I.Me.Friends != null", Game.I.Me.Friends != null,
+					"Game.I.Me.Friends != null", Game.I.Me != null && Game.I.Me.Friends != null,
 					"Game.I.QuestData != null", Game.I.QuestData != null,
 					"Game.I.Arena != null", Game.I.Arena != null
 				);
