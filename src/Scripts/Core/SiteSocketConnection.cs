@@ -110,8 +110,11 @@ namespace Assets.Scripts.Core
 
         public static void OnResetPassErrTimeout(SocketIOEvent e)
         {
-            // Unlike the success case, this expects the profile window to still be open.
-            ProfileWindowController.I.Hide();
+            // As in the success case, the profile window may be closed by the time the reply arrives.
+            if (ProfileWindowController.I != null)
+            {
+                ProfileWindowController.I.Hide();
+            }
             WindowController.I.Show(
                 Helper.GetLocalizationString("wnd_notif_forgot_pass_err_title"),
                 Helper.GetLocalizationString("wnd_notif_forgot_pass_err_timeout"));
