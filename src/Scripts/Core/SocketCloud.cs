@@ -224,6 +224,7 @@ namespace Assets.Scripts.Core
                 return;
             }
             GameState.Instance.RoomData = ans;
+            IsReInit = false;
             GameController.ExecuteAction(ActionType.CreateRoom, ans);
         }
         
@@ -278,6 +279,7 @@ namespace Assets.Scripts.Core
                             // skips the hash check, so the receiver can apply it even though the
                             // states differ.
                             GameState.Instance.ActionSender.SendAction(ActionType.ReinitAfterHash, reinitParams);
+                            IsReInit = true;
                         }
                         
                     }
