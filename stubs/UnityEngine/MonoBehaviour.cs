@@ -19,6 +19,11 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, methodName);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null) routine.m_Done = true;
+        }
+
         public void StopAllCoroutines()
         {
             Engine.StopAllCoroutines(this);

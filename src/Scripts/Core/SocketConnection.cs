@@ -32,6 +32,7 @@ namespace Assets.Scripts.Core
         private float _timeOut;
         private int _countAttempt;
         private int _maxCountAttempt = 3;
+        private Coroutine _waitConnectionLoop;
 
         public bool OfflineMode;
 
@@ -124,7 +125,9 @@ namespace Assets.Scripts.Core
             // Both sockets connect on the next frame end, and a separate loop checks every 2
             // seconds for the link.
             StartCoroutine(Connector());
-            StartCoroutine(WaitConnection());
+            if (_waitConnectionLoop != null)
+                StopCoroutine(_waitConnectionLoop);
+            _waitConnectionLoop = StartCoroutine(WaitConnection());
         }
 
         IEnumerator Connector()
@@ -171,10 +174,10 @@ namespace Assets.Scripts.Core
                 else
                 {
                     GameState.Instance.Logginer.LogIn();
-                    StartCoroutine(WaitConnection());
+                    _waitConnectionLoop = StartCoroutine(WaitConnection());
                 }
             }
-            else StartCoroutine(WaitConnection());
+            else _waitConnectionLoop = StartCoroutine(WaitConnection());
         }
 
         void OnReconnect()
