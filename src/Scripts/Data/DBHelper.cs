@@ -27,26 +27,26 @@ namespace Assets.Scripts.Data {
         }
 
         public void CreateDB<T>() {
-            _connection.CreateTable<T>(CreateFlags.None);
+            lock (_connection) { _connection.CreateTable<T>(CreateFlags.None); }
         }
 
         /// <summary>
-        /// The lock guards only starting the thread, not the table work itself, so this call
+        /// The lock guards the table work on the worker thread, so this call
         /// returns before the table exists.
         /// </summary>
         public void CreateDBAsync<T>() {
             lock (_connection) {
-                new Thread(() => { _connection.CreateTable<T>(CreateFlags.None); }).Start();
+                new Thread(() => { lock (_connection) { _connection.CreateTable<T>(CreateFlags.None); } }).Start();
             }
         }
 
         public void DeleteDB<T>() {
-            _connection.DropTable<T>();
+            lock (_connection) { _connection.DropTable<T>(); }
         }
 
         public void DeleteDBAsync<T>() {
             lock (_connection) {
-                new Thread(() => { _connection.DropTable<T>(); }).Start();
+                new Thread(() => { lock (_connection) { _connection.DropTable<T>(); } }).Start();
             }
         }
 
@@ -62,7 +62,7 @@ namespace Assets.Scripts.Data {
         /// Adds the data to Data Base
         /// </summary>
         public T AddField<T>(T t) {
-            _connection.Insert(t);
+            lock (_connection) { _connection.Insert(t); }
             return t;
         }
 
@@ -72,7 +72,7 @@ namespace Assets.Scripts.Data {
         /// </summary>
         public T AddFieldAsync<T>(T t) {
             lock (_connection) {
-                new Thread(() => { _connection.Insert(t); }).Start();
+                new Thread(() => { lock (_connection) { _connection.Insert(t); } }).Start();
             }
             return t;
         }
@@ -83,7 +83,7 @@ namespace Assets.Scripts.Data {
         /// </summary>
         public IEnumerable<T> AddAllAsync<T>(IEnumerable<T> t) {
             lock (_connection) {
-                new Thread(() => { _connection.InsertAll(t); }).Start();
+                new Thread(() => { lock (_connection) { _connection.InsertAll(t); } }).Start();
             }            
             return t;
         }
@@ -93,7 +93,7 @@ namespace Assets.Scripts.Data {
         /// </summary>
         public IEnumerable<T> AddAll<T>(IEnumerable<T> t)
         {
-            _connection.InsertAll(t);
+            lock (_connection) { _connection.InsertAll(t); }
             return t;
         }
 
@@ -101,7 +101,7 @@ namespace Assets.Scripts.Data {
         /// Updates field by the primary attribute in DB
         /// </summary>
         public T UpdateField<T>(T t) {
-            _connection.Update(t);
+            lock (_connection) { _connection.Update(t); }
             return t;
         }
         /// <summary>
@@ -110,7 +110,7 @@ namespace Assets.Scripts.Data {
         /// </summary>
         public T UpdateFieldAsync<T>(T t) {
             lock (_connection) {
-                new Thread(() => { _connection.Update(t); }).Start();
+                new Thread(() => { lock (_connection) { _connection.Update(t); } }).Start();
             }
             return t;
         }
@@ -119,7 +119,7 @@ namespace Assets.Scripts.Data {
         /// Updates all fileds by the primary attribute in DB
         /// </summary>
         public IEnumerable<T> UpdateAll<T>(IEnumerable<T> t) {
-            _connection.UpdateAll(t);
+            lock (_connection) { _connection.UpdateAll(t); }
             return t;
         }
 
@@ -129,7 +129,7 @@ namespace Assets.Scripts.Data {
         /// </summary>
         public IEnumerable<T> UpdateAllAsync<T>(IEnumerable<T> t) {
             lock (_connection) {
-                new Thread(() => { _connection.UpdateAll(t); }).Start();
+                new Thread(() => { lock (_connection) { _connection.UpdateAll(t); } }).Start();
             }
             return t;
         }
@@ -138,7 +138,7 @@ namespace Assets.Scripts.Data {
         /// Deletes field from DB by the key thet is taken from the object passed in
         /// </summary>
         public T DeleteField<T>(T t) {
-            _connection.Delete(t);
+            lock (_connection) { _connection.Delete(t); }
             return t;
         }
 
@@ -148,7 +148,7 @@ namespace Assets.Scripts.Data {
         /// </summary>
         public T DeleteFieldAsync<T>(T t) {
             lock (_connection) {
-                new Thread(() => { _connection.Delete(t); }).Start();
+                new Thread(() => { lock (_connection) { _connection.Delete(t); } }).Start();
             }
             return t;
         }
