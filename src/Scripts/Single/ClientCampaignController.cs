@@ -54,8 +54,8 @@ namespace Assets.Scripts.Single
             }
             else
             {
-                // AwakeInit subscribes again on each call, so repeated InitAI calls add duplicate
-                // handlers.
+                // AwakeInit replaces its subscriptions on each call, so repeated InitAI calls add
+                // no duplicate handlers.
                 _skyNet.AwakeInit();
             }
         }
@@ -91,6 +91,8 @@ namespace Assets.Scripts.Single
             GameState.Instance.SetGameInfoController(bgi);
             GameState.Instance.ValidatorReporter = new ClientReportValidation();
             bgi.SetId(_myId);
+            GameEventHolder.Instance.OnNewRoundStart -= OnNewRoundStart;
+            GameEventHolder.Instance.OnGamePaused -= OnNewRoundStart;
             GameEventHolder.Instance.OnNewRoundStart += OnNewRoundStart;
             // A pause uses the same handler, so resuming re-checks whose turn it is and restarts
             // or stops the coroutine.
