@@ -121,7 +121,9 @@ namespace Assets.Scripts.Steam
             {
                 if (Game.I.Me.Friends.Any(x => x.SteamId == friendInfo.SteamId))
                     continue;
-                Destroy(_friendsCards[friendInfo.SteamId]);
+                GameObject card;
+                if (_friendsCards.TryGetValue(friendInfo.SteamId, out card))
+                    Destroy(card);
                 _friendsCards.Remove(friendInfo.SteamId);
             }
             _steamFiriendsInfo.RemoveAll(x => !Game.I.Me.Friends.Any(y => y.SteamId == x.SteamId));
@@ -298,10 +300,12 @@ namespace Assets.Scripts.Steam
             Debug.Log("update list");
             UpdateFriendsList();
             SortFriends();
+            if (FoundFriendsButton.activeSelf)
+                return;
             int i = 0;
             foreach (SteamFriendInfo steamFriendInfo in _steamFiriendsInfo)
             {
-                // This only places cards into pages that FillFriend or ShowSearchResult already
+                // This only places cards into pages that FillFriend already
                 // made. Once i runs past the last page, the loop stops and later friends are not
                 // repositioned.
                 GameObject prevHOlder = cardHolders.ElementAtOrDefault(i / CardOnPage);
