@@ -243,7 +243,7 @@ namespace Assets.Scripts.Steam
             WindowManager.Instance.Load(WindowManager.WindowName.Confirmation);
             ConfirmationWindowController.Instance.Show(
                 Helper.GetLocalizationString("loc_user_invite_you_title"),
-                string.Format(string.Format(Helper.GetLocalizationString("loc_user_invite_you"), Steamworks.SteamFriends.GetFriendPersonaName(new Steamworks.CSteamID(param.m_ulSteamIDUser)))),
+                string.Format(Helper.GetLocalizationString("loc_user_invite_you"), Steamworks.SteamFriends.GetFriendPersonaName(new Steamworks.CSteamID(param.m_ulSteamIDUser))),
                 () =>
                 {
                    // The lobby and creator are recorded only on acceptance, so a declined invite
@@ -303,7 +303,7 @@ namespace Assets.Scripts.Steam
                 lobbyCreated = true;
 
             }
-            else
+            else if (_creator == Steamworks.SteamUser.GetSteamID().m_SteamID)
             {
                 InviteFriends();
             }
