@@ -93,9 +93,8 @@ namespace Assets.Scripts.Steam
                 Debug.LogError("Bad ticket");
             }
             
-            // The whole 512-byte buffer is hex-encoded, not just the m_pcbTicket bytes Steam
-            // filled in, so trailing zero bytes are part of the token.
-            _steamToken = BitConverter.ToString(m_Ticket, 0, m_Ticket.Length).Replace("-", String.Empty).ToLowerInvariant();
+            // Only the m_pcbTicket bytes Steam filled in are hex-encoded into the token.
+            _steamToken = BitConverter.ToString(m_Ticket, 0, (int)m_pcbTicket).Replace("-", String.Empty).ToLowerInvariant();
             GameState.Instance.Emiter.LogInBySteamId(_steamToken);
         }
 
