@@ -41,9 +41,10 @@ namespace Assets.Scripts.Tools
 
         public void Shake()
         {
+            if (!_isShaked)
+                _originPosition = transform.position;
             _isShaked = true;
             _shakeIntensity = ShakeIntensity;
-            _originPosition = transform.position;
         }
 
         private void Start()
