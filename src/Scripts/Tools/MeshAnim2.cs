@@ -171,8 +171,8 @@ namespace Assets.Scripts.Tools
                             return;
 
                         // The state blocks below run one after another in the same tick. After
-                        // switching here, the Out block immediately shows OutList[0]. Events for
-                        // Out frame 0 are not fired on this path.
+                        // switching here, the Out block immediately shows OutList[0] and fires
+                        // the events of Out frame 0.
                         case AnimationTypeE.InOutInfinity:
                             _state = AnimationStateE.Out;
                             _animIndex = 0;
@@ -219,6 +219,16 @@ namespace Assets.Scripts.Tools
                             _animIndex = 0;
                             // goto in
                             _childN = InList[_animIndex];
+                            if (InFrameEvents.ContainsKey(_animIndex))
+                            {
+                                foreach (var action in InFrameEvents[_animIndex])
+                                {
+                                    if (action != null)
+                                    {
+                                        action();
+                                    }
+                                }
+                            }
                             break;
 
                         case AnimationTypeE.InLoopOut:
