@@ -81,6 +81,7 @@ namespace Assets.Scripts.Tools
             GameState.Instance.SetGameInfoController(gi);
             var replayMapData = Service.Instance.DataBase.GetField<ReplayMapData>("replayMapData");
             _unitDatas = Service.Instance.DataBase.GetField<List<ReplayStepHolder>>("StepHolder");
+            _currentStep = 0;
             GameState.Instance.CurrentRoom = new GameReplayRoom(replayMapData);
             ((GameReplayRoom) GameState.Instance.CurrentRoom).SetUnitCurrentState(_unitDatas[_currentStep]);
             MapViewController.I.gameObject.SetActive(true);
