@@ -60,6 +60,10 @@ namespace Assets.SocketIO.Scripts.SocketIO
                 }
                 // A run of digits right after the header or namespace is the ack id; for example
                 // "431[...]" gives id 1.
+                if (index >= str.Length - 1)
+                {
+                    return packet;
+                }
                 char next = str[index + 1];
                 if (next != ' ' && Char.IsNumber(next))
                 {
