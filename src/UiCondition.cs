@@ -106,6 +106,8 @@ public class UiCondition : ScriptableObject
                     // Every warband unit's code must start with one of these prefixes. An empty
                     // warband passes, because it falls through the break to return true.
                     List<string> unitTypes = data.ToString().DeSerialize<List<string>>();
+                    if(Game.I.Me.PVEWarband == null)
+                        return false;
                     foreach (WarbandUnit uniqId in Game.I.Me.PVEWarband.UniqId)
                     {
                         if(!unitTypes.Any(x => Game.I.Me.Army.PlayerUnits[uniqId.UniqId].UnitCode.StartsWith(x)))
@@ -154,6 +156,8 @@ public class UiCondition : ScriptableObject
                         StringBuilder stringBuilder = new StringBuilder(text);
                         List<string> unitTypes = data.ToString().DeSerialize<List<string>>();
                         int unitCounter = 0;
+                        if(Game.I.Me.PVEWarband == null)
+                            return stringBuilder.ToString();
                         foreach (WarbandUnit unit in Game.I.Me.PVEWarband.UniqId)
                         {
                             if(!unitTypes.Any(x => Game.I.Me.Army.PlayerUnits[unit.UniqId].UnitCode.StartsWith(x)))
