@@ -35,6 +35,11 @@ namespace Assets.Admin
     public void Init()
     {
       I = this;
+      // Init runs on every static data reply, so the cards of the last one are removed first.
+      foreach (Transform child in Grid)
+      {
+        Destroy(child.gameObject);
+      }
       foreach (AbilityType abilityType in Enum.GetValues(typeof(AbilityType)))
       {
         AddAbility(abilityType,Grid);
