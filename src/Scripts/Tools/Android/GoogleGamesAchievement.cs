@@ -20,9 +20,14 @@ namespace Assets.Scripts.Tools.Android
         private readonly Dictionary<Achievement, int> _lastCurrent = new Dictionary<Achievement, int>();
         private bool _needStoreStat = false;
         private float _timeGarbage = 0f;
+        private static GoogleGamesAchievement _instance;
 
         private void Awake()
         {
+            // The login hands each new controller to GameState, so the new one stays and an older one goes.
+            if (_instance != null && _instance != this)
+                Destroy(_instance.gameObject);
+            _instance = this;
             DontDestroyOnLoad(this.gameObject);
             CheckUserAchievements();
         }
