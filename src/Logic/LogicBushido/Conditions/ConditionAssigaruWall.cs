@@ -17,8 +17,7 @@ namespace Assets.Logic.LogicBushido.Conditions
         public override bool IsComplete()
         {
             Unit unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
-            // The owner is not null-checked here, so it must be on the map.
-            if (unit.GetState() != UnitState.Target)
+            if (unit == null || unit.GetState() != UnitState.Target)
                 return false;
             List<Unit>neghbours = GameState.Instance.DynamycMap.GetNeighboursAllies(unit);
             foreach (Unit u in neghbours)
