@@ -15,8 +15,9 @@ namespace Assets.Logic.LogicBushido.Conditions
 
         public override bool IsComplete()
         {
-            // The unit is not null-checked, so it must be on the map.
             Unit unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
+            if (unit == null)
+                return false;
             if (unit.GetState() == UnitState.Target || unit.GetState() == UnitState.Shoot || unit.GetState() == UnitState.Kick)
                 return true;
             return false;
