@@ -14,7 +14,8 @@ namespace Assets.Logic.LogicBushido.Conditions
         /// </summary>
         public override bool IsComplete()
         {
-            return GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId).IsRange;
+            var unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
+            return unit != null && unit.IsRange;
         }
     }
 }
