@@ -6,11 +6,11 @@ namespace Assets.Logic.LogicBushido.Conditions{
         }
 
         /// <summary>
-        /// Holds for any positive Armor stat; the unit is assumed to be on the map.
+        /// Holds for any positive Armor stat; a unit not found fails it.
         /// </summary>
         public override bool IsComplete(){
             Data.Units.Unit unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
-            return unit.GetGameStat("Armor") > 0;
+            return unit != null && unit.GetGameStat("Armor") > 0;
         }
     }
 }
