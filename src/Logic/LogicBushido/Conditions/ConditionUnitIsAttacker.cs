@@ -11,7 +11,7 @@ namespace Assets.Logic.LogicBushido.Conditions{
         /// </summary>
         public override bool IsComplete(){
             Unit unit = GameState.Instance.DynamycMap.GetUnitByUniqId(_data.UnitUniqId);
-            return unit.GetState() == UnitState.Kick || unit.GetState() == UnitState.Shoot;
+            return unit != null && (unit.GetState() == UnitState.Kick || unit.GetState() == UnitState.Shoot);
         }
     }
 }
