@@ -38,6 +38,7 @@ namespace Assets.Scripts.Controllers.UI
         public Button SaveReplayButton;
 
         private GameAudioSourceController _winnerSound;
+        private GameObject _centerFlag;
 
         public Sprite WinBack;
         public Sprite LoseBack;
@@ -136,9 +137,11 @@ namespace Assets.Scripts.Controllers.UI
 
                         BackGoundImage.sprite = !winner ? LoseBack : WinBack;
 
-                        // A new flag is created each time this runs, and earlier ones under
-                        // FlagRoot are left in place.
+                        // The flag of an earlier run is destroyed before a new one is created.
+                        if (_centerFlag != null)
+                            Destroy(_centerFlag);
                         var centerFlag = Instantiate(CampaignFlag);
+                        _centerFlag = centerFlag;
                         centerFlag.transform.SetParent(FlagRoot, false);
                         centerFlag.transform.localPosition = Vector3.zero;
                         centerFlag.GetComponent<EndBattleFlagCampaign>().Init(winner);
