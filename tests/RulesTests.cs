@@ -310,6 +310,8 @@ namespace Tests
             Assert.Equal(new[] { "sp1", "sp2", "s1", "s2", "a1", "a2" }, b.Room.UnitsQueue);
             Assert.Equal(4, b.Room.GetUserHand("p1").Count(c => c.StaticId != "thrust"));
             Assert.Equal(2, b.Room.GetDeck("p1").GetDeckCount());
+            // The opening hand (dealt with the default seed) holds the deck's last card: a draw reaches every index.
+            Assert.Contains(b.Room.GetUserHand("p1"), c => c.UniqId == "p1_card5");
             // p1 plays an order, so it has room for the new round's card.
             b.Unit("s1").ChangeGameStat("Toughness", -1);
             b.PlayCard("justscratch", "s1");
@@ -334,6 +336,8 @@ namespace Tests
             Assert.Equal(4, b.Room.GetPlayerDatas["p1"].Deck.Hand.Count(c => c.StaticId == "justscratch" || c.StaticId == "confusion"));
             Assert.Equal(1, b.Room.GetDeck("p1").GetDeckCount());
             Assert.Equal(2, b.Room.GetDeck("p2").GetDeckCount());
+            // Of the deck's two cards (p1_card1, p1_card3) the round's draw, on the game's seeded stream, takes the last.
+            Assert.Contains(b.Room.GetUserHand("p1"), c => c.UniqId == "p1_card3");
             // In the new round sp1 may skip again; the queue keeps every unit once.
             Assert.Equal(6, b.Room.UnitsQueue.Distinct().Count());
             Assert.Equal(6, b.Room.UnitsQueue.Count);
