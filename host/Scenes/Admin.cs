@@ -8,7 +8,7 @@ using UnityEngine.UI;
 namespace Host.Scenes
 {
     /// <summary>
-    /// The editor scene (jobs T1-T3): the MapEditorSocket (role "admin") with StaticDataReciever on
+    /// The editor scene: the MapEditorSocket (role "admin") with StaticDataReciever on
     /// it, which connects; Admin with its camera; the AdminTopMenu (inactive until the static data is
     /// in) switching the map, map-object and unit editor tabs; the unit ability, ability text and
     /// unit localisation windows. The prefabs the editors instantiate are templates under an inactive

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace Host.Scenes
 {
     /// <summary>
-    /// The paint tool's scene (job T6): ColorTools with its socket (role "colortools", connecting by
+    /// The paint tool's scene: ColorTools with its socket (role "colortools", connecting by
     /// itself: the tool never calls Connect), the head, body and hand colour fields with their input
     /// controllers, the unit list, the paint list, the unit preview (a SpriteRenderer with the
     /// SpriteMaskedRenderer) and the save, edit and select panels (they hide themselves on waking).

@@ -70,7 +70,7 @@ namespace Host.Scenes
                 foreach (var name in new[] { "AcceptButton", "CancelButton" }) Child(c.ButtonsRoot.gameObject, name).AddComponent<Button>();
                 c.CardsPageList = CardsPage(menuController.LobbyRoot, tile, tab);
                 c.CardsList = CardsList(menuController.LobbyRoot, tile);
-                // The collection's screens that edit the warband and craft (job C2).
+                // The collection's screens that edit the warband and craft.
                 var unitTile = UnitTile(prefabs, cardView);
                 UnitsList(c, menuController.LobbyRoot, prefabs, unitTile, tab);
                 c.PaitsList = PaintsList(menuController.LobbyRoot, prefabs);
@@ -86,7 +86,7 @@ namespace Host.Scenes
                 c.MainButtonController = Add<ScreenSwitchButtonController>(Child(mainMenu, "MainButton"));
                 c.CollectionButtonController = Add<ScreenSwitchButtonController>(Child(mainMenu, "CollectionButton"));
             });
-            // The lobby's screens that the server's replies reach (job C2), under LobbyRoot: the
+            // The lobby's screens that the server's replies reach, under LobbyRoot: the
             // warband selector, the shop with its booster tiles, pack piles and pack-opening animators, the chests.
             var lobby = menuController.LobbyRoot;
             var warbandSelector = AddByName(Child(lobby, "WarbandSelector"), "Assets.Scripts.Controllers.UI.Lobby.WarbandController");
@@ -166,7 +166,7 @@ namespace Host.Scenes
         }
 
         /// <summary>
-        /// The arena (job C2), under the lobby: the arena screen (LobbyArenaController; its skull
+        /// The arena, under the lobby: the arena screen (LobbyArenaController; its skull
         /// template with the "Cross" child its Fill marks) and the arena button, a ConditionButton whose
         /// conditions (ListUiConditions) lead to ArenaButtonUpdater's handlers: without the legend units
         /// an arena needs, NotHasArenaUnit; without an arena entry, NotHasArena (the buy window); with

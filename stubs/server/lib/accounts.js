@@ -1,5 +1,5 @@
 // The game server's stand-in, part of it: e-mail accounts, logging out, the platform sign-ins it
-// refuses, and the Steam friend search (job C7). Not the game's server.
+// refuses, and the Steam friend search. Not the game's server.
 //
 // meta, site: CreateAccount {email, password} -> AccountExist when an account has the e-mail; else a
 //        new account (the template profile, as a device account gets; the password kept as a salted

@@ -1,4 +1,4 @@
-// The game server's stand-in, part of it: battles between players (job C4).
+// The game server's stand-in, part of it: battles between players.
 //
 // meta:  FindGame <BattleType> (raw number; skirmish, arena, casual) -> queued per type; two players of
 //        one type are paired in a new room (the first queued is the first player) and each gets

@@ -1,4 +1,4 @@
-// The game server's stand-in: campaign progress on the stored profile (job C2). Campaigns and their
+// The game server's stand-in: campaign progress on the stored profile. Campaigns and their
 // missions come from data/ (Campaigns.CampaignsList); the player's progress is profile.Campaigns.
 //
 // meta: SaveCampaignProgress {CampaignId, MissionId, Dificulty} -> CampaignProgressSaved

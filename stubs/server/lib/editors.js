@@ -1,4 +1,4 @@
-// The game server's stand-in: the in-house tools' sockets (jobs T1, T2, T3, T6).
+// The game server's stand-in: the in-house tools' sockets.
 //
 // admin (the editor scene's MapEditorSocket with StaticDataReciever on it):
 //        on connect ConnectionOpen; GetStaticData -> StaticData (the client's {encrypted, data} form,

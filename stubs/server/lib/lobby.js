@@ -1,4 +1,4 @@
-// The game server's stand-in: the lobby's requests on the stored profile (job C2): warbands, name,
+// The game server's stand-in: the lobby's requests on the stored profile: warbands, name,
 // kamon, settings, daily quests, arena entry, achievements and reviews. Limits, quests, the arena
 // fee and achievement rewards come from data/ (StaticData.json).
 //

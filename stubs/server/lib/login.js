@@ -1,4 +1,4 @@
-// The game server's stand-in: connecting, static data, device accounts, login and the lobby (job C1).
+// The game server's stand-in: connecting, static data, device accounts, login and the lobby.
 //
 // meta:  on connect ConnectionOpen; Visit (device id, counted); GetStaticData (hash of the client's
 //        cached copy) -> ActualStaticData when it is the hash of the current data, else StaticData;

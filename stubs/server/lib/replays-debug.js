@@ -1,4 +1,4 @@
-// The game server's stand-in: the replay debugger's sockets (job T4), role "replays".
+// The game server's stand-in: the replay debugger's sockets, role "replays".
 //
 // On connect ConnectionOpen; GetStaticData is answered as for the client; GetLastBattles ->
 // LastBattles with the kept battle logs (a list of RoomLogData, see tools.js), wrapped as

@@ -1,4 +1,4 @@
-// The game server's stand-in: replays players share (job C2), kept in the store's "replays":
+// The game server's stand-in: replays players share, kept in the store's "replays":
 // [{id, userId, meta (ReplayMetaData), data (the client's compressed replay, base64), votes: {userId: 1..5}}].
 //
 // meta: SaveReplay {MetaData, ReplayData}: a new shared replay (its upload date set here);

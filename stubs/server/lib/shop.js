@@ -1,4 +1,4 @@
-// The game server's stand-in: the shop and the collection (job C2). Prices, booster kinds, craft
+// The game server's stand-in: the shop and the collection. Prices, booster kinds, craft
 // costs and the units and cards a pack may hold come from data/ (ConfigData); coins, dust, the
 // army, the inventory and the warbands are the stored profile's.
 //

@@ -1,4 +1,4 @@
-// The game server's stand-in: the rule test harness's socket (job T5), role "unittests".
+// The game server's stand-in: the rule test harness's socket, role "unittests".
 //
 // On connect ConnectionOpen; GetStaticData is answered as for the client; SaveUnitTest (a UnitTest:
 // TestName, TestDescription, Actions) is kept in the store's unitTests, replacing one of the same

@@ -1,4 +1,4 @@
-// The game server's stand-in: the battle validator's socket (job V1), role "validator".
+// The game server's stand-in: the battle validator's socket, role "validator".
 //
 // On connect ConnectionOpen; the validator answers ValidatorLogIn {password} (raw) and, through the
 // client's EventHandler, Visit and GetStaticData (answered as for the client). Once it has logged in
