@@ -10,7 +10,7 @@ namespace Tests
     public class BattleTests
     {
         [Fact]
-        public void R1_TwoPlayerBattleIsCreatedSeededAndInitialised()
+        public void TwoPlayerBattleIsCreatedSeededAndInitialised()
         {
             Headless.Start();
             GameController.ExecuteAction(ActionType.SeedRandom, 12345, null);
@@ -40,7 +40,7 @@ namespace Tests
         /// so p1 wins; the first battle's end drops the room (GiveUpAction), and the next room starts anew.
         /// </summary>
         [Fact]
-        public void R1_ABattleWhoseOpponentLeftEndsByItsGiveUpAndSoDoesTheSessionsNextOne()
+        public void ABattleWhoseOpponentLeftEndsByItsGiveUpAndSoDoesTheSessionsNextOne()
         {
             var b = new BattleSession();
             for (int battle = 1; battle <= 2; battle++)

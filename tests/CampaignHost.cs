@@ -190,7 +190,7 @@ namespace Tests
     /// the session (UNITY_PERSISTENT_DATA_PATH), a recording emitter, and a "Game" scene whose roots are the
     /// headless view, its animation player, InitRoom's logic and the human player. It loads none of the
     /// host's scenes (no login, no menu), hence its own copies of the campaign screen and the window layer;
-    /// the client's campaign screen is the Menu scene's (FollowedTests, C6).
+    /// the client's campaign screen is the Menu scene's (FollowedTests).
     /// </summary>
     public sealed class CampaignSession : IDisposable
     {

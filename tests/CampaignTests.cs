@@ -21,7 +21,7 @@ namespace Tests
         /// CheckSingleCondition (start -> StartNewRound, IsPlayerKillAllUnitsAI -> FinishMission).
         /// </summary>
         [Fact]
-        public void R3_CampaignMissionRunsFromStartToItsEnd()
+        public void CampaignMissionRunsFromStartToItsEnd()
         {
             using (var s = new CampaignSession())
             {
@@ -57,7 +57,7 @@ namespace Tests
         /// it sends to the server) and the battle experience.
         /// </summary>
         [Fact]
-        public void R4_AfterAMissionQuestCountsAchievementStatsAndExperience()
+        public void AfterAMissionQuestCountsAchievementStatsAndExperience()
         {
             using (var s = new CampaignSession())
             {

@@ -19,7 +19,7 @@ namespace Tests
     public class ClientTests
     {
         [Fact]
-        public void C1_TheClientStartsCreatesItsAccountLoadsItsDataAndJoinsTheLobby()
+        public void TheClientStartsCreatesItsAccountLoadsItsDataAndJoinsTheLobby()
         {
             using var server = ServerStandIn.Start();
             using var client = HostClient.Start("Loader");
@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C1_WithNoServerTheClientRetriesThenShowsTheNoConnectionMessage()
+        public void WithNoServerTheClientRetriesThenShowsTheNoConnectionMessage()
         {
             System.Environment.SetEnvironmentVariable("GAME_SERVER_PORT", ServerStandIn.FreePort().ToString());
             using var client = HostClient.Start("Loader");
@@ -72,7 +72,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C3_RealMoneyPurchasesAreAnsweredUnpaidAndGrantNothing()
+        public void RealMoneyPurchasesAreAnsweredUnpaidAndGrantNothing()
         {
             using var server = ServerStandIn.Start();
             using var client = HostClient.Start("Loader");

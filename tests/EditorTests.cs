@@ -18,11 +18,11 @@ using AdminRoot = Assets.Admin.Admin;
 
 namespace Tests
 {
-    /// <summary>The in-house tools (T1-T3: the Admin scene, T6: the ColorTools scene) over the server stand-in.</summary>
+    /// <summary>The in-house tools (the Admin scene and the ColorTools scene) over the server stand-in.</summary>
     public class EditorTests
     {
         [Fact]
-        public void T1_TheMapEditorPaintsPlacesRemovesAndSavesAMapThatTheNextStaticDataCarries()
+        public void TheMapEditorPaintsPlacesRemovesAndSavesAMapThatTheNextStaticDataCarries()
         {
             using var server = ServerStandIn.Start();
             using var log = new LogCapture();
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_TheMapObjectEditorSavesZonesFlagsAndTypeThatTheNextStaticDataCarries()
+        public void TheMapObjectEditorSavesZonesFlagsAndTypeThatTheNextStaticDataCarries()
         {
             using var server = ServerStandIn.Start();
             using var log = new LogCapture();
@@ -130,7 +130,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T3_TheUnitEditorsChangeStatsAbilitiesAndTextsInMemory()
+        public void TheUnitEditorsChangeStatsAbilitiesAndTextsInMemory()
         {
             using var server = ServerStandIn.Start();
             using var log = new LogCapture();
@@ -180,7 +180,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T6_ThePaintToolPreviewsColoursAndSavesEditsAndDeletesPaintsThatTheServerKeeps()
+        public void ThePaintToolPreviewsColoursAndSavesEditsAndDeletesPaintsThatTheServerKeeps()
         {
             using var server = ServerStandIn.Start();
             using var log = new LogCapture();

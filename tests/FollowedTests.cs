@@ -41,7 +41,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Job C7: the e-mail account through OldLogginer (the logginer a build picks; LoaderController
+        /// The e-mail account through OldLogginer (the logginer a build picks; LoaderController
         /// starts the Android one): the authorization window opens once the static data is in, the
         /// register button creates the account on the site socket (a second time: AccountExist), the
         /// login button gets the token (an unknown e-mail: AccountNotExist), the token logs in, the
@@ -49,7 +49,7 @@ namespace Tests
         /// cannot verify, is refused.
         /// </summary>
         [Fact]
-        public void C7_AnEMailAccountIsRegisteredAndLoggedInThroughTheOldLogginerAndGameCenterIsRefused()
+        public void AnEMailAccountIsRegisteredAndLoggedInThroughTheOldLogginerAndGameCenterIsRefused()
         {
             using var server = ServerStandIn.Start();
             using var client = HostClient.Start("Loader");
@@ -125,7 +125,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Job C5: the battle screen against another client (a host process that presses play after this
+        /// The battle screen against another client (a host process that presses play after this
         /// one, so this client is the room's first player). The other plays the profile's archer and
         /// swordsman; this one saves a warband of the spearman (3 more agility in the profile, so it
         /// reaches the other line) and the archer, so both its units act first. The spearman
@@ -137,7 +137,7 @@ namespace Tests
         /// hash (the emotion is shown there before the next action), and neither client logs an exception.
         /// </summary>
         [Fact]
-        public void C5_TheBattleMapTakesAMoveAStrikeAnEmotionACardAndAShotAndTheOtherClientFollows()
+        public void TheBattleMapTakesAMoveAStrikeAnEmotionACardAndAShotAndTheOtherClientFollows()
         {
             using var server = ServerStandIn.Start(profile =>
             {
@@ -265,7 +265,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Job C6: a logged-in client opens the campaign's scroll by its flag's button on the menu's map
+        /// A logged-in client opens the campaign's scroll by its flag's button on the menu's map
         /// (the campaign's card there), the scroll's animation drops in the first mission's marker, and a
         /// click on it walks the figure there and starts the mission: the single-player room from the
         /// campaign's mission, the computer's side with it, in the Game scene. The mission's cut scene is
@@ -278,7 +278,7 @@ namespace Tests
         /// locked one's; nothing logs an exception.
         /// </summary>
         [Fact]
-        public void C6_ACampaignMissionIsStartedFromTheMenuWonAgainstTheComputerAndKeptInTheProgress()
+        public void ACampaignMissionIsStartedFromTheMenuWonAgainstTheComputerAndKeptInTheProgress()
         {
             using var server = CampaignsServer(mission =>
             {
@@ -355,7 +355,7 @@ namespace Tests
         /// server), and nothing logs an exception.
         /// </summary>
         [Fact]
-        public void C6_ASurrenderedMissionEndsInTheMenuWithNoProgress()
+        public void ASurrenderedMissionEndsInTheMenuWithNoProgress()
         {
             using var server = CampaignsServer();
             var folder = Path.Combine(Path.GetTempPath(), "client-" + System.Guid.NewGuid().ToString("N"));
@@ -410,7 +410,7 @@ namespace Tests
         /// first mission, no figure, coins 0); its marker starts the first mission; nothing logs an exception.
         /// </summary>
         [Fact]
-        public void C6_AnEventResetFromItsScrollShowsNoMissionPassed()
+        public void AnEventResetFromItsScrollShowsNoMissionPassed()
         {
             using var server = CampaignsServer();
             using var client = HostClient.Start("Loader");

@@ -32,7 +32,7 @@ using static Assets.Logic.LogicBushido.Data.WarbandData;
 namespace Tests
 {
     /// <summary>
-    /// Job C2: each lobby request goes from its screen's button (or, where the host builds no screen
+    /// Each lobby request goes from its screen's button (or, where the host builds no screen
     /// for it, from the Emiter method the screen calls), through the server stand-in, back through
     /// EventHandler's handler of the reply; Game.I and the stored account end the same.
     /// </summary>

@@ -20,7 +20,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Job C4: two clients find a game through the server stand-in and play a battle to its end. The
+    /// Two clients find a game through the server stand-in and play a battle to its end. The
     /// client is full of singletons, so one client runs in this process (HostClient, driven like its
     /// user) and the other as a host process (`host Loader --play 0`: it presses play once its menu is
     /// up, keeps its hand in the card exchange, closes the windows of the battle's end, and otherwise
@@ -29,7 +29,7 @@ namespace Tests
     public class PvpTests
     {
         [Fact]
-        public void C4_TwoClientsFindAGameShareTheRoomRelayActionsAndGetTheBattleResult()
+        public void TwoClientsFindAGameShareTheRoomRelayActionsAndGetTheBattleResult()
         {
             // Every account starts a win short of level 2: the winner's end shows the level-up window too.
             using var server = ServerStandIn.Start(player => player["Data"]["Experience"] = 90);
@@ -130,7 +130,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Jobs C4 and C2: a won battle lifts the account to level 2 (every account starts 10 experience,
+        /// A won battle lifts the account to level 2 (every account starts 10 experience,
         /// a win's bonus, short of it). The other client (a host process, the room's first player) leaves
         /// on its first turn; this one plays the turns out (each passes after the static data's
         /// RoundTimeout, shortened here), then surrenders for it, and wins. The windows its end queues

@@ -15,7 +15,7 @@ namespace Tests
         /// side has no unit left; the dead leave the map and the queue, the battle ends once with its winner.
         /// </summary>
         [Fact]
-        public void R2_SkirmishIsPlayedToItsWinner()
+        public void SkirmishIsPlayedToItsWinner()
         {
             var b = new BattleSession(777);
             b.Begin();

@@ -22,7 +22,7 @@ namespace Tests
         static JObject StoreOf(ServerStandIn server) => JObject.Parse(File.ReadAllText(server.StoreFile));
 
         [Fact]
-        public void V1_TheValidatorReplaysBattleLogsToTheirFinalRoomHash()
+        public void TheValidatorReplaysBattleLogsToTheirFinalRoomHash()
         {
             var log = BattleLogs.Record(777, "battle-valid");
             var winner = GameState.Instance.CurrentRoom.GetWinnerId();
@@ -56,7 +56,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T4_TheReplayDebuggerReplaysBothSidesMarksDesyncsAndStepsToTheEnd()
+        public void TheReplayDebuggerReplaysBothSidesMarksDesyncsAndStepsToTheEnd()
         {
             var log = BattleLogs.Record(4242, "battle-t4");
             // One step whose receiver reported another room hash than its sender.
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T5_TheRuleTestHarnessRecordsSavesLoadsAndRunsTestsAndReportsFailures()
+        public void TheRuleTestHarnessRecordsSavesLoadsAndRunsTestsAndReportsFailures()
         {
             using var server = ServerStandIn.Start();
             using var client = HostClient.Start("UnitTests");
