@@ -1613,33 +1613,33 @@ namespace Assets.Scripts.Controllers
 		public Vector3 CameraClampPosition(Vector3 newPos)
 		{
 			newPos = new Vector3(Mathf.Round(newPos.x), Mathf.Round(newPos.y), newPos.z);
-			Vector3 vector = UiCam.ScreenToWorldPoint(new Vector2(0f, 0f));
-			vector = new Vector2(Mathf.Round(vector.x), Mathf.Round(vector.y));
-			Vector3 vector2 = UiCam.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height));
-			vector2 = new Vector2(Mathf.Round(vector2.x), Mathf.Round(vector2.y));
-			float num = Mathf.Abs(vector2.x - vector.x) * 0.5f;
-			float num2 = Mathf.Abs(vector2.y - vector.y) * 0.5f;
-			float num3 = newPos.x - num;
-			float num4 = newPos.x + num;
-			float num5 = newPos.y - num2;
-			float num6 = newPos.y + num2;
-			int num7 = 2048;
-			int num8 = 1536;
-			if (num3 <= (float)(-num7))
+			Vector3 bottomLeft = UiCam.ScreenToWorldPoint(new Vector2(0f, 0f));
+			bottomLeft = new Vector2(Mathf.Round(bottomLeft.x), Mathf.Round(bottomLeft.y));
+			Vector3 topRight = UiCam.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height));
+			topRight = new Vector2(Mathf.Round(topRight.x), Mathf.Round(topRight.y));
+			float halfWidth = Mathf.Abs(topRight.x - bottomLeft.x) * 0.5f;
+			float halfHeight = Mathf.Abs(topRight.y - bottomLeft.y) * 0.5f;
+			float left = newPos.x - halfWidth;
+			float right = newPos.x + halfWidth;
+			float bottom = newPos.y - halfHeight;
+			float top = newPos.y + halfHeight;
+			int boardHalfWidth = 2048;
+			int boardHalfHeight = 1536;
+			if (left <= (float)(-boardHalfWidth))
 			{
-				newPos.x = -num7 + num;
+				newPos.x = -boardHalfWidth + halfWidth;
 			}
-			if (num4 >= (float)num7)
+			if (right >= (float)boardHalfWidth)
 			{
-				newPos.x = num7 - num;
+				newPos.x = boardHalfWidth - halfWidth;
 			}
-			if (num5 <= (float)(-num8))
+			if (bottom <= (float)(-boardHalfHeight))
 			{
-				newPos.y = num2 - num8;
+				newPos.y = halfHeight - boardHalfHeight;
 			}
-			if (num6 >= (float)num8)
+			if (top >= (float)boardHalfHeight)
 			{
-				newPos.y = -num2 + num8;
+				newPos.y = -halfHeight + boardHalfHeight;
 			}
 			return newPos;
 		}
