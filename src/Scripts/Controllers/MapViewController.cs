@@ -626,24 +626,24 @@ namespace Assets.Scripts.Controllers
 					{
 						continue;
 					}
-					string text2 = string.Empty + directionChar;
+					string run = string.Empty + directionChar;
 					// Turns the digit char into its value; 48 is the code of '0'.
-					int num = directionChar - 48;
-					int num2 = ((num != 5) ? (num + 1) : 0);
+					int side = directionChar - 48;
+					int nextSide = ((side != 5) ? (side + 1) : 0);
 					int num3;
-					while (!text2.Contains(num2.ToString()) && notConnectedDirections.Contains(num2.ToString()))
+					while (!run.Contains(nextSide.ToString()) && notConnectedDirections.Contains(nextSide.ToString()))
 					{
-						text2 += num2;
-						num2 = ((num2 != 5) ? (num2 + 1) : 0);
+						run += nextSide;
+						nextSide = ((nextSide != 5) ? (nextSide + 1) : 0);
 					}
-					num2 = ((num != 0) ? (num - 1) : 5);
-					while (!text2.Contains(num2.ToString()) && notConnectedDirections.Contains(num2.ToString()))
+					nextSide = ((side != 0) ? (side - 1) : 5);
+					while (!run.Contains(nextSide.ToString()) && notConnectedDirections.Contains(nextSide.ToString()))
 					{
-						text2 += num2;
-						num3 = ((num2 != 0) ? (num2 - 1) : 5);
-						num2 = num3;
+						run += nextSide;
+						num3 = ((nextSide != 0) ? (nextSide - 1) : 5);
+						nextSide = num3;
 					}
-					directionZoneAreas.Add(text2);
+					directionZoneAreas.Add(run);
 				}
 			}
 			catch (Exception ex)
