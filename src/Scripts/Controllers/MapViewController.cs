@@ -1914,18 +1914,18 @@ namespace Assets.Scripts.Controllers
 		/// </summary>
 		public Vector3[] BezieInterpolate(Vector3 P0, Vector3 P2)
 		{
-			int num = 50;
-			Vector3[] array = new Vector3[num];
+			int pointCount = 50;
+			Vector3[] points = new Vector3[pointCount];
 			Vector3 b = P2 - P0;
-			Vector3 vector = P0 + b / 4f;
-			vector.y += 200f;
-			for (int i = 0; i < num; i++)
+			Vector3 control = P0 + b / 4f;
+			control.y += 200f;
+			for (int i = 0; i < pointCount; i++)
 			{
-				float num2 = 1f / (float)num * (float)i;
-				ref Vector3 reference = ref array[i];
-				reference = (float)Math.Pow(1.0 - (double)num2, 2.0) * P0 + 2f * num2 * (1f - num2) * vector + (float)Math.Pow(num2, 2.0) * P2;
+				float t = 1f / (float)pointCount * (float)i;
+				ref Vector3 reference = ref points[i];
+				reference = (float)Math.Pow(1.0 - (double)t, 2.0) * P0 + 2f * t * (1f - t) * control + (float)Math.Pow(t, 2.0) * P2;
 			}
-			return array;
+			return points;
 		}
 
 		/// <summary>
