@@ -1879,50 +1879,50 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
         public void CheckRoomAbilityesEffects()
         {
             try {
-                List<Ability> list = new List<Ability>();
+                List<Ability> expiredAbilities = new List<Ability>();
                 foreach (Ability ability in _roomAbilityesApplyed)
                 {
                     try
                     {
                         if (ability.IsNeedToDelete())
                         {
-                            list.Add(ability);
+                            expiredAbilities.Add(ability);
                         }
                     }
                     catch (Exception ex)
                     {
                         GameState.Instance.Logger.LogException(ex.ToString());
-                        list.Add(ability);
+                        expiredAbilities.Add(ability);
                     }
                 }
 
-                foreach (Ability ability2 in list)
+                foreach (Ability expired in expiredAbilities)
                 {
-                    if (_roomEffects.ContainsKey(ability2.Id))
+                    if (_roomEffects.ContainsKey(expired.Id))
                     {
-                        _roomEffects.Remove(ability2.Id);
+                        _roomEffects.Remove(expired.Id);
                     }
-                    GameState.Instance.Logger.Log("ability remove", ability2.AbilityType.ToString());
-                    _roomAbilityesApplyed.Remove(ability2);
+                    GameState.Instance.Logger.Log("ability remove", expired.AbilityType.ToString());
+                    _roomAbilityesApplyed.Remove(expired);
                 }
-                List<Ability> list2 = new List<Ability>(_roomAbilityesApplyed);
-                foreach (Ability ability3 in list2)
+                List<Ability> stillApplied = new List<Ability>(_roomAbilityesApplyed);
+                foreach (Ability applied in stillApplied)
                 {
                     try
                     {
-                        bool conditionComplete = ability3.CheckConditionComplete();
+                        bool conditionComplete = applied.CheckConditionComplete();
                         // An effect entry keyed by the ability Id marks it as active. Removing the
                         // entry when the condition fails lets Do run again once the condition
                         // holds. If Do registers no effect under that Id, it runs on every check.
-                        if (!conditionComplete && _roomEffects.ContainsKey(ability3.Id))
+                        if (!conditionComplete && _roomEffects.ContainsKey(applied.Id))
                         {
-                            _roomEffects.Remove(ability3.Id);
+                            _roomEffects.Remove(applied.Id);
                         }
-                        if (conditionComplete && !_roomEffects.ContainsKey(ability3.Id))
+                        if (conditionComplete && !_roomEffects.ContainsKey(applied.Id))
                         {
-                            GameState.Instance.Logger.Log("ability Do", ability3.AbilityType.ToString());
-                            GameState.Instance.HistoryManager.StartNewHistory(ability3);
-                            ability3.Do();
+                            GameState.Instance.Logger.Log("ability Do", applied.AbilityType.ToString());
+                            GameState.Instance.HistoryManager.StartNewHistory(applied);
+                            applied.Do();
                             GameState.Instance.HistoryManager.CloseCurrentHistory();
                         }
                     }
@@ -1931,30 +1931,30 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
                         GameState.Instance.Logger.LogException(ex2.ToString());
                         // If Do throws, its effect entry is dropped so a later check can try
                         // again.
-                        if (_roomEffects.ContainsKey(ability3.Id))
+                        if (_roomEffects.ContainsKey(applied.Id))
                         {
-                            _roomEffects.Remove(ability3.Id);
+                            _roomEffects.Remove(applied.Id);
                         }
                     }
                 }
                 // Dropping a MakeMeleeDebuf changes which moves are allowed, so the highlighted
                 // moves are refreshed.
-                if (list.Any(x => x.AbilityType == AbilityType.MakeMeleeDebuf))
+                if (expiredAbilities.Any(x => x.AbilityType == AbilityType.MakeMeleeDebuf))
                 {
                     GameState.Instance.ViewUpdater.UpdateSelectedUnitAvaliableMove();
                 }
-                List<string> list3 = new List<string>();
+                List<string> orphanEffectIds = new List<string>();
                 foreach (KeyValuePair<string, string> effect in _roomEffects)
                 {
                     if (!_roomAbilityesApplyed.Any(x => x.Id.Equals(effect.Key)))
                     {
                         GameState.Instance.Logger.LogException(string.Format("Have effect no ability!! - {0}", effect.Value));
-                        list3.Add(effect.Key);
+                        orphanEffectIds.Add(effect.Key);
                     }
                 }
-                foreach (string item in list3)
+                foreach (string effectId in orphanEffectIds)
                 {
-                    _roomEffects.Remove(item);
+                    _roomEffects.Remove(effectId);
                 }
             } catch (Exception ex3)
             {
