@@ -25,37 +25,37 @@ namespace Assets.Logic.LogicBushido.Action
             var enemyUnitHexForUnit = GameState.Instance.DynamycMap.GetEnemyUnitHexForUnit(unit);
             // Only enemies within 3 hexes can be hit.
             enemyUnitHexForUnit.RemoveAll(x => MapData.GetDistanceBetweenHex(unitHex, x) > 3);
-            List<Hex> list2 = new List<Hex>();
+            List<Hex> targetHexes = new List<Hex>();
             // More than two enemies in range: the first two in the list are taken. Two or fewer:
             // all are used.
             if(enemyUnitHexForUnit.Count > 2)
             {
-                list2.Add(enemyUnitHexForUnit[0]);
-                list2.Add(enemyUnitHexForUnit[1]);
+                targetHexes.Add(enemyUnitHexForUnit[0]);
+                targetHexes.Add(enemyUnitHexForUnit[1]);
             }
             else
             {
-                list2 = enemyUnitHexForUnit;
+                targetHexes = enemyUnitHexForUnit;
             }
-            if(list2.Count > 0)
+            if(targetHexes.Count > 0)
             {
                 // One roll, not saved, deals the same damage to every target.
-                Dice dice2 = GetAndSaveAttackUnitDice(_attackUnit, _defUnit, false);
-                List<string> list3 = new List<string>();
-                foreach(Hex hex in list2)
+                Dice dice = GetAndSaveAttackUnitDice(_attackUnit, _defUnit, false);
+                List<string> targetIds = new List<string>();
+                foreach(Hex hex in targetHexes)
                 {
                     Unit unitOnHex = GameState.Instance.DynamycMap.GetUnitOnHex(hex);
-                    list3.Add(unitOnHex.UniqId);
-                    ApplyDamage(unitOnHex, dice2.ActivePoints);
+                    targetIds.Add(unitOnHex.UniqId);
+                    ApplyDamage(unitOnHex, dice.ActivePoints);
                 }
                 // The first target is the main one for the animation and EndAttackAction; the rest
                 // go as extras and each ends through EndAttackSingleUnit.
-                string str = list3[0];
-                list3.RemoveAt(0);
-                GameState.Instance.ViewUpdater.AddAnimation(AnimationType.MultipleTargetKickAnimation, new Pair<string, string>(unit.UniqId, str), AttackType.Aby, list3);
-                RecalculateMoral(dice2, _attackUnit);
-                EndAttackAction(_attackUnit, GameState.Instance.DynamycMap.GetUnitByUniqId(str));
-                foreach(string _uniqId in list3)
+                string mainTargetId = targetIds[0];
+                targetIds.RemoveAt(0);
+                GameState.Instance.ViewUpdater.AddAnimation(AnimationType.MultipleTargetKickAnimation, new Pair<string, string>(unit.UniqId, mainTargetId), AttackType.Aby, targetIds);
+                RecalculateMoral(dice, _attackUnit);
+                EndAttackAction(_attackUnit, GameState.Instance.DynamycMap.GetUnitByUniqId(mainTargetId));
+                foreach(string _uniqId in targetIds)
                 {
                     EndAttackSingleUnit(GameState.Instance.DynamycMap.GetUnitByUniqId(_uniqId));
                 }
