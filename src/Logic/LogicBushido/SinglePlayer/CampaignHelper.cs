@@ -135,21 +135,21 @@ namespace Assets.Logic.LogicBushido.SinglePlayer
                 MapStatic map = Game.I.Maps.GetMapByName(CurrentMission.MapName);
                 PlayerStartData data = new PlayerStartData();
                 data.Units = new Dictionary<string, CampainUnitData>();
-                int tmp = 0;
+                int positionIndex = 0;
                 // Получить данные об юнитах
                 foreach (var unit_id in Game.I.Me.PVEWarband.UniqId)
                 {
                     // Only as many warband units as the map has right-side start hexes are taken,
                     // and the rest are dropped.
-                    if (map.DefaultRightPositions.Count > tmp)
+                    if (map.DefaultRightPositions.Count > positionIndex)
                     {
                         CampainUnitData unitData = new CampainUnitData();
-                        unitData.UnitHex = map.DefaultRightPositions[tmp]; //define pos
+                        unitData.UnitHex = map.DefaultRightPositions[positionIndex]; //define pos
                         unitData.UnitDynamic = (UnitDynamicData)Game.I.Me.Army.PlayerUnits[unit_id.UniqId].Clone();
                         // Ids are rewritten to PlayerUnit0, PlayerUnit1 and so on, so the
                         // mission's unit queue can refer to player units by fixed names.
-                        unitData.UnitDynamic.UniqId = $"PlayerUnit{tmp}";
-                        tmp++;
+                        unitData.UnitDynamic.UniqId = $"PlayerUnit{positionIndex}";
+                        positionIndex++;
                         data.Units.Add(unitData.UnitDynamic.UniqId, unitData);
                     }
                 }
@@ -179,32 +179,32 @@ namespace Assets.Logic.LogicBushido.SinglePlayer
 
             //Если очередная миссия - получаем данные о предыдущей
 
-            var camp1 = GetCampaignSaveStruct(_campaignId, _missionId - 1);
-            Coins = camp1.Coins;
-            DeadUnits = camp1.DeadUnits;
+            var previousSave = GetCampaignSaveStruct(_campaignId, _missionId - 1);
+            Coins = previousSave.Coins;
+            DeadUnits = previousSave.DeadUnits;
 
-            CurrentMission.PlayerData = camp1.PlayerData;
-            _currentDificulty = camp1.Dificulty;
-            if (camp1.MissionWasStarted)
+            CurrentMission.PlayerData = previousSave.PlayerData;
+            _currentDificulty = previousSave.Dificulty;
+            if (previousSave.MissionWasStarted)
             {
                 GameState.Instance.Logger.Log("Should be restart");
             }
 
             // The current mission's slot is marked as started before play. A second load therefore
             // sees MissionWasStarted and logs the restart.
-            camp1.MissionWasStarted = true;
-            SaveCampaignSaveStruct(_campaignId, _missionId, camp1);
+            previousSave.MissionWasStarted = true;
+            SaveCampaignSaveStruct(_campaignId, _missionId, previousSave);
 
-            var map1 = Game.I.Maps.GetMapByName(CurrentMission.MapName);
+            var missionMap = Game.I.Maps.GetMapByName(CurrentMission.MapName);
             int tmp1 = 0;
             // Carried units are placed on this map's start hexes in dictionary order, and their
             // bonus stats from the last mission are cleared. Units beyond the hex count keep their
             // old hex.
             foreach (CampainUnitData value in CurrentMission.PlayerData.Units.Values)
             {
-                if (map1.DefaultRightPositions.Count > tmp1)
+                if (missionMap.DefaultRightPositions.Count > tmp1)
                 {
-                    value.UnitHex = map1.DefaultRightPositions[tmp1];
+                    value.UnitHex = missionMap.DefaultRightPositions[tmp1];
                     value.UnitDynamic.UnitExtraStats = new Dictionary<string, int>();
                     tmp1++;
                 }
