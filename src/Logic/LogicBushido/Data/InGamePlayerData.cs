@@ -73,9 +73,9 @@ namespace Assets.Logic.LogicBushido.Data
 		/// </summary>
 		public InGamePlayerData Clone()
 		{
-			InGamePlayerData tmp = (InGamePlayerData)this.MemberwiseClone();
-			tmp.Deck = Deck.Clone(); 
-            return tmp;
+			InGamePlayerData copy = (InGamePlayerData)this.MemberwiseClone();
+			copy.Deck = Deck.Clone(); 
+            return copy;
 		}
 
     }
