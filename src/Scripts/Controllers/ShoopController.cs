@@ -605,7 +605,7 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public void UpdateCardHoldersFromPool(string id)
         {
-            int id2 = 0;
+            int poolIndex = 0;
             foreach (var ob in goPool)
             {
                 if (ob.Key.Equals(id))
@@ -613,10 +613,10 @@ namespace Assets.Scripts.Controllers
                     break;
                 }
 
-                id2++;
+                poolIndex++;
             }
 
-            CanvasGroup canvasGroup = cardHolders[id2 / 8].GetComponent<CanvasGroup>();
+            CanvasGroup canvasGroup = cardHolders[poolIndex / 8].GetComponent<CanvasGroup>();
 
             // The page fades out over 0.1 s. The destroy and reflow happen while it is invisible,
             // and then it fades back in.
@@ -735,7 +735,7 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public void UpdateUnitHoldersFromPool(string id)
         {
-            int id2 = 0;
+            int poolIndex = 0;
             foreach (var ob in goPool)
             {
                 if (ob.Key.Equals(id))
@@ -743,10 +743,10 @@ namespace Assets.Scripts.Controllers
                     break;
                 }
 
-                id2++;
+                poolIndex++;
             }
 
-            CanvasGroup canvasGroup = unitsHolders[id2 / 8].GetComponent<CanvasGroup>();
+            CanvasGroup canvasGroup = unitsHolders[poolIndex / 8].GetComponent<CanvasGroup>();
 
             DOTween.To(() => canvasGroup.alpha, x => canvasGroup.alpha = x, 0f, 0.1f).OnComplete(() =>
             {
