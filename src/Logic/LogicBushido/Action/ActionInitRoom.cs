@@ -15,7 +15,7 @@ namespace Assets.Logic.LogicBushido.Action
         public ActionInitRoom(ActionType type, Object data) : base(type, data)
         {
             try{
-               room = (RoomBushido)Utils.DeSerialize<RoomBushido>(_data);
+               room = Utils.DeSerialize<RoomBushido>(_data);
             }
             catch(Exception e){
                 GameState.Instance.Logger.LogException(e.ToString());
