@@ -96,7 +96,7 @@ namespace Assets.Admin
       UnitName.text = unit.Name.GetLocalizationString();
       foreach (var a in unit.AbilityId)
       {
-        AddAbility((AbilityType)a,UnitGrid,false);
+        AddAbility(a,UnitGrid,false);
       }
 
       ResizeView(UnitContent,unit.AbilityId.Count);
