@@ -79,7 +79,7 @@ namespace Assets.Logic.LogicBushido.PathTools
 
 		public static int Heuristic(CellData a, CellData b)
 		{
-			return (int)(System.Math.Abs(a.Hex.X - b.Hex.X) + System.Math.Abs(a.Hex.Y - b.Hex.Y));
+			return System.Math.Abs(a.Hex.X - b.Hex.X) + System.Math.Abs(a.Hex.Y - b.Hex.Y);
 		}
 
 		/// <summary>
