@@ -145,10 +145,10 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 				GameObject holder;
 				// A new page is created each time i crosses a multiple of STEP, so the page count
 				// is ceil(count / STEP); 25 cards with STEP 12 gives pages 0, 1 and 2.
-				if (_holders.Count == (int)(i/STEP))
+				if (_holders.Count == i/STEP)
 				{
 					holder = Instantiate(CardGridPrefab);
-					_holders.Add((int)(i / STEP), holder);
+					_holders.Add(i / STEP, holder);
 				}
 				// Each code starts with an empty id list, so Add throws if _cardsList ever
 				// contains the same code twice.
@@ -230,11 +230,11 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 			foreach (var cardCode in  _cardsList)
 			{
 				GameObject holder;
-				if (!_holders.ContainsKey((int)(i/STEP)))
+				if (!_holders.ContainsKey(i/STEP))
 				{
 					holder = Instantiate(CardGridPrefab);
 					holder.transform.SetParent(GridRoot.transform, false);
-					_holders.Add((int)(i / STEP), holder);
+					_holders.Add(i / STEP, holder);
 					GridRoot.GetComponent<PageScroller>().AddPage(holder);
 				}
 				if (!_cardsControllers.ContainsKey(cardCode))
@@ -248,7 +248,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                 var card = _cardsControllers[cardCode].gameObject;
                 // Every card is re-parented into the page for its new position, so changing the
                 // sort order reshuffles the existing controllers instead of recreating them.
-                card.transform.SetParent(_holders[(int)(i / STEP)].transform, false);
+                card.transform.SetParent(_holders[i / STEP].transform, false);
                 card.transform.localScale = new Vector3(1f, 1f, 1f);
                 i++;
 			}
