@@ -169,7 +169,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 				g.transform.SetAsFirstSibling();
 				// The shadow sits under the dragged copy and ignores raycasts so it cannot block
 				// drops.
-				g.transform.localPosition = (Vector2)new Vector2(0, -180);
+				g.transform.localPosition = new Vector2(0, -180);
 				g.transform.localScale = new Vector3(2, 2, 2);
 				image.color = new Color(1, 1, 1, 0.3f);
 				image.raycastTarget = false;
