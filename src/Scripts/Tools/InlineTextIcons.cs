@@ -108,7 +108,7 @@ namespace Assets.Scripts.Tools
             {
                 // Converts generator vertex units, which are in screen pixels, to canvas units.
                 // Example: a 1920-wide canvas rect on a 960-pixel screen gives a factor of 2.
-                scaleFactor = (wc as Canvas).GetComponent<RectTransform>().rect.width / Screen.width;
+                scaleFactor = wc.GetComponent<RectTransform>().rect.width / Screen.width;
             }
             else
             {
