@@ -142,7 +142,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                 // STEP; with STEP 12, cards 0..11 go to holder 0 and card 12 opens holder 1.
                 if (_holders.Count == i / STEP)
                 {
-                    GameObject holder = (GameObject)Instantiate(CardGridPrefab);
+                    GameObject holder = Instantiate(CardGridPrefab);
                     _holders.Add(i / STEP, holder);
                 }
                 _cardPack.Add(cardCode, new List<string>());
@@ -175,7 +175,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 
         private LobbyCardController CreateCard()
         {
-            GameObject cardGo = (GameObject) Instantiate(CardPrefab);
+            GameObject cardGo = Instantiate(CardPrefab);
             LobbyCardController controller = cardGo.GetComponent<LobbyCardController>();
             controller.SetAddToWarbandListener();
             return controller;
@@ -271,7 +271,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             {
                 return;
             }
-            GameObject cardGo = (GameObject) Instantiate(CardPrefab);
+            GameObject cardGo = Instantiate(CardPrefab);
             LobbyCardController controller = cardGo.GetComponent<LobbyCardController>();
             controller.HideControlls();
             controller.SetDeleteFromWarbandListener();
@@ -327,7 +327,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                 // with the scroller.
                 if (!_holders.ContainsKey(i / STEP))
                 {
-                    GameObject holder = (GameObject) Instantiate(CardGridPrefab);
+                    GameObject holder = Instantiate(CardGridPrefab);
                     holder.transform.SetParent(GridRoot.transform, false);
                     _holders.Add(i/STEP, holder);
                     GridRoot.GetComponent<PageScroller>().AddPage(holder);
