@@ -121,26 +121,26 @@ namespace Assets.Admin {
 					// Hexes are matched on X and Y because the zone holds separate Hex instances,
 					// so a hex is never added twice.
 					var existsBlockHex = SelectedObject.BlockZone.FirstOrDefault(x => x.X == hexForUse.X && x.Y == hexForUse.Y);
-					if (existsBlockHex != (Hex)null) {
+					if (existsBlockHex != null) {
 						// Right click removes a marked hex; Ctrl plus left click adds a block hex,
 						// and Shift plus left click adds a shadow hex.
 						if (isRmb) {
 							SelectedObject.BlockZone.Remove(existsBlockHex);
 						}
 					}
-					if (existsBlockHex == (Hex)null) {
+					if (existsBlockHex == null) {
 						if (isLmb && Input.GetKey(KeyCode.LeftControl)) {
 							SelectedObject.BlockZone.Add(hexForUse);
 						}
 					}
 
 					var existsShadowHex = SelectedObject.ShadowHexes.FirstOrDefault(x => x.X == hexForUse.X && x.Y == hexForUse.Y);
-					if (existsShadowHex != (Hex)null) {
+					if (existsShadowHex != null) {
 						if (isRmb) {
 							SelectedObject.ShadowHexes.Remove(existsShadowHex);
 						}
 					}
-					if (existsShadowHex == (Hex)null) {
+					if (existsShadowHex == null) {
 						if (isLmb && Input.GetKey(KeyCode.LeftShift)) {
 							SelectedObject.ShadowHexes.Add(hexForUse);
 						}
@@ -153,7 +153,7 @@ namespace Assets.Admin {
 			}
 
 			// The cursor moves only when the hovered hex changes, not on every frame.
-			if (_prevHex != (Hex)null && _prevHex.X == hex.X && _prevHex.Y == hex.Y) {
+			if (_prevHex != null && _prevHex.X == hex.X && _prevHex.Y == hex.Y) {
 				return;				
 			}
 			
