@@ -1625,19 +1625,19 @@ namespace Assets.Scripts.Controllers
 			float top = newPos.y + halfHeight;
 			int boardHalfWidth = 2048;
 			int boardHalfHeight = 1536;
-			if (left <= (float)(-boardHalfWidth))
+			if (left <= -boardHalfWidth)
 			{
 				newPos.x = -boardHalfWidth + halfWidth;
 			}
-			if (right >= (float)boardHalfWidth)
+			if (right >= boardHalfWidth)
 			{
 				newPos.x = boardHalfWidth - halfWidth;
 			}
-			if (bottom <= (float)(-boardHalfHeight))
+			if (bottom <= -boardHalfHeight)
 			{
 				newPos.y = halfHeight - boardHalfHeight;
 			}
-			if (top >= (float)boardHalfHeight)
+			if (top >= boardHalfHeight)
 			{
 				newPos.y = -halfHeight + boardHalfHeight;
 			}
@@ -1921,9 +1921,9 @@ namespace Assets.Scripts.Controllers
 			control.y += 200f;
 			for (int i = 0; i < pointCount; i++)
 			{
-				float t = 1f / (float)pointCount * (float)i;
+				float t = 1f / pointCount * i;
 				ref Vector3 reference = ref points[i];
-				reference = (float)Math.Pow(1.0 - (double)t, 2.0) * P0 + 2f * t * (1f - t) * control + (float)Math.Pow(t, 2.0) * P2;
+				reference = (float)Math.Pow(1.0 - t, 2.0) * P0 + 2f * t * (1f - t) * control + (float)Math.Pow(t, 2.0) * P2;
 			}
 			return points;
 		}
