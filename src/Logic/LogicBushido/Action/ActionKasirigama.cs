@@ -19,14 +19,12 @@ namespace Assets.Logic.LogicBushido.Action
 
 		protected override Dice GetAttackUnitDice (Unit unit)
         {
-			var newDiceValue = unit.GetUnitDice(-2);
-			return newDiceValue;
+			return unit.GetUnitDice(-2);
 		}
 
 		protected override Dice GetDefenderUnitDice(Unit unit)
         {
-			var diceValue = new Dice(0, unit);
-			return diceValue;	
+			return new Dice(0, unit);
 		}
 
 		protected override void AnimateKick(Unit attackUnit, Unit defUnit, int damage)
