@@ -61,8 +61,7 @@ namespace Assets.Logic.LogicBushido.Data
         {
             if (GameState.Instance.Random.GetType() != RandomType.BushidoRandom)
             {
-                int result = GameState.Instance.Random.GetRandom(this._userId).Next(1, 7);
-                return result;
+                return GameState.Instance.Random.GetRandom(this._userId).Next(1, 7);
             }
             int res = GameState.Instance.Random.GetRandom(this._userId).Next(1, 121);
             return this.OneDiceResult(res);
