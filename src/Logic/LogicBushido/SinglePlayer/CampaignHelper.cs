@@ -356,8 +356,7 @@ namespace Assets.Logic.LogicBushido.SinglePlayer
 
             // The local database is the fallback when the profile has no state for this mission.
             // The result may be null.
-            var ret = Service.Instance.DataBase.GetField<CampaignSaveStruct>($"{CampaignId}{MissionId}");
-            return ret;
+            return Service.Instance.DataBase.GetField<CampaignSaveStruct>($"{CampaignId}{MissionId}");
         }
 
         public static void SaveCampaignSaveStruct(int CampaignId, int MissionId, CampaignSaveStruct saveStruct)
