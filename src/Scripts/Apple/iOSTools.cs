@@ -177,8 +177,7 @@ namespace Assets.Scripts.Apple
             string data = KeyChain.BindGetKeyChainUser();
             // JsonUtility parses whatever string the keychain returns; callers check the result
             // for null and for an empty uuid before using it.
-            var result = JsonUtility.FromJson<LogInSavedData>(data);
-            return result;
+            return JsonUtility.FromJson<LogInSavedData>(data);
         }
 
         public static void ClearSavedLogInData()
