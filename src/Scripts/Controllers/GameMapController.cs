@@ -201,8 +201,7 @@ namespace Assets.Scripts.Controllers
         }
         public Hex WorldToHex(Vector2 world)
         {
-            Hex hex = new Hex();
-            return hex;
+            return new Hex();
         }
 
 
