@@ -132,8 +132,7 @@ namespace Assets.Scripts.Tools
                     {
                         // Throws if the bytes are not valid gzip data; null input returns null
                         // instead.
-                        string val = sr.ReadToEnd();
-                        return val;
+                        return sr.ReadToEnd();
                     }
                 }
             }
@@ -480,8 +479,7 @@ namespace Assets.Scripts.Tools
 
         public static Hex WorldToHex(Vector2 world)
         {
-            Hex hex = new Hex();
-            return hex;
+            return new Hex();
         }
 
         public static void MoveYOnSizeImmediately(this Transform root,
