@@ -166,8 +166,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
 		private CraftCardController CreateCard()
 		{
 			var card = Instantiate(CardPrefab);
-			var cardController = card.GetComponent<CraftCardController>();
-			return cardController;
+			return card.GetComponent<CraftCardController>();
 		}
 
 		/// <summary>
