@@ -399,8 +399,7 @@ namespace Assets.Scripts.Controllers.UI.Setting
 
         static int GetCurrentLocalizationIndex()
         {
-            int currentIndex = Game.I.Config.Localization.Languages.IndexOf(Game.I.Settings.Localization);
-            return currentIndex;
+            return Game.I.Config.Localization.Languages.IndexOf(Game.I.Settings.Localization);
         }
 
         public void PrevLocalization()
