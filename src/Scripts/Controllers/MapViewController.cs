@@ -619,8 +619,7 @@ namespace Assets.Scripts.Controllers
 		{
 			try
 			{
-				string text = notConnectedDirections;
-				foreach (char directionChar in text)
+				foreach (char directionChar in notConnectedDirections)
 				{
 					if (directionZoneAreas.Any((string x) => x.Contains(directionChar)))
 					{
@@ -630,7 +629,6 @@ namespace Assets.Scripts.Controllers
 					// Turns the digit char into its value; 48 is the code of '0'.
 					int side = directionChar - 48;
 					int nextSide = ((side != 5) ? (side + 1) : 0);
-					int num3;
 					while (!run.Contains(nextSide.ToString()) && notConnectedDirections.Contains(nextSide.ToString()))
 					{
 						run += nextSide;
@@ -640,8 +638,7 @@ namespace Assets.Scripts.Controllers
 					while (!run.Contains(nextSide.ToString()) && notConnectedDirections.Contains(nextSide.ToString()))
 					{
 						run += nextSide;
-						num3 = ((nextSide != 0) ? (nextSide - 1) : 5);
-						nextSide = num3;
+						nextSide = ((nextSide != 0) ? (nextSide - 1) : 5);
 					}
 					directionZoneAreas.Add(run);
 				}
@@ -1922,8 +1919,7 @@ namespace Assets.Scripts.Controllers
 			for (int i = 0; i < pointCount; i++)
 			{
 				float t = 1f / pointCount * i;
-				ref Vector3 reference = ref points[i];
-				reference = (float)Math.Pow(1.0 - t, 2.0) * P0 + 2f * t * (1f - t) * control + (float)Math.Pow(t, 2.0) * P2;
+				points[i] = (float)Math.Pow(1.0 - t, 2.0) * P0 + 2f * t * (1f - t) * control + (float)Math.Pow(t, 2.0) * P2;
 			}
 			return points;
 		}
