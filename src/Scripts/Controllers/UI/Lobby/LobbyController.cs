@@ -298,7 +298,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             switch (SelectedWarbandType)
             {
                 case WarbandData.WarbandType.Arena:
-                    WarbandController.I.SelectedWarbandIndex = 2;
+                    WarbandController.I.SelectedWarbandIndex = WarbandController.ArenaIndex;
                     // The selector index is 2 for Arena and 3 for Campaign; Skirmish uses the
                     // player's selected warband id.
                     break;
@@ -306,7 +306,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                     WarbandController.I.SelectedWarbandIndex = Game.I.Me.SelectedWarbandId;
                     break;
                 case WarbandData.WarbandType.Campaign:
-                    WarbandController.I.SelectedWarbandIndex = 3;
+                    WarbandController.I.SelectedWarbandIndex = WarbandController.PVEWarbandIndex;
                     break;
             }
 
