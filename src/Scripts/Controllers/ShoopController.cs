@@ -572,7 +572,7 @@ namespace Assets.Scripts.Controllers
             List<KeyValuePair<string, string>> list =
                 Game.I.Me.Army.PlayerCards.OrderBy(s => Game.I.Config.Cards[s.Value].CostToPlay)
                     .ThenBy(x => Helper.GetLocalizationString(Game.I.Config.Cards[x.Value].GetNameCode())).ToList();
-            for (int i = (index) * 8; i < (index) * 8 + 8; i++)
+            for (int i = (index) * CardOnPage; i < (index) * CardOnPage + CardOnPage; i++)
             {
                 if (list.Count < i + 1)
                 {
@@ -616,7 +616,7 @@ namespace Assets.Scripts.Controllers
                 poolIndex++;
             }
 
-            CanvasGroup canvasGroup = cardHolders[poolIndex / 8].GetComponent<CanvasGroup>();
+            CanvasGroup canvasGroup = cardHolders[poolIndex / CardOnPage].GetComponent<CanvasGroup>();
 
             // The page fades out over 0.1 s. The destroy and reflow happen while it is invisible,
             // and then it fades back in.
@@ -627,7 +627,7 @@ namespace Assets.Scripts.Controllers
                 int c = 0;
                 foreach (var ob in goPool)
                 {
-                    if (cardHolders.Count == c / 8)
+                    if (cardHolders.Count == c / CardOnPage)
                     {
                         var playerCardsGrid2 = Instantiate(GridPrefab);
                         cardHolders.Add(playerCardsGrid2);
@@ -635,7 +635,7 @@ namespace Assets.Scripts.Controllers
 
                     // Every remaining view is reparented in pool order, so the items after the
                     // removed one each shift back one slot.
-                    ob.Value.transform.SetParent(cardHolders[c / 8].transform);
+                    ob.Value.transform.SetParent(cardHolders[c / CardOnPage].transform);
                     ob.Value.transform.localScale = new Vector3(1, 1, 1);
                     c++;
                 }
@@ -677,7 +677,7 @@ namespace Assets.Scripts.Controllers
             GameObject holder;
             foreach (UnitDynamicData data in list)
             {
-                if (unitsHolders.Count == c / 8)
+                if (unitsHolders.Count == c / CardOnPage)
                 {
                     holder = Instantiate(GridPrefab);
                     unitsHolders.Add(holder);
@@ -686,7 +686,7 @@ namespace Assets.Scripts.Controllers
                 GameObject go = Instantiate(UnitCardPrefab);
                 ShoopUnitPrefab control = go.GetComponent<ShoopUnitPrefab>();
 
-                go.transform.SetParent(unitsHolders[c / 8].transform);
+                go.transform.SetParent(unitsHolders[c / CardOnPage].transform);
                 go.transform.localScale = new Vector3(1, 1, 1);
                 control.Fill(data);
                 goPool.Add(data.UniqId, go);
@@ -705,7 +705,7 @@ namespace Assets.Scripts.Controllers
             List<UnitDynamicData> list =
                 Game.I.Me.Army.PlayerUnits.Values.OrderBy(x => Game.I.Config.Units[x.UnitCode].Tier)
                     .ThenBy(x => Helper.GetLocalizationString(Game.I.Config.Units[x.UnitCode].Name)).ToList();
-            for (int i = (index) * 8; i < (index) * 8 + 8; i++)
+            for (int i = (index) * CardOnPage; i < (index) * CardOnPage + CardOnPage; i++)
             {
                 if (list.Count < i + 1)
                 {
@@ -746,7 +746,7 @@ namespace Assets.Scripts.Controllers
                 poolIndex++;
             }
 
-            CanvasGroup canvasGroup = unitsHolders[poolIndex / 8].GetComponent<CanvasGroup>();
+            CanvasGroup canvasGroup = unitsHolders[poolIndex / CardOnPage].GetComponent<CanvasGroup>();
 
             DOTween.To(() => canvasGroup.alpha, x => canvasGroup.alpha = x, 0f, 0.1f).OnComplete(() =>
             {
@@ -755,13 +755,13 @@ namespace Assets.Scripts.Controllers
                 int c = 0;
                 foreach (var ob in goPool)
                 {
-                    if (unitsHolders.Count == c / 8)
+                    if (unitsHolders.Count == c / CardOnPage)
                     {
                         var playerCardsGrid2 = Instantiate(GridPrefab);
                         unitsHolders.Add(playerCardsGrid2);
                     }
 
-                    ob.Value.transform.SetParent(unitsHolders[c / 8].transform);
+                    ob.Value.transform.SetParent(unitsHolders[c / CardOnPage].transform);
                     ob.Value.transform.localScale = new Vector3(1, 1, 1);
                     c++;
                 }
