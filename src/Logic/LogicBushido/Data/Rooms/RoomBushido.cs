@@ -22,7 +22,7 @@ namespace Assets.Logic.LogicBushido.Data.Rooms
     {
         protected const string EndRound = "EndRound";
         protected const int StartMoralCount = 10;
-        private int _maxMoral = 20;
+        private int _maxMoral = GlobalConstants.MAX_MORAL;
 
         [JsonProperty]
         protected int _roundNow;
