@@ -359,6 +359,23 @@ namespace Assets.Scripts.Controllers.UI.Lobby
         }
 
 
+        /// <summary>
+        /// The selected mode's full budget: the arena's cap, 40 for a campaign, the player's own
+        /// for a skirmish.
+        /// </summary>
+        private int GetModeWarpoints()
+        {
+            switch (SelectedWarbandType)
+            {
+                case WarbandData.WarbandType.Arena:
+                    return Game.I.Arena.BattleConditions.MaxWarpointsCount;
+                case WarbandData.WarbandType.Campaign:
+                    return 40;
+                default:
+                    return Game.I.Me.Warpoints;
+            }
+        }
+
         private void InitSlotPisitionsOnTable()
         {
             // The Warpoints setter runs here, which resets the remaining points to the mode's full
@@ -367,18 +384,16 @@ namespace Assets.Scripts.Controllers.UI.Lobby
             {       
                 case WarbandData.WarbandType.Arena:
                     MaxUnitSlotCount = Game.I.Arena.BattleConditions.MaxUnitCount;
-                    Warpoints = Game.I.Arena.BattleConditions.MaxWarpointsCount;
                     break;
                 case WarbandData.WarbandType.Campaign:
                     MaxUnitSlotCount = 10;
-                    Warpoints = 40;
                     break;
                 case WarbandData.WarbandType.Skirmish:
                     MaxUnitSlotCount = Game.I.Me.UnitSlots;
-                    Warpoints = Game.I.Me.Warpoints;
                     break;
 
             }
+            Warpoints = GetModeWarpoints();
             for (var i = 0; i < UnitSlots.Count; i++)
             {
                 UnitSlots[i].gameObject.SetActive(true);
@@ -550,9 +565,7 @@ namespace Assets.Scripts.Controllers.UI.Lobby
                 SelectedUnits.RemoveAll(x => x.UniqId.Equals(unit.UniqId));
             }
 
-            Warpoints = SelectedWarbandType == WarbandData.WarbandType.Arena
-                ? Game.I.Arena.BattleConditions.MaxWarpointsCount
-                : SelectedWarbandType == WarbandData.WarbandType.Campaign ? 40 : Game.I.Me.Warpoints;
+            Warpoints = GetModeWarpoints();
             foreach (var warbandUnit in SelectedUnits)
             {
                 Warpoints -= Game.I.Config.Units[Game.I.Me.Army.PlayerUnits[warbandUnit.UniqId].UnitCode].Tier;
