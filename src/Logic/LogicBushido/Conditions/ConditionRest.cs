@@ -25,9 +25,7 @@ namespace Assets.Logic.LogicBushido.Conditions{
                 }
             }
 
-            // A missing unit has already returned false above; the null check here repeats
-            // that guard.
-            return unit != null && !unit.IsUnitMove() && haveNearEnemies == false;
+            return !unit.IsUnitMove() && haveNearEnemies == false;
         }
     }
 }
