@@ -43,11 +43,17 @@ namespace Assets.Logic.LogicBushido.Abilities
                 return resultHex;
 
             bool left = true;
-            // Each miss flips the side and every second try widens the step from the original
-            // direction, so all five remaining directions are tried.
+            int leftDirection = direction;
+            int rightDirection = direction;
+            // Each miss flips the side, and each side steps on from where it stopped last, so all
+            // five remaining directions are tried.
             for (int i = 0; i < 5; i++)
             {
-                resultHex = unitCell.GetHexByDirection((direction + (left ? -1 : 1) * (i / 2 + 1) + 6) % 6);
+                if (left)
+                    leftDirection = GetNextDirection(leftDirection, true);
+                else
+                    rightDirection = GetNextDirection(rightDirection, false);
+                resultHex = unitCell.GetHexByDirection(left ? leftDirection : rightDirection);
                 if (GameState.Instance.DynamycMap.IsFullPassability(resultHex))
                     return resultHex;
                 else
