@@ -11,7 +11,7 @@ namespace Assets.Scripts.Controllers.UI
     /// </summary>
     public class BoosterNotifyController : MonoBehaviour
     {       
-        private bool newSeasonShown;
+        private bool _newSeasonShown;
 
         void Start ()
         {
@@ -44,11 +44,11 @@ namespace Assets.Scripts.Controllers.UI
                 // window once; each such chest saves its RatingShow flag as false.
                 if (Game.I.RatingConfig.LevelsGroup.Any(x => x.ChestId.Equals(chestStaticId))) //Если этот сундук используется в группе уровней
                 {
-                    if (!newSeasonShown)
+                    if (!_newSeasonShown)
                     {
                         WindowManager.Instance.Load(WindowManager.WindowName.NewSeason, null);
                         NewSeasonWindowController.I.Show();
-                        newSeasonShown = true;
+                        _newSeasonShown = true;
                     }
                     Service.Instance.DataBase.SaveField("RatingShow", chestStaticId, false);
                 }
