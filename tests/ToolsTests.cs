@@ -91,6 +91,9 @@ namespace Tests
                 var initOnMap = Time.time + 2;
                 client.RunUntil(() => Time.time > initOnMap);
                 PlayToTheEnd(client, replay, 0, steps.Count, log);
+                // Next past the last step runs nothing more.
+                replay.PlayNextButton.onClick.Invoke();
+                Assert.Equal((string)log["LogHash"], Utils.GetMD5Hash(GameState.Instance.CurrentRoom));
 
                 // A step clicked in either list restores the room before it (the view follows 1 s
                 // later), and Next plays on from there to the battle's end.

@@ -141,7 +141,8 @@ namespace Assets.Admin
         private void ExecuteNext()
         {
             // Logs is walked by position, so _actionCounter is an index into its insertion order
-            // and not a key.
+            // and not a key. Past the last action there is nothing left to run.
+            if (_actionCounter >= _currentRoom.Logs.Count) return;
             Execute(_currentRoom._id, _currentRoom.Logs.Values.ElementAt(_actionCounter));
             DebugInfo(_currentRoom.Logs.Keys.ElementAtOrDefault(_actionCounter + 1));
             _actionCounter++;
