@@ -27,7 +27,12 @@ namespace Assets.Logic.LogicBushido.Abilities
                 return;
             }
 
-            // Only adds one morale; nothing here takes morale away from the enemy.
+            // One morale is taken from the enemy, when it has any, and one is added to this side.
+            var enemyId = GameState.Instance.CurrentRoom.GetAnotherUserId(unit.OwnerId);
+            if (GameState.Instance.CurrentRoom.GetUserMoral(enemyId) > 0)
+            {
+                GameState.Instance.CurrentRoom.AddMoral(-1, enemyId);
+            }
             AddMoral(unit, 1);
         }
     }
