@@ -27,9 +27,8 @@ namespace Assets.Scripts.Controllers.UI {
 
         /// <summary>
         /// Title, message and button texts are localization keys, not display text. The confirm
-        /// listeners are replaced on every call. The cancel listeners are only replaced when a
-        /// cancel action is passed, so otherwise the cancel button keeps whatever listeners it had
-        /// before.
+        /// and cancel listeners are replaced on every call. With no cancel action, the cancel
+        /// button keeps only the listeners its scene gives it.
         /// </summary>
         public void Show(string title, string message, UnityAction actionOnConfirmClick, UnityAction actionOnCancelClick = null, string ConfrimText = "confirm_window_confirm", string CancelText = "confirm_window_cancel") {
             try {
@@ -44,8 +43,8 @@ namespace Assets.Scripts.Controllers.UI {
                     Hide();
                 });
 
+                Cancel.onClick.RemoveAllListeners();
                 if (actionOnCancelClick != null) {
-                    Cancel.onClick.RemoveAllListeners();
                     Cancel.onClick.AddListener(actionOnCancelClick);
                     Cancel.onClick.AddListener(() => {
                         Hide();
