@@ -806,6 +806,14 @@ namespace Tests
             book.FlipPrev.onClick.Invoke();
             book.FlipPrev.onClick.Invoke();
             Assert.Equal(2, book.Flipper.GetCurrentPage());
+            // Guide page 10 is left out of the book, so the right list's entry for page 11 turns to page 20,
+            // where the main screen's page opened.
+            var right = book.gameObject.GetChildByName("RightContents").transform;
+            var page11 = Enumerable.Range(0, right.childCount).Select(i => right.GetChild(i).gameObject)
+                .Single(e => e.GetChildByName("Description").GetComponent<UnityEngine.UI.Text>().text == Helper.GetLocalizationString("guide11_title01"));
+            page11.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal("20", page11.GetChildByName("PageNumber").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(20, book.Flipper.GetCurrentPage());
             book.CloseButton.onClick.Invoke();
             Assert.False(WindowManager.Instance.WindowIsActive(WindowManager.WindowName.GuideBook));
             Assert.Empty(lobby.Client.Log.Exceptions);

@@ -227,7 +227,9 @@ namespace Host.Scenes
 
         /// <summary>
         /// The guide book: its two contents lists, with the entry template (a Button with Description and
-        /// PageNumber texts), and its next and previous buttons, which turn the book's page (AutoFlip) right and left.
+        /// PageNumber texts), its next and previous buttons, which turn the book's page (AutoFlip) right and left,
+        /// and its pages' filler (BookFiller on the Book), with a video page (a "Video" child), a text page and
+        /// four spreads of a left and a right page.
         /// </summary>
         private static void GuideBook(GuideBookController w)
         {
@@ -241,6 +243,15 @@ namespace Host.Scenes
             foreach (var text in new[] { "Description", "PageNumber" }) Child(entry, text).AddComponent<Text>();
             Add<GuideLeftListController>(Child(w.gameObject, "LeftContents"), l => l.ListElementPrefab = entry);
             Add<GuideRightListController>(Child(w.gameObject, "RightContents"), l => l.ListElementPrefab = entry);
+            var video = Add<GuideVideoPageController>(Prefab("GuideVideoPage")).gameObject;
+            Child(video, "Video");
+            Add<BookFiller>(With<Book>(Child(w.gameObject, "Book")), f =>
+            {
+                f.VideoPagePrefab = video;
+                f.TextPagePrefab = Add<GuideTextPageController>(Prefab("GuideTextPage")).gameObject;
+                f.SpreadLobbyLeft = Enumerable.Range(0, 4).Select(i => Prefab("GuideSpreadLeft" + i)).ToArray();
+                f.SpreadLobbyRight = Enumerable.Range(0, 4).Select(i => Prefab("GuideSpreadRight" + i)).ToArray();
+            });
         }
 
         /// <summary>The settings panel (SettingController in lobby mode), which MenuController loads under its SettingsRoot; GuideBook is the book it reopens in a new language.</summary>

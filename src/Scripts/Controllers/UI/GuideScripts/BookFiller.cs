@@ -13,8 +13,9 @@ namespace Assets.Scripts.Controllers.UI.GuideScripts
     public class BookFiller : MonoBehaviour
     {
         /// <summary>
-        /// Guide pages are numbered 1 to PageCount-1, and each one takes two book pages. Guide page
-        /// i opens at book page i*2, e.g. page 6 opens at 12.
+        /// Guide pages are numbered 1 to PageCount-1, and each one that is not ignored takes two
+        /// book pages. Guide page i opens at book page i*2 less two for each ignored page before
+        /// it, e.g. page 6 opens at 12 and page 11, after the ignored page 10, at 20.
         /// </summary>
         public static int PageCount = 14;
 
@@ -54,7 +55,7 @@ namespace Assets.Scripts.Controllers.UI.GuideScripts
                 if (IgnoredPages.Contains(i))
                     continue;
                 // A spread page adds two prefab pages in place of the video and text pair. Either
-                // way each guide page adds exactly two pages, which keeps the i*2 numbering.
+                // way each guide page adds exactly two pages, which keeps the BookPage numbering.
                 if (_spreadPages.Any(x => x == i))
                 {
                     _book.AddPage(Instantiate(SpreadLobbyLeft[System.Array.IndexOf(_spreadPages, i)], PageParent.transform, false));
@@ -76,6 +77,14 @@ namespace Assets.Scripts.Controllers.UI.GuideScripts
             // Pages are built while the parent is active so layout runs in the text page Init,
             // then the parent is hidden.
             PageParent.SetActive(false);
+        }
+
+        /// <summary>
+        /// The book page a guide page opens at.
+        /// </summary>
+        public static int BookPage(int page)
+        {
+            return (page - IgnoredPages.Distinct().Count(x => x < page)) * 2;
         }
 
         private void OnEnable()

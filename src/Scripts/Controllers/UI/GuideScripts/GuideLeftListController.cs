@@ -30,11 +30,11 @@ namespace Assets.Scripts.Controllers.UI.GuideScripts
             {
                 // Captures the page parameter, so each button keeps its own number, e.g. guide
                 // page 3 opens book page 6.
-                GuideBookController.Instance.OpenBookPage(page * 2);
+                GuideBookController.Instance.OpenBookPage(BookFiller.BookPage(page));
             });
             // Key format gives two digits, e.g. guide03_title01.
             v.GetChildByName("Description").GetComponent<Text>().text = Helper.GetLocalizationString(string.Format("guide{0:00}_title01", page));
-            v.GetChildByName("PageNumber").GetComponent<Text>().text = (page * 2).ToString();
+            v.GetChildByName("PageNumber").GetComponent<Text>().text = BookFiller.BookPage(page).ToString();
             v.transform.SetParent(transform);
             // Resets scale after reparenting without keeping world position.
             v.transform.localScale = new Vector3(1, 1);

@@ -12,8 +12,8 @@ namespace Assets.Scripts.Controllers.UI.GuideScripts
             WindowManager.Instance.Load(WindowManager.WindowName.GuideBook, null);
             if (MainMenuController.I != null)
             {
-                // Book page numbers here are guide page times two. Screens not listed open the
-                // book without choosing a page.
+                // Book page numbers as BookFiller.BookPage gives them, e.g. 20 for guide page 11.
+                // Screens not listed open the book without choosing a page.
                 switch (MainMenuController.I.CurrentScreen)
                 {
                     case MainMenuController.MenuScreenE.Collection:

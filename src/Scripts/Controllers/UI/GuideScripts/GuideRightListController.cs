@@ -24,11 +24,11 @@ namespace Assets.Scripts.Controllers.UI.GuideScripts
             var v = Instantiate(ListElementPrefab);
             v.GetComponent<Button>().onClick.AddListener(() =>
             {
-                // Same numbering as the left list: book page is guide page times two.
-                GuideBookController.Instance.OpenBookPage(page * 2);
+                // Same numbering as the left list and the book.
+                GuideBookController.Instance.OpenBookPage(BookFiller.BookPage(page));
             });
             v.GetChildByName("Description").GetComponent<Text>().text = Helper.GetLocalizationString(string.Format("guide{0:00}_title01", page));
-            v.GetChildByName("PageNumber").GetComponent<Text>().text = (page * 2).ToString();
+            v.GetChildByName("PageNumber").GetComponent<Text>().text = BookFiller.BookPage(page).ToString();
             v.transform.SetParent(transform);
             // Resets scale after reparenting without keeping world position.
             v.transform.localScale = new Vector3(1, 1);
