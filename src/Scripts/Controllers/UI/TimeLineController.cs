@@ -118,6 +118,7 @@ namespace Assets.Scripts.Controllers.UI
                     GameObject cell = Instantiate(UnitInfoPrefab);
                     cell.transform.SetParent(TimeLineRoot);
                     cell.transform.localScale = Vector3.one;
+                    cell.GetComponent<TimeLineUnitInfo>().Init(temp.Data);
 
                     _units.Add(cell);
                 }
