@@ -24,8 +24,8 @@ namespace Assets.Scripts.Core
 		{
 			if (_do)
 			{
-				_action.Invoke();
 				_do = false;
+				_action.Invoke();
 			}
 		}
 		
