@@ -40,7 +40,8 @@ public class UiCondition : ScriptableObject
 
     /// <summary>
     /// A null or empty list counts as not met. Otherwise every type must pass. Each is checked
-    /// without data, and the first failure stops the loop.
+    /// without data, so a type that reads its restriction from data is not met, and the first
+    /// failure stops the loop.
     /// </summary>
     public static bool CheckConditions(List<ConditionType> conditionTypes)
     {
@@ -76,6 +77,8 @@ public class UiCondition : ScriptableObject
                 {
                     // The data is a serialized form of BuyRestriction. The condition holds if the
                     // player already has that campaign.
+                    if(data == null)
+                        return false;
                     BuyRestriction restr = data.ToString().DeSerialize<BuyRestriction>();
 
                     return Game.I.Me.Campaigns.Any(x => x.CampaignId == restr.CampaignId);
@@ -84,6 +87,8 @@ public class UiCondition : ScriptableObject
                 return ArenaData.HaveLegendUnitToArena();
             case ConditionType.Warband:
                 {
+                    if(data == null)
+                        return false;
                     WarbandRestriction restr = data.ToString().DeSerialize<WarbandRestriction>();
 
                     // A player with no PVE warband, or data that does not deserialize, fails this
@@ -105,6 +110,8 @@ public class UiCondition : ScriptableObject
                 {
                     // Every warband unit's code must start with one of these prefixes. An empty
                     // warband passes, because it falls through the break to return true.
+                    if(data == null)
+                        return false;
                     List<string> unitTypes = data.ToString().DeSerialize<List<string>>();
                     if(Game.I.Me.PVEWarband == null)
                         return false;
