@@ -587,7 +587,7 @@ namespace Assets.Scripts.Core
 
                     // The quest check is sent to the server at most once per battle, however many
                     // units or quests match.
-                    if (!questOnConditionUpdate && unitData.Level >= 1)
+                    if (!questOnConditionUpdate && unitData.Level > prevUnitLevel)
                     {
                         foreach (PlayerQuests quest in Game.I.Me.Quests)
                         {
