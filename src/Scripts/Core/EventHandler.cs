@@ -864,7 +864,10 @@ namespace Assets.Scripts.Core
             {
                 Game.I.Me.Campaigns = boosterData.Campaigns;
                 ShoopController.Instance.UpdateCards();
-                CampaignController.I.UpdateLocks();
+                if (CampaignController.I != null)
+                {
+                    CampaignController.I.UpdateLocks();
+                }
             }
 
             // The server sends the price here, so it is subtracted, unlike the sale handlers that
