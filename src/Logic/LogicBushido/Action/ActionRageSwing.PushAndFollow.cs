@@ -8,9 +8,9 @@ namespace Assets.Logic.LogicBushido.Action
     using Assets.Logic.LogicBushido.Data;
     using Assets.Logic.LogicBushido.Views;
 
-    public class ActionRageSwing : ActionKickUnit
+    public class ActionRageSwingPushAndFollow : ActionKickUnit
     {
-        public ActionRageSwing(ActionType type, System.Object data)
+        public ActionRageSwingPushAndFollow(ActionType type, System.Object data)
             : base(type, data)
         {
         }
